@@ -3,6 +3,7 @@ using java.lang;
 using Assets.Scripts.data;
 using bririlin.unity;
 using bririlin.unity.ui;
+using bririlin.unity.util;
 
 namespace main
 {
@@ -188,13 +189,13 @@ namespace main
                         int rnd = Random(2);
                         // The sideways speed is random in ±0.00 to 0.43, and it is rolled again on
                         // any frame where it happens to be exactly 0.
-                        if (rnd == 0) e[4] = -this.Random(44) / 100f;
-                        else if (rnd == 1) e[4] = +this.Random(44) / 100f;
+                        if (rnd == 0) e[4] = -Random(44) / 100f;
+                        else if (rnd == 1) e[4] = +Random(44) / 100f;
                     }
 
                     // Gravity is random each frame, 0.00 to 0.29, so each drop falls at its own
                     // uneven rate.
-                    e[5] += this.Random(30) / 100f;  // use as constant veocity-down
+                    e[5] += Random(30) / 100f;  // use as constant veocity-down
                     e[1] += e[4];
                     e[2] += e[5];
 
@@ -226,11 +227,11 @@ namespace main
                     if (e[4] == 0)
                     {
                         int rnd = Random(2);
-                        if (rnd == 0) e[4] = -this.Random(44) / 100f;
-                        else if (rnd == 1) e[4] = +this.Random(44) / 100f;
+                        if (rnd == 0) e[4] = -Random(44) / 100f;
+                        else if (rnd == 1) e[4] = +Random(44) / 100f;
                     }
 
-                    e[5] += this.Random(30) / 100f;  // use as constant veocity-down
+                    e[5] += Random(30) / 100f;  // use as constant veocity-down
                     e[1] += e[4];
                     e[2] += e[5];
 
@@ -259,11 +260,11 @@ namespace main
                     if (e[4] == 0)
                     {
                         int rnd = Random(2);
-                        if (rnd == 0) e[4] = -this.Random(44) / 100f;
-                        else if (rnd == 1) e[4] = +this.Random(44) / 100f;
+                        if (rnd == 0) e[4] = -Random(44) / 100f;
+                        else if (rnd == 1) e[4] = +Random(44) / 100f;
                     }
 
-                    e[5] += this.Random(30) / 100f;  // use as constant veocity-down
+                    e[5] += Random(30) / 100f;  // use as constant veocity-down
                     e[1] += e[4];
                     e[2] += e[5];
 

@@ -1,0 +1,15 @@
+// Stand-in for the publisher's game-log SDK (prices sent by its server, pay-data state). No
+// server answers here, so no price is known ("0.00") and nothing is pending.
+namespace Assets.MonkeyScript
+{
+	public static class MonkeyGameLog
+	{
+		public static string OfflineGamePrice = "0.00";
+		public static string OfflineDiscountPrice = "0.00";
+
+		public static class PlayerPayDataValue
+		{
+			public static int state = 0;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+// Stand-in for the port framework's build settings. DEBUG is on only when the environment
+// variable PARK_DEBUG is 1; the others are plain defaults.
+namespace bririlin.common.cfg
+{
+	public static class Config
+	{
+		public static bool DEBUG = System.Environment.GetEnvironmentVariable("PARK_DEBUG") == "1";
+		public static bool DEBUG_FAST = false;
+		public static bool DEBUG_SLOW = false;
+		public static bool FPS_UNLIMITED = false;
+		public static bool PRINT = false;
+		public static bool TRIAL_VERSION = false;
+		public static bool REGIST_ENABLE = false;
+		public static bool ADMOB_ENABLE = false;
+		public static string URL_REGIST = string.Empty;
+		public static string BASE64_PUBLIC_KEY = string.Empty;
+	}
+}

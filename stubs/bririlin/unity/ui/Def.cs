@@ -1,0 +1,49 @@
+// Stand-in for the framework constant table the debug screen reads (bririlin.unity.ui.Def): key
+// masks (mask = 1 << key code, as Canvas reads them), touch kinds, directions, and the plain ids
+// of the debug screen's tables (human body states in sprite-pack order, talk and balloon ranges).
+namespace bririlin.unity.ui
+{
+	public static class Def
+	{
+		public const int KEY_0 = 1 << 0, KEY_1 = 1 << 1, KEY_2 = 1 << 2, KEY_3 = 1 << 3, KEY_4 = 1 << 4;
+		public const int KEY_5 = 1 << 5, KEY_6 = 1 << 6, KEY_7 = 1 << 7, KEY_8 = 1 << 8, KEY_9 = 1 << 9;
+		public const int KEY_ASTERISK = 1 << 10, KEY_POUND = 1 << 11;
+		public const int KEY_LEFT = 1 << 16, KEY_UP = 1 << 17, KEY_RIGHT = 1 << 18, KEY_DOWN = 1 << 19;
+		public const int KEY_ENTER = 1 << 20, KEY_SOFT1 = 1 << 21, KEY_SOFT2 = 1 << 22;
+		/// <summary>Key codes (bit numbers of the masks above).</summary>
+		public const int KEYCODE_LEFT = 16, KEYCODE_UP = 17, KEYCODE_RIGHT = 18, KEYCODE_DOWN = 19, KEYCODE_SELECT = 20, KEYCODE_SOFT1 = 21, KEYCODE_SOFT2 = 22;
+
+		public const int TOUCH_SELECT = 0, TOUCH_SOFTKEY = 1;
+		public const int DIR_UP = 0, DIR_RIGHT = 1, DIR_DOWN = 2, DIR_LEFT = 3;
+		public static readonly int COL_SHADOW = Graphics.GetColorOfRGB(64, 64, 64);
+
+		public const int STAGE_DATA_USE_START = 100;
+		public const int TALK_EVENT_START = 1000, TALK_EVENT_END = 2000, TALK_FACILITY_START = 3000;
+
+		public const int HUMAN_S_MOVE_UP = 0, HUMAN_S_MOVE_RIGHT = 1, HUMAN_S_MOVE_DOWN = 2, HUMAN_S_MOVE_LEFT = 3;
+		public const int HUMAN_S_DIG_UP = 4, HUMAN_S_DIG_RIGHT = 5, HUMAN_S_DIG_DOWN = 6, HUMAN_S_DIG_LEFT = 7;
+		public const int HUMAN_S_DIG_UP_DRILL = 8, HUMAN_S_DIG_RIGHT_DRILL = 9, HUMAN_S_DIG_DOWN_DRILL = 10, HUMAN_S_DIG_LEFT_DRILL = 11;
+		public const int HUMAN_S_INTERACT = 12, HUMAN_S_SIT_UP = 13, HUMAN_S_SIT_RIGHT = 14, HUMAN_S_SIT_DOWN = 15;
+		public const int HUMAN_S_SIT_LEFT = 16, HUMAN_S_FISHING_UP = 17, HUMAN_S_FISHING_RIGHT = 18, HUMAN_S_FISHING_DOWN = 19;
+		public const int HUMAN_S_FISHING_LEFT = 20, HUMAN_S_KICK_UP = 21, HUMAN_S_KICK_RIGHT = 22, HUMAN_S_KICK_DOWN = 23;
+		public const int HUMAN_S_KICK_LEFT = 24, HUMAN_S_WAIT_UP = 25, HUMAN_S_WAIT_RIGHT = 26, HUMAN_S_WAIT_DOWN = 27;
+		public const int HUMAN_S_WAIT_LEFT = 28, HUMAN_S_DIG_SIDEARMS = 29, HUMAN_S_GET_ITEM = 30, HUMAN_S_SURFING_LEFT = 31;
+		public const int HUMAN_S_SURFING_DOWN = 32, HUMAN_S_RIDEON_LEFT = 33, HUMAN_S_RIDEON_DOWN = 34, HUMAN_S_SIT_REST_LEFT = 35;
+		public const int HUMAN_S_SIT_REST_DOWN = 36, HUMAN_S_SIT_ON_GROUND_LEFT = 37, HUMAN_S_SIT_ON_GROUND_DOWN = 38, HUMAN_S_TENNIS_BAT_RIGHT = 39;
+		public const int HUMAN_S_TENNIS_RACKET_RIGHT = 40, HUMAN_S_TENNIS_BAT_LEFT = 41, HUMAN_S_TENNIS_RACKET_LEFT = 42, HUMAN_S_TREASURE_VALUE_TOP = 43;
+		public const int HUMAN_S_TENNIS_NOSWING_LEFT = 44, HUMAN_S_TENNIS_NOSWING_RIGHT = 45, HUMAN_S_BUY_UP = 46, HUMAN_S_BUY_RIGHT = 47;
+		public const int HUMAN_S_ENTER_UP = 48, HUMAN_S_ENTER_RIGHT = 49, HUMAN_S_TAKE_USE_UP = 50, HUMAN_S_TAKE_USE_RIGHT = 51;
+		public const int HUMAN_S_VENDING_UP = 52, HUMAN_S_VENDING_RIGHT = 53, HUMAN_S_TETUBOU_UP = 54, HUMAN_S_TETUBOU_RIGHT = 55;
+		public const int HUMAN_S_SEE_UP = 56, HUMAN_S_SEE_RIGHT = 57, HUMAN_S_CLIMB_RIGHT = 58, HUMAN_S_FISHING_WAIT1_RIGHT = 59;
+		public const int HUMAN_S_FISHING_WAIT0_UP = 60, HUMAN_S_WATER_SPARY_UP = 61, HUMAN_S_WATER_SPARY_RIGHT = 62, HUMAN_S_RESPAWN_FAILED_DOWN = 63;
+		public const int HUMAN_S_RESPAWN_FAILED_LEFT = 64, HUMAN_S_PHONE_RING_UP = 65, HUMAN_S_PHONE_RING_RIGHT = 66, HUMAN_S_JUMPING = 67;
+		public const int HUMAN_S_SURFING_RIGHT = 68, HUMAN_S_SURFING_UP = 69, HUMAN_S_RIDEON_UP = 70, HUMAN_S_RIDEON_RIGHT = 71;
+		public const int HUMAN_S_ENTER_UP_SHORT = 72, HUMAN_S_ENTER_RIGHT_SHORT = 73, HUMAN_S_PIRATE_RIGHT = 74, HUMAN_S_PIRATE_UP = 75;
+		public const int HUMAN_S_PIRATE_UP2 = 76, HUMAN_S_GATEBALL_DOWN = 77, HUMAN_S_GATEBALL_UP = 78, HUMAN_S_BASEBALL_BAT_DOWN = 79;
+		public const int HUMAN_S_BASEBALL_CATCHER_LEFT = 80, HUMAN_S_BASEBALL_PITCHER_LEFT = 81, HUMAN_S_WATER_FEED_LEFT = 82, HUMAN_S_JUMP_LEFT = 83;
+		public const int HUMAN_S_JUMPMISS_LEFT = 84, HUMAN_S_FISHING_WAIT1_LEFT = 85, HUMAN_S_HULAHOOP_DOWN = 86, HUMAN_S_VEHICLE_TOP = 87;
+		public const int HUMAN_S_VEHICLE_RIGHT = 88, HUMAN_S_VEHICLE_DOWN = 89, HUMAN_S_VEHICLE_LEFT = 90, HUMAN_S_VEHICLE_TOP2 = 91;
+		public const int HUMAN_S_VEHICLE_RIGHT2 = 92, HUMAN_S_VEHICLE_DOWN2 = 93, HUMAN_S_VEHICLE_LEFT2 = 94, HUMAN_S_VEHICLE_TOP3 = 95;
+		public const int HUMAN_S_VEHICLE_RIGHT3 = 96, HUMAN_S_VEHICLE_DOWN3 = 97, HUMAN_S_VEHICLE_LEFT3 = 98, HUMAN_S_CHIP_ON_FLOOR = 99;
+	}
+}
