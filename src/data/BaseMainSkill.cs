@@ -3,7 +3,6 @@ using UnityEngine;
 
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using Assets.Scripts.util;
 using java.lang;
 using form;
 using main;

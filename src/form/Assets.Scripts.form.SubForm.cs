@@ -1,20 +1,17 @@
 using System;
-using Assets.Scripts;
 using Assets.Scripts.data;
 using main;
 using surface;
 using game;
-using net;
 using data;
 using bririlin.unity.ui;
-using bririlin.menuData;
 
 
 
 
 namespace form
 {
-	public class SubForm:MyFormBase
+	public partial class SubForm:MyFormBase
 	{
 		public const int JOBCHANGE_TIME_2 = 110;
 
@@ -491,13 +488,9 @@ namespace form
 				
 			}
 		}
-		public static bool rankingSEPlayed_ = false;
 		
-		public static int ARROR_WIDTH = 30;
 		
-		public static int equipSelect_ = 0;
 		
-		public static int boxOffY_ALL_ = 0;	//座標計算用
 		
 		
 		
@@ -521,7 +514,6 @@ namespace form
 			
 		}	
 		
-		static int jingle_ = 0;
 		
 		
 		
@@ -530,7 +522,6 @@ namespace form
 		
 		
 		
-		public static int compInfoItemId_ = 0;
 		
 		
 		
@@ -538,7 +529,6 @@ namespace form
 		
 		
 		
-		public static int cont_point_sum2 = 0;
 		
 		
 		
@@ -614,10 +604,8 @@ namespace form
 			return ret;
 		}
 		
-		public static java.util.Vector<int> nowSpotList_ = new java.util.Vector<int>();
 		
 		
 
-		public static int nowRank = 0;
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.surface;
+using surface;
 using bririlin.unity.util;
 using game;
 using data;
@@ -9,7 +10,7 @@ using main;
 
 namespace form
 {
-	public class DebugForm : MyFormBase
+	public partial class DebugForm : MyFormBase
 	{
 		private int select_;
 		public string text_ = string.Empty;

@@ -1,14 +1,8 @@
 using UnityEngine;
-using UnityEngine.UI;
 using java.lang;
-using bririlin;
 using bririlin.unity.form;
-using bririlin.unity.render;
 using bririlin.unity.ui;
-using bririlin.unity.ScriptViewer;
-using bririlin.unity.ScriptViewer.render;
 using main;
-using form.parts;
 
 namespace form {
 	public class FormManager : FormManagerBase {

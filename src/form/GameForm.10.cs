@@ -1,15 +1,8 @@
 using game;
-using bririlin;
-using bririlin.ad;
 using bririlin.unity.ui;
 using main;
-using mainus;
-using NendUnityPlugin.AD;
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using Assets.Scripts;
 using Assets.Scripts.data;
 
 namespace form

@@ -1,14 +1,10 @@
 using System;
 using Assets.Scripts.data;
 using data;
-using dataBase;
 using java.lang;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using life;
 using main;
-using other;
-using talkdata;
 using UnityEngine;
 
 namespace form
@@ -33,27 +29,27 @@ namespace form
             {
                 for (int j = 0; j < 60; j++)
                 {
-                    this.oldAreaExist_[i][j] = false;
+                    GameForm.oldAreaExist_[i][j] = false;
                 }
             }
             // The anchor starts at extreme values. It ends as the smallest x and the largest y
             // over all cells, each taken on its own, so cells (3,5), (4,5), (4,6) give (3,6).
-            this.oldAreaPosStart_[0] = FormBase.ADD_FEVER_WIN_CONCOUR;
-            this.oldAreaPosStart_[1] = -9999;
-            this.oldAreaKind_ = areaKind;
-            this.tReplaceData_.RemoveAllElements();
+            GameForm.oldAreaPosStart_[0] = GameForm.ADD_FEVER_WIN_CONCOUR;
+            GameForm.oldAreaPosStart_[1] = -9999;
+            GameForm.oldAreaKind_ = areaKind;
+            GameForm.tReplaceData_.RemoveAllElements();
             for (int k = 0; k < 60; k++)
             {
                 for (int l = 0; l < 60; l++)
                 {
-                    if (this.GetAreaProductId(k, l) == areaProductId)
+                    if (GameForm.GetAreaProductId(k, l) == areaProductId)
                     {
                         int keepOut = 0;
-                        if (this.IsKeepOut(k, l))
+                        if (GameForm.IsKeepOut(k, l))
                         {
                             keepOut = 1;
                         }
-                        int pointWaterAmount = this.GetPointWaterAmount(k, l);
+                        int pointWaterAmount = GameForm.GetPointWaterAmount(k, l);
                         // Entry layout is x, y, chip kind, chip direction, area product id. Kind
                         // and direction are -1 when the cell has no chip.
                         int[] element = new int[]
@@ -64,10 +60,10 @@ namespace form
                             -1,
                             areaProductId
                         };
-                        data.Chip posChip = this.GetPosChip2(k, l);
+                        data.Chip posChip = GameForm.GetPosChip2(k, l);
                         if (posChip != null)
                         {
-                            element[2] = this.GetPosChip2(k, l).kind_;
+                            element[2] = GameForm.GetPosChip2(k, l).kind_;
                             element[3] = posChip.dir_;
                         }
                         else
@@ -75,15 +71,15 @@ namespace form
                             element[2] = -1;
                             element[3] = -1;
                         }
-                        this.tReplaceData_.AddElement(element);
-                        this.oldAreaExist_[k][l] = true;
-                        if (this.oldAreaPosStart_[0] > k)
+                        GameForm.tReplaceData_.AddElement(element);
+                        GameForm.oldAreaExist_[k][l] = true;
+                        if (GameForm.oldAreaPosStart_[0] > k)
                         {
-                            this.oldAreaPosStart_[0] = k;
+                            GameForm.oldAreaPosStart_[0] = k;
                         }
-                        if (this.oldAreaPosStart_[1] < l)
+                        if (GameForm.oldAreaPosStart_[1] < l)
                         {
-                            this.oldAreaPosStart_[1] = l;
+                            GameForm.oldAreaPosStart_[1] = l;
                         }
                     }
                 }
@@ -96,30 +92,30 @@ namespace form
         /// </summary>
         public void ReplaceAreaActionEnd(int x, int y)
         {
-            if (this.oldAreaKind_ == -1)
+            if (GameForm.oldAreaKind_ == -1)
             {
                 return;
             }
             // The old area must be removed before the new one is set. Removal clears area ids,
             // keep-out flags and chips on every cell that carries the old product id.
-            this.RemoveAreaAction(this.oldAreaPosStart_[0], this.oldAreaPosStart_[1]);
+            this.RemoveAreaAction(GameForm.oldAreaPosStart_[0], GameForm.oldAreaPosStart_[1]);
             int newX = x;
             int newY = y;
             // Each saved cell keeps its offset from the anchor. An anchor at (10, 20) moved to
             // (13, 18) gives an offset of (3, -2), so cell (11, 19) becomes (14, 17).
-            int offsetX = newX - this.oldAreaPosStart_[0];
-            int offsetY = newY - this.oldAreaPosStart_[1];
-            for (int i = 0; i < this.tReplaceData_.Size(); i++)
+            int offsetX = newX - GameForm.oldAreaPosStart_[0];
+            int offsetY = newY - GameForm.oldAreaPosStart_[1];
+            for (int i = 0; i < GameForm.tReplaceData_.Size(); i++)
             {
                 // tReplaceData_ is shifted in place, so from here on it holds the new positions
                 // and the old ones are gone.
-                this.tReplaceData_.ElementAt(i)[0] += offsetX;
-                this.tReplaceData_.ElementAt(i)[1] += offsetY;
+                GameForm.tReplaceData_.ElementAt(i)[0] += offsetX;
+                GameForm.tReplaceData_.ElementAt(i)[1] += offsetY;
             }
-            this.SetAreaPos(newX, newY, this.oldAreaKind_);
-            for (int j = 0; j < this.tReplaceData_.Size(); j++)
+            this.SetAreaPos(newX, newY, GameForm.oldAreaKind_);
+            for (int j = 0; j < GameForm.tReplaceData_.Size(); j++)
             {
-                int[] replaceData = this.tReplaceData_.ElementAt(j);
+                int[] replaceData = GameForm.tReplaceData_.ElementAt(j);
                 int chipX = replaceData[0];
                 int chipY = replaceData[1];
                 int chipKind = replaceData[2];
@@ -127,24 +123,24 @@ namespace form
                 {
                     // Each chip is rebuilt from the template for its kind, so only kind and
                     // direction carry over from the old chip.
-                    this.nowSetChip_ = new data.Chip();
-                    main.AppData.GetTargetChip(chipKind).Copy(this.nowSetChip_);
-                    this.targetBlock_.x_ = chipX;
-                    this.targetBlock_.y_ = chipY;
-                    this.targetBlock_.z_ = this.GetPosDepth(chipX, chipY);
+                    GameForm.nowSetChip_ = new data.Chip();
+                    main.AppData.GetTargetChip(chipKind).Copy(GameForm.nowSetChip_);
+                    GameForm.targetBlock_.x_ = chipX;
+                    GameForm.targetBlock_.y_ = chipY;
+                    GameForm.targetBlock_.z_ = GameForm.GetPosDepth(chipX, chipY);
                     this.SetChipAction();
-                    data.Chip posChip = this.GetPosChip2(chipX, chipY);
+                    data.Chip posChip = GameForm.GetPosChip2(chipX, chipY);
                     // Direction is set on the chip found at the cell after placement, because the
                     // placed chip is built from the template.
                     posChip.dir_ = replaceData[3];
                 }
             }
             // The recalculations run once, after all chips are placed, not once per chip.
-            this.CulcAllAreaParam();
-            this.ResetOffscreenAll(6);
-            this.BlockUpdateOnce();
-            this.CulcDiscoverUp();
-            this.CulcQualityUp();
+            GameForm.CulcAllAreaParam();
+            GameForm.ResetOffscreenAll(6);
+            GameForm.BlockUpdateOnce();
+            GameForm.CulcDiscoverUp();
+            GameForm.CulcQualityUp();
         }
 
         /// <summary>
@@ -153,7 +149,7 @@ namespace form
         /// </summary>
         public void RemoveAreaAction(int x, int y)
         {
-            int areaProductId = this.GetAreaProductId(x, y);
+            int areaProductId = GameForm.GetAreaProductId(x, y);
             if (areaProductId == -1)
             {
                 return;
@@ -162,28 +158,28 @@ namespace form
             int areaKind = GetAreaKind(x, y);
             // Both the per-kind count and areaAmountSum_ drop by one for each removed area.
             GameForm.allAreaAmountList_[areaKind]--;
-            this.DeleteAnimalOKIcon(areaProductId);
-            this.DeleteAreaIcon(areaProductId);
-            this.RemoveAnimalOnArea(areaProductId);
+            GameForm.DeleteAnimalOKIcon(areaProductId);
+            GameForm.DeleteAreaIcon(areaProductId);
+            GameForm.RemoveAnimalOnArea(areaProductId);
             // Removes only the first matching entry.
-            for (int i = 0; i < this.nowExistAreaProductId_.Size(); i++)
+            for (int i = 0; i < GameForm.nowExistAreaProductId_.Size(); i++)
             {
-                int productId = this.nowExistAreaProductId_.ElementAt(i);
+                int productId = GameForm.nowExistAreaProductId_.ElementAt(i);
                 if (productId == areaProductId)
                 {
-                    this.nowExistAreaProductId_.RemoveElement(i);
+                    GameForm.nowExistAreaProductId_.RemoveElement(i);
                     break;
                 }
             }
             // Walks backward so that RemoveElementAt does not skip the element that slides into
             // the freed index.
-            for (int j = this.allAnimal_.Size() - 1; j >= 0; j--)
+            for (int j = GameForm.allAnimal_.Size() - 1; j >= 0; j--)
             {
-                data.Animal animal = this.allAnimal_.ElementAt(j);
+                data.Animal animal = GameForm.allAnimal_.ElementAt(j);
                 if (animal.IsFish() && animal.GetAreaProductId() == areaProductId)
                 {
-                    this.SubAreaFishCount(areaProductId);
-                    this.allAnimal_.RemoveElementAt(j);
+                    GameForm.SubAreaFishCount(areaProductId);
+                    GameForm.allAnimal_.RemoveElementAt(j);
                 }
             }
             for (int k = 0; k < 60; k++)
@@ -193,33 +189,33 @@ namespace form
                     if (GetAreaProductId(k, l) == areaProductId)
                     {
                         this.SetKeepOut(false, k, l);
-                        this.RemoveChip(this.GetPosChip(k, l), false);
-                        this.InitAreaProductId(k, l);
+                        GameForm.RemoveChip(GameForm.GetPosChip(k, l), false);
+                        GameForm.InitAreaProductId(k, l);
                         GameForm.SetAreaKind(k, l, -1);
                         int posDepth = GetPosDepth(k, l);
                         // The top block is reset from its default copy, but only when both copies
                         // exist.
-                        if (this.defAllBlock_[k][l][posDepth] != null && this.allBlock_[k][l][posDepth] != null)
+                        if (GameForm.defAllBlock_[k][l][posDepth] != null && GameForm.allBlock_[k][l][posDepth] != null)
                         {
-                            data.Block block = this.allBlock_[k][l][posDepth];
-                            this.defAllBlock_[k][l][posDepth].Copy(block);
+                            data.Block block = GameForm.allBlock_[k][l][posDepth];
+                            GameForm.defAllBlock_[k][l][posDepth].Copy(block);
                         }
                         // Clears water on all six depth layers of the cell.
                         for (int depth = 0; depth < 6; depth++)
                         {
-                            if (this.allBlock_[k][l][depth] != null && this.allBlock_[k][l][depth].waterAmount_ > 0)
+                            if (GameForm.allBlock_[k][l][depth] != null && GameForm.allBlock_[k][l][depth].waterAmount_ > 0)
                             {
-                                this.allBlock_[k][l][depth].waterAmount_ = 0;
-                                this.defAllBlock_[k][l][depth].Copy(this.allBlock_[k][l][depth]);
+                                GameForm.allBlock_[k][l][depth].waterAmount_ = 0;
+                                GameForm.defAllBlock_[k][l][depth].Copy(GameForm.allBlock_[k][l][depth]);
                             }
                         }
                         // This runs after the default restore, so these values replace whatever
                         // that restore set at depth 5.
                         if (posDepth == 5)
                         {
-                            this.allBlock_[k][l][posDepth].kind_ = 5;
-                            this.allBlock_[k][l][posDepth].digCost_ = -99999;
-                            this.allBlock_[k][l][posDepth].moveCost_ = 2;
+                            GameForm.allBlock_[k][l][posDepth].kind_ = 5;
+                            GameForm.allBlock_[k][l][posDepth].digCost_ = -99999;
+                            GameForm.allBlock_[k][l][posDepth].moveCost_ = 2;
                         }
                         // Every cleared cell is queued for a path-map refresh.
                         AddUpdateDijkstraMapList(k, l);
@@ -227,10 +223,10 @@ namespace form
                 }
             }
             // These refreshes follow the grid loop, so they see the fully cleared area.
-            this.SeasonChange();
-            this.CulcAllAreaParam();
-            this.ResetOffscreenAll(5);
-            this.areaAmountSum_--;
+            GameForm.SeasonChange();
+            GameForm.CulcAllAreaParam();
+            GameForm.ResetOffscreenAll(5);
+            GameForm.areaAmountSum_--;
         }
 
         public static void SetAreaKind(int x, int y, int kind)
@@ -258,7 +254,7 @@ namespace form
         /// </summary>
         public static int GetAreaKind(int x, int y)
         {
-            if (!form.FormBase.CheckInnerRestrictArea(x, y))
+            if (!GameForm.CheckInnerRestrictArea(x, y))
             {
                 return -1;
             }
@@ -344,7 +340,7 @@ namespace form
                         {
                             if (j >= 0 && j < 60)
                             {
-                                data.Chip posChip = this.GetPosChip(i, j);
+                                data.Chip posChip = GameForm.GetPosChip(i, j);
                                 if (posChip != null)
                                 {
                                     // A facility spans several cells, so the id check below keeps
@@ -465,19 +461,19 @@ namespace form
         /// </summary>
         public void SetNowSetChip()
         {
-            if (this.buildSelect_ == 2)
+            if (GameForm.buildSelect_ == 2)
             {
-                if (this.nowSetArea_ >= 0 && this.select_ >= 0)
+                if (GameForm.nowSetArea_ >= 0 && GameForm.select_ >= 0)
                 {
-                    if (this.nowSetArea_ == 1 && !this.nowDrag_ && GameForm.invalidReplace_ == -1)
+                    if (GameForm.nowSetArea_ == 1 && !GameForm.nowDrag_ && GameForm.invalidReplace_ == -1)
                     {
-                        if (this.placeBlock_ != null)
+                        if (GameForm.placeBlock_ != null)
                         {
-                            int x = (int)this.placeBlock_.x_;
-                            int y = (int)this.placeBlock_.y_;
-                            if (this.GetOpenMap(x, y))
+                            int x = (int)GameForm.placeBlock_.x_;
+                            int y = (int)GameForm.placeBlock_.y_;
+                            if (GameForm.GetOpenMap(x, y))
                             {
-                                data.Chip posChip = this.GetPosChip(x, y);
+                                data.Chip posChip = GameForm.GetPosChip(x, y);
                                 if (posChip != null)
                                 {
                                     // Default chips and chips with setFirst_ cannot be picked up,
@@ -488,9 +484,9 @@ namespace form
                                         // IsReplaceNow and CheckChipAffect read it.
                                         GameForm.replaceChipPID_ = posChip.productId_;
                                         GameForm.replaceChipDir_ = posChip.dir_;
-                                        this.select_ = posChip.kind_;
-                                        this.nowSetArea_ = -1;
-                                        this.buildSelect_ = 2;
+                                        GameForm.select_ = posChip.kind_;
+                                        GameForm.nowSetArea_ = -1;
+                                        GameForm.buildSelect_ = 2;
                                         GameForm.tabChipSelect_ = posChip.type_;
                                         this.GotoSetChip(true);
                                         // Marks the carried chip's footprint, with x running from
@@ -500,34 +496,34 @@ namespace form
                                         {
                                             for (int j = 0; j < 60; j++)
                                             {
-                                                this.targetBlockRectTemp_[i][j] = false;
+                                                GameForm.targetBlockRectTemp_[i][j] = false;
                                             }
                                         }
                                         for (int k = (int)posChip.x_; k < (int)posChip.x_ + posChip.GetSizeW(); k++)
                                         {
                                             for (int l = (int)posChip.y_ - posChip.GetSizeH() + 1; l < (int)posChip.y_ + 1; l++)
                                             {
-                                                this.targetBlockRectTemp_[k][l] = true;
+                                                GameForm.targetBlockRectTemp_[k][l] = true;
                                             }
                                         }
                                     }
                                     else if (posChip.IsDefaultChip())
                                     {
-                                        this.MakeTalkForm2(10520);
+                                        GameForm.MakeTalkForm2(10520);
                                     }
                                     else if (posChip.setFirst_)
                                     {
-                                        this.MakeTalkForm2(10521);
+                                        GameForm.MakeTalkForm2(10521);
                                     }
                                 }
                             }
                         }
                     }
-                    else if (this.nowSetArea_ == 0 && this.placeBlock_ != null)
+                    else if (GameForm.nowSetArea_ == 0 && GameForm.placeBlock_ != null)
                     {
                         if (!this.dontSetChip_)
                         {
-                            this.RemoveAreaAction((int)this.placeBlock_.x_, (int)this.placeBlock_.y_);
+                            this.RemoveAreaAction((int)GameForm.placeBlock_.x_, (int)GameForm.placeBlock_.y_);
                         }
                     }
                     else if (!this.dontSetChip_ && GameForm.cantSetArea_ == -1)
@@ -535,31 +531,31 @@ namespace form
                         this.SetAreaAction();
                     }
                 }
-                else if (this.targetBlockTemp_ != null && this.nowSetChip_ != null && this.select_ >= 0)
+                else if (GameForm.targetBlockTemp_ != null && GameForm.nowSetChip_ != null && GameForm.select_ >= 0)
                 {
-                    if (!this.CheckChipSet(this.nowSetChip_, this.targetBlockTemp_))
+                    if (!GameForm.CheckChipSet(GameForm.nowSetChip_, GameForm.targetBlockTemp_))
                     {
                         // The temporary position is cleared on both failure and success, so the
                         // next confirm does not reuse it.
-                        this.tempBlock_x_temp = -1;
-                        this.tempBlock_y_temp = -1;
+                        GameForm.tempBlock_x_temp = -1;
+                        GameForm.tempBlock_y_temp = -1;
                         return;
                     }
                     // A new Chip does not take over the direction, so it is saved before
                     // construction and set again after.
-                    int dir = this.nowSetChip_.dir_;
-                    if (this.select_ >= 0)
+                    int dir = GameForm.nowSetChip_.dir_;
+                    if (GameForm.select_ >= 0)
                     {
-                        this.nowSetChip_ = new data.Chip(this.select_, (double)this.targetBlockTemp_.arrayX_, (double)this.targetBlockTemp_.arrayY_);
-                        this.nowSetChip_.dir_ = dir;
-                        this.nowSetChip_.SetSize();
+                        GameForm.nowSetChip_ = new data.Chip(GameForm.select_, (double)GameForm.targetBlockTemp_.arrayX_, (double)GameForm.targetBlockTemp_.arrayY_);
+                        GameForm.nowSetChip_.dir_ = dir;
+                        GameForm.nowSetChip_.SetSize();
                         if (!this.dontSetChip_)
                         {
                             this.SetChipAction();
                         }
                     }
-                    this.tempBlock_x_temp = -1;
-                    this.tempBlock_y_temp = -1;
+                    GameForm.tempBlock_x_temp = -1;
+                    GameForm.tempBlock_y_temp = -1;
                 }
             }
         }
@@ -572,34 +568,34 @@ namespace form
         {
             // enableCursorMove_ is raised only while the camera is repositioned and is lowered
             // again before returning.
-            this.enableCursorMove_ = true;
-            this.SetCameraPosition((int)this.camX_, (int)this.camY_);
-            if (this.buildSelect_ == 2)
+            GameForm.enableCursorMove_ = true;
+            this.SetCameraPosition((int)GameForm.camX_, (int)GameForm.camY_);
+            if (GameForm.buildSelect_ == 2)
             {
-                if (this.targetBlock_ != null && this.nowSetChip_ != null && this.select_ >= 0 && this.select_ >= 0)
+                if (GameForm.targetBlock_ != null && GameForm.nowSetChip_ != null && GameForm.select_ >= 0 && GameForm.select_ >= 0)
                 {
-                    this.nowSetChip_ = new data.Chip(this.select_, (double)this.targetBlock_.arrayX_, (double)this.targetBlock_.arrayY_);
-                    this.nowSetChip_.SetSize();
+                    GameForm.nowSetChip_ = new data.Chip(GameForm.select_, (double)GameForm.targetBlock_.arrayX_, (double)GameForm.targetBlock_.arrayY_);
+                    GameForm.nowSetChip_.SetSize();
                 }
             }
-            this.enableCursorMove_ = false;
+            GameForm.enableCursorMove_ = false;
         }
 
         public void SetNowSetBlockOnlySetPos()
         {
-            this.enableCursorMove_ = true;
-            this.SetCameraPosition((int)this.camX_, (int)this.camY_);
-            if (this.nowSetBlock_ != null)
+            GameForm.enableCursorMove_ = true;
+            this.SetCameraPosition((int)GameForm.camX_, (int)GameForm.camY_);
+            if (GameForm.nowSetBlock_ != null)
             {
-                if (this.select_ >= 0 && this.select_ >= 0)
+                if (GameForm.select_ >= 0 && GameForm.select_ >= 0)
                 {
-                    this.nowSetBlock_ = new data.Block();
-                    this.nowSetBlock_.kind_ = this.select_;
-                    this.nowSetBlock_.x_ = this.targetBlock_.arrayX_;
-                    this.nowSetBlock_.y_ = this.targetBlock_.arrayY_;
+                    GameForm.nowSetBlock_ = new data.Block();
+                    GameForm.nowSetBlock_.kind_ = GameForm.select_;
+                    GameForm.nowSetBlock_.x_ = GameForm.targetBlock_.arrayX_;
+                    GameForm.nowSetBlock_.y_ = GameForm.targetBlock_.arrayY_;
                 }
             }
-            this.enableCursorMove_ = false;
+            GameForm.enableCursorMove_ = false;
         }
 
         /// <summary>
@@ -608,86 +604,86 @@ namespace form
         public void BreakTargetChip(int touch_X, int touch_Y)
         {
             // dontBreakTargetChip_ suppresses a single call and is cleared here.
-            if (this.dontBreakTargetChip_)
+            if (GameForm.dontBreakTargetChip_)
             {
-                this.dontBreakTargetChip_ = false;
+                GameForm.dontBreakTargetChip_ = false;
                 return;
             }
-            if (this.buildSelect_ != 0)
-            {
-                return;
-            }
-            this.touchBlockList_ = this.GetBlock(touch_X, touch_Y, 0, 0, 0);
-            if (this.touchBlockList_.Size() == 0)
+            if (GameForm.buildSelect_ != 0)
             {
                 return;
             }
-            data.Block block = this.touchBlockList_.ElementAt(0);
-            data.Chip posChip = this.GetPosChip((int)block.x_, (int)block.y_);
-            if (!this.nowDrag_ && !this.nowTouchRect_)
+            GameForm.touchBlockList_ = this.GetBlock(touch_X, touch_Y, 0, 0, 0);
+            if (GameForm.touchBlockList_.Size() == 0)
+            {
+                return;
+            }
+            data.Block block = GameForm.touchBlockList_.ElementAt(0);
+            data.Chip posChip = GameForm.GetPosChip((int)block.x_, (int)block.y_);
+            if (!GameForm.nowDrag_ && !GameForm.nowTouchRect_)
             {
                 this.SetPlaceBlock(block);
-                this.targetBlock_ = block;
+                GameForm.targetBlock_ = block;
             }
             if (posChip != null)
             {
                 // Press and release must both have hit this same facility, so a drag that crosses
                 // chips removes nothing.
-                if (this.touchChipProductId_1_ != this.touchChipProductId_2_)
+                if (GameForm.touchChipProductId_1_ != GameForm.touchChipProductId_2_)
                 {
                     return;
                 }
-                if (this.touchChipProductId_1_ != posChip.productId_)
+                if (GameForm.touchChipProductId_1_ != posChip.productId_)
                 {
                     return;
                 }
-                if (this.touchChipProductId_2_ != posChip.productId_)
+                if (GameForm.touchChipProductId_2_ != posChip.productId_)
                 {
                     return;
                 }
             }
-            if (this.touchChip_ != null && this.buildSelect_ == 0)
+            if (GameForm.touchChip_ != null && GameForm.buildSelect_ == 0)
             {
                 int digCost = 0;
                 if (posChip != null)
                 {
                     digCost = posChip.digCost_;
                 }
-                else if (this.targetBlock_ != null)
+                else if (GameForm.targetBlock_ != null)
                 {
-                    if (!this.IsKaitakuOK((int)this.targetBlock_.x_, (int)this.targetBlock_.y_))
+                    if (!this.IsKaitakuOK((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_))
                     {
                         // Cells not open for clearing use int.MaxValue as the cost.
                         digCost = int.MaxValue;
                     }
                 }
-                else if (this.touchChip_ != null && !this.GetOpenMap((int)this.touchChip_.x_, (int)this.touchChip_.y_))
+                else if (GameForm.touchChip_ != null && !GameForm.GetOpenMap((int)GameForm.touchChip_.x_, (int)GameForm.touchChip_.y_))
                 {
-                    data.Block blockPos = this.GetBlockPos((int)this.touchChip_.x_, (int)this.touchChip_.y_);
+                    data.Block blockPos = GameForm.GetBlockPos((int)GameForm.touchChip_.x_, (int)GameForm.touchChip_.y_);
                     digCost = main.AppData.blockData_[blockPos.kind_].digCost_;
                 }
                 // This is a reference comparison: the touched chip must be the very instance found
                 // at the cell.
-                if (posChip != null && (object)this.touchChip_ == (object)posChip)
+                if (posChip != null && (object)GameForm.touchChip_ == (object)posChip)
                 {
-                    if (this.SubDigPoint(digCost))
+                    if (GameForm.SubDigPoint(digCost))
                     {
                         if (posChip.IsShowEnableInfo())
                         {
-                            this.touchChip_ = null;
-                            this.targetChip_ = null;
-                            this.targetChipTemp_ = null;
-                            this.RemoveChip(posChip);
+                            GameForm.touchChip_ = null;
+                            GameForm.targetChip_ = null;
+                            GameForm.targetChipTemp_ = null;
+                            GameForm.RemoveChip(posChip);
                             block = null;
-                            this.targetBlock_ = null;
-                            this.targetBlockTemp_ = null;
+                            GameForm.targetBlock_ = null;
+                            GameForm.targetBlockTemp_ = null;
                             this.changePaintModeRect_ = false;
-                            this.AddUpdateDijkstraMapList(posChip);
+                            GameForm.AddUpdateDijkstraMapList(posChip);
                         }
                     }
                 }
             }
-            this.reservBreakBlock_ = null;
+            GameForm.reservBreakBlock_ = null;
         }
 
         public static int GetTouchListSelect(int type, int x, int y)
@@ -705,32 +701,32 @@ namespace form
             int result = -1;
             int mCELL_Y = 63;
             int mCELL_X = 60;
-            int listTop = FormBase.height_ - FormBase.BUILD_BOTTOM_LIST_HEIGHT + FormBase.GetBottomRaise() - FormBase.SAVE_DATA_EX_16;
+            int listTop = GameForm.height_ - GameForm.BUILD_BOTTOM_LIST_HEIGHT + GameForm.GetBottomRaise() - GameForm.SAVE_DATA_EX_16;
             if (type != 1)
             {
                 if (type == 2)
                 {
                     int cellIndex = 0;
-                    if (form.FormBase.tabChipSelect_ == 1)
+                    if (GameForm.tabChipSelect_ == 1)
                     {
                         for (int i = 0; i < data.Chip.KIND_CHIP_ALL; i++)
                         {
-                            int chipKind = FormBase.chipOrder[i];
+                            int chipKind = GameForm.chipOrder[i];
                             if (!SubForm.nowInfoChipList_[chipKind])
                             {
                                 continue;
                             }
-                            if (form.FormBase.GetDiscoverChip(chipKind))
+                            if (GameForm.GetDiscoverChip(chipKind))
                             {
                                 // Entries fill each column top then bottom. Index 5 is column 2,
                                 // row 1, at x = 120 - scroll and y = listTop + 63.
-                                int cellX = mCELL_X * (cellIndex / 2) - FormBase.makeInfoScroll_;
+                                int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                                 int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                                 // The index grows only for entries that are listed and discovered,
                                 // so it follows the drawn order, even for cells scrolled out of
                                 // view.
                                 cellIndex++;
-                                if (cellX >= -60 && cellX <= FormBase.ZUKAN_AMOUNT)
+                                if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
                                 {
                                     // Edges are inclusive, so a tap on a shared border picks the
                                     // earlier entry.
@@ -746,17 +742,17 @@ namespace form
                     {
                         for (int j = 0; j < data.Chip.KIND_CHIP_ALL; j++)
                         {
-                            int chipKind = FormBase.chipOrder[j];
+                            int chipKind = GameForm.chipOrder[j];
                             if (!SubForm.nowInfoChipList_[chipKind])
                             {
                                 continue;
                             }
-                            if (form.FormBase.GetDiscoverChip(chipKind))
+                            if (GameForm.GetDiscoverChip(chipKind))
                             {
-                                int cellX = mCELL_X * (cellIndex / 2) - FormBase.makeInfoScroll_;
+                                int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                                 int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                                 cellIndex++;
-                                if (cellX >= -60 && cellX <= FormBase.ZUKAN_AMOUNT)
+                                if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
                                 {
                                     if (x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                                     {
@@ -774,10 +770,10 @@ namespace form
                     {
                         if (!data.Item.CheckIgnoreItem(k) && GameForm.haveItemAll_[k] > 0)
                         {
-                            int cellX = mCELL_X * (cellIndex / 2) - FormBase.makeInfoScroll_;
+                            int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                             int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                             cellIndex++;
-                            if (cellX >= -60 && cellX <= FormBase.ZUKAN_AMOUNT)
+                            if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
                             {
                                 if (x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                                 {
@@ -792,10 +788,10 @@ namespace form
                     int cellIndex = 0;
                     for (int l = 0; l < GameForm.GetAvailRoadAmount(); l++)
                     {
-                        int cellX = mCELL_X * (cellIndex / 2) - FormBase.makeInfoScroll_;
+                        int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                         int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                         cellIndex++;
-                        if (cellX >= -60 && cellX <= FormBase.ZUKAN_AMOUNT && x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
+                        if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT && x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                         {
                             // Road indices are offset by 10000 to keep them apart from the area
                             // kinds returned below.
@@ -805,13 +801,13 @@ namespace form
                     // Areas continue the same index after the roads.
                     for (int m = 0; m < Assets.Scripts.data.Area.AREA_ALL; m++)
                     {
-                        bool open = form.FormBase.GetDiscoverArea(m);
+                        bool open = GameForm.GetDiscoverArea(m);
                         if (open)
                         {
-                            int cellX = mCELL_X * (cellIndex / 2) - FormBase.makeInfoScroll_;
+                            int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                             int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                             cellIndex++;
-                            if (cellX >= -60 && cellX <= FormBase.ZUKAN_AMOUNT)
+                            if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
                             {
                                 if (x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                                 {
@@ -910,11 +906,11 @@ namespace form
         public static int GetHaveAnyItemKind()
         {
             int result = 0;
-            int[] kinds = new int[FormBase.haveItemAll_.Length];
+            int[] kinds = new int[GameForm.haveItemAll_.Length];
             int count = 0;
-            for (int i = 0; i < FormBase.haveItemAll_.Length; i++)
+            for (int i = 0; i < GameForm.haveItemAll_.Length; i++)
             {
-                if (FormBase.haveItemAll_[i] > 0)
+                if (GameForm.haveItemAll_[i] > 0)
                 {
                     kinds[count] = i;
                     count++;
@@ -944,11 +940,11 @@ namespace form
         public static int GetHaveAnyBlockKind()
         {
             int result = 0;
-            int[] kinds = new int[FormBase.haveBlockAll_.Length];
+            int[] kinds = new int[GameForm.haveBlockAll_.Length];
             int count = 0;
-            for (int i = 0; i < FormBase.haveBlockAll_.Length; i++)
+            for (int i = 0; i < GameForm.haveBlockAll_.Length; i++)
             {
-                if (FormBase.haveBlockAll_[i] > 0)
+                if (GameForm.haveBlockAll_[i] > 0)
                 {
                     kinds[count] = i;
                     count++;
@@ -986,7 +982,7 @@ namespace form
             // The scale is drawn even when the status text is hidden.
             g.BeginGLRender(true);
             DrawNowScale(g);
-            if (!this.drawParkStatus_)
+            if (!GameForm.drawParkStatus_)
             {
                 return;
             }
@@ -1004,9 +1000,9 @@ namespace form
         public static int GetInfoEnableChipAmount()
         {
             int count = 0;
-            for (int i = 0; i < FormBase.listChipAll_.Length; i++)
+            for (int i = 0; i < GameForm.listChipAll_.Length; i++)
             {
-                if (FormBase.listChipAll_[i][0] > 0)
+                if (GameForm.listChipAll_[i][0] > 0)
                 {
                     count++;
                 }
@@ -1021,15 +1017,15 @@ namespace form
         /// </summary>
         public void SubAllMaintCost()
         {
-            this.CulcUpkeepAll();
-            int upkeepAll = this.GetUpkeepAll();
+            GameForm.CulcUpkeepAll();
+            int upkeepAll = GameForm.GetUpkeepAll();
             for (int i = 0; i < GameForm.allChips_.Size(); i++)
             {
                 data.Chip chip = GameForm.allChips_.ElementAt(i);
                 if (chip.CheckEnable())
                 {
                     int maintCost = chip.GetMaintCost();
-                    this.yearUpkeep_ += maintCost;
+                    GameForm.yearUpkeep_ += maintCost;
                     AppData appData = AppData.GetInstance();
                     // The subtraction is done in long before the result is wrapped back into
                     // SecureLong.
@@ -1038,7 +1034,7 @@ namespace form
                     chip.SubBenefit(maintCost);
                 }
             }
-            this.SubYearIncome(upkeepAll);
+            GameForm.SubYearIncome(upkeepAll);
             string text = StringUtil.Replace(MyFormBase.LT("維持費 <co=FF2222><0>Ｇ</co>が引かれました"), main.AppData.CommaSeparate(upkeepAll));
             this.apdat_.AddPopup(text, 90, 2);
         }
@@ -1144,11 +1140,11 @@ namespace form
                 this.apdat_.AddEffectSetChip(chip.GetQuaX(), chip.GetQuaY(), chip);
                 GameForm.spotOccurChipList_.RemoveElementAt(i);
                 // showTalk14_ is armed only while ExEventFlag_[1] is false.
-                if (!FormBase.ExEventFlag_[1])
+                if (!GameForm.ExEventFlag_[1])
                 {
-                    this.showTalk14_ = 40;
+                    GameForm.showTalk14_ = 40;
                 }
-                this.SetExEventFlagTrue(10001);
+                GameForm.SetExEventFlagTrue(10001);
             }
         }
 
@@ -1320,7 +1316,7 @@ namespace form
                 {
                     continue;
                 }
-                if (FormBase.haveChipAll_[chipKind] <= 0)
+                if (GameForm.haveChipAll_[chipKind] <= 0)
                 {
                     return false;
                 }

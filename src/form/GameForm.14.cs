@@ -1,6 +1,5 @@
 using UnityEngine;
 using java.util;
-using bririlin;
 using bririlin.unity.attr;
 using bririlin.unity.util;
 using bririlin.unity.ui;
@@ -10,7 +9,6 @@ using Method = bririlin.unity.attr.Method;
 using Graphics = bririlin.unity.ui.Graphics;
 using Assets.Scripts.data;
 using main;
-using UnityEngine.UI;
 namespace form
 {
     public partial class GameForm : MyFormBase
@@ -379,9 +377,9 @@ namespace form
                 return;
             }
             placeBlock_ = new Block();
-            placeBlock_.x_ = reservePlaceBlockX_;
-            placeBlock_.y_ = reservePlaceBlockY_;
-            placeBlock_.z_ = reservePlaceBlockZ_;
+            placeBlock_.x_ = (float)reservePlaceBlockX_;
+            placeBlock_.y_ = (float)reservePlaceBlockY_;
+            placeBlock_.z_ = (float)reservePlaceBlockZ_;
             placeBlock_.arrayX_ = reservePlaceBlockArrayX_;
             placeBlock_.arrayY_ = reservePlaceBlockArrayY_;
             placeBlock_.arrayZ_ = reservePlaceBlockArrayZ_;

@@ -1,10 +1,8 @@
-using Assets.Scripts.appstart;
 using Assets.Scripts.data;
 using data;
 using java.util;
 using bririlin.common.cfg;
 using bririlin.unity;
-using bririlin.unity.graph;
 using bririlin.unity.surface;
 using bririlin.unity.ui;
 using bririlin.unity.util;

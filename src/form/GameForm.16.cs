@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using java;
 using bririlin.unity.ui;
 using bririlin.unity;
 using bririlin.unity.util;
 using Coroutine = bririlin.unity.util.KCoroutine;
-using UnityEngine.Advertisements;
 using Stage = bririlin.unity.ui.Stage;
-using Assets.Scripts;
 using Assets.Scripts.data;
 using Dictionary = System.Collections.Generic.Dictionary<object, object>;
 

@@ -2,24 +2,16 @@ using System;
 using System.Linq;
 using form;
 using data;
-using task;
-using job;
 using main;
-using bririlin.common;
 using bririlin.common.cfg;
-using bririlin.common.util;
 using bririlin.unity;
 using bririlin.unity.form;
 using bririlin.unity.io;
 using bririlin.unity.util;
 using bririlin.unity.graphics;
 using bririlin.unity.ui;
-using com.tortavo.myfarmshop.scripts;
 using Assets.Scripts.data;
-using Assets.Scripts.main;
-using com.tortavo.myfarmshop.scripts.data;
 using Assets.MonkeyScript;
-using Assets.Scripts.job;
 
 
 namespace form

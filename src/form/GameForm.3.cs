@@ -1,16 +1,11 @@
 using System;
-using bririlin;
 using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using bririlin.unity.surface;
-using bririlin.unity.text;
 
 
-using bririlin.task;
-using bririlin.common;
 using bririlin.common.cfg;
-using bririlin.common.consts;
 using data;
 
 
@@ -18,11 +13,7 @@ using system.form;
 using game;
 using main;
 using surface;
-using bririlin.unity.net;
 using LitJson;
-using bririlin.common.util;
-using pay;
-using game.menu;
 
 
 

@@ -1,17 +1,12 @@
 using System;
-using UnityEngine.UI;
 using System.Linq;
 
 using java.util;
 using java.io;
-using bririlin;
-using bririlin.util;
 using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.unity.net;
 using bririlin.unity.graphics;
-using bririlin.unity.sound;
 using bririlin.unity.math;
 
 using main;
@@ -19,12 +14,8 @@ using surface;
 using data;
 using game;
 
-using tut;
 using Assets.Scripts.data;
-using common.format;
-using asg.cham.hana.mng.net;
 using bririlin.common.cfg;
-using asg.cham.hana.mng.audio;
 
 
 namespace form
@@ -217,7 +208,7 @@ namespace form
             int[] val = GetScaleRange();
             scale = AppData.Clamp(scale, val[0], val[1]);
             // An unchanged scale returns early so the camera is not moved.
-            if (scale == this.scale_)
+            if (scale == GameForm.scale_)
             {
                 return;
             }
@@ -226,8 +217,8 @@ namespace form
             // 200 moves camX_ by +100.
             int gameWidth = GetGameWidth();
             int gameHeight = GetGameHeight();
-            this.scale_ = scale;
-            SetCameraPosition((int)this.camX_ - (GetGameWidth() - gameWidth) / 2, (int)this.camY_ - (GetGameHeight() - gameHeight) / 2);
+            GameForm.scale_ = scale;
+            SetCameraPosition((int)GameForm.camX_ - (GetGameWidth() - gameWidth) / 2, (int)GameForm.camY_ - (GetGameHeight() - gameHeight) / 2);
         }
 		
 		public int GetScale()
@@ -1084,8 +1075,8 @@ namespace form
         
         public void DrawAllFukidashi(Graphics g)
         {
-            int offX = -(int)this.camX_;
-            int offY = -(int)this.camY_;
+            int offX = -(int)GameForm.camX_;
+            int offY = -(int)GameForm.camY_;
             
             for (int i = 0; i < allHumans_.Size(); i++)
             {

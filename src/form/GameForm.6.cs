@@ -147,7 +147,7 @@ namespace form
                         int placeX = placeBlock_.GetQuaX() - ((int)camX_);
                         int placeY = placeBlock_.GetQuaY() - ((int)camY_);
                         int placeDepth = placeBlock_.CulcDepth() + this.AdditionalDepth(placeBlock_.arrayZ_);
-                        if (this.CheckInnerRestrictArea((int)placeBlock_.x_, (int)placeBlock_.y_))
+                        if (GameForm.CheckInnerRestrictArea((int)placeBlock_.x_, (int)placeBlock_.y_))
                         {
                             int offsetY = 0;
                             this.apdat_.InsertGameObject(11, 0, (float)placeDepth, 0, frame_, placeX, placeY - offsetY);
@@ -194,22 +194,22 @@ namespace form
                                     // bombInArea is set if any cell in the square belongs to a
                                     // product area, even a cell that has no block. The flag was
                                     // reset to false above, before the tool check.
-                                    if (this.GetAreaProductId(bx, by) != -1)
+                                    if (GameForm.GetAreaProductId(bx, by) != -1)
                                     {
                                         bombInArea = true;
                                     }
-                                    Block block = this.GetBlockPos(bx, by);
+                                    Block block = GameForm.GetBlockPos(bx, by);
                                     if (block != null)
                                     {
                                         int blockX = block.GetQuaX() - ((int)camX_);
                                         int blockY = block.GetQuaY() - ((int)camY_);
                                         int blockDepth = block.CulcDepth() + this.AdditionalDepth(block.arrayZ_);
-                                        if (this.CheckInnerRestrictArea((int)block.x_, (int)block.y_))
+                                        if (GameForm.CheckInnerRestrictArea((int)block.x_, (int)block.y_))
                                         {
                                             // Each highlighted block is raised by 5 pixels for
                                             // each unit of water on its point. For example, 3
                                             // units of water lift the highlight by 15.
-                                            int waterOffset = this.GetPointWaterBlockAmount((int)block.x_, (int)block.y_) * 5;
+                                            int waterOffset = GameForm.GetPointWaterBlockAmount((int)block.x_, (int)block.y_) * 5;
                                             this.apdat_.InsertGameObject(11, 0, (float)blockDepth, 0, frame_, blockX, blockY - waterOffset);
                                         }
                                     }
@@ -269,12 +269,12 @@ namespace form
                                 {
                                     digCost = -9999;
                                     cantSelectCursor_ = true;
-                                    this.SetReformString("エリア内のブロックは壊せません", 0xff, 0, 0);
+                                    GameForm.SetReformString("エリア内のブロックは壊せません", 0xff, 0, 0);
                                 }
                                 else if (digCost < 0)
                                 {
                                     cantSelectCursor_ = true;
-                                    this.SetReformString("壊せないブロックが含まれています", 0xff, 0, 0);
+                                    GameForm.SetReformString("壊せないブロックが含まれています", 0xff, 0, 0);
                                 }
                                 else
                                 {
@@ -293,7 +293,7 @@ namespace form
                         // Messages and the cost label are shown only where a chip can be set. On
                         // points where it cannot, cantSelectCursor_ keeps its value from earlier
                         // code.
-                        bool setable = this.GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_);
+                        bool setable = GameForm.GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_);
                         if (setable)
                         {
                             if (needPoint < 0)
@@ -303,11 +303,11 @@ namespace form
                                 // item is being buried, and cannot be dug otherwise.
                                 if (buryItemNow_ != null)
                                 {
-                                    this.SetReformString("埋められないブロックです", 0xff, 0, 0);
+                                    GameForm.SetReformString("埋められないブロックです", 0xff, 0, 0);
                                 }
                                 else
                                 {
-                                    this.SetReformString("壊せないブロックです", 0xff, 0, 0);
+                                    GameForm.SetReformString("壊せないブロックです", 0xff, 0, 0);
                                 }
                             }
                             else
@@ -343,12 +343,12 @@ namespace form
                 {
                     if (buryItemNow_ != null)
                     {
-                        this.SetReformString("施設がある所には埋められません", 0xff, 0, 0);
+                        GameForm.SetReformString("施設がある所には埋められません", 0xff, 0, 0);
                         cantSelectCursor_ = true;
                     }
                     else
                     {
-                        this.SetReformString("この施設を回収しますか？", 0, 0xff, 0);
+                        GameForm.SetReformString("この施設を回収しますか？", 0, 0xff, 0);
                     }
                 }
                 if (nowSetChallengeEgg_)
@@ -357,12 +357,12 @@ namespace form
                     // reached.
                     if (touchChip_ != null)
                     {
-                        this.SetReformString("施設がある所には置けません", 0xff, 0, 0);
+                        GameForm.SetReformString("施設がある所には置けません", 0xff, 0, 0);
                         cantSelectCursor_ = true;
                     }
                     else if (touchChip_ != null)
                     {
-                        this.SetReformString("施設がある所には置けません", 0xff, 0, 0);
+                        GameForm.SetReformString("施設がある所には置けません", 0xff, 0, 0);
                         cantSelectCursor_ = true;
                     }
                     else if (targetBlock_ != null)
@@ -373,63 +373,63 @@ namespace form
                         // An egg cannot be placed on a point with 20 or more water, at depth 5, on
                         // a map point that is not open, or in an area of kind 14. Any one of these
                         // blocks placement.
-                        if (this.GetPointWaterAmount(eggX, eggY) >= 20)
+                        if (GameForm.GetPointWaterAmount(eggX, eggY) >= 20)
                         {
                             cantPlace = true;
                         }
-                        int posDepth = this.GetPosDepth(eggX, eggY);
+                        int posDepth = GameForm.GetPosDepth(eggX, eggY);
                         if (posDepth == 5)
                         {
                             cantPlace = true;
                         }
-                        if (!this.GetOpenMap(eggX, eggY))
+                        if (!GameForm.GetOpenMap(eggX, eggY))
                         {
                             cantPlace = true;
                         }
-                        int areaKind = this.GetAreaKind(eggX, eggY);
+                        int areaKind = GameForm.GetAreaKind(eggX, eggY);
                         if (areaKind == 14)
                         {
                             cantPlace = true;
                         }
                         if (!cantPlace)
                         {
-                            this.SetReformString("ここに卵を置きますか？", 0, 0xff, 0);
+                            GameForm.SetReformString("ここに卵を置きますか？", 0, 0xff, 0);
                             cantSelectCursor_ = false;
                         }
                         else
                         {
-                            this.SetReformString("ここに卵は置けません", 0xff, 0, 0);
+                            GameForm.SetReformString("ここに卵は置けません", 0xff, 0, 0);
                             cantSelectCursor_ = true;
                         }
                     }
                     else
                     {
-                        this.SetReformString("卵を置く場所を選んでください", 0, 0xff, 0);
+                        GameForm.SetReformString("卵を置く場所を選んでください", 0, 0xff, 0);
                     }
                 }
                 if (nowSetChallengeNaegi_)
                 {
                     if (touchChip_ != null)
                     {
-                        this.SetReformString("施設がある所には置けません", 0xff, 0, 0);
+                        GameForm.SetReformString("施設がある所には置けません", 0xff, 0, 0);
                         cantSelectCursor_ = true;
                     }
                     else if (targetBlock_ != null)
                     {
                         if (targetBlock_.IsNaegiEnable())
                         {
-                            this.SetReformString("ここに苗木を植えますか？", 0, 0xff, 0);
+                            GameForm.SetReformString("ここに苗木を植えますか？", 0, 0xff, 0);
                             cantSelectCursor_ = false;
                         }
                         else
                         {
-                            this.SetReformString("苗木を植えられる地形ではありません", 0xff, 0, 0);
+                            GameForm.SetReformString("苗木を植えられる地形ではありません", 0xff, 0, 0);
                             cantSelectCursor_ = true;
                         }
                     }
                     else
                     {
-                        this.SetReformString("苗木を植える場所を選んでください", 0, 0xff, 0);
+                        GameForm.SetReformString("苗木を植える場所を選んでください", 0, 0xff, 0);
                     }
                 }
                 this.DrawChipDigCost(g);
@@ -468,7 +468,7 @@ namespace form
                         endX = baseStartX;
                         startX = baseStartX;
                     }
-                    Block endBlock = this.GetBlockPos(endX, endY);
+                    Block endBlock = GameForm.GetBlockPos(endX, endY);
                     if (endBlock != null)
                     {
                         int roadX = endBlock.GetQuaX() - ((int)camX_);
@@ -507,7 +507,7 @@ namespace form
         }
         public void AddBlockTargetPlace(int kind, int x, int y)
         {
-            int posDepth = this.GetPosDepth(x, y);
+            int posDepth = GameForm.GetPosDepth(x, y);
             // Block layers are stored in reverse order of depth, at index 6 - posDepth. posDepth
             // must stay between 0 and 6, or the index leaves the array.
             allBlock_[x][y][6 - posDepth].kind_ = kind;
@@ -943,23 +943,23 @@ namespace form
             }
             if (buildSelect_ == 0)
             {
-                if (!this.GetOpenMap((int)targetBlock_.x_, (int)targetBlock_.y_))
+                if (!GameForm.GetOpenMap((int)targetBlock_.x_, (int)targetBlock_.y_))
                 {
                     return;
                 }
                 if (buryItemNow_ != null)
                 {
-                    this.SetReformString("どこに埋めますか？", 0, 0xff, 0);
+                    GameForm.SetReformString("どこに埋めますか？", 0, 0xff, 0);
                 }
                 else
                 {
-                    this.SetReformString("どこを壊しましょう？", 0, 0xff, 0);
+                    GameForm.SetReformString("どこを壊しましょう？", 0, 0xff, 0);
                 }
                 int actionId = 0x1d;
-                if (this.GetAreaProductId((int)targetBlock_.x_, (int)targetBlock_.y_) != -1)
+                if (GameForm.GetAreaProductId((int)targetBlock_.x_, (int)targetBlock_.y_) != -1)
                 {
                     cantSelectCursor_ = true;
-                    this.SetReformString("エリア内のブロックは壊せません", 0xff, 0, 0);
+                    GameForm.SetReformString("エリア内のブロックは壊せません", 0xff, 0, 0);
                 }
                 else if (needPoint > GetDigPower())
                 {
@@ -968,7 +968,7 @@ namespace form
                     // even when points are short.
                     actionId = 0x54;
                     cantSelectCursor_ = true;
-                    this.SetReformString(digName_ + "が足りません", 0xff, 0, 0);
+                    GameForm.SetReformString(digName_ + "が足りません", 0xff, 0, 0);
                 }
                 // Costs of 0 or below draw no label.
                 if (needPoint >= 1)
@@ -979,7 +979,7 @@ namespace form
             }
             else if (buildSelect_ == 2)
             {
-                this.SetReformString("どこに施設を設置しますか？", 0, 0xff, 0);
+                GameForm.SetReformString("どこに施設を設置しますか？", 0, 0xff, 0);
             }
         }
 

@@ -1,13 +1,8 @@
 using System;
-using bririlin.common;
-using bririlin.android.device;
 
-using bririlin.unity.device;
-using bririlin.unity.graph;
 using bririlin.unity.ui;
 
 using game;
-using game.script;
 using data;
 using main;
 using surface;

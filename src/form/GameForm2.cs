@@ -1037,11 +1037,11 @@ namespace form
 		{
 			// A scale of 0 is set to 100 on the field itself, so the division never sees zero. For
 			// example, 400 pixels past VIEW_X at scale 200 is 200 map units.
-			if (this.scale_ == 0)
+			if (GameForm.scale_ == 0)
 			{
-				this.scale_ = 100;
+				GameForm.scale_ = 100;
 			}
-			return (this.view_.GetGameWidth() - VIEW_X) * 100 / this.scale_;
+			return (this.view_.GetGameWidth() - VIEW_X) * 100 / GameForm.scale_;
 		}
 
 		/*
@@ -1051,11 +1051,11 @@ namespace form
 		 */
 		public int GetGameHeight()
 		{
-			if (this.scale_ == 0)
+			if (GameForm.scale_ == 0)
 			{
-				this.scale_ = 100;
+				GameForm.scale_ = 100;
 			}
-			return (this.view_.GetGameHeight() - VIEW_Y) * 100 / this.scale_;
+			return (this.view_.GetGameHeight() - VIEW_Y) * 100 / GameForm.scale_;
 		}
 
 		/*
@@ -1066,7 +1066,7 @@ namespace form
 		public int GetViewOffsetX()
 		{
 			// A positive camX_ gives a negative offset, moving the map left on screen.
-			return VIEW_X - (int) this.camX_;
+			return VIEW_X - (int) GameForm.camX_;
 		}
 
 		/*
@@ -1076,7 +1076,7 @@ namespace form
 		 */
 		public int GetViewOffsetY()
 		{
-			return VIEW_Y - (int) this.camY_;
+			return VIEW_Y - (int) GameForm.camY_;
 		}
 
 		/*

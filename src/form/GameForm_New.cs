@@ -6,7 +6,6 @@ using Assets.Scripts.data;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
-using savedata;
 namespace form {
   public partial class GameForm: MyFormBase {
     public static bool CheckNewActExist() {

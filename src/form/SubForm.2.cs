@@ -1,15 +1,9 @@
 using System;
 using UnityEngine;
 
-using bririlin.android;
-using bririlin.awt;
-using bririlin.content;
-using bririlin.math;
 using bririlin.unity.form;
-using bririlin.unity.media;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.web;
 using bririlin.unity.surface;
 
 using java.lang;

@@ -1,10 +1,7 @@
 using System;
-using bririlin;
 using bririlin.unity;
 using bririlin.unity.ui;
-using bririlin.unity.audio;
 using bririlin.unity.surface;
-using bririlin.util;
 using main;
 using data;
 

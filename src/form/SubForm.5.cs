@@ -1,15 +1,9 @@
 using UnityEngine;
-using UnityEngine.UI;
 using System.Linq;
 
 using data;
 using java.lang;
-using bririlin.main;
-using bririlin.inputs;
-using bririlin.effects;
 using bririlin.unity.ui;
-using bririlin.unity.inputs;
-using bririlin.unity.effects;
 using main;
 using Graphics = bririlin.unity.ui.Graphics;
 

@@ -24,7 +24,7 @@ public partial class SubForm : MyFormBase
         this.DrawAllBackBlack(g);
 
         this.DrawNewWindow(210, 180, g, 20, 33, 199, 138, LT("ランキングポイント計算"));
-        g.SetOrigin(0, this.boxOffY_ALL_ + 20);
+        g.SetOrigin(0, SubForm.boxOffY_ALL_ + 20);
 
         // On the first touch the touch area covers far beyond the screen, so any tap is caught.
         // After that it is limited to the view. The origin is zeroed so the rectangle is in screen
@@ -71,7 +71,7 @@ public partial class SubForm : MyFormBase
         int showFrame_4 = TYPE_DIALOG_LOCK;
         int showFrame_5 = showFrame * 5;//100
 
-        if(this.nowPage_ == 0){
+        if(SubForm.nowPage_ == 0){
             this.apdat_.resCom_.DrawSeb(g, 23, 56, 204);
             g.SetColor(AppData.COLOR_BLUE);
             g.DrawString("来園者数", mx, my_1, 2);
@@ -80,40 +80,40 @@ public partial class SubForm : MyFormBase
             g.SetFont(GameForm.font10px_);
             g.DrawString("人", mval + 20, my_1, 2);
             g.SetFont(GameForm.font12px_);
-            this.apdat_.DrawNumImage(g, 106, this.cont_value_1, mval + 14, my_1, Graphics.PAINT_RIGHT);
+            this.apdat_.DrawNumImage(g, 106, SubForm.cont_value_1, mval + 14, my_1, Graphics.PAINT_RIGHT);
             if(this.frame_ >= showFrame){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_1, mPointx, my_1, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_1, mPointx, my_1, Graphics.PAINT_RIGHT);
             }
             
             g.SetColor(AppData.COLOR_BLUE);
             g.DrawString("お客Lv合計", mx, my_2, 2);
 
             g.SetColor(AppData.COLOR_BLACK);
-            this.apdat_.DrawNumImage(g, 106, this.cont_value_2, mval, my_2, 2);
+            this.apdat_.DrawNumImage(g, 106, SubForm.cont_value_2, mval, my_2, 2);
             if(this.frame_ >= showFrame_2){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_2, mPointx, my_2, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_2, mPointx, my_2, Graphics.PAINT_RIGHT);
             }
             
             g.SetColor(AppData.COLOR_BLUE);
             g.DrawString("動物Lv合計", mx, my_3, 2);
 
             g.SetColor(AppData.COLOR_BLACK);
-            this.apdat_.DrawNumImage(g, 106, this.cont_value_3, mval, my_3, 2);
+            this.apdat_.DrawNumImage(g, 106, SubForm.cont_value_3, mval, my_3, 2);
             if(this.frame_ >= showFrame_3){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_3, mPointx, my_3, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_3, mPointx, my_3, Graphics.PAINT_RIGHT);
             }
             
             g.SetColor(AppData.COLOR_BLUE);
             g.DrawString("施設Lv合計", mx, my_4, 2);
 
             g.SetColor(AppData.COLOR_BLACK);
-            this.apdat_.DrawNumImage(g, 106, this.cont_value_4, mval, my_4, 2);
+            this.apdat_.DrawNumImage(g, 106, SubForm.cont_value_4, mval, my_4, 2);
             if(this.frame_ >= showFrame_4){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_4, mPointx, my_4, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_4, mPointx, my_4, Graphics.PAINT_RIGHT);
             }
 
             g.SetColor(AppData.COLOR_BLUE);
@@ -122,7 +122,7 @@ public partial class SubForm : MyFormBase
             g.SetColor(AppData.COLOR_BLACK);
             if(this.frame_ >= showFrame_5){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_sum, mPointx, my_sum + 1, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_sum, mPointx, my_sum + 1, Graphics.PAINT_RIGHT);
             }
 
 
@@ -135,7 +135,7 @@ public partial class SubForm : MyFormBase
 
                 this.apdat_.resCom_.seb[7].Draw(g, 163, 201, this.apdat_.resCom_.img, -1);
             }
-        }else if(this.nowPage_ == 1){
+        }else if(SubForm.nowPage_ == 1){
             this.apdat_.resCom_.DrawSeb(g, 23, 56, 204, 1);
             g.SetColor(AppData.COLOR_BLUE);
             g.DrawString("景観指数", mx, my_1, 2);
@@ -144,7 +144,7 @@ public partial class SubForm : MyFormBase
             this.apdat_.DrawNumImage(g, 106, concEvaVal, mval, my_1, 2);
             if(this.frame_ >= showFrame){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_5, mPointx, my_1, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_5, mPointx, my_1, Graphics.PAINT_RIGHT);
             }
             
             g.SetColor(AppData.COLOR_BLUE);
@@ -154,7 +154,7 @@ public partial class SubForm : MyFormBase
             this.apdat_.DrawNumImage(g, 106, concEvaVal2, mval, my_2, 2);
             if(this.frame_ >= showFrame_2){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_6, mPointx, my_2, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_6, mPointx, my_2, Graphics.PAINT_RIGHT);
             }
             
             g.SetColor(AppData.COLOR_BLUE);
@@ -164,7 +164,7 @@ public partial class SubForm : MyFormBase
             this.apdat_.DrawNumImage(g, 106, concEvaVal3, mval, my_3, 2);
             if(this.frame_ >= showFrame_3){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_7, mPointx, my_3, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_7, mPointx, my_3, Graphics.PAINT_RIGHT);
             }
             
             g.SetColor(AppData.COLOR_BLUE);
@@ -174,10 +174,10 @@ public partial class SubForm : MyFormBase
             g.SetFont(GameForm.font10px_);
             g.DrawString(AppData.YEN_STR_LAN, mval + 20, my_4, 2);
             g.SetFont(GameForm.font12px_);
-            this.apdat_.DrawNumImage(g, TYPE_SUMMON_ANIMAL_DEF_SELECT, this.cont_value_1, mval + 14, my_4, Graphics.PAINT_RIGHT);
+            this.apdat_.DrawNumImage(g, TYPE_SUMMON_ANIMAL_DEF_SELECT, SubForm.cont_value_1, mval + 14, my_4, Graphics.PAINT_RIGHT);
             if(this.frame_ >= showFrame_4){
                 g.SetColor(AppData.COLOR_BLUE);
-                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_8, mPointx, my_4, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_8, mPointx, my_4, Graphics.PAINT_RIGHT);
             }
             
             g.SetColor(AppData.COLOR_BLUE);
@@ -189,7 +189,7 @@ public partial class SubForm : MyFormBase
             g.SetColor(AppData.COLOR_BLUE);
             // The intermediate sum is not frame-gated on this page. It is lifted 9 px (160 to 151)
             // to line up with its label at 150 and make room for the grand total.
-            this.apdat_.DrawNumImage(g, TYPE_CONCOUR, this.cont_point_sum, mPointx, my_sum + 16 - 8 - 17, Graphics.PAINT_RIGHT);
+            this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_sum, mPointx, my_sum + 16 - 8 - 17, Graphics.PAINT_RIGHT);
 
             g.SetColor(AppData.COLOR_BLUE);
             g.DrawString("総合合計", mx, my_4_2 + 4 + 1, 2);
@@ -200,7 +200,7 @@ public partial class SubForm : MyFormBase
             if(this.frame_ >= showFrame_5){
                 g.SetColor(AppData.COLOR_BLUE);
                 // The grand total is drawn at 170, level with its label at my_4_2 + 5.
-                this.apdat_.DrawNumImage(g, 195, this.cont_point_sum2, mPointx, my_sum + 16 - 6, Graphics.PAINT_RIGHT);
+                this.apdat_.DrawNumImage(g, 195, SubForm.cont_point_sum2, mPointx, my_sum + 16 - 6, Graphics.PAINT_RIGHT);
             }
 
 
@@ -417,7 +417,7 @@ public partial class SubForm : MyFormBase
         g.SetOrigin(0, 12);
         this.apdat_.DrawWindow(g, window_w, window_h, offY, title, closeEnable);
 
-        this.apdat_.DrawBox(g, x, box_y + 28 + this.boxOffY_ALL_, x + w, box_y + h + 28 + this.boxOffY_ALL_);
+        this.apdat_.DrawBox(g, x, box_y + 28 + SubForm.boxOffY_ALL_, x + w, box_y + h + 28 + SubForm.boxOffY_ALL_);
 
         // The clip is cleared so later drawing is not limited by the window's clip. The origin
         // stays at (0, 12).
@@ -442,19 +442,19 @@ public partial class SubForm : MyFormBase
     /// </summary>
     /// <param name="id">投資ID</param>
     public void SetDeleteNewBufInvest(int id){
-        this.delNewBufInvest_[id] = true;
+        SubForm.delNewBufInvest_[id] = true;
     }
 
     /// <summary>
     /// 新規バッファ削除処理
     /// </summary>
     public void DoDelNewIconInvest(){
-        for(int i = 0;i < this.delNewBufInvest_.Length;++ i){
-            if(this.delNewBufInvest_[i] == true){//フォームに投げられていた場合削除実行
+        for(int i = 0;i < SubForm.delNewBufInvest_.Length;++ i){
+            if(SubForm.delNewBufInvest_[i] == true){//フォームに投げられていた場合削除実行
                 GameForm.DeleteNewInvest(i);
             }
             // The flags are cleared on every call, so a mark lasts only until the next pass.
-            this.delNewBufInvest_[i] = false;//削除した・しなかったに関わらず、本メソッドが呼ばれたらフォーム描画前リストをリセット
+            SubForm.delNewBufInvest_[i] = false;//削除した・しなかったに関わらず、本メソッドが呼ばれたらフォーム描画前リストをリセット
         }
     }
     /// <summary>
@@ -501,10 +501,10 @@ public partial class SubForm : MyFormBase
     /// 掲示板のデータを整頓
     /// </summary>
     public void OrganizeBbsData(){
-        this.bbsDataQuest_.RemoveAllElements();
-        this.bbsDataLabo_.RemoveAllElements();
-        this.bbsDataInvest_.RemoveAllElements();
-        this.bbsDataResearch_.RemoveAllElements();
+        SubForm.bbsDataQuest_.RemoveAllElements();
+        SubForm.bbsDataLabo_.RemoveAllElements();
+        SubForm.bbsDataInvest_.RemoveAllElements();
+        SubForm.bbsDataResearch_.RemoveAllElements();
 
         for(int i = 0;i < GameForm.bbsData_.Size();++ i){
             BBSData d = GameForm.bbsData_.ElementAt(i);
@@ -725,11 +725,11 @@ public partial class SubForm : MyFormBase
     public void ResetMakeType()
     {
         this.showMakeFirstInfo_ = 0;
-        this.makeExpAll_.RemoveAllElements();
-        this.makeUpSport = 0;
-        this.makeUpFun = 0;
-        this.makeUpNature = 0;
-        this.makeUpComfort = 0;
+        SubForm.makeExpAll_.RemoveAllElements();
+        SubForm.makeUpSport = 0;
+        SubForm.makeUpFun = 0;
+        SubForm.makeUpNature = 0;
+        SubForm.makeUpComfort = 0;
     }
 
     /// <summary>
@@ -1023,7 +1023,7 @@ public partial class SubForm : MyFormBase
             // zeros.
             case 0:
             {
-                int[] tcost = this.GetNeedCost_1(this.nowDetailChip_);
+                int[] tcost = this.GetNeedCost_1(SubForm.nowDetailChip_);
                 ret[0] = tcost[0];
                 ret[1] = tcost[1];
                 ret[2] = tcost[2];
@@ -1033,7 +1033,7 @@ public partial class SubForm : MyFormBase
 
             case 1:
             {
-                int[] tcost = this.GetNeedCost_2(this.nowDetailChip_);
+                int[] tcost = this.GetNeedCost_2(SubForm.nowDetailChip_);
                 ret[0] = tcost[0];
                 ret[1] = tcost[1];
                 ret[2] = tcost[2];
@@ -1043,7 +1043,7 @@ public partial class SubForm : MyFormBase
 
             case 2:
             {
-                int[] tcost = this.GetNeedCost_3(this.nowDetailChip_);
+                int[] tcost = this.GetNeedCost_3(SubForm.nowDetailChip_);
                 ret[0] = tcost[0];
                 ret[1] = tcost[1];
                 ret[2] = tcost[2];
@@ -1053,7 +1053,7 @@ public partial class SubForm : MyFormBase
 
             case 3:
             {
-                int[] tcost = this.GetNeedCost_4(this.nowDetailChip_);
+                int[] tcost = this.GetNeedCost_4(SubForm.nowDetailChip_);
                 ret[0] = tcost[0];
                 ret[1] = tcost[1];
                 ret[2] = tcost[2];

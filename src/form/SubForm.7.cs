@@ -3,10 +3,8 @@ using bririlin.unity.ui;
 using game;
 using main;
 using java.util;
-using gamex;
 using java.lang;
 using Random = java.util.Random;
-using String = java.lang.String;
 using slib = System.String;
 
 namespace form

@@ -1,13 +1,11 @@
 using System;
 using System.IO;
 using bririlin.unity.ui;
-using bririlin.unity.graph;
 using bririlin.unity.util;
 using bririlin.unity.surface;
 using data;
 using main;
 using surface;
-using status;
 
 namespace form
 {

@@ -652,7 +652,7 @@ namespace form
 			{
 				this.menus_ = null;
 				this.select_ = 0;
-				this.sortShowItem();
+				SubForm.sortShowItem();
 			}
 			
 			else if(this.type_ == TYPE_IMPROVE)

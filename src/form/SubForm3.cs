@@ -2,12 +2,10 @@ using System;
 using System.Linq;
 
 using bririlin.unity.ui;
-using bririlin.unity.resource;
 using main;
 using data;
 using Assets.Scripts.data;
 using game;
-using Assets.Scripts.game;
 using bririlin.unity.util;
 
 namespace form {
@@ -32,7 +30,7 @@ namespace form {
 
 		public override bool Finish() {
 			base.Finish();
-			this.fps30Now_ = false;
+			SubForm.fps30Now_ = false;
 			if( this.type_ == TYPE_RESEARCH ) {
 				// Only research entries marked in tempDeleteNewResearch_ while the dialog was open
 				// lose their "new" flag, and this happens on close.
@@ -92,14 +90,14 @@ namespace form {
 		public bool IsMenu() {
 			// Column 3 of the type's config row marks menu dialogs, and columns 0 and 1 give the
 			// soft label indices.
-			return this.configData_[this.type_][3] == 1;
+			return SubForm.configData_[this.type_][3] == 1;
 		}
 
 		public void SetSoftlabel() {
-			int labelIndices = this.configData_[this.type_][0];
-			int labelIndicess = this.configData_[this.type_][1];
+			int labelIndices = SubForm.configData_[this.type_][0];
+			int labelIndicess = SubForm.configData_[this.type_][1];
 			this.SetSoftLabel(AppData.softLabels_[labelIndices], AppData.softLabels_[labelIndicess], null, null);
-			if(this.showSortMenu_) {
+			if(SubForm.showSortMenu_) {
 				this.SetSoftLabel(0, 1);
 			}
 		}

@@ -4,20 +4,14 @@ using System.IO;
 using java.lang;
 using Object = System.Object;
 
-using bririlin.common;
 using bririlin.common.cfg;
-using bririlin.common.ctrl;
-using bririlin.common.data;
 
 using bririlin.unity.io;
 using bririlin.unity.ui;
-using bririlin.unity.secure;
 using bririlin.unity.util;
 using bririlin.unity.surface;
 using bririlin.unity.m3d4.util3d;
 using bririlin.unity.form;
-using bririlin.unity.res;
-using bririlin.unity.graph;
 
 
 using game;

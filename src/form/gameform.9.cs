@@ -1,9 +1,5 @@
 using form;
-using bririlin;
-using bririlin.io;
 using bririlin.unity.ui;
-using util;
-using NLib;
 namespace form
 {
 	public partial class GameForm : MyFormBase

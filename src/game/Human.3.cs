@@ -1,15 +1,7 @@
 using UnityEngine;
-using Assets.Scripts.main;
-using Assets.Scripts.port;
 using System;
-using bririlin.unity.port;
-using bririlin.unity.main;
 using bririlin.unity.util;
-using bririlin.csharp.port;
-using bririlin.csharp.main;
 using Assets.Scripts.data;
-using Assets.Scripts.form;
-using bririlin.csharp.data;
 
 namespace game
 {

@@ -258,11 +258,11 @@ namespace game {
             }
             this.vx_ *= 0.96f;
             this.vy_ *= 0.96f;
-            bool flag5 = (double) this.apdat_.Abs((double) this.vx_) <= 0.001;
+            bool flag5 = (double) Human.apdat_.Abs((double) this.vx_) <= 0.001;
             if (flag5) {
                 this.vx_ = 0f;
             }
-            bool flag6 = (double) this.apdat_.Abs((double) this.vy_) <= 0.001;
+            bool flag6 = (double) Human.apdat_.Abs((double) this.vy_) <= 0.001;
             if (flag6) {
                 this.vy_ = 0f;
             }
@@ -281,12 +281,12 @@ namespace game {
         }
 
         public ResourceManager GetResource() {
-            return this.apdat_.resChara_;
+            return Human.apdat_.resChara_;
         }
 
         public int[] GetBoundingRect() {
             ResourceManager resource = this.GetResource();
-            int[] bRectSeb = this.apdat_.GetBRectSeb(resource.seb[0], (int) this.x_, (int) this.y_, this.frame_);
+            int[] bRectSeb = Human.apdat_.GetBRectSeb(resource.seb[0], (int) this.x_, (int) this.y_, this.frame_);
             return bRectSeb;
         }
 
@@ -305,20 +305,20 @@ namespace game {
                 this.MakePermitMap();
                 // routeMap_ is reallocated on every call, so costs from an earlier search never
                 // leak into this one.
-                this.routeMap_ = JTool.MakeArray<Node[][]>(new int[] {60, 60});
+                Human.routeMap_ = JTool.MakeArray<Node[][]>(new int[] {60, 60});
                 for (int i = 0; i < 60; i++) {
                     for (int j = 0; j < 60; j++) {
-                        bool flag2 = this.routeMap_[i][j] != null;
+                        bool flag2 = Human.routeMap_[i][j] != null;
                         if (flag2) {
-                            this.routeMap_[i][j].Init();
+                            Human.routeMap_[i][j].Init();
                         }
                         else {
-                            this.routeMap_[i][j] = new Node((sbyte) j, (sbyte) i);
+                            Human.routeMap_[i][j] = new Node((sbyte) j, (sbyte) i);
                         }
                     }
                 }
-                this.routeMap_[fromYi][fromXi].cost_ = 0;
-                this.PriorityQueuePush(this.queue, this.routeMap_[fromYi][fromXi]);
+                Human.routeMap_[fromYi][fromXi].cost_ = 0;
+                this.PriorityQueuePush(this.queue, Human.routeMap_[fromYi][fromXi]);
                 int num3 = 0;
                 // The 10000-pop cap bounds the work per call, which is well above the 3600 cells.
                 while (Enumerable.Count<Node>(this.queue) > 0) {
@@ -463,13 +463,13 @@ namespace game {
 
                         // The test is <= rather than <, so an equal-cost route found later
                         // replaces the recorded from_.
-                        bool flag26 = num14 <= this.routeMap_[num5][num4].cost_;
+                        bool flag26 = num14 <= Human.routeMap_[num5][num4].cost_;
                         if (flag26) {
-                            this.routeMap_[num5][num4].from_ = node;
-                            this.routeMap_[num5][num4].cost_ = num14;
-                            bool flag27 = !this.queue.Contains(this.routeMap_[num5][num4]);
+                            Human.routeMap_[num5][num4].from_ = node;
+                            Human.routeMap_[num5][num4].cost_ = num14;
+                            bool flag27 = !this.queue.Contains(Human.routeMap_[num5][num4]);
                             if (flag27) {
-                                this.PriorityQueuePush(this.queue, this.routeMap_[num5][num4]);
+                                this.PriorityQueuePush(this.queue, Human.routeMap_[num5][num4]);
                             }
                         }
                     }
@@ -495,14 +495,14 @@ namespace game {
                     if (flag3) {
                         bool flag4 = this.scriptLength_ > 0;
                         if (flag4) {
-                            this.InsertScript(3, this.entrance_x, this.entrance_y, (int) this.speed_, 0);
-                            this.InsertScript(1, this.entrance_x, this.entrance_y - 1, (int) this.speed_, 1);
+                            this.InsertScript(3, Human.entrance_x, Human.entrance_y, (int) this.speed_, 0);
+                            this.InsertScript(1, Human.entrance_x, Human.entrance_y - 1, (int) this.speed_, 1);
                             this.InsertScript(20, 2);
-                            this.InsertScript(1, this.entrance_x, this.entrance_y - 2, (int) this.speed_, 3);
+                            this.InsertScript(1, Human.entrance_x, Human.entrance_y - 2, (int) this.speed_, 3);
                         }
                         else {
-                            this.AddScript(3, this.entrance_x, this.entrance_y, (int) this.speed_);
-                            this.AddScript(1, this.entrance_x, 59, (int) this.speed_);
+                            this.AddScript(3, Human.entrance_x, Human.entrance_y, (int) this.speed_);
+                            this.AddScript(1, Human.entrance_x, 59, (int) this.speed_);
                             this.AddScript(4);
                         }
                     }
@@ -530,10 +530,10 @@ namespace game {
             bool flag = this.band_ && !this.entered_;
             if (flag) {
                 this.ClearScript();
-                this.AddScript(3, this.entrance_x, this.entrance_y, 8);
-                this.AddScript(1, this.entrance_x, this.entrance_y - 1, 8);
+                this.AddScript(3, Human.entrance_x, Human.entrance_y, 8);
+                this.AddScript(1, Human.entrance_x, Human.entrance_y - 1, 8);
                 this.AddScript(20);
-                this.AddScript(1, this.entrance_x, this.entrance_y - 2, 8);
+                this.AddScript(1, Human.entrance_x, Human.entrance_y - 2, 8);
             }
             else {
                 bool flag2 = this.interest_ <= 0;
@@ -1092,10 +1092,10 @@ namespace game {
         }
 
         public void InitRouteMap() {
-            for (int i = 0; i < this.routeMap_.Length; i++) {
-                this.routeMap_[i] = this.tempInitNode_;
-                for (int j = 0; j < this.routeMap_[i].Length; j++) {
-                    this.routeMap_[i][j] = new Node((sbyte) j, (sbyte) i);
+            for (int i = 0; i < Human.routeMap_.Length; i++) {
+                Human.routeMap_[i] = this.tempInitNode_;
+                for (int j = 0; j < Human.routeMap_[i].Length; j++) {
+                    Human.routeMap_[i][j] = new Node((sbyte) j, (sbyte) i);
                 }
             }
         }
@@ -1156,7 +1156,7 @@ namespace game {
             bool flag = this.healEffectFrame_ == 0;
             if (!flag) {
                 // Frames 1..20 map to sprite cells 0..3, changing every 5 frames.
-                this.apdat_.resEffect_.DrawSeb(g, (float) (x + 15), (float) (y + 7), 17, this.healEffectFrame_ / 5 % 4);
+                Human.apdat_.resEffect_.DrawSeb(g, (float) (x + 15), (float) (y + 7), 17, this.healEffectFrame_ / 5 % 4);
             }
         }
 
@@ -1355,7 +1355,7 @@ namespace game {
             bool flag = !form.GameForm.ExEventFlag_[STATE_CAMERA];
             if (flag) {
                 Assets.Scripts.data.Talk targetTalk = main.AppData.GetTargetTalk(47);
-                this.apdat_.Push(form.SubForm.MakeTalkForm(this.id_, targetTalk.text_));
+                Human.apdat_.Push(form.SubForm.MakeTalkForm(this.id_, targetTalk.text_));
                 form.GameForm.MakeTalkForm2(48);
                 form.GameForm.SetExEventFlagTrue(10026);
             }
@@ -1402,11 +1402,11 @@ namespace game {
 
             bool flag2 = this.entered_;
             if (flag2) {
-                this.AddScript(3, this.exit_x, this.exit_y, (int) this.speed_);
-                this.AddScript(1, this.exit_x, this.exit_y + 2, (int) this.speed_);
+                this.AddScript(3, Human.exit_x, Human.exit_y, (int) this.speed_);
+                this.AddScript(1, Human.exit_x, Human.exit_y + 2, (int) this.speed_);
             }
 
-            this.AddScript(3, this.exit_x, 59, (int) this.speed_);
+            this.AddScript(3, Human.exit_x, 59, (int) this.speed_);
             this.AddScript(4);
             this.SetReturnHome(true);
         }

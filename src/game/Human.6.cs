@@ -3,8 +3,8 @@ namespace game
 	using data;
 	using form;
 	using java.util;
-	using kairo.unity.ui;
-	using kairo.unity.util;
+	using bririlin.unity.ui;
+	using bririlin.unity.util;
 	using main;
 	using System;
 	public partial class Human

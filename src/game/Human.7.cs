@@ -8,7 +8,6 @@ namespace game
     using data;
     using form;
     using main;
-    using main.editor;
     using bririlin.unity.util;
 
     public partial class Human

@@ -8,9 +8,6 @@ using form;
 using java.util;
 using java.lang;
 using main;
-using util;
-using debug;
-using ext;
 
 namespace game
 {

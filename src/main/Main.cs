@@ -1,18 +1,14 @@
-using analytics;
 using Assets.MonkeyScript;
-using cfg;
 using data;
 using java.lang;
 using bririlin.common.cfg;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using bririlin.unity.io;
-using native;
 using form;
 using Assets.Scripts.data;
 using java.io;
 using bririlin.unity.form;
-using Assets.MonkeyScript.MonkeyGameLog;
 
 namespace main
 {

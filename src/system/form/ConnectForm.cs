@@ -1,6 +1,5 @@
 using System;
 using form;
-using bririlin;
 using bririlin.unity.ui;
 using bririlin.unity.io;
 using main;

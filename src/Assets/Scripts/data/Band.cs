@@ -3,7 +3,6 @@ using UnityEngine;
 
 using java.io;
 using bririlin.unity.util;
-using Assets.Scripts.util;
 using java.lang;
 using data;
 

@@ -26,5 +26,6 @@ namespace bririlin.unity.ui
 		/// <summary>Draws the given frame (-1: the current one); there is nothing to draw.</summary>
 		public void Draw(Graphics g, float x, float y, Image[] imgs, int frame) { DrawFrame(g, (int)x, (int)y, imgs, frame < 0 ? frame_ : frame); }
 		public void DrawFrame(Graphics g, int x, int y, Image[] imgs, int frame) { }
+		public void DrawFrame(Graphics g, int x, int y, Image[] imgs, int frame, int depth) { }
 	}
 }

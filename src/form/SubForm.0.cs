@@ -1,0 +1,260 @@
+using java.util;
+using bririlin.unity.ui;
+using Assets.Scripts.data;
+using data;
+using game;
+using surface;
+using main;
+
+namespace form
+{
+	// SubForm のうちコンストラクタ・定数・状態
+	public partial class SubForm : MyFormBase
+	{
+		public const int FORMID_SUB = 8;
+
+		public SubForm() : base(FORMID_SUB) {
+		}
+
+		public SubForm(int type) : this() {
+			this.type_ = type;
+		}
+
+		public SubForm(int type, int x, int y) : this(type) {
+			this.x_ = x;
+			this.y_ = y;
+		}
+
+		// 種類 (名前付きの種類と番号が重ならないように)
+		public static int TYPE_SUMMON_ANIMAL = 66;
+		public static int TYPE_SUMMON_ANIMAL_DEF = 67;
+		public static int TYPE_SUMMON_ANIMAL_SELECT = 68;
+		public static int TYPE_SUMMON_ANIMAL_DEF_SELECT = 69;
+		public static int TYPE_SUMMON_ANIMAL_MENU = 70;
+		public static int TYPE_DISCOVER_ANIMAL = 71;
+		public static int TYPE_CONCOUR = 72;
+		public int TYPE_RANKING_INVITATION = 73;
+		public int TYPE_SAVE_MENU = 74;
+		public static int TYPE_ITEM_LIST = 77;
+		public static int TYPE_CHIP_UNLOCK = 78;
+		public static int TYPE_AREA_UNLOCK = 79;
+		public static int TYPE_INVEST_DIALOG = 81;
+		public static int TYPE_INVITE = 85;
+		public int TYPE_IDEA = 86;
+		public int TYPE_RESEARCH = 87;
+		public int TYPE_DEVELOP_MENU = 88;
+		public int TYPE_ACT_MENU = 89;
+		public int TYPE_SORT = 90;
+		public static int TYPE_CUSTOMER_DATA_2 = 91;
+		public int TYPE_JOBCHANGE_LIST = 92;
+
+		public int CONTEST_END_FRAME = 120;
+		public int NEWS_LINES = 5;
+		public static int SHOW_LVUP_STATUS_FRAME = 40;
+		public int VOTE_TARGET_X_3 = 182;
+		public int WALL_RIGHT_X = 240;
+		public int VIEW_X { get { return GameForm.VIEW_X; } }
+		public int VIEW_Y { get { return GameForm.VIEW_Y; } }
+
+		// メインメニューのサブメニュー (MENU_STR の項目)
+		public string SUB_MENU_RESEARCH = MENU_STR[21];
+		public string SUB_MENU_INVEST = MENU_STR[22];
+		public string SUB_MENU_CONCOUR = MENU_STR[35];
+		public string SUB_MENU_IMPROVE = MENU_STR[27];
+		public string SUB_MENU_COMP = MENU_STR[3];
+		public string[] subMenu1 = { MENU_STR[20], MENU_STR[21], MENU_STR[22] };
+		public string[] subMenu2 = { MENU_STR[34], MENU_STR[35], MENU_STR[27], MENU_STR[3] };
+		public string[] subMenu3 = { MENU_STR[23], MENU_STR[30], MENU_STR[32], MENU_STR[26], MENU_STR[33] };
+		public string[] subMenu4 = { MENU_STR[7], MENU_STR[8], MENU_STR[29], MENU_STR[11] };
+
+		// コンクール
+		public static string RIVAL_SHOP_NAME_1 = string.Empty;
+		public static string RIVAL_SHOP_NAME_2 = string.Empty;
+		public static int audienceGet1_;
+		public static int audienceGet2_;
+		public static int audienceGetMy_;
+		public static int boxPoint_1;
+		public static int boxPoint_2;
+		public static int boxPoint_3;
+		public static int comPoint_A;
+		public static int comPoint_B;
+		public static int comPoint_C;
+		public static int rival_1_com_a;
+		public static int rival_1_com_b;
+		public static int rival_1_com_c;
+		public static int rival_2_com_a;
+		public static int rival_2_com_b;
+		public static int rival_2_com_c;
+		public static int winnerIs_;
+		public static int parkAgePopChild_;
+		public static int parkAgePopYoung_;
+		public static int parkAgePopMiddle_;
+		public static int parkAgePopElder_;
+		public static bool challengeResultSuccess_;
+		public int[] nextContestPoint = new int[3];
+		public int nowContestPoint_;
+		public Vector<int> nowGetContestPrize_ = new Vector<int>();
+		public Human commentHuman = new Human();
+
+		// 共通の状態
+		public static int[][] animalSummonDataAll_ = JTool.MakeArray<int[][]>(new int[] { Animal.KIND_ALL, 3 });
+		public static int comeAnimalKind_;
+		public static int comeBandKind_;
+		public static string newsTop_;
+		public static int pageAdjust_;
+		public static int scrollValue_;
+		public static bool showScrollAnounce_;
+		public static int staticSelMenu_;
+		public int type_;
+		public int x_;
+		public int y_;
+		public int result_;
+		public int value1_;
+		public object object_;
+		public int wait_;
+		public long touchInvalidTime_;
+		public int page_;
+		public int pagesNum_;
+		public string text_;
+		public string talkArg_;
+		public string[] textAry_;
+		public int textIdx_;
+		public TextLayout textLay_;
+		public string[] selectButtons_;
+		public int[][] menus_;
+		public int menuHeight_;
+		public int selMenu_;
+		public SubForm submenuParent_;
+		public int submenuIndex_;
+		public GamePad pad_ = GamePad.GetInstance();
+		public int loopCounter_ { get { return formMan_.loopCounter_; } }
+		public int loop_;
+		public int frame2_;
+		public int newEx;
+		public bool enableListDrag_;
+		public bool nowSlideDone_;
+		public bool nowSlideReduce_;
+		public int nowTabOrgY_;
+		public int oldScrollValue_;
+		public int showChange_;
+		public int baseDetailScroll_;
+		public int spotSelectMax_;
+		public int changeSelect_;
+		public float useWaitDragX_;
+		public int boxOffY_;
+		public int nowOffY_;
+		public int[] eventAnim_ = new int[10];
+		public bool eventHappy_;
+		public int humanCharaIndex_;
+		public int humanProductId_;
+		public int animalCharaIndex_;
+		public bool nowTalkAnimal_;
+		public int comeCharaId_;
+		public Area discoverArea_;
+		public Animal discoverAnimal_;
+		public bool[] nowGetChipList_;
+		public bool[] tempDeleteNewResearch_ = new bool[Research.RESEARCH_ALL];
+		public int nowUseAnimalMedal_;
+
+		// 合成・作成
+		public float[] tMake2 = new float[54];
+		public int[] gouseiAllEvent_ = new int[10];
+		public int[] expMoveValList_ = new int[10];
+		public int drawMakeLvUp;
+		public int drawMakeLvUp_x;
+		public int drawMakeLvUp_y;
+		public float makeGround_;
+		public int shoot_x;
+		public int shoot_y;
+		public float mu_vx;
+		public float mu_vy;
+		public int pushInvalidTime_;
+		public int waitKaisyuu_;
+		public int showMakeFirstInfo_;
+		public Block resizeBlock_;
+		public Chip resizeChip_;
+		public int[] tCost1_ = new int[4];
+		public int[] tCost2_ = new int[4];
+		public int[] tCost3_ = new int[4];
+		public int[] tCost4_ = new int[4];
+
+		// 報酬を受け取る (種類: 0 お金, 1 施設, 3 投資, 4 研究, 7 チャレンジ, 8 アイテム)
+		public void AcquirReward(int kind, int val, bool popup, int amount) {
+			switch (kind) {
+				case 0: apdat_.AddMoney(val * amount); break;
+				case 1: GameForm.AddHaveChip(val, amount); break;
+				case 3: GameForm.SetInvestAvailable_(val); break;
+				case 4: GameForm.SetResearchAvailable_(val); break;
+				case 7: GameForm.AddNewChallenge(val); break;
+				case 8: GameForm.AddHaveItem(val, amount); break;
+			}
+		}
+
+		// エリアごとの動物の合計を数え直す
+		public static void CulcSetAreaSum(int areaProductId) {
+			GameForm.areaAmountSum_ = 0;
+			for (int i = 0; i < GameForm.allAreaAmountList_.Length; i++) {
+				GameForm.areaAmountSum_ += GameForm.allAreaAmountList_[i];
+			}
+		}
+
+		// エリアの種類が動物の呼び出し区分と合えば確率が上がる (百分率)
+		public static int GetCulcSummonAnimalProbFromArea(Animal animal, int areaKind) {
+			if (animal == null) {
+				return 0;
+			}
+			return animal.summonCategory_ == areaKind ? 100 : 50;
+		}
+
+		// 道の種類 (10000 + 種類 で渡される)
+		public static int GetRoadKind(int value) {
+			return value >= 10000 ? value - 10000 : value;
+		}
+
+		// 動きの少ない種類はフレームを飛ばしてよい
+		public bool IsFrameSkipOKType() {
+			return type_ != TYPE_CONCOUR && type_ != TYPE_CREATE;
+		}
+
+		public static void DrawSortBuildMenu(Graphics g, int gameHeight) {
+		}
+
+		public void DrawBigHead(Graphics g, int who) {
+			Human h = who == 0 ? Rival_1 : who == 1 ? Rival_2 : Clerk_1;
+			if (h != null && h.exist_) {
+				h.Draw(g, 120, 120);
+			}
+		}
+
+		public void DrawFinalHead(Graphics g) {
+			DrawBigHead(g, winnerIs_);
+		}
+
+		public void DrawFinalPoint(Graphics g) {
+			g.SetColor(255, 255, 255);
+			g.DrawString(comPoint_A + comPoint_B + comPoint_C + "", 120, 200, 2);
+		}
+
+		// 投票の上昇表示 {x, y, 種類, 数, フレーム}
+		public void MakeVoteUpEff(int x, int y, int kind, int num, int frame) {
+			voteUpEffAll_.AddElement(new float[] { x, y, kind, num, frame });
+		}
+
+		public static void DrawMakeInfo(Graphics g, int selMenu, int select, int scrollValue, bool touchInvalidTimeEnable, bool showDig, bool enforce) {
+			int row = 0;
+			for (int i = 0; i < nowInfoChipList_.Length; i++) {
+				if (!nowInfoChipList_[i] || (enforce && GameForm.haveChipAll_[i] <= 0)) {
+					continue;
+				}
+				int y = 20 + (row - scrollValue) * 20;
+				row++;
+				if (y < 0 || y > 200) {
+					continue;
+				}
+				g.SetColor(22, 22, i == select ? 255 : 22);
+				g.DrawString(AppData.chipData_[i].name_, 40, y);
+				GameView.AddTouch(g, 10, 20, y - 2, 200, 18, 0x140000 | i);
+			}
+		}
+	}
+}
