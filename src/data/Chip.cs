@@ -11,7 +11,7 @@ namespace data
 	// 施設（チップ）のデータ。chipData_ の各要素は種類ごとのマスター兼レベル情報、allChips_ の各要素は設置物
 	public class Chip : BaseData
 	{
-		public const int KIND_CHIP_ALL = 132;	// Chip.txt の行数
+		public const int KIND_CHIP_ALL = 135;	// Chip.txt の行数
 		public const int PARAM_SCENE = 0;
 		public const int PARAM_CHARM = 1;
 		public const int PARAM_ATMOS = 2;

@@ -445,12 +445,12 @@ namespace form
 		public static bool menuOnOff_ = true;
 		public static int entranceFee_ = 0;
 		public static Vector<int> nowExistAreaProductId_ = new Vector<int>();
-		public static bool[] chipNewFlag_ = new bool[1];
+		public static bool[] chipNewFlag_ = new bool[Chip.KIND_CHIP_ALL];
 		public static bool[] contestNew_ = new bool[255];
 		public static bool[] challengeNew_ = new bool[255];
-		public static int[] areaNew_ = new int[1];
+		public static int[] areaNew_ = new int[Assets.Scripts.data.Area.AREA_ALL];
 		public static int[] buildCategoryNew_ = new int[4];
-		public static bool[] chipParkExistList_ = new bool[1];
+		public static bool[] chipParkExistList_ = new bool[Chip.KIND_CHIP_ALL];
 		/// <summary>
 		/// Sized from AREA_ALL, like discoverAreaList_ and lockAreaList_, so all three can be
 		/// indexed by the same area id.

@@ -1,5 +1,5 @@
 // Stand-in for the port framework's build settings. DEBUG is on only when the environment
-// variable PARK_DEBUG is 1; the others are plain defaults.
+// variable PARK_DEBUG is 1, the log (PRINT) only when PARK_PRINT is 1; the others are plain defaults.
 namespace bririlin.common.cfg
 {
 	public static class Config
@@ -8,7 +8,7 @@ namespace bririlin.common.cfg
 		public static bool DEBUG_FAST = false;
 		public static bool DEBUG_SLOW = false;
 		public static bool FPS_UNLIMITED = false;
-		public static bool PRINT = false;
+		public static bool PRINT = System.Environment.GetEnvironmentVariable("PARK_PRINT") == "1";
 		public static bool TRIAL_VERSION = false;
 		public static bool REGIST_ENABLE = false;
 		public static bool ADMOB_ENABLE = false;
