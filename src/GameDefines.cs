@@ -15,7 +15,7 @@ public class GameDefines {
 	public static int IsBuy = 0;
 
 	// 広告
-	public static bool ADMOB_ENABLE = false;
+	public static bool ADMOB_ENABLE = true;
 	public static bool ADMOBGOOLE_ENABLE = false;
 	public static bool ADMOB_NEED_CLOSE_LIMIT = false;
 

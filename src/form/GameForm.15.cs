@@ -476,6 +476,9 @@ namespace form
 					GameView.AddTouch(g, 4, num - 3, num2 - 3, ww, hh, 1703936 | i, TouchOption.Create(8));
 				}
 			}
+			// 去广告: the remove-ads purchase (SetTouchValue 0x210000)
+			g.DrawString("去广告", 218, 24, 2);
+			GameView.AddTouch(g, 4, 196, 20, 44, 18, 0x210000, TouchOption.Create(8));
 		}
 
 		/// <summary>
