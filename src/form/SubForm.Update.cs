@@ -138,6 +138,12 @@ namespace form
 			}
 			else if(type_ == TYPE_MAIN_MENU) {
 				DrawMenu2(g, 0, 0);
+				// TapTap と 二维码 (SetTouchValue 0x240000 / 0x220000)
+				g.SetOrigin(0, 0);
+				g.DrawString("TapTap", 218, 206, 2);
+				surface.GameView.AddTouch(g, 4, 196, 202, 44, 18, 0x240000);
+				g.DrawString("二维码", 218, 228, 2);
+				surface.GameView.AddTouch(g, 4, 196, 224, 44, 18, 0x220000);
 			}
 			else if(menus_ != null && (type_ == TYPE_SAVE_MENU || type_ == TYPE_SYSTEM_MENU || type_ == TYPE_BUILD_MENU || type_ == TYPE_BBS_MENU
 			        || type_ == TYPE_INFO_MENU || type_ == TYPE_SUB_MENU || type_ == TYPE_IMPROVE_MENU || type_ == TYPE_EVENT_MENU
