@@ -17,6 +17,8 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("PARK_SAVE_DIR", dir);
 			Dialog.Answers.Clear();
 			dalviren.panel.MainPanel.Clear();
+			// One process plays every test: the system save is read again from the new folder.
+			main.AppData.GetInstance().LoadSystem();
 			IApplication.Start(new main.Main());
 			Frames(5);
 		}
