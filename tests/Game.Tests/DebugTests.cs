@@ -1,0 +1,116 @@
+using System;
+using Xunit;
+using bririlin.common.cfg;
+using bririlin.unity.form;
+using bririlin.unity.ui;
+using form;
+using main;
+using surface;
+
+namespace Game.Tests
+{
+	public class DebugTests
+	{
+		static void Keys(int mask, int times)
+		{
+			for (int i = 0; i < times; i++) {
+				GameDriver.Key(mask);
+			}
+		}
+
+		/// <summary>A new park, then the debug key with the setting on.</summary>
+		static void OpenDebugMenu()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			Config.DEBUG = true;
+			GameDriver.Key(Def.KEY_0);
+		}
+
+		static void Restore()
+		{
+			Config.DEBUG = Environment.GetEnvironmentVariable("PARK_DEBUG") == "1";
+			var bins = AppData.GetInstance().sysSave_.bins;
+			foreach (int i in new[] { 4, 6, 7, 8, 11, 12, 13, 14 }) {
+				bins[i] = new byte[0];
+			}
+			GameForm.nowPlayRound_ = 1;
+		}
+
+		[Fact]
+		public void DebugMenuRowsActAndPagesTurn()
+		{
+			try {
+				OpenDebugMenu();
+				Assert.IsType<DebugForm>(FormManager.GetInstance().GetCurrentForm());
+				long money = AppData.GetInstance().secureMoney_.Get();
+				GameDriver.Key(Def.KEY_DOWN);
+				Keys(Def.KEY_RIGHT, 2);
+				Assert.Equal(money + 20000, AppData.GetInstance().secureMoney_.Get());
+				Assert.Contains((money + 20000).ToString(), GameDriver.Screen());
+				// medals: three steps of -10 from 10 stop at 0
+				GameDriver.Key(Def.KEY_DOWN);
+				Keys(Def.KEY_LEFT, 3);
+				Assert.Equal(0, GameForm.GetWanpakuMedal());
+				// the row taps move the cursor: page row, right twice to page 2, last row gives every item
+				GameDriver.TapArea(GameView.TOUCH_SELECT | 0);
+				Keys(Def.KEY_RIGHT, 2);
+				Assert.Contains("ｱｲﾃﾑ全部所持+1", GameDriver.Screen());
+				int item = GameForm.haveItemAll_[data.Item.ITEM_ALL - 1];
+				GameDriver.TapArea(GameView.TOUCH_SELECT | 6);
+				GameDriver.Key(Def.KEY_ENTER);
+				Assert.Equal(item + 1, GameForm.haveItemAll_[data.Item.ITEM_ALL - 1]);
+				GameDriver.TapArea(GameView.KEYID_SOFT2);
+				GameDriver.Frames(1);
+				Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
+			} finally {
+				Restore();
+			}
+		}
+
+		[Fact]
+		public void DebugKeyDoesNothingWithTheSettingOff()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			Config.DEBUG = false;
+			GameDriver.Key(Def.KEY_0);
+			Restore();
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
+		}
+
+		[Fact]
+		public void InheritDataCarriesIntoTheNextNewGame()
+		{
+			try {
+				OpenDebugMenu();
+				// page 1, row 7: every resident's base level 50
+				GameDriver.Key(Def.KEY_RIGHT);
+				Keys(Def.KEY_DOWN, 7);
+				GameDriver.Key(Def.KEY_ENTER);
+				// page 2, row 1: the inherit data
+				Keys(Def.KEY_UP, 7);
+				GameDriver.Key(Def.KEY_RIGHT);
+				GameDriver.Key(Def.KEY_DOWN);
+				GameDriver.Key(Def.KEY_ENTER);
+				long money = AppData.GetInstance().secureMoney_.Get();
+				int medals = GameForm.GetWanpakuMedal();
+				Assert.Equal(2, GameForm.nowPlayRound_);
+				GameForm.nowPlayRound_ = 1;
+				// a second run on the same save folder reads the system save as a fresh start does
+				dalviren.panel.MainPanel.Clear();
+				IApplication.Start(new main.Main());
+				AppData.GetInstance().LoadSystem();
+				GameDriver.Frames(5);
+				GameDriver.NewGame("ひまわり公園");
+				Assert.Equal(2, GameForm.nowPlayRound_);
+				Assert.True(GameForm.IsRoundPlay());
+				Assert.Equal(50 / 4 + 1, GameForm.allHumansBaseData_.ElementAt(0).lv_);
+				Assert.Equal((long)(money * 0.15) + 50000, AppData.GetInstance().secureMoney_.Get());
+				Assert.Equal(medals / 10 + 10, GameForm.GetWanpakuMedal());
+			} finally {
+				Restore();
+			}
+		}
+	}
+}
