@@ -127,7 +127,7 @@ namespace form {
 
     // マスターデータ作成
     public static void CreateAllCharaData() {
-      
+      GameForm.allHumansBaseData_.RemoveAllElements();
       for (int i = 0; i < 97; i++) {
         // 人間情報作る
         Human h = new Human();
@@ -420,9 +420,9 @@ namespace form {
               apdat_.LoadGame(selectSave_, (selectSaveType_ == 0), data);
               apdat_.frmGame_ = new GameForm();
               formMan_.ChangeCurrentForm(apdat_.frmGame_, false);
-              // The record that loaded is written back to record 3 for slot 0 and to record 2 for
-              // slot 1 (1 + 1), so the recovered data persists.
-              RecordStore.WriteRecord(0, (selectSave_ != 0 ? 1 : 3) + selectSave_, data);
+              // The record that loaded is written back to the slot's own record (1 + slot for save
+              // data, 3 + slot for suspend data), so the recovered data persists.
+              RecordStore.WriteRecord(0, (selectSaveType_ != 0 ? 1 : 3) + selectSave_, data);
               finished = true;
               break;
             }
