@@ -72,7 +72,7 @@ namespace data
 
 		// Column order: id, name, job, male, type, speed, body, head, money, worker, physique,
 		// age, like animal, like chip, bicycle, back time, need chip lv, reward A/B/C (kind,
-		// value each), four stats, explanation.
+		// value each), four stats, explanation, first comer.
 		public void Load(string src) {
 			int i = 0;
 			string[] datas = StringUtil.Split(src, "\t");
@@ -104,6 +104,7 @@ namespace data
 			sta_3 = JInteger.ParseInt(datas[i++]);
 			sta_4 = JInteger.ParseInt(datas[i++]);
 			explain_ = datas[i++];
+			firstFlag_ = JInteger.ParseInt(datas[i++]) != 0;
 		}
 
 		// Every caller passes false; the row holds one body and one head image.

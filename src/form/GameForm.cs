@@ -605,7 +605,7 @@ namespace form
 		public static bool[] discoverBlockList_ = new bool[Block.KIND_ALL];
 		public static bool[] discoverChipList_ = new bool[Chip.KIND_CHIP_ALL];
 		public static bool[] lockChipList_ = new bool[Chip.KIND_CHIP_ALL];
-		public static bool[] nowHumanExist_ = new bool[1];
+		public static bool[] nowHumanExist_ = new bool[97];
 		public static bool[] discoverJobList_ = new bool[1];
 		public static bool[] summonOKAnimalList_ = new bool[1];
 		public static bool[] discoverVehicleList_ = new bool[1];
