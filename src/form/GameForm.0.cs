@@ -523,7 +523,17 @@ namespace form
 			UpdateHutiMap();
 		}
 
+		// 条件が揃った (ExEventFlag_) 固定イベントを一度だけ終える。まだ実行していなければここで実行する
 		public void DoEventAll() {
+			for (int i = 0; i < eventData_.Size(); i++) {
+				FixEvent e = eventData_.ElementAt(i);
+				if (e.id_ >= 10000 && ExEventFlag_[e.id_ - 10000] && !IsEndEvent(e.id_)) {
+					SetEndEvent(e.id_, true);
+					if (e.exeCount_ == 0) {
+						e.ExeEvent();
+					}
+				}
+			}
 		}
 
 		public void DoEventElaTimeAll() {

@@ -1,0 +1,112 @@
+using Xunit;
+using main;
+using form;
+using data;
+using bririlin.unity.ui;
+
+namespace Game.Tests
+{
+	public class ParkLifeTests
+	{
+		// A new game leaves the map without ground: two flat layers and their defaults stand in.
+		private static AppData NewPark()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) for (int z = 4; z < 6; z++) {
+				Block b = new Block(1); b.SetArrayPos(x, y, z, true); GameForm.allBlock_[x][y][z] = b;
+				Block d = new Block(1); d.SetArrayPos(x, y, z, true); GameForm.defAllBlock_[x][y][z] = d;
+			}
+			GameForm.CulcDepthTopKindMap();
+			GameForm.MakeDijkstraMap();
+			GameForm.MakeVariousMapAll();
+			Play(12);
+			return AppData.GetInstance();
+		}
+
+		// Runs frames; a window on top (talk, start of a challenge) is closed with SELECT as the player does.
+		private static string Play(int frames)
+		{
+			string seen = "";
+			for (int f = 0; f < frames; f++) {
+				if (FormManager.GetInstance().GetCurrentForm() is GameForm) {
+					GameDriver.Frames(1);
+				} else {
+					seen += GameDriver.Screen() + "\n";
+					GameDriver.Key(Def.KEY_ENTER);
+				}
+			}
+			return seen;
+		}
+
+		private static void SetClock(AppData ap, int month, int quarter, int sec)
+		{
+			ap.save_.ints[1] = month; ap.save_.ints[2] = quarter; ap.save_.ints[3] = sec;
+		}
+
+		[Fact]
+		public void TimeRunsIntoANewYearAndTheSpeedSettingDoublesThePace()
+		{
+			AppData ap = NewPark();
+			SetClock(ap, 11, 3, 80000);		// 23:20 on the last month
+			Play(400);
+			Assert.Equal(1, ap.save_.ints[0]);
+			Assert.Equal(0, ap.save_.ints[1]);
+			Assert.True(ap.GetHour() >= 0 && ap.GetHour() < 7);
+			SetClock(ap, 0, 1, 60000);		// 10:00, 12 a step
+			GameForm.saveDataEx_[GameForm.SAVE_DATA_EX_GAMESPEED] = 1;
+			int s0 = ap.save_.ints[3];
+			GameDriver.Frames(50);
+			int slow = ap.save_.ints[3] - s0;
+			GameForm.saveDataEx_[GameForm.SAVE_DATA_EX_GAMESPEED] = 0;
+			s0 = ap.save_.ints[3];
+			GameDriver.Frames(50);
+			Assert.Equal(600, slow);
+			Assert.Equal(2 * slow, ap.save_.ints[3] - s0);
+		}
+
+		[Fact]
+		public void VisitorsOfTheFirstComersArriveAtAParkWithFacilities()
+		{
+			AppData ap = NewPark();
+			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
+			GameForm.SetChipToMap(0, 3, 4, 50, true);
+			GameForm.SetChipToMap(1, 3, 8, 48, true);
+			SetClock(ap, 0, 1, 60000);
+			Play(3000);
+			Assert.True(GameForm.allHumans_.Size() > 0);
+		}
+
+		[Fact]
+		public void MaintenanceIsPaidAtSevenForEachFacility()
+		{
+			AppData ap = NewPark();
+			GameForm.SetChipToMap(0, 3, 4, 50, true);
+			GameForm.SetChipToMap(1, 3, 8, 48, true);
+			int cost = 0;
+			for (int i = 0; i < GameForm.allChips_.Size(); i++) cost += GameForm.allChips_.ElementAt(i).GetMaintCost();
+			SetClock(ap, 1, 1, 0);			// 6:00
+			int money = ap.GetMoney();
+			Play(1200);
+			Assert.True(ap.GetHour() >= 7);
+			Assert.True(cost > 0);
+			Assert.Equal(money - cost, ap.GetMoney());
+		}
+
+		[Fact]
+		public void AFlaggedFixedEventShowsItsTalkOnceAndEnds()
+		{
+			AppData ap = NewPark();
+			GameForm.SetExEventFlagTrue(10034);	// as the first catch of a fish does
+			string seen = Play(40);
+			Assert.Contains("はじめて魚が釣れました", seen);
+			Assert.True(GameForm.IsEndEvent(10034));
+			Assert.DoesNotContain("はじめて魚が釣れました", Play(40));
+			GameForm.SetExEventFlagTrue(10029);	// run where it happens, then only ended here
+			AppData.GetTargetEvent(10029).ExeEvent();
+			Assert.Contains("メダル", Play(60));
+			Assert.True(GameForm.IsEndEvent(10029));
+			Assert.Equal(1, AppData.GetTargetEvent(10029).exeCount_);
+		}
+	}
+}
