@@ -687,6 +687,7 @@ namespace form
 			if(canvas_.CheckKeyPulse(1048576)) {
 				if(questKind_ == 0 && nowBBSData_.achieve_) {
 					FinishBBSData(nowBBSData_);
+					GameForm.bbsData_.RemoveElement(nowBBSData_);
 				}
 				else if(questKind_ == 2) {
 					int id = nowBBSData_.needAmount_;
