@@ -1,0 +1,124 @@
+using Xunit;
+using bririlin.unity.ui;
+using form;
+
+namespace Game.Tests
+{
+	public class ResidentsTests : System.IDisposable
+	{
+		// AppData lives for the process and reads the system save once: reread it from the fresh
+		// folder before and after each test, so no other test sees this one's save slots.
+		private static void NewPark()
+		{
+			GameDriver.Boot();
+			main.AppData.GetInstance().LoadSystem();
+			GameDriver.NewGame("ひまわり公園");
+		}
+
+		public void Dispose()
+		{
+			GameDriver.Boot();
+			main.AppData.GetInstance().LoadSystem();
+		}
+
+		// Presses select until the park itself is on top again (talks and pop-ups closed).
+		private static void CloseForms()
+		{
+			for (int i = 0; i < 40 && !(FormManager.GetInstance().GetTopForm() is GameForm); i++) {
+				GameDriver.Key(Def.KEY_ENTER);
+			}
+		}
+
+		// 開発 (main button 1) then its row: 0 掲示板, 2 投資.
+		private static void OpenDevelop(int row)
+		{
+			GameDriver.TapArea(0x1A0001);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0000 | row);
+			GameDriver.Frames(2);
+		}
+
+		[Fact]
+		public void RequestIsFinishedWithItsRewardAndLeavesTheBoard()
+		{
+			NewPark();
+			var ap = main.AppData.GetInstance();
+			// the park's statics may hold another game's state: start from none held
+			GameForm.bbsData_.RemoveAllElements();
+			GameForm.haveItemAll_[1] = 0;
+			GameForm.haveItemAll_[2] = 0;
+			GameForm.AddNewBbsData(0, 1, true);
+			GameForm.AddNewBbsData(0, 2, true);
+			GameForm.AddHaveItem(2, 1);
+			GameDriver.Frames(3);
+			OpenDevelop(0);
+			Assert.Contains("アイテム1の依頼", GameDriver.Screen());
+			Assert.Contains("アイテム2の依頼", GameDriver.Screen());
+			long money = ap.secureMoney_.Get();
+			// item 1 is not held: the request stays and pays nothing
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(money, ap.secureMoney_.Get());
+			Assert.Equal(2, GameForm.bbsData_.Size());
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(money + 1000, ap.secureMoney_.Get());
+			Assert.Equal(0, GameForm.haveItemAll_[2]);
+			Assert.Equal(1, GameForm.bbsData_.Size());
+			Assert.DoesNotContain("アイテム2の依頼", GameDriver.Screen());
+		}
+
+		[Fact]
+		public void InvestmentStartsAtItsCostAndProgressesByTheHour()
+		{
+			NewPark();
+			var ap = main.AppData.GetInstance();
+			GameForm.SetInvestAvailable_(0);
+			CloseForms();
+			OpenDevelop(2);
+			Assert.Contains("住人を呼ぶ投資", GameDriver.Screen());
+			long money = ap.secureMoney_.Get();
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(money - 10000, ap.secureMoney_.Get());
+			Assert.Equal(3, GameForm.investAvailable_[0]);
+			Assert.Contains("0%", GameDriver.Screen());
+			for (int i = 0; i < 3; i++) {
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
+			for (int i = 0; i < 60 && GameForm.investAvailable_[0] < 5; i++) {
+				GameDriver.Frames(100);
+				CloseForms();
+			}
+			Assert.True(GameForm.investAvailable_[0] >= 5);
+		}
+
+		[Fact]
+		public void ItemCompositionUsesItsMaterials()
+		{
+			NewPark();
+			GameForm.SetMenuEnableFlag(7, true);
+			System.Array.Clear(GameForm.haveCompItemAll_);
+			System.Array.Clear(GameForm.haveItemAll_);
+			GameForm.AddHaveItem(0, 1);
+			GameForm.AddHaveItem(1, 1);
+			// 行動 -> 合成 -> the first candidate
+			GameDriver.TapArea(0x1A0002);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0003);
+			GameDriver.Frames(2);
+			Assert.Contains("小さな爆弾", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(1, GameForm.haveCompItemAll_[0]);
+			Assert.Equal(0, GameForm.haveItemAll_[0] + GameForm.haveItemAll_[1]);
+			GameDriver.Frames(30);
+			Assert.Contains("新しい道具が使え", GameDriver.Screen());
+			// the materials are used up: pressing again makes nothing more
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(1, GameForm.haveCompItemAll_[0]);
+		}
+	}
+}
