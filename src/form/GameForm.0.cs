@@ -382,6 +382,30 @@ namespace form
 		public void UpdateNowChallenge() {
 			if (nowChallenge_ != null && nowChallenge_.kind_ != 0) {
 				nowChallenge_.time_++;
+				if (nowChallenge_.time_ >= nowChallenge_.timeMax_) {
+					Push(SubForm.MakeChallengeResultForm(nowChallenge_));
+					if (SubForm.challengeResultSuccess_) {
+						apdat_.AddChallengeClearCount();
+					}
+					nowChallenge_.kind_ = 0;
+				}
+			}
+		}
+
+		// チャレンジ開始: 卵・苗木は置く場所を選ぶ
+		public static void StartChallenge(Challenge c) {
+			c.Copy(nowChallenge_);
+			nowChallenge_.time_ = 0;
+			nowChallenge_.opt1_ = 0;
+			nowChallenge_.opt2_ = 0;
+			nowChallenge_.randSeedVal_ = AppData.Random(int.MaxValue, true);
+			challengeNew_[c.tagId_] = false;
+			nowSetChallengeNaegi_ = c.kind_ == 2;
+			nowSetChallengeEgg_ = c.kind_ == 3;
+			for (int y = 0; y < 60; y++) {
+				for (int x = 0; x < 60; x++) {
+					challengeSetOKMap_[y][x] = true;
+				}
 			}
 		}
 

@@ -97,6 +97,9 @@ namespace form
 			if(type_ == TYPE_CHIP_UNLOCK || type_ == TYPE_AREA_UNLOCK) {
 				return UpdateUnlock();
 			}
+			if(type_ == 51) {
+				return UpdateChallengeSelect();
+			}
 			if(type_ == 63) {
 				return UpdateConcourSelect();
 			}
@@ -161,6 +164,12 @@ namespace form
 				DrawNewWindow(222, 180, g, 14, 32, 211, 150, BoardTitle());
 				g.SetOrigin(0, boxOffY_ALL_ + 20);
 				DrawVariosQuest(g, BoardList(), BoardKind() == 3 ? 4 : BoardKind());
+			}
+			else if(type_ == 51) {
+				DrawNewWindow(222, 180, g, 14, 32, 211, 150, MENU_STR[MENU_CHALLENGE]);
+				for(int i = 0; i < AppData.challengeData_.Length; i++) {
+					g.DrawString((i == select_ ? "▶" : "") + AppData.challengeData_[i].GetName(), 120, 70 + i * 18, 2);
+				}
 			}
 			else if(type_ == 25) {
 				DrawContestWindow(g);
@@ -724,6 +733,26 @@ namespace form
 				else {
 					result_ = -1;
 				}
+				Pop();
+				return true;
+			}
+			return UpdateBack();
+		}
+
+		// ---------------------------------------------------------------- チャレンジ選択
+
+		private bool UpdateChallengeSelect()
+		{
+			int size = AppData.challengeData_.Length;
+			if(canvas_.CheckKeyRepeat(131072)) {
+				select_ = (select_ + size - 1) % size;
+			}
+			if(canvas_.CheckKeyRepeat(524288)) {
+				select_ = (select_ + 1) % size;
+			}
+			if(canvas_.CheckKeyPulse(1048576)) {
+				GameForm.StartChallenge(AppData.challengeData_[select_]);
+				result_ = select_;
 				Pop();
 				return true;
 			}
