@@ -556,9 +556,10 @@ namespace form
 		public void CheckAddVehicleResearch() {
 		}
 
-		// 月初め: 選ばれたコンクールがあれば始める
+		// 選ばれたコンクールがあれば始める (出場したので dontConcour_ を下ろす)
 		public void CheckAndGotoConcour() {
-			if (!dontConcour_ && apdat_.save_.ints[12] >= 0) {
+			if (apdat_.save_.ints[12] >= 0) {
+				dontConcour_ = false;
 				Push(SubForm.MakeConcourForm());
 			}
 		}

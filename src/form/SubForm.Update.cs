@@ -171,6 +171,13 @@ namespace form
 					g.DrawString((i == select_ ? "▶" : "") + AppData.challengeData_[i].GetName(), 120, 70 + i * 18, 2);
 				}
 			}
+			else if(type_ == 63) {
+				DrawNewWindow(222, 180, g, 14, 32, 211, 150, MENU_STR[MENU_CONCOUR]);
+				for(int i = 0; i < tConcSelectVec_.Size(); i++) {
+					int[] e = tConcSelectVec_.ElementAt(i);
+					g.DrawString((i == select_ ? "▶" : "") + AppData.GetTargetAward(e[0]).name_ + " Lv" + e[1], 120, 70 + i * 18, 2);
+				}
+			}
 			else if(type_ == 25) {
 				DrawContestWindow(g);
 			}
@@ -179,6 +186,7 @@ namespace form
 			}
 			else if(type_ == TYPE_CONCOUR) {
 				DrawConcourSamplingWindow(g);
+				DrawConcourStringOnly(g);
 			}
 			else if(type_ == TYPE_RANKING_INVITATION) {
 				DrawParkRankingInvitationWindow(g);
@@ -794,7 +802,16 @@ namespace form
 			frame_ += frameSkipSubForm_;
 			if(type_ == TYPE_CONCOUR) {
 				UpdateConcFukidashi();
-				return UpdateClose();
+				// 審査員の点と観客の票の合計で優勝を決める (DrawConcourStringOnly が読む)
+				sum_rival_1 = rival_1_com_a + rival_1_com_b + rival_1_com_c + audienceGet1_;
+				sum_rival_2 = rival_2_com_a + rival_2_com_b + rival_2_com_c + audienceGet2_;
+				sum_my_shop = comPoint_A + comPoint_B + comPoint_C + audienceGetMy_;
+				if(frame_ > 974 && canvas_.CheckKeyPulse(1048576)) {
+					apdat_.save_.ints[12] = -1;
+					result_ = winnerIs_;
+					Pop();
+				}
+				return true;
 			}
 			int end = type_ == 25 ? CONTEST_END_FRAME : SHOOT_LIMIT_RIGHT;
 			if(frame_ >= end && canvas_.CheckKeyPulse(1048576)) {

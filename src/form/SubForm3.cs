@@ -492,7 +492,7 @@ namespace form {
 			
 			// The entered contest id and level are read from save slots 12 and 13.
 			nowEntryId = AppData.GetInstance().save_.ints[12];
-			nowEntryLv = AppData.GetInstance().save_.ints[13];
+			nowEntryLv = GameForm.nowConcourLv_ = AppData.GetInstance().save_.ints[13];
 			nowConcour_ = AppData.GetTargetAward(nowEntryId);
 			Log.Print("挑戦コンクールID : " + nowEntryId);
 			
