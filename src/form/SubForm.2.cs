@@ -273,13 +273,12 @@ namespace form
 			int allAnimalLvSum = GameForm.GetAllAnimalLvSum();
 			int num = 0;
 			// Each locked chip counts level + 1, so a level-0 chip still adds 1. For example,
-			// chips at levels 0 and 2 add 1 + 3 = 4. allChips_ needs at least lockChipList_.Length
-			// entries.
+			// chips at levels 0 and 2 add 1 + 3 = 4.
 			for (int i = 0; i < GameForm.lockChipList_.Length; i++)
 			{
 				if (GameForm.GetLockChip(i))
 				{
-					data.Chip chip = GameForm.allChips_.ElementAt(i) as data.Chip;
+					data.Chip chip = main.AppData.GetTargetChip(i);
 					num += chip.GetLv() + 1;
 				}
 			}
