@@ -6,14 +6,29 @@ using main;
 
 namespace Game.Tests
 {
-	public class ContestTests
+	public class ContestTests : System.IDisposable
 	{
+		// The save slots the title shows live in AppData, which outlives GameDriver.Boot: each
+		// test starts and leaves with none, so the title's slot 1 is empty for every new park.
+		public ContestTests() { Dispose(); }
+
+		public void Dispose()
+		{
+			typeof(AppData).GetField("instance_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		}
+
 		// 行動 on the main menu, then its first row (チャレンジ): the challenge list.
 		private static void OpenChallengeList()
 		{
 			GameDriver.TapArea(0x1A0002);
 			GameDriver.Key(Def.KEY_ENTER);
 			GameDriver.Key(Def.KEY_ENTER);
+		}
+
+		private static void NewPark()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
 		}
 
 		private static SubForm Top()
@@ -24,8 +39,7 @@ namespace Game.Tests
 		[Fact]
 		public void ChallengeStartsFromTheMenuAndEndsWithItsResult()
 		{
-			GameDriver.Boot();
-			GameDriver.NewGame("ひまわり公園");
+			NewPark();
 			OpenChallengeList();
 			Assert.Contains("▶釣りチャレンジ", GameDriver.Screen());
 			Assert.Contains("卵チャレンジ", GameDriver.Screen());
@@ -53,12 +67,84 @@ namespace Game.Tests
 				GameDriver.Frames(1);
 			}
 			GameDriver.Frames(60);
-			File(GameDriver.Screen());
 			Assert.Equal(52, Top().type_);
 			Assert.Equal(0, GameForm.nowChallenge_.kind_);
 			Assert.Matches("成功|失敗", GameDriver.Screen());
 		}
 
-		private static void File(string s) { System.IO.File.WriteAllText("/tmp/i13/probe.txt", s); }
+		// Sets the clock a little before the hour h (a day is 4 quarters of 6 hours) and runs
+		// frames, answering talks, until the form of type until is on top.
+		private static void RunUntil(int month, int h, int until)
+		{
+			AppData.GetInstance().save_.ints[1] = month;
+			AppData.GetInstance().save_.ints[2] = h / 6 - (h % 6 == 0 ? 1 : 0);
+			AppData.GetInstance().save_.ints[3] = h % 6 == 0 ? 86000 : h % 6 * 14400 - 400;
+			for (int i = 0; i < 300 && Top()?.type_ != until; i++) {
+				if (Top()?.type_ == 0) {
+					GameDriver.Key(Def.KEY_ENTER);
+				}
+				GameDriver.Frames(1);
+			}
+			Assert.Equal(until, Top()?.type_);
+		}
+
+		// Runs the form on top through its show and closes it with select.
+		private static string PlayOut(int frames)
+		{
+			GameDriver.Frames(frames);
+			string shown = GameDriver.Screen();
+			GameDriver.Key(Def.KEY_ENTER);
+			return shown;
+		}
+
+		[Fact]
+		public void ContestIsEnteredFromItsMenuAndHeldAtItsHour()
+		{
+			NewPark();
+			GameDriver.TapArea(0x1A0002);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(11, Top().type_);
+			GameForm.SetMenuEnableFlag(1, true);
+			GameForm.SetConcourOK(0);
+			GameForm.SetConcourOK(2);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(63, Top().type_);
+			Assert.Contains("公園コンクール Lv1", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(2, AppData.GetInstance().save_.ints[12]);
+			GameDriver.Key(Def.KEY_LEFT);
+			GameDriver.Key(Def.KEY_LEFT);
+			RunUntil(0, 14, SubForm.TYPE_CONCOUR);
+			Assert.Equal(1, GameForm.nowConcourLv_);
+			Assert.False(GameForm.dontConcour_);
+			string shown = PlayOut(1000);
+			Assert.Matches("総合\\d+点 .+です！", shown);
+			int[] sums = { SubForm.sum_rival_1, SubForm.sum_rival_2, SubForm.sum_my_shop };
+			Assert.Equal(sums.Max(), sums[SubForm.winnerIs_ - 1]);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
+			Assert.Equal(-1, AppData.GetInstance().save_.ints[12]);
+		}
+
+		[Fact]
+		public void YearEndRankingScoresTheParkAndShowsItsRank()
+		{
+			NewPark();
+			RunUntil(11, 12, 25);
+			Assert.Contains("ランキングポイント計算", PlayOut(200));
+			Assert.Equal(55, Top().type_);
+			string shown = "";
+			for (int i = 0; i < 300; i++) {
+				GameDriver.Frames(1);
+				shown += GameDriver.Screen();
+			}
+			GameDriver.Key(Def.KEY_ENTER);
+			int rank = GameForm.allAwardResult_[0];
+			Assert.InRange(rank, 1, 999);
+			Assert.Contains("第" + rank + "名", shown);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
+		}
 	}
 }
