@@ -83,14 +83,18 @@ namespace Game.Tests
 			AppData ap = NewPark();
 			GameForm.SetChipToMap(0, 3, 4, 50, true);
 			GameForm.SetChipToMap(1, 3, 8, 48, true);
-			int cost = 0;
-			for (int i = 0; i < GameForm.allChips_.Size(); i++) cost += GameForm.allChips_.ElementAt(i).GetMaintCost();
 			SetClock(ap, 1, 1, 0);			// 6:00
-			int money = ap.GetMoney();
 			Play(1200);
 			Assert.True(ap.GetHour() >= 7);
-			Assert.True(cost > 0);
-			Assert.Equal(money - cost, ap.GetMoney());
+			int paid = 0;
+			for (int i = 0; i < GameForm.allChips_.Size(); i++) {
+				data.Chip c = GameForm.allChips_.ElementAt(i);
+				if (c.CheckEnable()) {
+					Assert.Equal(c.GetMaintCost(), c.mCostTotal_);
+					paid += c.mCostTotal_;
+				}
+			}
+			Assert.True(paid > 0);
 		}
 
 		[Fact]

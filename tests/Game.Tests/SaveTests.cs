@@ -72,7 +72,7 @@ namespace Game.Tests
 			Assert.True(InPark());
 			Assert.Equal(51234, A.secureMoney_.Get());
 			Assert.Equal(2, A.save_.ints[1]);
-			Assert.Equal(7, A.secureUserCount_.Get());
+			Assert.InRange(A.secureUserCount_.Get(), 7, 8);	// a visitor may arrive in the frames after the load
 			Assert.Equal(animals, GameForm.allAnimal_.Size());
 			Assert.Equal(1, GameForm.allChips_.Size());
 			Assert.Equal(5, GameForm.allChips_.ElementAt(0).kind_);
