@@ -598,6 +598,7 @@ namespace form
 						allBlock_[i][j][z] = null;
 						allBlock_[i][j][z] = new data.Block();
 						allBlock_[i][j][z].SetKind(0);
+						allBlock_[i][j][z].SetArrayPos(i, j, z, true);
 					}
 				}
 			}

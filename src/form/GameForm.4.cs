@@ -990,6 +990,8 @@ namespace form
             InitHaveRoad();
             InitGatherMap();
             InitOpenMap();
+            MakeRandMap();
+            CulcDepthTopKindMap();
             InitArea();
             InitRoadMap();
             InitAreaPop();

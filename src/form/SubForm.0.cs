@@ -240,20 +240,43 @@ namespace form
 			voteUpEffAll_.AddElement(new float[] { x, y, kind, num, frame });
 		}
 
+		// 建築リスト: 上にタブ (0x150000|タブ)、下に 60x63 のマスを上下2段で左から (GetTouchListSelect と同じ並び)。
+		// 2回タップで選ぶ準備 (readyValue_) ができたマスは登録しないので、次のタップはカメラに届いて離した所で選ばれる。
 		public static void DrawMakeInfo(Graphics g, int selMenu, int select, int scrollValue, bool touchInvalidTimeEnable, bool showDig, bool enforce) {
-			int row = 0;
-			for (int i = 0; i < nowInfoChipList_.Length; i++) {
-				if (!nowInfoChipList_[i] || (enforce && GameForm.haveChipAll_[i] <= 0)) {
+			if (GameForm.sortBuildListFlag_) {
+				SortInfoList();
+				GameForm.SortBuildList();
+			}
+			int top = GameForm.height_ - GameForm.BUILD_BOTTOM_LIST_HEIGHT + GameForm.GetBottomRaise() - GameForm.SAVE_DATA_EX_16;
+			int[] tabs = { 0, 1, 2, 3, 5, 6 };
+			for (int t = 0; t < tabs.Length; t++) {
+				g.SetColor(22, 22, tabs[t] == GameForm.tabChipSelect_ ? 255 : 22);
+				g.DrawString(tabs[t] == 5 ? "壊す" : tabs[t] == 6 ? "ｴﾘｱ/道" : "施設" + tabs[t], t * 40 + 2, top - 16);
+				GameView.AddTouch(g, 11, t * 40, top - 18, 40, 18, 0x150000 | tabs[t]);
+			}
+			Vector<int> vals = new Vector<int>();
+			if (GameForm.tabChipSelect_ == 6) {
+				for (int l = 0; l < GameForm.GetAvailRoadAmount(); l++) vals.AddElement(l + 10000);
+				for (int m = 0; m < Area.AREA_ALL; m++) if (GameForm.GetDiscoverArea(m)) vals.AddElement(m);
+			} else {
+				for (int j = 0; j < GameForm.chipOrder.Length; j++) {
+					int i = GameForm.chipOrder[j];
+					if (nowInfoChipList_[i] && GameForm.GetDiscoverChip(i) && !(enforce && GameForm.haveChipAll_[i] <= 0)) vals.AddElement(i);
+				}
+			}
+			for (int c = 0; c < vals.Size(); c++) {
+				int v = vals.ElementAt(c);
+				int x = 60 * (c / 2) - GameForm.makeInfoScroll_;
+				int y = 63 * (c % 2) + top;
+				if (x < -60 || x > GameForm.ZUKAN_AMOUNT) {
 					continue;
 				}
-				int y = 20 + (row - scrollValue) * 20;
-				row++;
-				if (y < 0 || y > 200) {
-					continue;
+				string name = v >= 10000 ? "道" + (v - 10000) : GameForm.tabChipSelect_ == 6 ? AppData.GetTargetArea(v).name_ : AppData.chipData_[v].name_;
+				g.SetColor(22, 22, v == select ? 255 : 22);
+				g.DrawString(name, x + 2, y + 2);
+				if (v != GameForm.readyValue_) {
+					GameView.AddTouch(g, 10, x, y, 60, 63, 0x140000 | v);
 				}
-				g.SetColor(22, 22, i == select ? 255 : 22);
-				g.DrawString(AppData.chipData_[i].name_, 40, y);
-				GameView.AddTouch(g, 10, 20, y - 2, 200, 18, 0x140000 | i);
 			}
 		}
 	}

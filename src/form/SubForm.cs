@@ -1233,6 +1233,6 @@ namespace form
 		public static int CHIP_TAB_2_Y = 0;
 		public static int CHIP_TAB_3_Y = 0;
 		
-		public static bool[] nowInfoChipList_ = new bool[1];
+		public static bool[] nowInfoChipList_ = new bool[Chip.KIND_CHIP_ALL];
 	}
 }

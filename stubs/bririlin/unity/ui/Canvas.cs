@@ -167,7 +167,8 @@ namespace bririlin.unity.ui
 			if (c == null || form == null) {
 				return;
 			}
-			if (!form.OnTouchEvent(Event(c, TouchEvent.DOWN, x, y, 0, 0)) || !form.OnTouchEvent(Event(c, TouchEvent.UP, x, y, 0, 0))) {
+			bool down = form.OnTouchEvent(Event(c, TouchEvent.DOWN, x, y, 0, 0));
+			if (!form.OnTouchEvent(Event(c, TouchEvent.UP, x, y, 0, 0)) || !down) {
 				return;
 			}
 			if ((c.value & KEYID_MASK) == KEYID_BASE) {
