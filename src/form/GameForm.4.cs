@@ -991,6 +991,7 @@ namespace form
             InitGatherMap();
             InitOpenMap();
             MakeRandMap();
+            InitCanSetChip();
             CulcDepthTopKindMap();
             InitArea();
             InitRoadMap();
