@@ -127,7 +127,7 @@ namespace form {
 
     // マスターデータ作成
     public static void CreateAllCharaData() {
-      
+      GameForm.allHumansBaseData_.RemoveAllElements();
       for (int i = 0; i < 97; i++) {
         // 人間情報作る
         Human h = new Human();

@@ -1,0 +1,110 @@
+using System.Linq;
+using Xunit;
+using bririlin.unity.ui;
+using form;
+
+namespace Game.Tests
+{
+	public class BuildTests : System.IDisposable
+	{
+		// Build mode saves (suspend save) and its statics outlive the next Boot in memory: cleared as if build mode were left.
+		public void Dispose()
+		{
+			for (int i = 6; i < 10; i++) main.AppData.GetInstance().sysSave_.ints[i] = -1;
+			GameForm.menuMode_ = 0;
+			GameForm.tabChipSelect_ = 0;
+		}
+
+		// The new game's terrain is random: the open corner is made flat (two blocks high) so areas fit.
+		private static void EnterBuildOnFlatGround()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			for (int x = 0; x < 25; x++) for (int y = 34; y < 60; y++) for (int z = 0; z < 6; z++) {
+				GameForm.allBlock_[x][y][z] = null;
+				if (z < 4) continue;
+				var b = new data.Block();
+				b.SetKind(0);
+				b.SetArrayPos(x, y, z, true);
+				GameForm.allBlock_[x][y][z] = b;
+			}
+			GameForm.CulcDepthTopKindMap();
+			GameForm.menuMode_ = 0;
+			GameDriver.Frames(2);
+			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x1A0000); i++) {
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Frames(20);
+			}
+			GameDriver.TapArea(0x1A0000);
+			GameDriver.Frames(60);
+		}
+
+		private static bool ListShown()
+		{
+			return FormManager.GetInstance().GetTopForm() is GameForm && Canvas.GetInstance().GetTouchAreas().Any(t => (t.value & 0xFFFF0000) == 0x140000);
+		}
+
+		// Closes talks until the build list is back.
+		private static void Close()
+		{
+			for (int i = 0; i < 20 && !ListShown(); i++) {
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Frames(20);
+			}
+		}
+
+		// Tab, then the list cell tapped twice (armed) and once more (picked on release).
+		private static void Pick(int tab, int v)
+		{
+			Close();
+			GameDriver.TapArea(0x150000 | tab);
+			GameDriver.Frames(3);
+			Close();
+			var a = Canvas.GetInstance().GetTouchAreas().Last(t => t.value == (0x140000 | v));
+			GameDriver.TapArea(a.value);
+			GameDriver.TapArea(a.value);
+			GameDriver.Frames(1);
+			GameDriver.Tap(a.x + a.w / 2, a.y + a.h / 2);
+			GameDriver.Frames(3);
+		}
+
+		[Fact]
+		public void HabitatAreaIsPlacedFromTheListAndAFacilityOutsideAnAreaIsRefused()
+		{
+			EnterBuildOnFlatGround();
+			Close();
+			Assert.Contains("施設0", GameDriver.Screen());
+			Pick(6, 2);
+			Assert.Equal(2, GameForm.nowSetArea_);
+			int x = GameForm.placeBlock_.arrayX_, y = GameForm.placeBlock_.arrayY_;
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Assert.Equal(2, GameForm.GetAreaKind(x, y));
+			Assert.Contains("生息地を置きました", GameDriver.Screen());
+			int money = main.AppData.GetInstance().GetMoney();
+			Pick(0, 0);
+			Assert.Equal(0, GameForm.select_);
+			Assert.Contains("入場料", GameDriver.Screen());
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Assert.Contains("エリア内に設置できます", GameDriver.Screen());
+			Assert.Equal(0, GameForm.allChips_.Size());
+			Assert.Equal(money, main.AppData.GetInstance().GetMoney());
+		}
+
+		[Fact]
+		public void LockedFacilityOpensItsUnlockForm()
+		{
+			EnterBuildOnFlatGround();
+			Pick(1, 5);
+			var top = FormManager.GetInstance().GetTopForm() as SubForm;
+			Assert.NotNull(top);
+			Assert.Equal(SubForm.TYPE_CHIP_UNLOCK, top.type_);
+			Assert.Equal(-1, GameForm.select_);
+			bool met = GameForm.CheckAchieveLockChip(main.AppData.GetTargetChip(5));
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+			Assert.Equal(!met, GameForm.GetLockChip(5));
+		}
+	}
+}
