@@ -990,6 +990,9 @@ namespace form
             InitHaveRoad();
             InitGatherMap();
             InitOpenMap();
+            MakeRandMap();
+            InitCanSetChip();
+            CulcDepthTopKindMap();
             InitArea();
             InitRoadMap();
             InitAreaPop();
