@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
 using bririlin.unity.form;
 using bririlin.unity.ui;
 
@@ -17,10 +20,50 @@ namespace Game.Tests
 			Environment.SetEnvironmentVariable("PARK_SAVE_DIR", dir);
 			Dialog.Answers.Clear();
 			dalviren.panel.MainPanel.Clear();
-			// One process plays every test: the system save is read again from the new folder.
-			main.AppData.GetInstance().LoadSystem();
+			ResetGame();
 			IApplication.Start(new main.Main());
 			Frames(5);
+		}
+
+		/// <summary>
+		/// One process plays every test, and the game keeps its state in statics: they are set back
+		/// as a new process finds them (zeroed, then each class's static initialiser run again), so
+		/// that AppData loads anew from the test's own save folder.
+		/// </summary>
+		private static void ResetGame()
+		{
+			Type[] types = typeof(main.Main).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToArray();
+			foreach (Type t in types) {
+				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+			}
+			foreach (Type t in types) {
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!f.IsLiteral && !f.IsInitOnly) {
+						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+					}
+				}
+			}
+			// An initialiser that reads another class's statics runs again once that class has its own.
+			var left = types.Where(t => t.TypeInitializer != null).ToList();
+			for (int pass = 0; pass < 5 && left.Count > 0; pass++) {
+				left = left.Where(t => !RunInitializer(t)).ToList();
+			}
+			// An initialiser may have asked for AppData before the others were back: it starts anew.
+			typeof(main.AppData).GetField("instance_", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		}
+
+		private static bool RunInitializer(Type t)
+		{
+			DynamicMethod m = new DynamicMethod("reinit", null, Type.EmptyTypes, t.Module, true);
+			ILGenerator il = m.GetILGenerator();
+			il.Emit(OpCodes.Call, t.TypeInitializer);
+			il.Emit(OpCodes.Ret);
+			try {
+				m.Invoke(null, null);
+				return true;
+			} catch (TargetInvocationException) {
+				return false;
+			}
 		}
 
 		public static void Frames(int n)
