@@ -45,7 +45,7 @@ namespace form
 		public int TYPE_DEVELOP_MENU = 88;
 		public int TYPE_ACT_MENU = 89;
 		public int TYPE_SORT = 90;
-		public static int TYPE_CUSTOMER_DATA_2 = 91;
+		public static int TYPE_CUSTOMER_DATA_2 = 59;
 		public int TYPE_JOBCHANGE_LIST = 92;
 
 		public int CONTEST_END_FRAME = 120;
