@@ -174,12 +174,56 @@ namespace form
 			else if(type_ == TYPE_RANKING_INVITATION) {
 				DrawParkRankingInvitationWindow(g);
 			}
+			else if(type_ == TYPE_STATUS || type_ == TYPE_SPOT_INFO || type_ == TYPE_CUSTOMER_DATA_2) {
+				DrawInfoList(g);
+			}
 			else if(type_ == 23) {
 				DrawMakeWindow(g);
 				DrawMakeUseObject(g);
 				DrawMakeEffect(g);
 				DrawMakeExp(g);
 				DrawMakeLvupWindow(g);
+			}
+		}
+
+		// 情報の一覧: お客・スポット・全体情報 (全体情報は 3 タブ、タブのタッチは OnTouchCamera が selMenu_ に)
+		private void DrawInfoList(Graphics g)
+		{
+			int tab = type_ == TYPE_STATUS ? selMenu_ : type_ == TYPE_CUSTOMER_DATA_2 ? 1 : 3;
+			Vector<string> rows = new Vector<string>();
+			if(tab == 0) {
+				rows.AddElement(apdat_.GetParkName());
+				rows.AddElement(LT("所持金") + " " + AppData.CommaSeparate(apdat_.GetMoney()));
+				rows.AddElement("自然 " + GameForm.GetAllBlockNatureSum());
+				rows.AddElement("快適 " + GameForm.GetAllBlockComfortSum());
+				rows.AddElement("娯楽 " + GameForm.GetAllBlockFunSum());
+				rows.AddElement("運動 " + GameForm.GetAllBlockSportSum());
+			}
+			for(int i = 0; tab == 1 && i < GameForm.allHumans_.Size(); i++) {
+				rows.AddElement(GameForm.allHumans_.ElementAt(i).GetName());
+			}
+			for(int i = 0; tab == 2 && i < GameForm.allChips_.Size(); i++) {
+				rows.AddElement(GameForm.allChips_.ElementAt(i).GetName());
+			}
+			for(int i = 0; tab == 3 && i < nowSpotList_.Size(); i++) {
+				rows.AddElement(GameForm.GetSpotName(nowSpotList_.ElementAt(i)));
+			}
+			string title = MENU_STR[type_ == TYPE_STATUS ? MENU_WORLD_INFO : tab == 1 ? MENU_CUSTOMER_LIST : MENU_SPOT];
+			DrawNewWindow(222, 180, g, 14, 32, 211, 150, title + " " + rows.Size());
+			g.SetOrigin(0, boxOffY_ALL_ + 20);
+			int top = 64;
+			if(type_ == TYPE_STATUS) {
+				nowTabOrgY_ = g.GetOriginY() + 52;
+				string[] tabs = { MENU_STR[MENU_WORLD_INFO], MENU_STR[MENU_CUSTOMER_LIST], MENU_STR[MENU_BUILD_LIST] };
+				for(int i = 0; i < 3; i++) {
+					DrawCommand(g, tabs[i], 50 + i * 70, 60, 2, i == selMenu_, 4, false);
+				}
+				surface.GameView.AddTouch(g, 17, 0, 52, 240, 38, 0, TouchOption.Drag(1, 1));
+				top = 92;
+			}
+			g.SetColor(AppData.COLOR_TEXT_BLACK);
+			for(int i = scrollValue_; i < rows.Size() && i < scrollValue_ + (type_ == TYPE_STATUS ? 5 : 7); i++) {
+				g.DrawString(rows.ElementAt(i), 30, top + (i - scrollValue_) * 18);
 			}
 		}
 
