@@ -83,6 +83,7 @@ namespace bririlin.unity.form
 		public void Execute()
 		{
 			if (forms_.Count == 0) {
+				IApplication.GetCurrentApp().Terminate();
 				return;
 			}
 			PreUpdate();
