@@ -1,0 +1,128 @@
+using System;
+using Xunit;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using form;
+
+namespace Game.Tests
+{
+	public class MenuTests
+	{
+		// In the park: opens the main menu's button main (0..4), then its sub-menu row.
+		private static void OpenRow(int main, int row)
+		{
+			GameDriver.TapArea(0x1A0000 | main);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0000 | row);
+			GameDriver.Frames(2);
+		}
+
+		[Fact]
+		public void InfoMenuListsVisitorsSpotsAndTheStatusTabs()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			string[] names = { "山田", "佐藤" };
+			foreach (string n in names) {
+				game.Human h = new game.Human();
+				h.name_ = n;
+				GameForm.allHumans_.AddElement(h);
+			}
+			try {
+				OpenRow(3, 0);
+				string s = GameDriver.Screen();
+				Assert.Contains("お客一覧 2", s);
+				Assert.Contains("山田", s);
+				Assert.Contains("佐藤", s);
+				GameDriver.Key(Def.KEY_SOFT2);
+				GameDriver.TapArea(0x1B0004);
+				GameDriver.Frames(2);
+				Assert.Contains("スポット 2", GameDriver.Screen());
+				GameDriver.Key(Def.KEY_SOFT2);
+				GameDriver.TapArea(0x1B0003);
+				GameDriver.Frames(2);
+				Assert.Contains("所持金 50,000", GameDriver.Screen());
+				// a tap below the tab row changes no tab; the second tab lists the visitors
+				GameDriver.Tap(120, 200);
+				Assert.Contains("所持金 50,000", GameDriver.Screen());
+				GameDriver.Tap(120, 100);
+				GameDriver.Frames(1);
+				Assert.Contains("佐藤", GameDriver.Screen());
+				Assert.DoesNotContain("所持金", GameDriver.Screen());
+			}
+			finally {
+				GameForm.allHumans_.RemoveAllElements();
+			}
+		}
+
+		[Fact]
+		public void SystemMenuSavesSetsVolumesTurnsManualPagesAndQuits()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			OpenRow(4, 0);
+			Assert.Contains("ゲームセーブ中", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_ENTER);
+			OpenRow(4, 1);
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_DOWN);
+			int bgm = main.AppData.GetInstance().sysSave_.ints[3];
+			GameDriver.Key(Def.KEY_LEFT);
+			Assert.Equal(bgm - 1, main.AppData.GetInstance().sysSave_.ints[3]);
+			Assert.Equal((bgm - 1) * 51, SoundPlayer.GetInstance().GetVolume(0));
+			GameDriver.Key(Def.KEY_DOWN);
+			for (int i = 0; i < 8; i++) {
+				GameDriver.Key(Def.KEY_RIGHT);
+			}
+			Assert.Equal(5, main.AppData.GetInstance().sysSave_.ints[4]);
+			Assert.Equal(255, SoundPlayer.GetInstance().GetVolume(1));
+			GameDriver.Key(Def.KEY_SOFT2);
+			OpenRow(4, 2);
+			Assert.Contains("遊び方 1/", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_LEFT);
+			Assert.Contains("遊び方 1/", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_RIGHT);
+			Assert.Contains("遊び方 2/", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_SOFT2);
+			OpenRow(4, 3);
+			Assert.Contains("ゲームを終了します", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_RIGHT);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Same(main.AppData.GetInstance().frmGame_, FormManager.GetInstance().GetCurrentForm());
+			OpenRow(4, 3);
+			Canvas.PressKey(Def.KEY_ENTER);
+			Assert.Throws<InvalidOperationException>(() => GameDriver.Frames(3));
+		}
+
+		[Fact]
+		public void DragPansTheCameraAndPinchZooms()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			double x = GameForm.camX_, y = GameForm.camY_;
+			Canvas.Drag(150, 150, 120, 130);
+			GameDriver.Frames(2);
+			Assert.Equal(x + 30, GameForm.camX_, 0);
+			Assert.Equal(y + 20, GameForm.camY_, 0);
+			var e = new bririlin.unity.surface.TouchEvent { type = 12, pinch = 40, component = new bririlin.unity.surface.TouchComponent { id = 17 } };
+			int scale = GameForm.scale_;
+			main.AppData.GetInstance().frmGame_.OnTouchEvent(e);
+			Assert.NotEqual(scale, GameForm.scale_);
+		}
+
+		[Fact]
+		public void MenuBarButtonHidesAndShowsTheMainButtons()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			GameDriver.TapArea(0x1D0001);
+			GameDriver.Frames(1);
+			Assert.False(GameForm.menuOnOff_);
+			Assert.DoesNotContain(Canvas.GetInstance().GetTouchAreas(), t => t.value == 0x1A0003);
+			GameDriver.TapArea(0x1D0000);
+			GameDriver.Frames(1);
+			Assert.True(GameForm.menuOnOff_);
+			Assert.Contains(Canvas.GetInstance().GetTouchAreas(), t => t.value == 0x1A0003);
+		}
+	}
+}
