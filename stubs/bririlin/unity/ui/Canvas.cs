@@ -195,7 +195,7 @@ namespace bririlin.unity.ui
 			return System.Math.Max(0, System.Math.Min(v, System.Math.Max(0, count - shown)));
 		}
 
-		/// <summary>Down at the start, one move with the whole delta, drag end at the finish, to the top form's OnTouchEvent; a scroll area then takes the end position.</summary>
+		/// <summary>Down at the start, one move with the whole delta, release at the finish, to the top form's OnTouchEvent; a scroll area then takes the end position.</summary>
 		private void DeliverDrag(int x1, int y1, int x2, int y2)
 		{
 			TouchComponent c = FindArea(x1, y1);
@@ -205,7 +205,7 @@ namespace bririlin.unity.ui
 			}
 			bool down = form.OnTouchEvent(Event(c, TouchEvent.DOWN, x1, y1, 0, 0));
 			bool move = form.OnTouchEvent(Event(c, TouchEvent.DRAG, x2, y2, x2 - x1, y2 - y1));
-			bool end = form.OnTouchEvent(Event(c, TouchEvent.DRAG_END, x2, y2, 0, 0));
+			bool end = form.OnTouchEvent(Event(c, TouchEvent.UP, x2, y2, 0, 0));
 			if (down && move && end && c.option != null && c.option.values_ != null && c.option.values_.Length >= 2) {
 				form.SetTouchValue(c.value, ScrollValue(c, x2, y2));
 			}
