@@ -382,6 +382,30 @@ namespace form
 		public void UpdateNowChallenge() {
 			if (nowChallenge_ != null && nowChallenge_.kind_ != 0) {
 				nowChallenge_.time_++;
+				if (nowChallenge_.time_ >= nowChallenge_.timeMax_) {
+					Push(SubForm.MakeChallengeResultForm(nowChallenge_));
+					if (SubForm.challengeResultSuccess_) {
+						apdat_.AddChallengeClearCount();
+					}
+					nowChallenge_.kind_ = 0;
+				}
+			}
+		}
+
+		// チャレンジ開始: 卵・苗木は置く場所を選ぶ
+		public static void StartChallenge(Challenge c) {
+			c.Copy(nowChallenge_);
+			nowChallenge_.time_ = 0;
+			nowChallenge_.opt1_ = 0;
+			nowChallenge_.opt2_ = 0;
+			nowChallenge_.randSeedVal_ = AppData.Random(int.MaxValue, true);
+			challengeNew_[c.tagId_] = false;
+			nowSetChallengeNaegi_ = c.kind_ == 2;
+			nowSetChallengeEgg_ = c.kind_ == 3;
+			for (int y = 0; y < 60; y++) {
+				for (int x = 0; x < 60; x++) {
+					challengeSetOKMap_[y][x] = true;
+				}
 			}
 		}
 
@@ -523,7 +547,17 @@ namespace form
 			UpdateHutiMap();
 		}
 
+		// 条件が揃った (ExEventFlag_) 固定イベントを一度だけ終える。まだ実行していなければここで実行する
 		public void DoEventAll() {
+			for (int i = 0; i < eventData_.Size(); i++) {
+				FixEvent e = eventData_.ElementAt(i);
+				if (e.id_ >= 10000 && ExEventFlag_[e.id_ - 10000] && !IsEndEvent(e.id_)) {
+					SetEndEvent(e.id_, true);
+					if (e.exeCount_ == 0) {
+						e.ExeEvent();
+					}
+				}
+			}
 		}
 
 		public void DoEventElaTimeAll() {
@@ -532,9 +566,10 @@ namespace form
 		public void CheckAddVehicleResearch() {
 		}
 
-		// 月初め: 選ばれたコンクールがあれば始める
+		// 選ばれたコンクールがあれば始める (出場したので dontConcour_ を下ろす)
 		public void CheckAndGotoConcour() {
-			if (!dontConcour_ && apdat_.save_.ints[12] >= 0) {
+			if (apdat_.save_.ints[12] >= 0) {
+				dontConcour_ = false;
 				Push(SubForm.MakeConcourForm());
 			}
 		}
