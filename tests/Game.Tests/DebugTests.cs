@@ -30,11 +30,6 @@ namespace Game.Tests
 		static void Restore()
 		{
 			Config.DEBUG = Environment.GetEnvironmentVariable("PARK_DEBUG") == "1";
-			var bins = AppData.GetInstance().sysSave_.bins;
-			foreach (int i in new[] { 4, 6, 7, 8, 11, 12, 13, 14 }) {
-				bins[i] = new byte[0];
-			}
-			GameForm.nowPlayRound_ = 1;
 		}
 
 		[Fact]
@@ -96,12 +91,8 @@ namespace Game.Tests
 				long money = AppData.GetInstance().secureMoney_.Get();
 				int medals = GameForm.GetWanpakuMedal();
 				Assert.Equal(2, GameForm.nowPlayRound_);
-				GameForm.nowPlayRound_ = 1;
 				// a second run on the same save folder reads the system save as a fresh start does
-				dalviren.panel.MainPanel.Clear();
-				IApplication.Start(new main.Main());
-				AppData.GetInstance().LoadSystem();
-				GameDriver.Frames(5);
+				GameDriver.Restart();
 				GameDriver.NewGame("ひまわり公園");
 				Assert.Equal(2, GameForm.nowPlayRound_);
 				Assert.True(GameForm.IsRoundPlay());

@@ -18,6 +18,12 @@ namespace Game.Tests
 			string dir = Path.Combine(Path.GetTempPath(), "park-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			Environment.SetEnvironmentVariable("PARK_SAVE_DIR", dir);
+			Restart();
+		}
+
+		/// <summary>Quits and starts the game again on the same save folder, as a new run of the Player.</summary>
+		public static void Restart()
+		{
 			Dialog.Answers.Clear();
 			dalviren.panel.MainPanel.Clear();
 			ResetGame();

@@ -9,33 +9,13 @@ using main;
 
 namespace Game.Tests
 {
-	public class SaveTests : IDisposable
+	public class SaveTests
 	{
 		static AppData A { get { return AppData.GetInstance(); } }
 
-		// AppData outlives a boot: read the system save of the fresh folder, as a new process does.
-		static void Boot()
-		{
-			GameDriver.Boot();
-			A.LoadSystem();
-		}
+		static void Boot() { GameDriver.Boot(); }
 
-		// Quit and start the Player again on the same save folder.
-		static void Restart()
-		{
-			A.LoadSystem();
-			IApplication.Start(new main.Main());
-			GameDriver.Frames(5);
-		}
-
-		// Leave no filled slot in memory for the tests that follow.
-		public void Dispose()
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "park-tests-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("PARK_SAVE_DIR", dir);
-			A.LoadSystem();
-		}
+		static void Restart() { GameDriver.Restart(); }
 
 		static bool InPark()
 		{
