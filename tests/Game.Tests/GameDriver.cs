@@ -42,20 +42,21 @@ namespace Game.Tests
 			foreach (Type t in types) {
 				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 			}
-			foreach (Type t in types) {
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (!f.IsLiteral && !f.IsInitOnly) {
-						f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-					}
-				}
+			var fields = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly).ToList();
+			foreach (FieldInfo f in fields) {
+				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			}
 			// An initialiser that reads another class's statics runs again once that class has its own.
 			var left = types.Where(t => t.TypeInitializer != null).ToList();
 			for (int pass = 0; pass < 5 && left.Count > 0; pass++) {
 				left = left.Where(t => !RunInitializer(t)).ToList();
 			}
-			// An initialiser may have asked for AppData before the others were back: it starts anew.
-			typeof(main.AppData).GetField("instance_", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+			// An initialiser may have asked for AppData before the others were back: it starts anew,
+			// and no class keeps that early one.
+			foreach (FieldInfo f in fields.Where(f => f.FieldType == typeof(main.AppData))) {
+				f.SetValue(null, null);
+			}
 		}
 
 		private static bool RunInitializer(Type t)
