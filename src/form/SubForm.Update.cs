@@ -41,8 +41,8 @@ namespace form
 			if(type_ == 24) {
 				return UpdateNews();
 			}
-			if(type_ == TYPE_DIALOG || type_ == TYPE_DIALOG_START || type_ == TYPE_DIALOG_CONFIRM || type_ == TYPE_DIALOG_AUTOSAVE
-			   || type_ == TYPE_DIALOG_LOADERROR || type_ == TYPE_DIALOG_NODATA || type_ == TYPE_DIALOG_LOCK || type_ == TYPE_INVEST_DIALOG) {
+			if(selectButtons_ != null && (type_ == TYPE_DIALOG || type_ == TYPE_DIALOG_START || type_ == TYPE_DIALOG_CONFIRM || type_ == TYPE_DIALOG_AUTOSAVE
+			   || type_ == TYPE_DIALOG_LOADERROR || type_ == TYPE_DIALOG_NODATA || type_ == TYPE_DIALOG_LOCK || type_ == TYPE_INVEST_DIALOG)) {
 				return UpdateDialog();
 			}
 			if(type_ == TYPE_MAIN_MENU) {
@@ -135,9 +135,17 @@ namespace form
 				surface.GameView.AddTouch(g, 1, 120 - ARROR_WIDTH - 6 - frame_ % 20 / 5, 49, apdat_.resCom_.seb[TYPE_RANKING], 3, surface.GameView.KEYID_LEFT);
 				surface.GameView.AddTouch(g, 1, 120 + ARROR_WIDTH + 3 + frame_ % 20 / 5, 49, apdat_.resCom_.seb[TYPE_RANKING], 2, surface.GameView.KEYID_RIGHT);
 			}
-			else if(type_ == TYPE_DIALOG || type_ == TYPE_DIALOG_START || type_ == TYPE_DIALOG_CONFIRM || type_ == TYPE_DIALOG_AUTOSAVE
-			        || type_ == TYPE_DIALOG_LOADERROR || type_ == TYPE_DIALOG_NODATA || type_ == TYPE_DIALOG_LOCK || type_ == TYPE_INVEST_DIALOG) {
+			else if(selectButtons_ != null && (type_ == TYPE_DIALOG || type_ == TYPE_DIALOG_START || type_ == TYPE_DIALOG_CONFIRM || type_ == TYPE_DIALOG_AUTOSAVE
+			        || type_ == TYPE_DIALOG_LOADERROR || type_ == TYPE_DIALOG_NODATA || type_ == TYPE_DIALOG_LOCK || type_ == TYPE_INVEST_DIALOG)) {
 				DrawDialogWindow(g);
+			}
+			// 施設の詳細 (GameForm.ShowChipDetail: ボタンのない MAP_DEPTH_ALL か 54)、ランドマークならその情報
+			else if(type_ == GameForm.MAP_DEPTH_ALL || type_ == 54) {
+				DrawNewWindow(222, 180, g, 14, 32, 211, 150, nowDetailChip_.GetName());
+				LandMark lm = AppData.GetTargetLandMarkFromChip(nowDetailChip_);
+				if(lm != null) {
+					DrawLandmarkInfo(g, lm);
+				}
 			}
 			else if(type_ == TYPE_MAIN_MENU) {
 				DrawMenu2(g, 0, 0);
