@@ -120,5 +120,43 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_ENTER);
 			Assert.Equal(1, GameForm.haveCompItemAll_[0]);
 		}
+
+		[Fact]
+		public void FacilityDetailShowsItsLandmarkAndClosesWithoutEndingTheGame()
+		{
+			NewPark();
+			CloseForms();
+			var gf = (GameForm)FormManager.GetInstance().GetTopForm();
+			// facility 0 is the landmark 記念塔's chip (not a base chip: the MAP_DEPTH_ALL window)
+			gf.ShowChipDetail(main.AppData.GetTargetChip(0));
+			GameDriver.Frames(3);
+			Assert.Contains("記念塔", GameDriver.Screen());
+			Assert.Contains("買取金", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+		}
+
+		[Fact]
+		public void ResidentsFirstLevelPaysItsMoneyRewardOnce()
+		{
+			NewPark();
+			CloseForms();
+			var h = GameForm.allHumansBaseData_.ElementAt(0);
+			int income = GameForm.GetMonthIncome();
+			h.exp_ = h.GetNeedNextLvExp();
+			h.CheckLevelUp();
+			GameDriver.Frames(20);
+			Assert.Contains("お金をどうぞ", GameDriver.Screen());
+			int paid = GameForm.GetMonthIncome() - income;
+			Assert.InRange(paid, 5000, 8000);
+			Assert.Equal(0, paid % 1000);
+			CloseForms();
+			// level 2 is below the next tier (7): nothing more is paid
+			h.exp_ = h.GetNeedNextLvExp();
+			h.CheckLevelUp();
+			GameDriver.Frames(20);
+			Assert.Equal(2, h.lv_);
+			Assert.Equal(paid, GameForm.GetMonthIncome() - income);
+		}
 	}
 }
