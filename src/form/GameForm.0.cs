@@ -188,11 +188,9 @@ namespace form
 			}
 		}
 
-		// half: 半分だけ開拓 (まだ開かない), redraw: 描き直す
+		// half: 半分だけ開拓 (マスは開くがブロックは残る), redraw: 描き直す
 		public void SetOpenMap(int x, int y, bool half, bool redraw) {
-			if (!half) {
-				SetOpenMap(x, y);
-			}
+			SetOpenMap(x, y);
 			if (redraw) {
 				UpdateHutiMap();
 			}
@@ -215,12 +213,12 @@ namespace form
 			}
 		}
 
-		// 開拓できるのは開いたマスの隣
+		// 掘れるのは開いたマスとその隣
 		public bool IsKaitakuOK(int x, int y) {
-			if (!CheckInnerMap(x, y) || GetOpenMap(x, y)) {
+			if (!CheckInnerMap(x, y)) {
 				return false;
 			}
-			return GetOpenMap(x - 1, y) || GetOpenMap(x + 1, y) || GetOpenMap(x, y - 1) || GetOpenMap(x, y + 1);
+			return GetOpenMap(x, y) || GetOpenMap(x - 1, y) || GetOpenMap(x + 1, y) || GetOpenMap(x, y - 1) || GetOpenMap(x, y + 1);
 		}
 
 		public bool IsSetChallengeOK(int x, int y) {
