@@ -1,0 +1,135 @@
+using System.Linq;
+using Xunit;
+using bririlin.unity.ui;
+using form;
+
+namespace Game.Tests
+{
+	public class DigTests
+	{
+		private static bool InPark()
+		{
+			return FormManager.GetInstance().GetTopForm() is GameForm && Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x1A0000);
+		}
+
+		private static void Close()
+		{
+			for (int i = 0; i < 20 && !InPark(); i++) {
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Frames(20);
+			}
+		}
+
+		private static void EnterPark()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			Close();
+		}
+
+		// The open corner (x 0-24, y 34-59) and the unopened column x 25 are made flat, two blocks high.
+		private static void Flatten()
+		{
+			for (int x = 0; x < 26; x++) for (int y = 34; y < 60; y++) for (int z = 0; z < 6; z++) {
+				GameForm.allBlock_[x][y][z] = null;
+				if (z < 4) continue;
+				var b = new data.Block();
+				b.SetKind(0);
+				b.SetArrayPos(x, y, z, true);
+				GameForm.allBlock_[x][y][z] = b;
+			}
+			GameForm.CulcDepthTopKindMap();
+		}
+
+		// The camera is put over block (bx, by) and the screen is tapped where GetBlock finds its top.
+		private static void TapBlock(int bx, int by)
+		{
+			int i = GameForm.depthMap_[bx][by], ofs = (6 - i) * 5;
+			int x = 28 * (bx + by + 1) - GameForm.SAVE_DATA_EX_GAMESPEED;
+			int y = 14 * (by - bx) + 5 * i + 6 + ofs - ofs / 2;
+			GameForm.camX_ = x - 120 * 100 / GameForm.scale_;
+			GameForm.camY_ = y - (150 - GameForm.VIEW_Y) * 100 / GameForm.scale_;
+			GameDriver.Tap(120, 150);
+			GameDriver.Frames(2);
+		}
+
+		private static int Dug()
+		{
+			int n = 0;
+			for (int x = 0; x < 26; x++) for (int y = 34; y < 60; y++) if (GameForm.allBlock_[x][y][4] == null || GameForm.allBlock_[x][y][4].CheckCrash()) n++;
+			return n;
+		}
+
+		// Block (or chip) tapped, then the dig button.
+		private static void Dig(int bx, int by)
+		{
+			Close();
+			TapBlock(bx, by);
+			Close();
+			GameDriver.TapArea(0x130001);
+			GameDriver.Frames(3);
+		}
+
+		// Nothing in play turns on menu flag 6 (only the debug menu's AllFlagOpen): it is set here.
+		private static void EnterParkToDig()
+		{
+			EnterPark();
+			Flatten();
+			GameForm.SetMenuEnableFlag(6, true);
+		}
+
+		[Fact]
+		public void DiggingOpensTheMapThenDigsBlocksAndChipsForDigPoints()
+		{
+			EnterParkToDig();
+			Dig(25, 40);
+			Assert.IsType<SubForm>(FormManager.GetInstance().GetTopForm());
+			Assert.False(GameForm.GetOpenMap(25, 40));
+			Assert.Equal(30, GameForm.digPoint_);
+			Dig(25, 40);
+			Assert.True(GameForm.GetOpenMap(25, 40));
+			Assert.False(GameForm.allBlock_[25][40][4].CheckCrash());
+			Assert.Equal(29, GameForm.digPoint_);
+			Dig(10, 40);
+			Assert.Null(GameForm.allBlock_[10][40][4]);
+			Assert.Equal(28, GameForm.digPoint_);
+			GameForm.SetChipToMap(0, 12, 50);
+			Dig(12, 50);
+			Assert.Equal(0, GameForm.allChips_.Size());
+			Assert.Equal(28 - main.AppData.chipData_[0].digCost_, GameForm.digPoint_);
+			GameForm.digPoint_ = 0;
+			Dig(11, 40);
+			Assert.NotNull(GameForm.allBlock_[11][40][4]);
+			Assert.Equal(0, GameForm.digPoint_);
+		}
+
+		[Fact]
+		public void BombsDigTheirSquareFreeForOneItemAndNothingWithout()
+		{
+			EnterParkToDig();
+			for (int x = 0; x < 26; x++) for (int y = 34; y < 60; y++) GameForm.allBlock_[x][y][4].dropComp_1_ = 100;
+			GameForm.AddNewCompItem(0);
+			GameForm.AddNewCompItem(1);
+			Close();
+			TapBlock(10, 45);
+			Close();
+			TapBlock(10, 45);
+			GameDriver.TapArea(0x1E0001);
+			Assert.Equal(1, GameForm.nowSelectDigTool_);
+			GameDriver.TapArea(0x130001);
+			GameDriver.Frames(3);
+			Assert.Equal(9, Dug());
+			Assert.Null(GameForm.allBlock_[11][46][4]);
+			Assert.Equal(0, GameForm.haveCompItemAll_[0]);
+			Assert.Equal(30, GameForm.digPoint_);
+			Assert.True(GameForm.haveItemAll_[0] > 0);
+			Dig(15, 50);
+			Assert.Equal(9, Dug());
+			GameDriver.TapArea(0x1E0001);
+			Assert.Equal(2, GameForm.nowSelectDigTool_);
+			Dig(15, 50);
+			Assert.Equal(34, Dug());
+			Assert.Equal(0, GameForm.haveCompItemAll_[1]);
+		}
+	}
+}
