@@ -15,6 +15,7 @@ namespace data
 		public const int SCR_RESEARCH = 8;		// 研究 val を追加
 		public const int SCR_CHALLENGE = 12;	// チャレンジ val を追加
 		public const int SCR_ANIMAL = 21;		// 動物 val を呼べるように
+		public const int SCR_MENU = 31;			// メニュー val を使えるように
 		public const int SCR_CHIP = 32;			// チップ val を手に入れる
 
 		public int[][] moveScript_;		// 一行 {命令, 値}
@@ -72,6 +73,9 @@ namespace data
 					break;
 				case SCR_CHIP:
 					GameForm.AddHaveChip(val);
+					break;
+				case SCR_MENU:
+					GameForm.SetMenuEnableFlag(val, true);
 					break;
 			}
 		}

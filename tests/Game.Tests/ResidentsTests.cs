@@ -158,5 +158,19 @@ namespace Game.Tests
 			Assert.Equal(2, h.lv_);
 			Assert.Equal(paid, GameForm.GetMonthIncome() - income);
 		}
+
+		[Fact]
+		public void ResidentsEventRewardOpensAMenu()
+		{
+			NewPark();
+			CloseForms();
+			Assert.False(GameForm.GetMenuEnableFlag(6));
+			var h = GameForm.allHumansBaseData_.ElementAt(6);	// its first reward is event 205: the dig menu
+			h.exp_ = h.GetNeedNextLvExp();
+			h.CheckLevelUp();
+			GameDriver.Frames(20);
+			Assert.Contains("新しいメニューが使えるように", GameDriver.Screen());
+			Assert.True(GameForm.GetMenuEnableFlag(6));
+		}
 	}
 }
