@@ -216,7 +216,15 @@ namespace form
 			return type_ != TYPE_CONCOUR && type_ != TYPE_CREATE;
 		}
 
+		// 並替えの選択肢 (0x190000|並び方: 0 種類、1 大きさ、2 レア度; GameForm.SortBuildList)
 		public static void DrawSortBuildMenu(Graphics g, int gameHeight) {
+			string[] names = { "種類順", "大きさ順", "レア度順" };
+			for (int i = 0; i < names.Length; i++) {
+				int y = gameHeight - 90 + i * 30;
+				g.SetColor(22, 22, i == GameForm.buildSortType_ ? 255 : 22);
+				g.DrawString(names[i], 4, y + 8);
+				GameView.AddTouch(g, 4, 0, y, 84, 30, 0x190000 | i);
+			}
 		}
 
 		public void DrawBigHead(Graphics g, int who) {
