@@ -513,6 +513,13 @@ namespace form
 			if (setRoadEndFlag_) {
 				CulcSetRoadCost();
 			}
+			// 道を敷くマス (今の案で道が変わる所) が TouchAction の対象
+			MakeAfterSetMap();
+			for (int i = 0; i < 60; i++) {
+				for (int j = 0; j < 60; j++) {
+					targetBlockRectTemp_[i][j] = afterSetMap_[i][j] != GetRoadMap(i, j);
+				}
+			}
 		}
 
 		public void UpdateParkUpEff() {

@@ -460,7 +460,8 @@ namespace form
 			return null;
 		}
 		int z = GetPosDepth (x, y);
-		data.Block bl = (data.Block)allBlock_[x][y][z];
+		// An empty column has depth 6 (no layer): no block.
+		data.Block bl = z < 6 ? (data.Block)allBlock_[x][y][z] : null;
 		return bl;
 	}
 

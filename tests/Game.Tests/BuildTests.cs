@@ -106,5 +106,68 @@ namespace Game.Tests
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
 			Assert.Equal(!met, GameForm.GetLockChip(5));
 		}
+
+		// Sort by rarity from the sort menu, rotate, then a facility on the flower bed's inner tile (tapped one tile up-right of the screen centre); the same tile again is refused.
+		[Fact]
+		public void FacilityIsSortedRotatedAndPlacedInsideAnArea()
+		{
+			EnterBuildOnFlatGround();
+			GameForm.SetLockArea(3, false);
+			Pick(6, 3);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Close();
+			GameDriver.TapArea(0x150000);
+			GameDriver.Frames(3);
+			Close();
+			GameDriver.Key(Def.KEY_SOFT1);
+			Assert.Contains("レア度順", GameDriver.Screen());
+			GameDriver.TapArea(0x190002);
+			GameDriver.Frames(3);
+			Assert.Equal(2, GameForm.chipOrder[0]);
+			Pick(0, 0);
+			GameDriver.Key(Def.KEY_SOFT1);
+			Assert.Equal(2, GameForm.nowSetChip_.dir_);
+			int fee = GameForm.entranceFee_;
+			GameDriver.Tap(120, 140 - 28 * GameForm.scale_ / 100);
+			GameDriver.Frames(3);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Assert.Equal(1, GameForm.allChips_.Size());
+			Assert.Equal(fee + 1, GameForm.entranceFee_);
+			Assert.Contains("施設がある所には設置できません", GameDriver.Screen());
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Assert.Equal(1, GameForm.allChips_.Size());
+		}
+
+		[Fact]
+		public void LockedAreaIsUnlockedForItsMoney()
+		{
+			EnterBuildOnFlatGround();
+			int money = main.AppData.GetInstance().GetMoney();
+			Pick(6, 3);
+			Assert.Equal(SubForm.TYPE_AREA_UNLOCK, (FormManager.GetInstance().GetTopForm() as SubForm).type_);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.False(GameForm.GetLockArea(3));
+			Assert.Equal(money - 5000, main.AppData.GetInstance().GetMoney());
+		}
+
+		// A road dragged three tiles along x from the screen centre, then confirmed by a tap: one dig point a tile.
+		[Fact]
+		public void RoadIsLaidByDragForItsDigPoints()
+		{
+			EnterBuildOnFlatGround();
+			Pick(6, 10000);
+			Assert.Contains("ここからドラッグ", GameDriver.Screen());
+			int x = GameForm.setRoadStartX_, y = GameForm.setRoadStartY_, dig = GameForm.digPoint_;
+			Canvas.Drag(120, 140, 176, 112);
+			GameDriver.Frames(3);
+			Assert.Equal(3, GameForm.needSetRoadDig);
+			GameDriver.Tap(148, 126);
+			GameDriver.Frames(3);
+			Assert.Equal(dig - 3, GameForm.digPoint_);
+			for (int i = 0; i < 3; i++) Assert.Equal(0, GameForm.GetRoadMap(x + i, y));
+		}
 	}
 }
