@@ -192,6 +192,7 @@ namespace form
 			}
 			else if(type_ == TYPE_CONCOUR) {
 				DrawConcourSamplingWindow(g);
+				DrawConcourAudience(g);
 				DrawConcourStringOnly(g);
 			}
 			else if(type_ == TYPE_RANKING_INVITATION) {

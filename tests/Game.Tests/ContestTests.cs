@@ -6,17 +6,8 @@ using main;
 
 namespace Game.Tests
 {
-	public class ContestTests : System.IDisposable
+	public class ContestTests
 	{
-		// The save slots the title shows live in AppData, which outlives GameDriver.Boot: each
-		// test starts and leaves with none, so the title's slot 1 is empty for every new park.
-		public ContestTests() { Dispose(); }
-
-		public void Dispose()
-		{
-			typeof(AppData).GetField("instance_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-		}
-
 		// 行動 on the main menu, then its first row (チャレンジ): the challenge list.
 		private static void OpenChallengeList()
 		{
@@ -70,6 +61,46 @@ namespace Game.Tests
 			Assert.Equal(52, Top().type_);
 			Assert.Equal(0, GameForm.nowChallenge_.kind_);
 			Assert.Matches("成功|失敗", GameDriver.Screen());
+		}
+
+		// Places the chosen egg or seedling by tapping a spot twice, as the player does; a second
+		// tap on another spot only moves the choice. Then runs the challenge to its result.
+		[Theory]
+		[InlineData(2)]
+		[InlineData(3)]
+		public void EggAndSeedlingArePlacedByTapAndTheChallengeEndsWithItsResult(int kind)
+		{
+			NewPark();
+			OpenChallengeList();
+			for (int i = 1; i < kind; i++) {
+				GameDriver.Key(Def.KEY_DOWN);
+			}
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_LEFT);
+			GameDriver.Key(Def.KEY_LEFT);
+			System.Func<bool> placed = () => kind == 3 ? GameForm.GetChallengeEgg() != null : GameForm.GetChallengeNaegi() != null;
+			System.Func<bool> placing = () => kind == 3 ? GameForm.nowSetChallengeEgg_ : GameForm.nowSetChallengeNaegi_;
+			GameDriver.Tap(120, 160);
+			GameDriver.Tap(200, 60);
+			Assert.False(placed());
+			Assert.True(placing());
+			GameDriver.Frames(2);
+			Assert.Contains(kind == 3 ? "ここに卵を置きますか？" : "ここに苗木を植えますか？", GameDriver.Screen());
+			GameDriver.Tap(200, 60);
+			GameDriver.Frames(2);
+			Assert.True(placed());
+			Assert.False(placing());
+			Assert.Contains("ﾁｬﾚﾝｼﾞが始まりました", GameDriver.Screen());
+			int cleared = AppData.GetInstance().GetChallengeClearCount();
+			GameForm.nowChallenge_.time_ = GameForm.nowChallenge_.timeMax_ - 1;
+			for (int i = 0; i < 100 && Top()?.type_ != 52; i++) {
+				GameDriver.Frames(1);
+			}
+			GameDriver.Frames(60);
+			Assert.Equal(52, Top().type_);
+			Assert.Equal(0, GameForm.nowChallenge_.kind_);
+			Assert.Contains(SubForm.challengeResultSuccess_ ? "成功" : "失敗", GameDriver.Screen());
+			Assert.Equal(cleared + (SubForm.challengeResultSuccess_ ? 1 : 0), AppData.GetInstance().GetChallengeClearCount());
 		}
 
 		// Sets the clock a little before the hour h (a day is 4 quarters of 6 hours) and runs
