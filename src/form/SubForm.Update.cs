@@ -200,6 +200,7 @@ namespace form
 			}
 			else if(type_ == TYPE_CONCOUR) {
 				DrawConcourSamplingWindow(g);
+				DrawConcourAudience(g);
 				DrawConcourStringOnly(g);
 			}
 			else if(type_ == TYPE_RANKING_INVITATION) {
