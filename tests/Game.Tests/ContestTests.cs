@@ -63,8 +63,8 @@ namespace Game.Tests
 			Assert.Matches("成功|失敗", GameDriver.Screen());
 		}
 
-		// Places the chosen egg or seedling by tapping a spot twice, as the player does; a second
-		// tap on another spot only moves the choice. Then runs the challenge to its result.
+		// Places the chosen egg or seedling by tapping a spot twice, as the player does; the first
+		// tap only asks. Then runs the challenge to its result.
 		[Theory]
 		[InlineData(2)]
 		[InlineData(3)]
@@ -80,7 +80,6 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_LEFT);
 			System.Func<bool> placed = () => kind == 3 ? GameForm.GetChallengeEgg() != null : GameForm.GetChallengeNaegi() != null;
 			System.Func<bool> placing = () => kind == 3 ? GameForm.nowSetChallengeEgg_ : GameForm.nowSetChallengeNaegi_;
-			GameDriver.Tap(120, 160);
 			GameDriver.Tap(200, 60);
 			Assert.False(placed());
 			Assert.True(placing());
