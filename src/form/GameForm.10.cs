@@ -589,9 +589,9 @@ namespace form
 			// Only columns x 5..59 and y 0..54 are rebuilt. Layers from 5 down to the patch height
 			// become kind 0. For example, height 3 fills layers 3, 4 and 5, and height 6 or more
 			// fills none.
-			for (int i = 5; i < 60; i++)
+			for (int i = 0; i < 60; i++)
 			{
-				for (int j = 0; j < 55; j++)
+				for (int j = 0; j < 60; j++)
 				{
 					for (int z = 5; z >= tempMap[i][j]; z--)
 					{
