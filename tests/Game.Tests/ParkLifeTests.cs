@@ -65,8 +65,10 @@ namespace Game.Tests
 			Assert.Equal(2 * slow, ap.save_.ints[3] - s0);
 		}
 
+		// The humans keep the AppData they first met, and the fees go there: what is read here
+		// is what the game counts besides, in its own statics (visitors and income of the month).
 		[Fact]
-		public void VisitorsOfTheFirstComersArriveAtAParkWithFacilities()
+		public void VisitorsWalkInPayAndUseFacilitiesAndGoHomeAtClosing()
 		{
 			AppData ap = NewPark();
 			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
@@ -74,7 +76,16 @@ namespace Game.Tests
 			GameForm.SetChipToMap(1, 3, 8, 48, true);
 			SetClock(ap, 0, 1, 60000);
 			Play(3000);
-			Assert.True(GameForm.allHumans_.Size() > 0);
+			Assert.True(GameForm.GetMonthVisitor() >= 3);
+			Assert.True(GameForm.GetMonthIncome() >= 3 * GameForm.GetEntranceFee());
+			int benefit = 0;
+			for (int i = 0; i < GameForm.allChips_.Size(); i++) benefit += GameForm.allChips_.ElementAt(i).GetBenefit();
+			Assert.True(benefit > 0);
+			Assert.True(GameForm.GetMonthIncome() > GameForm.GetMonthVisitor() * GameForm.GetEntranceFee());
+			SetClock(ap, 0, 3, 43200);		// 21:00, closing
+			for (int f = 0; f < 3000 && ap.GetHour() >= 21; f += 10) Play(10);
+			Assert.True(ap.GetHour() < 7, "hour " + ap.GetHour());
+			Assert.Equal(0, GameForm.allHumans_.Size());
 		}
 
 		[Fact]
