@@ -108,6 +108,21 @@ namespace Game.Tests
 			Assert.True(paid > 0);
 		}
 
+		// The rating type a new game starts with (0); nothing in the game sets it again after 9:00.
+		[Fact]
+		public void TheRatingCountsTheParksPointsFromMidnightAndEndsAtNine()
+		{
+			AppData ap = NewPark();
+			GameForm.nowSouhyouType_ = 0;
+			SetClock(ap, 0, 3, 84000);		// 23:50
+			for (int f = 0; f < 3000 && ap.GetHour() != 3; f += 10) Play(10);
+			Assert.Contains("快適", GameDriver.Screen());
+			Assert.True(GameForm.drawSouhyouFrame_ > 0);
+			for (int f = 0; f < 6000 && ap.GetHour() < 10; f += 10) Play(10);
+			Assert.Equal(-1, GameForm.nowSouhyouType_);
+			Assert.DoesNotContain("快適", GameDriver.Screen());
+		}
+
 		[Fact]
 		public void AFlaggedFixedEventShowsItsTalkOnceAndEnds()
 		{
