@@ -586,7 +586,7 @@ namespace form
 				}
 				x += size;
 			}
-			// Only columns x 5..59 and y 0..54 are rebuilt. Layers from 5 down to the patch height
+			// Every column is built, the entrance rows included. Layers from 5 down to the patch height
 			// become kind 0. For example, height 3 fills layers 3, 4 and 5, and height 6 or more
 			// fills none.
 			for (int i = 0; i < 60; i++)
