@@ -27,6 +27,8 @@ namespace Game.Tests
 			Dialog.Answers.Clear();
 			dalviren.panel.MainPanel.Clear();
 			ResetGame();
+			// The same map and visitors every run: the game's dice start from one seed.
+			main.AppData.random_.SetSeed(1);
 			IApplication.Start(new main.Main());
 			Frames(5);
 		}
