@@ -46,7 +46,7 @@ namespace form
 		public int TYPE_ACT_MENU = 89;
 		public int TYPE_SORT = 90;
 		public static int TYPE_CUSTOMER_DATA_2 = 59;
-		public int TYPE_JOBCHANGE_LIST = 92;
+		public int TYPE_JOBCHANGE_LIST = 58;
 
 		public int CONTEST_END_FRAME = 120;
 		public int NEWS_LINES = 5;

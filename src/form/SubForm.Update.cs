@@ -528,7 +528,7 @@ namespace form
 				return Push(s);
 			}
 			if(label == MENU_STR[MENU_IMPROVE] || label == SUB_MENU_IMPROVE) {
-				return Push(new SubForm(TYPE_IMPROVE));
+				return Push(MakeMakeForm());
 			}
 			if(label == MENU_STR[MENU_CONCOUR] || label == SUB_MENU_CONCOUR) {
 				return Push(MakeConcourSelectForm());

@@ -172,5 +172,24 @@ namespace Game.Tests
 			Assert.Contains("新しいメニューが使えるように", GameDriver.Screen());
 			Assert.True(GameForm.GetMenuEnableFlag(6));
 		}
-	}
+			[Fact]
+		public void ImproveRowOpensTheMakeWindowOverTheHeldFacilities()
+		{
+			NewPark();
+			CloseForms();
+			GameForm.SetMenuEnableFlag(4, true);
+			System.Array.Clear(GameForm.haveChipAll_);
+			GameForm.haveChipAll_[12] = 1;
+			// 行動 -> 改良 opens the make (強化) window over the facilities held
+			GameDriver.TapArea(0x1A0002);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0002);
+			GameDriver.Frames(3);
+			Assert.Contains("強化する物を", GameDriver.Screen());
+			Assert.Contains(main.AppData.chipData_[12].name_, GameDriver.Screen());
+			GameDriver.Key(Def.KEY_SOFT2);
+			GameDriver.Frames(2);
+			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
+		}
+}
 }
