@@ -172,7 +172,8 @@ namespace Game.Tests
 			Assert.Contains("新しいメニューが使えるように", GameDriver.Screen());
 			Assert.True(GameForm.GetMenuEnableFlag(6));
 		}
-			[Fact]
+
+		[Fact]
 		public void ImproveRowOpensTheMakeWindowOverTheHeldFacilities()
 		{
 			NewPark();
@@ -191,5 +192,5 @@ namespace Game.Tests
 			GameDriver.Frames(2);
 			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
 		}
-}
+	}
 }
