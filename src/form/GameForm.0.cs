@@ -459,6 +459,7 @@ namespace form
 
 		public static void MakeAnimal(int kind, int x, int y, bool summon, int productId) {
 			allAnimal_.AddElement(new Animal(kind, x, y, depthMap_[x][y], null));
+			allAnimal_.LastElement().areaProductId_ = productId;
 		}
 
 		// 柵は制限範囲の外側を閉じる

@@ -888,6 +888,15 @@ namespace form
                     suzumeShowAmount_ = 6 + addWork;
                 }
                 MakeFishToAllArea();
+                // 動物の住めるエリアには、パラメータに合う生き物がやって来る (満員なら MakeAnimalToArea が断る)
+                for (int i = 0; i < allAreaParam_.Size(); i++)
+                {
+                    int areaPid = allAreaParam_.ElementAt(i)[0];
+                    if (AppData.GetTargetArea(GetAreaKindFromProductId(areaPid)).IsAnimal())
+                    {
+                        MakeAnimalToArea(areaPid, SeekNowComeAnimalTagId(areaPid));
+                    }
+                }
                 if (hour == 2)
                 {
                     CheckRechargeGroundBlock(500);

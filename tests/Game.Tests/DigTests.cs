@@ -131,5 +131,28 @@ namespace Game.Tests
 			Assert.Equal(34, Dug());
 			Assert.Equal(0, GameForm.haveCompItemAll_[1]);
 		}
+		// J11: a grass area (animals, max 3) and a pond (fish only) placed as the build list's place button does; each hour animals come to the grass only, up to its max.
+		[Fact]
+		public void AnimalsComeHourlyToAnAnimalAreaUpToItsMax()
+		{
+			EnterParkToDig();
+			var game = (GameForm)FormManager.GetInstance().GetTopForm();
+			foreach (int kind in new[] { 1, 2 }) {
+				GameForm.nowSetArea_ = GameForm.select_ = kind;
+				GameForm.placeBlock_ = GameForm.GetBlockPos(5 + kind * 6, 45);
+				game.SetAreaAction();
+			}
+			Assert.Equal(1, GameForm.GetAreaKind(11, 45));
+			Assert.Equal(2, GameForm.GetAreaKind(17, 45));
+			int grass = GameForm.GetAreaProductId(11, 45), pond = GameForm.GetAreaProductId(17, 45);
+			System.Func<int, bool, int> count = (pid, fish) => Enumerable.Range(0, GameForm.allAnimal_.Size()).Count(i => GameForm.allAnimal_.ElementAt(i).areaProductId_ == pid && (fish || !GameForm.allAnimal_.ElementAt(i).IsFish()));
+			for (int h = 0; h < 4; h++) {
+				main.AppData.GetInstance().save_.ints[2] = 1;
+				main.AppData.GetInstance().save_.ints[3] = (h + 1) * 14400 - 100;
+				GameDriver.Frames(40);
+				Assert.Equal(System.Math.Min(h + 1, 3), count(grass, true));
+			}
+			Assert.Equal(0, count(pond, false));
+		}
 	}
 }
