@@ -109,18 +109,52 @@ namespace Game.Tests
 		}
 
 		// The rating type a new game starts with (0); nothing in the game sets it again after 9:00.
+		// Nothing in the game fills the point maps either: a few points are put on two cells.
 		[Fact]
 		public void TheRatingCountsTheParksPointsFromMidnightAndEndsAtNine()
 		{
 			AppData ap = NewPark();
 			GameForm.nowSouhyouType_ = 0;
+			foreach (float[][] m in new[] { GameForm.sportMap_, GameForm.natureMap_, GameForm.funMap_, GameForm.comfortMap_ }) {
+				m[3][50] = 6; m[4][50] = 6;
+			}
 			SetClock(ap, 0, 3, 84000);		// 23:50
 			for (int f = 0; f < 3000 && ap.GetHour() != 3; f += 10) Play(10);
 			Assert.Contains("快適", GameDriver.Screen());
 			Assert.True(GameForm.drawSouhyouFrame_ > 0);
-			for (int f = 0; f < 6000 && ap.GetHour() < 10; f += 10) Play(10);
+			string seen = "";
+			for (int f = 0; f < 6000 && ap.GetHour() < 10; f += 10) seen += Play(10);
+			Assert.Equal(1, GameForm.challengeLevel_[0]);
+			Assert.Contains("公園のレベルを上げた", seen.Replace("\n", ""));
+			Assert.Equal(20, GameForm.chNeedExpRest_[0][0]);	// the next level's needs
 			Assert.Equal(-1, GameForm.nowSouhyouType_);
 			Assert.DoesNotContain("快適", GameDriver.Screen());
+		}
+
+		// After 9:00 the type is -1; it is saved as a byte and must come back as -1, or the next
+		// midnight would count for a type that has no row.
+		[Fact]
+		public void NoRatingTypeSurvivesSaveAndLoadAndMidnightStaysQuiet()
+		{
+			AppData ap = NewPark();
+			SetClock(ap, 0, 1, 41520);		// 8:53
+			for (int f = 0; f < 2000 && ap.GetHour() < 10; f += 10) Play(10);
+			Assert.Equal(-1, GameForm.nowSouhyouType_);
+			GameDriver.TapArea(0x1A0004);
+			GameDriver.TapArea(0x1B0000);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Restart();
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Frames(3);
+			ap = AppData.GetInstance();
+			Assert.Same(ap.frmGame_, FormManager.GetInstance().GetCurrentForm());
+			Assert.Equal(-1, GameForm.nowSouhyouType_);
+			SetClock(ap, 0, 3, 84000);		// 23:50
+			for (int f = 0; f < 3000 && ap.GetHour() != 3; f += 10) Assert.DoesNotContain("快適", Play(10) + GameDriver.Screen());
+			Assert.Equal(3, ap.GetHour());
 		}
 
 		[Fact]
