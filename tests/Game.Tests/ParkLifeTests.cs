@@ -172,5 +172,18 @@ namespace Game.Tests
 			Assert.True(GameForm.IsEndEvent(10029));
 			Assert.Equal(1, AppData.GetTargetEvent(10029).exeCount_);
 		}
+
+		[Fact]
+		public void TheNewGamesOwnGroundRechargesAtTwoWithoutError()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			AppData ap = AppData.GetInstance();
+			SetClock(ap, 0, 0, 26400);		// 1:50
+			Play(300);
+			Assert.True(ap.GetHour() >= 2);
+			Assert.DoesNotContain("エラー", string.Join("\n", bririlin.unity.ui.Graphics.Drawn));
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
+		}
 	}
 }
