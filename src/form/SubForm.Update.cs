@@ -179,6 +179,9 @@ namespace form
 				g.SetOrigin(0, boxOffY_ALL_ + 20);
 				DrawVariosQuest(g, BoardList(), BoardKind() == 3 ? 4 : BoardKind());
 			}
+			else if(type_ == TYPE_CHIP_UNLOCK || type_ == TYPE_AREA_UNLOCK) {
+				DrawUnlockNeeds(g);
+			}
 			else if(type_ == 51) {
 				DrawNewWindow(222, 180, g, 14, 32, 211, 150, MENU_STR[MENU_CHALLENGE]);
 				for(int i = 0; i < AppData.challengeData_.Length; i++) {
@@ -215,6 +218,27 @@ namespace form
 				DrawMakeEffect(g);
 				DrawMakeExp(g);
 				DrawMakeLvupWindow(g);
+			}
+		}
+
+		// ロック解除の条件: 名前・必要な値・今の値 (施設のお金は解除した回数倍、CheckAchieveLockChipAll と同じ)
+		private void DrawUnlockNeeds(Graphics g)
+		{
+			Chip c = nowUnlockChip_;
+			Area a = nowUnlockArea_;
+			int[] l = type_ == TYPE_CHIP_UNLOCK
+				? new int[] { c.lock_kind_1_, c.lock_val_1_, c.lock_val_1b_, c.lock_kind_2_, c.lock_val_2_, c.lock_val_2b_, c.lock_kind_3_, c.lock_val_3_, c.lock_val_3b_, c.lock_kind_4_, c.lock_val_4_, c.lock_val_4b_ }
+				: new int[] { a.lock_kind_1_, a.lock_val_1_, a.lock_val_1b_, a.lock_kind_2_, a.lock_val_2_, a.lock_val_2b_, a.lock_kind_3_, a.lock_val_3_, a.lock_val_3b_, a.lock_kind_4_, a.lock_val_4_, a.lock_val_4b_ };
+			int mul = type_ == TYPE_CHIP_UNLOCK ? GameForm.chipUnlockCount_[c.kind_] + 1 : 1;
+			DrawNewWindow(222, 180, g, 14, 32, 211, 150, type_ == TYPE_CHIP_UNLOCK ? c.GetName() : a.GetName());
+			g.SetOrigin(0, boxOffY_ALL_ + 20);
+			g.SetColor(AppData.COLOR_TEXT_BLACK);
+			for(int i = 0, row = 0; i < 12; i += 3) {
+				if(l[i] < 0) {
+					continue;
+				}
+				int val = l[i] == 0 ? l[i + 1] * mul : l[i + 1];
+				g.DrawString(GameForm.GetLockName(l[i]) + " " + GameForm.GetLockValString(l[i], val, l[i + 2]) + " " + GameForm.GetLockValPossessString(l[i], val, l[i + 2]), 30, 64 + row++ * 18);
 			}
 		}
 

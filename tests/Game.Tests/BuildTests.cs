@@ -101,6 +101,8 @@ namespace Game.Tests
 			Assert.NotNull(top);
 			Assert.Equal(SubForm.TYPE_CHIP_UNLOCK, top.type_);
 			Assert.Equal(-1, GameForm.select_);
+			GameDriver.Frames(1);
+			Assert.Contains("お金 500", GameDriver.Screen());
 			bool met = GameForm.CheckAchieveLockChip(main.AppData.GetTargetChip(5));
 			GameDriver.Key(Def.KEY_ENTER);
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
