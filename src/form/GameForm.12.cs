@@ -440,6 +440,12 @@ namespace form
 
         public void SetBlockAction()
         {
+            // 持っている地形ブロックを1つ使い、開拓済みのマスの上に積む (SetChipAction と同じ順)
+            if (GameForm.targetBlock_ != null && GameForm.nowSetBlock_ != null && GameForm.GetOpenMap((int)GameForm.targetBlock_.x_, (int)GameForm.targetBlock_.y_) && GameForm.SubHaveBlock(GameForm.nowSetBlock_.kind_))
+            {
+                GameForm.SetBlock(GameForm.nowSetBlock_.kind_, GameForm.targetBlock_.arrayX_, GameForm.targetBlock_.arrayY_);
+                this.apdat_.AddEffectSetBlock(GameForm.targetBlock_.GetQuaX(), GameForm.targetBlock_.GetQuaY());
+            }
         }
 
         /// <summary>

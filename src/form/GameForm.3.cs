@@ -1015,7 +1015,7 @@ namespace form
 			type = (int)(type & 0xFFFF0000);
 			switch (type) {
 				
-				case 0x00020000: select_ = value; break;
+				case 0x00020000: select_ = value; resetCameraPosition_ = true; break;
 				case 0x000F0000: buildPaintMode_ = value; break;
 				case 0x00100000: timeControl_ = value;
 					break;

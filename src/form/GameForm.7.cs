@@ -709,6 +709,9 @@ namespace form {
                 }
                 if(formMan_.GetTopForm() == this) {
                     SubForm.DrawMakeInfo(g, 2, 1, 0, true, true);
+                    if(tabChipSelect_ == 4) {
+                        DrawHaveBlock(g);
+                    }
                 }
                 SetSoftLabel(0, 1);
                 // When another form is on top, the whole screen is darkened with black at a blend

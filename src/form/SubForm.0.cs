@@ -248,7 +248,7 @@ namespace form
 			voteUpEffAll_.AddElement(new float[] { x, y, kind, num, frame });
 		}
 
-		// 建築リスト: 上にタブ (0x150000|タブ)、下に 60x63 のマスを上下2段で左から (GetTouchListSelect と同じ並び)。
+		// 建築リスト: 上にタブ (0x150000|タブ、地形ブロックのタブ4は GameForm.DrawHaveBlock が持っている数を並べる)、下に 60x63 のマスを上下2段で左から (GetTouchListSelect と同じ並び)。
 		// 2回タップで選ぶ準備 (readyValue_) ができたマスは登録しないので、次のタップはカメラに届いて離した所で選ばれる。
 		public static void DrawMakeInfo(Graphics g, int selMenu, int select, int scrollValue, bool touchInvalidTimeEnable, bool showDig, bool enforce) {
 			if (GameForm.sortBuildListFlag_) {
@@ -256,11 +256,11 @@ namespace form
 				GameForm.SortBuildList();
 			}
 			int top = GameForm.height_ - GameForm.BUILD_BOTTOM_LIST_HEIGHT + GameForm.GetBottomRaise() - GameForm.SAVE_DATA_EX_16;
-			int[] tabs = { 0, 1, 2, 3, 5, 6 };
+			int[] tabs = { 0, 1, 2, 3, 4, 5, 6 };
 			for (int t = 0; t < tabs.Length; t++) {
 				g.SetColor(22, 22, tabs[t] == GameForm.tabChipSelect_ ? 255 : 22);
-				g.DrawString(tabs[t] == 5 ? "壊す" : tabs[t] == 6 ? "ｴﾘｱ/道" : "施設" + tabs[t], t * 40 + 2, top - 16);
-				GameView.AddTouch(g, 11, t * 40, top - 18, 40, 18, 0x150000 | tabs[t]);
+				g.DrawString(tabs[t] == 4 ? "地形" : tabs[t] == 5 ? "壊す" : tabs[t] == 6 ? "ｴﾘｱ/道" : "施設" + tabs[t], t * 34 + 2, top - 16);
+				GameView.AddTouch(g, 11, t * 34, top - 18, 34, 18, 0x150000 | tabs[t]);
 			}
 			Vector<int> vals = new Vector<int>();
 			if (GameForm.tabChipSelect_ == 6) {

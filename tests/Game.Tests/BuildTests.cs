@@ -171,5 +171,34 @@ namespace Game.Tests
 			Assert.Equal(dig - 3, GameForm.digPoint_);
 			for (int i = 0; i < 3; i++) Assert.Equal(0, GameForm.GetRoadMap(x + i, y));
 		}
+
+		private static int DepthSum()
+		{
+			int sum = 0;
+			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) sum += GameForm.depthMap_[x][y];
+			return sum;
+		}
+
+		// Tab 4 lists the blocks held (0x20000|kind); a tap stacks one on the tapped tile; with none left a tap stacks nothing.
+		[Fact]
+		public void TerrainBlockIsStackedFromTheBlocksTab()
+		{
+			EnterBuildOnFlatGround();
+			GameForm.haveBlockAll_[1] = 1;
+			Close();
+			GameDriver.TapArea(0x150004);
+			GameDriver.Frames(3);
+			Close();
+			GameDriver.TapArea(0x20001);
+			GameDriver.Frames(3);
+			int depth = DepthSum();
+			GameDriver.Tap(120, 140);
+			GameDriver.Frames(3);
+			Assert.Equal(0, GameForm.haveBlockAll_[1]);
+			Assert.Equal(depth - 1, DepthSum());
+			GameDriver.Tap(148, 126);
+			GameDriver.Frames(3);
+			Assert.Equal(depth - 1, DepthSum());
+		}
 	}
 }
