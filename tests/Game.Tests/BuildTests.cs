@@ -200,5 +200,39 @@ namespace Game.Tests
 			GameDriver.Frames(3);
 			Assert.Equal(depth - 1, DepthSum());
 		}
+	
+		// Tab 5 (demolish): a tap on a facility asks, a held press (a drag that does not move) removes it for its dig cost; a block in an area is refused.
+		[Fact]
+		public void FacilityIsDemolishedForItsDigPoints()
+		{
+			EnterBuildOnFlatGround();
+			GameForm.SetLockArea(3, false);
+			Pick(6, 3);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Pick(0, 0);
+			int y = 140 - 28 * GameForm.scale_ / 100;
+			GameDriver.Tap(120, y);
+			GameDriver.Frames(3);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Assert.Equal(1, GameForm.allChips_.Size());
+			int dig = GameForm.digPoint_, cost = GameForm.allChips_.ElementAt(0).digCost_;
+			GameDriver.Key(Def.KEY_SOFT2);
+			Close();
+			GameForm.SetMenuEnableFlag(6, true);
+			GameDriver.TapArea(0x150005);
+			GameDriver.Tap(120, y);
+			GameDriver.Frames(3);
+			Assert.Contains("この施設を回収しますか？", GameDriver.Screen());
+			Canvas.Drag(120, y, 120, y);
+			GameDriver.Frames(3);
+			Assert.Equal(0, GameForm.allChips_.Size());
+			Assert.Equal(dig - cost, GameForm.digPoint_);
+			Canvas.Drag(120, y, 120, y);
+			GameDriver.Frames(3);
+			Assert.Contains("エリア内のブロックは壊せません", GameDriver.Screen());
+			Assert.Equal(dig - cost, GameForm.digPoint_);
+		}
 	}
 }
