@@ -591,7 +591,14 @@ namespace form
 		public void DrawZSortHuti(Graphics g, int camX, int camY) {
 		}
 
+		// 道の案の費用と、_update が毎フレーム立てる置けない理由 (ひとつだけ立つ)
 		public void DrawSetRoadNeedCoin(Graphics g, int x, int y, int need) {
+			if (noHaveCost_) SetReformString(digName_ + "が足りません", 0xff, 0, 0);
+			else if (onAreaRoad_) SetReformString("エリア内のブロックは壊せません", 0xff, 0, 0);
+			else if (mikaitakuRoad_) SetReformString("未開拓です", 0xff, 0, 0);
+			else if (waterRoad_) SetReformString("水の上には設置できません", 0xff, 0, 0);
+			else if (overBroadRoad_) SetReformString("道幅が広すぎます", 0xff, 0, 0);
+			else SetReformString("ここに設置しますか？", 0, 0xff, 0);
 			g.SetColor(255, 255, 255);
 			g.DrawString(need.ToString(), x, y, 2);
 		}

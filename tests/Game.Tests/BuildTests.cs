@@ -234,5 +234,24 @@ namespace Game.Tests
 			Assert.Contains("エリア内のブロックは壊せません", GameDriver.Screen());
 			Assert.Equal(dig - cost, GameForm.digPoint_);
 		}
+	
+		// A road dragged from inside a habitat area shows its reason and is not laid.
+		[Fact]
+		public void RoadOverAnAreaShowsItsReasonAndIsRefused()
+		{
+			EnterBuildOnFlatGround();
+			Pick(6, 2);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Pick(6, 10000);
+			int dig = GameForm.digPoint_;
+			Canvas.Drag(120, 140, 176, 112);
+			GameDriver.Frames(3);
+			Assert.True(GameForm.onAreaRoad_);
+			Assert.Contains("エリア内のブロックは壊せません", GameDriver.Screen());
+			GameDriver.Tap(148, 126);
+			GameDriver.Frames(3);
+			Assert.Equal(dig, GameForm.digPoint_);
+		}
 	}
 }
