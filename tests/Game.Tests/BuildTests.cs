@@ -101,6 +101,8 @@ namespace Game.Tests
 			Assert.NotNull(top);
 			Assert.Equal(SubForm.TYPE_CHIP_UNLOCK, top.type_);
 			Assert.Equal(-1, GameForm.select_);
+			GameDriver.Frames(1);
+			Assert.Contains("お金 500", GameDriver.Screen());
 			bool met = GameForm.CheckAchieveLockChip(main.AppData.GetTargetChip(5));
 			GameDriver.Key(Def.KEY_ENTER);
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
@@ -168,6 +170,88 @@ namespace Game.Tests
 			GameDriver.Frames(3);
 			Assert.Equal(dig - 3, GameForm.digPoint_);
 			for (int i = 0; i < 3; i++) Assert.Equal(0, GameForm.GetRoadMap(x + i, y));
+		}
+
+		private static int DepthSum()
+		{
+			int sum = 0;
+			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) sum += GameForm.depthMap_[x][y];
+			return sum;
+		}
+
+		// Tab 4 lists the blocks held (0x20000|kind); a tap stacks one on the tapped tile; with none left a tap stacks nothing.
+		[Fact]
+		public void TerrainBlockIsStackedFromTheBlocksTab()
+		{
+			EnterBuildOnFlatGround();
+			GameForm.haveBlockAll_[1] = 1;
+			Close();
+			GameDriver.TapArea(0x150004);
+			GameDriver.Frames(3);
+			Close();
+			GameDriver.TapArea(0x20001);
+			GameDriver.Frames(3);
+			int depth = DepthSum();
+			GameDriver.Tap(120, 140);
+			GameDriver.Frames(3);
+			Assert.Equal(0, GameForm.haveBlockAll_[1]);
+			Assert.Equal(depth - 1, DepthSum());
+			GameDriver.Tap(148, 126);
+			GameDriver.Frames(3);
+			Assert.Equal(depth - 1, DepthSum());
+		}
+	
+		// Tab 5 (demolish): a tap on a facility asks, a held press (a drag that does not move) removes it for its dig cost; a block in an area is refused.
+		[Fact]
+		public void FacilityIsDemolishedForItsDigPoints()
+		{
+			EnterBuildOnFlatGround();
+			GameForm.SetLockArea(3, false);
+			Pick(6, 3);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Pick(0, 0);
+			int y = 140 - 28 * GameForm.scale_ / 100;
+			GameDriver.Tap(120, y);
+			GameDriver.Frames(3);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Assert.Equal(1, GameForm.allChips_.Size());
+			int dig = GameForm.digPoint_, cost = GameForm.allChips_.ElementAt(0).digCost_;
+			GameDriver.Key(Def.KEY_SOFT2);
+			Close();
+			GameForm.SetMenuEnableFlag(6, true);
+			GameDriver.TapArea(0x150005);
+			GameDriver.Tap(120, y);
+			GameDriver.Frames(3);
+			Assert.Contains("この施設を回収しますか？", GameDriver.Screen());
+			Canvas.Drag(120, y, 120, y);
+			GameDriver.Frames(3);
+			Assert.Equal(0, GameForm.allChips_.Size());
+			Assert.Equal(dig - cost, GameForm.digPoint_);
+			Canvas.Drag(120, y, 120, y);
+			GameDriver.Frames(3);
+			Assert.Contains("エリア内のブロックは壊せません", GameDriver.Screen());
+			Assert.Equal(dig - cost, GameForm.digPoint_);
+		}
+	
+		// A road dragged from inside a habitat area shows its reason and is not laid.
+		[Fact]
+		public void RoadOverAnAreaShowsItsReasonAndIsRefused()
+		{
+			EnterBuildOnFlatGround();
+			Pick(6, 2);
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Pick(6, 10000);
+			int dig = GameForm.digPoint_;
+			Canvas.Drag(120, 140, 176, 112);
+			GameDriver.Frames(3);
+			Assert.True(GameForm.onAreaRoad_);
+			Assert.Contains("エリア内のブロックは壊せません", GameDriver.Screen());
+			GameDriver.Tap(148, 126);
+			GameDriver.Frames(3);
+			Assert.Equal(dig, GameForm.digPoint_);
 		}
 	}
 }
