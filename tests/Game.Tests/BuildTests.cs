@@ -5,16 +5,8 @@ using form;
 
 namespace Game.Tests
 {
-	public class BuildTests : System.IDisposable
+	public class BuildTests
 	{
-		// Build mode saves (suspend save) and its statics outlive the next Boot in memory: cleared as if build mode were left.
-		public void Dispose()
-		{
-			for (int i = 6; i < 10; i++) main.AppData.GetInstance().sysSave_.ints[i] = -1;
-			GameForm.menuMode_ = 0;
-			GameForm.tabChipSelect_ = 0;
-		}
-
 		// The new game's terrain is random: the open corner is made flat (two blocks high) so areas fit.
 		private static void EnterBuildOnFlatGround()
 		{

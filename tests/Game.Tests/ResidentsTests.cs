@@ -4,21 +4,12 @@ using form;
 
 namespace Game.Tests
 {
-	public class ResidentsTests : System.IDisposable
+	public class ResidentsTests
 	{
-		// AppData lives for the process and reads the system save once: reread it from the fresh
-		// folder before and after each test, so no other test sees this one's save slots.
 		private static void NewPark()
 		{
 			GameDriver.Boot();
-			main.AppData.GetInstance().LoadSystem();
 			GameDriver.NewGame("ひまわり公園");
-		}
-
-		public void Dispose()
-		{
-			GameDriver.Boot();
-			main.AppData.GetInstance().LoadSystem();
 		}
 
 		// Presses select until the park itself is on top again (talks and pop-ups closed).
