@@ -7,20 +7,11 @@ namespace Game.Tests
 {
 	public class BuildTests
 	{
-		// The new game's terrain is random: the open corner is made flat (two blocks high) so areas fit.
 		private static void EnterBuildOnFlatGround()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
-			for (int x = 0; x < 25; x++) for (int y = 34; y < 60; y++) for (int z = 0; z < 6; z++) {
-				GameForm.allBlock_[x][y][z] = null;
-				if (z < 4) continue;
-				var b = new data.Block();
-				b.SetKind(0);
-				b.SetArrayPos(x, y, z, true);
-				GameForm.allBlock_[x][y][z] = b;
-			}
-			GameForm.CulcDepthTopKindMap();
+			GameDriver.FlattenOpenCorner();
 			GameForm.menuMode_ = 0;
 			GameDriver.Frames(2);
 			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x1A0000); i++) {

@@ -27,6 +27,18 @@ namespace Game.Tests
 			return FormManager.GetInstance().GetCurrentForm() as SubForm;
 		}
 
+		// The challenge's clock is put at its end; its result form shows and the challenge is over.
+		private static void RunChallengeToItsResult()
+		{
+			GameForm.nowChallenge_.time_ = GameForm.nowChallenge_.timeMax_ - 1;
+			for (int i = 0; i < 100 && Top()?.type_ != 52; i++) {
+				GameDriver.Frames(1);
+			}
+			GameDriver.Frames(60);
+			Assert.Equal(52, Top().type_);
+			Assert.Equal(0, GameForm.nowChallenge_.kind_);
+		}
+
 		[Fact]
 		public void ChallengeStartsFromTheMenuAndEndsWithItsResult()
 		{
@@ -53,13 +65,7 @@ namespace Game.Tests
 			Assert.Equal(1, GameForm.nowChallenge_.kind_);
 			GameDriver.Key(Def.KEY_LEFT);
 			GameDriver.Key(Def.KEY_LEFT);
-			GameForm.nowChallenge_.time_ = GameForm.nowChallenge_.timeMax_ - 1;
-			for (int i = 0; i < 100 && Top()?.type_ != 52; i++) {
-				GameDriver.Frames(1);
-			}
-			GameDriver.Frames(60);
-			Assert.Equal(52, Top().type_);
-			Assert.Equal(0, GameForm.nowChallenge_.kind_);
+			RunChallengeToItsResult();
 			Assert.Matches("成功|失敗", GameDriver.Screen());
 		}
 
@@ -91,13 +97,7 @@ namespace Game.Tests
 			Assert.False(placing());
 			Assert.Contains("ﾁｬﾚﾝｼﾞが始まりました", GameDriver.Screen());
 			int cleared = AppData.GetInstance().GetChallengeClearCount();
-			GameForm.nowChallenge_.time_ = GameForm.nowChallenge_.timeMax_ - 1;
-			for (int i = 0; i < 100 && Top()?.type_ != 52; i++) {
-				GameDriver.Frames(1);
-			}
-			GameDriver.Frames(60);
-			Assert.Equal(52, Top().type_);
-			Assert.Equal(0, GameForm.nowChallenge_.kind_);
+			RunChallengeToItsResult();
 			Assert.Contains(SubForm.challengeResultSuccess_ ? "成功" : "失敗", GameDriver.Screen());
 			Assert.Equal(cleared + (SubForm.challengeResultSuccess_ ? 1 : 0), AppData.GetInstance().GetChallengeClearCount());
 		}

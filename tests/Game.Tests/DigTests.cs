@@ -27,20 +27,6 @@ namespace Game.Tests
 			Close();
 		}
 
-		// The open corner (x 0-24, y 34-59) and the unopened column x 25 are made flat, two blocks high.
-		private static void Flatten()
-		{
-			for (int x = 0; x < 26; x++) for (int y = 34; y < 60; y++) for (int z = 0; z < 6; z++) {
-				GameForm.allBlock_[x][y][z] = null;
-				if (z < 4) continue;
-				var b = new data.Block();
-				b.SetKind(0);
-				b.SetArrayPos(x, y, z, true);
-				GameForm.allBlock_[x][y][z] = b;
-			}
-			GameForm.CulcDepthTopKindMap();
-		}
-
 		// The camera is put over block (bx, by) and the screen is tapped where GetBlock finds its top.
 		private static void TapBlock(int bx, int by)
 		{
@@ -74,7 +60,7 @@ namespace Game.Tests
 		private static void EnterParkToDig()
 		{
 			EnterPark();
-			Flatten();
+			GameDriver.FlattenOpenCorner();
 			GameForm.SetMenuEnableFlag(6, true);
 		}
 

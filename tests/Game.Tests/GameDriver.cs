@@ -103,6 +103,20 @@ namespace Game.Tests
 			Tap(a.x + a.w / 2, a.y + a.h / 2);
 		}
 
+		/// <summary>The open corner of the map (x 0-25, y 34-59) is made flat, two blocks high, so areas and roads fit.</summary>
+		public static void FlattenOpenCorner()
+		{
+			for (int x = 0; x < 26; x++) for (int y = 34; y < 60; y++) for (int z = 0; z < 6; z++) {
+				form.GameForm.allBlock_[x][y][z] = null;
+				if (z < 4) continue;
+				var b = new data.Block();
+				b.SetKind(0);
+				b.SetArrayPos(x, y, z, true);
+				form.GameForm.allBlock_[x][y][z] = b;
+			}
+			form.GameForm.CulcDepthTopKindMap();
+		}
+
 		/// <summary>The strings drawn in the last frame, one a line.</summary>
 		public static string Screen()
 		{
