@@ -569,7 +569,12 @@ namespace form
 		public void DoEventElaTimeAll() {
 		}
 
+		// 終わった研究 (researchAvailable_ 2) の乗り物を使えるようにする
 		public void CheckAddVehicleResearch() {
+			for (int i = 0; i < Research.RESEARCH_ALL; i++) {
+				int v = AppData.researchData_[i].vehicleId_;
+				if (researchAvailable_[i] == 2 && v >= 0) discoverVehicleList_[v] = true;
+			}
 		}
 
 		// 選ばれたコンクールがあれば始める (出場したので dontConcour_ を下ろす)

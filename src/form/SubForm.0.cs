@@ -41,7 +41,7 @@ namespace form
 		public static int TYPE_INVEST_DIALOG = 81;
 		public static int TYPE_INVITE = 85;
 		public int TYPE_IDEA = 86;
-		public int TYPE_RESEARCH = 87;
+		public int TYPE_RESEARCH = 14;
 		public int TYPE_DEVELOP_MENU = 88;
 		public int TYPE_ACT_MENU = 89;
 		public int TYPE_SORT = 90;

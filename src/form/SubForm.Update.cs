@@ -781,7 +781,7 @@ namespace form
 			return UpdateBack();
 		}
 
-		// 決定: 達成できる依頼は報酬を受け取り、投資は費用を払って開発を始める
+		// 決定: 達成できる依頼は報酬を受け取り、投資は費用を払って開発を始め、研究はメダルを払って終える
 		private bool UpdateQuestDetail()
 		{
 			if(canvas_.CheckKeyPulse(1048576)) {
@@ -794,6 +794,10 @@ namespace form
 					if(GameForm.investAvailable_[id] < 3 && apdat_.SubMoney((int)nowBBSData_.GetNeedMoneyInvest())) {
 						GameForm.StartInvestDevelopCount(id);
 					}
+				}
+				else if(questKind_ == 3 && GameForm.SubMedal(nowBBSData_.needMoney_)) {
+					GameForm.researchAvailable_[nowBBSData_.needAmount_] = 2;
+					GameForm.bbsData_.RemoveElement(nowBBSData_);
 				}
 				DeleteNewFlag(select_, true);
 				result_ = 0;

@@ -183,5 +183,41 @@ namespace Game.Tests
 			GameDriver.Frames(2);
 			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
 		}
+		[Fact]
+		public void ResearchIsPaidInMedalsAndGivesItsVehicleAtTheHour()
+		{
+			NewPark();
+			GameForm.SetResearchAvailable_(0);
+			GameForm.SetResearchAvailable_(1);
+			CloseForms();
+			GameForm.wanpakuMedal_ = 4;
+			OpenDevelop(1);
+			Assert.Contains("乗り物0の研究", GameDriver.Screen());
+			// research 1 needs 5 medals: 4 buy nothing
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(4, GameForm.GetWanpakuMedal());
+			Assert.Equal(1, GameForm.researchAvailable_[1]);
+			GameDriver.Key(Def.KEY_UP);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(1, GameForm.GetWanpakuMedal());
+			Assert.Equal(2, GameForm.researchAvailable_[0]);
+			GameDriver.Frames(2);
+			Assert.DoesNotContain("乗り物0の研究", GameDriver.Screen());
+			Assert.Contains("乗り物1の研究", GameDriver.Screen());
+			for (int i = 0; i < 3; i++) {
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+			Assert.False(GameForm.discoverVehicleList_[0]);
+			for (int i = 0; i < 60 && !GameForm.discoverVehicleList_[0]; i++) {
+				GameDriver.Frames(100);
+				CloseForms();
+			}
+			Assert.True(GameForm.discoverVehicleList_[0]);
+			Assert.False(GameForm.discoverVehicleList_[1]);
+		}
 	}
 }

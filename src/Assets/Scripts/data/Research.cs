@@ -12,18 +12,20 @@ namespace Assets.Scripts.data
 		public int id_;				// 研究ＩＤ（researchData_ の添字）
 		public string name_;		// 研究名
 		public int needMedal_;		// 必要なメダル
+		public int vehicleId_;		// 終わると使える乗り物（-1:なし）
 
 		public Research(string src) {
 			Load(src);
 		}
 
-		// Columns: id, name, needed medals.
+		// Columns: id, name, needed medals, vehicle id.
 		public void Load(string src) {
 			int i = 0;
 			string[] datas = StringUtil.Split(src, "\t");
 			id_ = JInteger.ParseInt(datas[i++]);
 			name_ = datas[i++];
 			needMedal_ = JInteger.ParseInt(datas[i++]);
+			vehicleId_ = JInteger.ParseInt(datas[i++]);
 		}
 
 		public static string GetName(int id) {
