@@ -43,7 +43,7 @@ namespace form
 		public int TYPE_IDEA = 86;
 		public int TYPE_RESEARCH = 14;
 		public int TYPE_DEVELOP_MENU = 88;
-		public int TYPE_ACT_MENU = 89;
+		public int TYPE_ACT_MENU = 56;
 		public int TYPE_SORT = 90;
 		public static int TYPE_CUSTOMER_DATA_2 = 59;
 		public int TYPE_JOBCHANGE_LIST = 58;
