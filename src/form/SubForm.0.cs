@@ -159,7 +159,7 @@ namespace form
 		// 合成・作成
 		public float[] tMake2 = new float[54];
 		public int[] gouseiAllEvent_ = new int[10];
-		public int[] expMoveValList_ = new int[10];
+		public int[] expMoveValList_ = new int[40];
 		public int drawMakeLvUp;
 		public int drawMakeLvUp_x;
 		public int drawMakeLvUp_y;
@@ -248,7 +248,7 @@ namespace form
 			voteUpEffAll_.AddElement(new float[] { x, y, kind, num, frame });
 		}
 
-		// 建築リスト: 上にタブ (0x150000|タブ、地形ブロックのタブ4は GameForm.DrawHaveBlock が持っている数を並べる)、下に 60x63 のマスを上下2段で左から (GetTouchListSelect と同じ並び)。
+		// 建築リスト: 上にタブ (0x150000|タブ、地形ブロックのタブ4は GameForm.DrawHaveBlock が持っている数を並べる)、下に 60x63 のマスを上下2段で左から (GetTouchListSelect と同じ並び、強化ウインドウ (enforce) では離した時の判定 y - typeMakeOffY_ - 48 の所)。
 		// 2回タップで選ぶ準備 (readyValue_) ができたマスは登録しないので、次のタップはカメラに届いて離した所で選ばれる。
 		public static void DrawMakeInfo(Graphics g, int selMenu, int select, int scrollValue, bool touchInvalidTimeEnable, bool showDig, bool enforce) {
 			if (GameForm.sortBuildListFlag_) {
@@ -256,6 +256,7 @@ namespace form
 				GameForm.SortBuildList();
 			}
 			int top = GameForm.height_ - GameForm.BUILD_BOTTOM_LIST_HEIGHT + GameForm.GetBottomRaise() - GameForm.SAVE_DATA_EX_16;
+			if (enforce) top += 48 + typeMakeOffY_ - g.GetOriginY();
 			int[] tabs = { 0, 1, 2, 3, 4, 5, 6 };
 			for (int t = 0; t < tabs.Length; t++) {
 				g.SetColor(22, 22, tabs[t] == GameForm.tabChipSelect_ ? 255 : 22);
@@ -269,7 +270,7 @@ namespace form
 			} else {
 				for (int j = 0; j < GameForm.chipOrder.Length; j++) {
 					int i = GameForm.chipOrder[j];
-					if (nowInfoChipList_[i] && GameForm.GetDiscoverChip(i) && !(enforce && GameForm.haveChipAll_[i] <= 0)) vals.AddElement(i);
+					if (nowInfoChipList_[i] && GameForm.GetDiscoverChip(i)) vals.AddElement(i);
 				}
 			}
 			for (int c = 0; c < vals.Size(); c++) {
@@ -282,7 +283,7 @@ namespace form
 				string name = v >= 10000 ? "道" + (v - 10000) : GameForm.tabChipSelect_ == 6 ? AppData.GetTargetArea(v).name_ : AppData.chipData_[v].name_;
 				g.SetColor(22, 22, v == select ? 255 : 22);
 				g.DrawString(name, x + 2, y + 2);
-				if (v != GameForm.readyValue_) {
+				if (v != (enforce ? readyValue_ : GameForm.readyValue_)) {
 					GameView.AddTouch(g, 10, x, y, 60, 63, 0x140000 | v);
 				}
 			}

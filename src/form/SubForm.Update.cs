@@ -552,6 +552,7 @@ namespace form
 				return Push(s);
 			}
 			if(label == MENU_STR[MENU_IMPROVE] || label == SUB_MENU_IMPROVE) {
+				ResetScrollPos();
 				return Push(MakeMakeForm());
 			}
 			if(label == MENU_STR[MENU_CONCOUR] || label == SUB_MENU_CONCOUR) {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using bririlin.unity.ui;
 using form;
@@ -182,6 +183,46 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_SOFT2);
 			GameDriver.Frames(2);
 			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
+		}
+
+		// A cell of the make window's list: tapped twice it is made ready, the third tap's release drops it.
+		private static void DropIntoMakeWindow(int kind)
+		{
+			var a = Canvas.GetInstance().GetTouchAreas().Last(t => t.value == (0x140000 | kind));
+			for (int i = 0; i < 3; i++) {
+				GameDriver.Tap(a.x + 30, a.y + 30);
+			}
+			GameDriver.Frames(60);
+		}
+
+		[Fact]
+		public void FacilitiesDroppedInTheMakeWindowMergeAndRaiseTheBasesLevel()
+		{
+			NewPark();
+			CloseForms();
+			GameForm.SetMenuEnableFlag(4, true);
+			System.Array.Clear(GameForm.haveChipAll_);
+			GameForm.haveChipAll_[8] = 1;
+			GameForm.haveChipAll_[12] = 1;
+			var chip = main.AppData.chipData_[8];
+			chip.AddExp(90);	// 10 short of level 1
+			GameDriver.TapArea(0x1A0002);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0002);
+			GameDriver.Frames(3);
+			DropIntoMakeWindow(8);
+			Assert.Equal(1, SubForm.makeUseObject_.Size());
+			Assert.Equal(0, GameForm.haveChipAll_[8]);
+			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
+			// facility 16 is not held: nothing drops
+			DropIntoMakeWindow(16);
+			Assert.Equal(1, SubForm.makeUseObject_.Size());
+			// the second facility merges into the first (the base) and gives it its experience
+			DropIntoMakeWindow(12);
+			Assert.Equal(0, GameForm.haveChipAll_[12]);
+			Assert.Equal(8, (int)SubForm.makeUseObject_.ElementAt(0)[1]);
+			Assert.Equal(1, chip.GetLv());
+			Assert.True(chip.exp_ >= 100);
 		}
 	}
 }
