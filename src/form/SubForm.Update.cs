@@ -106,6 +106,9 @@ namespace form
 			if(type_ == 25 || type_ == 55 || type_ == TYPE_CONCOUR) {
 				return UpdateResultWindow();
 			}
+			if(type_ >= TYPE_SUMMON_ANIMAL && type_ <= TYPE_SUMMON_ANIMAL_MENU) {
+				return UpdateSummon();
+			}
 			if(type_ == 23) {
 				UpdateMakeUseObject();
 				UpDateMakeEffect();
@@ -212,6 +215,9 @@ namespace form
 			else if(type_ == TYPE_STATUS || type_ == TYPE_SPOT_INFO || type_ == TYPE_CUSTOMER_DATA_2) {
 				DrawInfoList(g);
 			}
+			else if(type_ >= TYPE_SUMMON_ANIMAL && type_ <= TYPE_SUMMON_ANIMAL_MENU) {
+				DrawSummon(g);
+			}
 			else if(type_ == 23) {
 				DrawMakeWindow(g);
 				DrawMakeUseObject(g);
@@ -280,6 +286,59 @@ namespace form
 			g.SetColor(AppData.COLOR_TEXT_BLACK);
 			for(int i = scrollValue_; i < rows.Size() && i < scrollValue_ + (type_ == TYPE_STATUS ? 5 : 7); i++) {
 				g.DrawString(rows.ElementAt(i), 30, top + (i - scrollValue_) * 18);
+			}
+		}
+
+		// ---------------------------------------------------------------- 動物を呼ぶ (エリアのアイコン)
+
+		// 70: 0x200000|行 で選択へ (0 は 69、1 は 68)。68/69: 区分 (エリアの種類と同じ番号) を選び、呼ぶ動物を決めて結果 (66/67) へ。
+		// 66/67: 成功なら今のエリアに動物を出し (毎時の来訪と同じ MakeAnimalToArea)、失敗なら 10500 の会話
+		private bool UpdateSummon()
+		{
+			bool result = type_ == TYPE_SUMMON_ANIMAL || type_ == TYPE_SUMMON_ANIMAL_DEF;
+			int n = type_ == TYPE_SUMMON_ANIMAL_MENU ? 2 : 4;
+			if(!result && canvas_.CheckKeyRepeat(131072)) {
+				select_ = (select_ + n - 1) % n;
+			}
+			if(!result && canvas_.CheckKeyRepeat(524288)) {
+				select_ = (select_ + 1) % n;
+			}
+			if(!canvas_.CheckKeyPulse(1048576)) {
+				return UpdateBack();
+			}
+			if(type_ == TYPE_SUMMON_ANIMAL_MENU) {
+				SetTouchValue(0x200000, select_);
+			}
+			else if(!result && summonAnimalCategoryProbAll_[select_] > 0) {
+				nowSummonAnimal_ = GameForm.GetSummonAnimalKind(select_, animalSummonDataAll_);
+				Push(type_ == TYPE_SUMMON_ANIMAL_SELECT ? MakeSummonAnimalForm(nowSummonAnimal_.summonCost_) : MakeSummonAnimalDefForm(nowSummonAnimal_.summonCost_));
+			}
+			else if(result) {
+				result_ = nowSummonAnimalSuccess_ ? 0 : -1;
+				Pop();
+				if(nowSummonAnimalSuccess_) {
+					GameForm.MakeAnimalToArea(nowSummonAreaProductId_, nowSummonAnimal_.kind_);
+				}
+				else {
+					GameForm.MakeTalkForm2(10500);
+				}
+			}
+			return true;
+		}
+
+		private void DrawSummon(Graphics g)
+		{
+			DrawNewWindow(222, 180, g, 14, 32, 211, 150, MENU_STR[MENU_ANIMAL_SUMMON]);
+			g.SetOrigin(0, boxOffY_ALL_ + 20);
+			g.SetColor(AppData.COLOR_TEXT_BLACK);
+			if(type_ == TYPE_SUMMON_ANIMAL || type_ == TYPE_SUMMON_ANIMAL_DEF) {
+				g.DrawString(nowSummonAnimal_.name_ + " " + nowAnimalSummonProb_ + "%", 120, 70, 2);
+				return;
+			}
+			for(int i = 0; i < (type_ == TYPE_SUMMON_ANIMAL_MENU ? 2 : 4); i++) {
+				string row = type_ == TYPE_SUMMON_ANIMAL_MENU ? MENU_STR[MENU_ANIMAL_SUMMON] + " " + (i + 1) : AppData.GetTargetArea(i).GetName() + " " + summonAnimalCategoryProbAll_[i];
+				g.DrawString((i == select_ ? "▶" : "") + row, 120, 70 + i * 18, 2);
+				surface.GameView.AddTouch(g, 10, 40, 62 + i * 18, 160, 18, 131072 | i);
 			}
 		}
 

@@ -140,5 +140,41 @@ namespace Game.Tests
 			}
 			Assert.Equal(0, count(pond, false));
 		}
+	
+
+		// J11: the grass area's icon tapped opens the summon list; an empty category is refused; a chosen one rolls (dice seeded) and the animal comes to the area.
+		[Fact]
+		public void AreaIconSummonsAnAnimalOfTheChosenCategory()
+		{
+			EnterParkToDig();
+			var game = (GameForm)FormManager.GetInstance().GetTopForm();
+			GameForm.nowSetArea_ = GameForm.select_ = 1;
+			GameForm.placeBlock_ = GameForm.GetBlockPos(11, 45);
+			game.SetAreaAction();
+			int pid = GameForm.GetAreaProductId(11, 45);
+			GameForm.SetSummonableAnimal(17);
+			GameForm.SetSummonableAnimal(21);
+			Close();
+			TapBlock(11, 45);
+			int[] lo = GameForm.areaMenuTouchList_.ElementAt(0);
+			GameDriver.Tap(lo[0] + lo[2] / 2, lo[1] - lo[3] / 2);
+			var list = Assert.IsType<SubForm>(FormManager.GetInstance().GetTopForm());
+			Assert.Equal(SubForm.TYPE_SUMMON_ANIMAL_DEF_SELECT, list.type_);
+			GameDriver.Frames(1);
+			Assert.Contains("草むら 2", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Same(list, FormManager.GetInstance().GetTopForm());
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			var result = Assert.IsType<SubForm>(FormManager.GetInstance().GetTopForm());
+			Assert.Equal(SubForm.TYPE_SUMMON_ANIMAL_DEF, result.type_);
+			Assert.Equal(1, SubForm.nowSummonAnimal_.summonCategory_);
+			Assert.Equal(100, SubForm.nowAnimalSummonProb_);
+			int before = GameForm.allAnimal_.Size();
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Same(list, FormManager.GetInstance().GetTopForm());
+			Assert.Equal(before + 1, GameForm.allAnimal_.Size());
+			Assert.Equal(pid, GameForm.allAnimal_.LastElement().areaProductId_);
+		}
 	}
 }

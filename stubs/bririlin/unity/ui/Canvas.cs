@@ -154,7 +154,7 @@ namespace bririlin.unity.ui
 		}
 
 		/// <summary>
-		/// Down then up go to the top form's OnTouchEvent (false consumes). Then a key area
+		/// Down, tap then up go to the top form's OnTouchEvent (false on down or up consumes). Then a key area
 		/// (value = KEYID_BASE | key code) presses its key; a scroll area (option values
 		/// {count, shown, ...}) sets the value from the position; other areas set the tapped index
 		/// (value &amp; 0xFFFF) through SetTouchValue, and a tap on the index already selected
@@ -168,6 +168,7 @@ namespace bririlin.unity.ui
 				return;
 			}
 			bool down = form.OnTouchEvent(Event(c, TouchEvent.DOWN, x, y, 0, 0));
+			form.OnTouchEvent(Event(c, TouchEvent.TAP, x, y, 0, 0));
 			if (!form.OnTouchEvent(Event(c, TouchEvent.UP, x, y, 0, 0)) || !down) {
 				return;
 			}
