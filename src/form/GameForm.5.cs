@@ -973,6 +973,7 @@ namespace form
                 if (hour == 9)
                 {
                     nowSouhyouType_ = -1;
+                    Push(SubForm.MakeParkKindForm());
                 }
             }
             UpdateNowChallenge();

@@ -103,6 +103,9 @@ namespace form
 			if(type_ == 63) {
 				return UpdateConcourSelect();
 			}
+			if(type_ == 47) {
+				return UpdateParkKind();
+			}
 			if(type_ == 25 || type_ == 55 || type_ == TYPE_CONCOUR) {
 				return UpdateResultWindow();
 			}
@@ -197,6 +200,9 @@ namespace form
 					int[] e = tConcSelectVec_.ElementAt(i);
 					g.DrawString((i == select_ ? "▶" : "") + AppData.GetTargetAward(e[0]).name_ + " Lv" + e[1], 120, 70 + i * 18, 2);
 				}
+			}
+			else if(type_ == 47) {
+				DrawParkKind(g);
 			}
 			else if(type_ == 25) {
 				DrawContestWindow(g);

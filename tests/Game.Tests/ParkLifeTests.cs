@@ -44,6 +44,32 @@ namespace Game.Tests
 			ap.save_.ints[1] = month; ap.save_.ints[2] = quarter; ap.save_.ints[3] = sec;
 		}
 
+		// Runs the clock (closing other windows with SELECT) until the park-kind window of 9:00 is on top.
+		private static void RunToParkKind(AppData ap)
+		{
+			for (int f = 0; f < 3000; f++) {
+				if (FormManager.GetInstance().GetCurrentForm() is SubForm s && s.type_ == 47) return;
+				Play(1);
+			}
+			Assert.Fail("no park-kind window by hour " + ap.GetHour());
+		}
+
+		private static AppData SaveAndLoad(AppData ap)
+		{
+			GameDriver.TapArea(0x1A0004);
+			GameDriver.TapArea(0x1B0000);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Restart();
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Frames(3);
+			ap = AppData.GetInstance();
+			Assert.Same(ap.frmGame_, FormManager.GetInstance().GetCurrentForm());
+			return ap;
+		}
+
 		[Fact]
 		public void TimeRunsIntoANewYearAndTheSpeedSettingDoublesThePace()
 		{
@@ -108,7 +134,7 @@ namespace Game.Tests
 			Assert.True(paid > 0);
 		}
 
-		// The rating type a new game starts with (0); nothing in the game sets it again after 9:00.
+		// The rating type a new game starts with (0); at 9:00 the park-kind window asks for the next.
 		// Nothing in the game fills the point maps either: a few points are put on two cells.
 		[Fact]
 		public void TheRatingCountsTheParksPointsFromMidnightAndEndsAtNine()
@@ -127,34 +153,60 @@ namespace Game.Tests
 			Assert.Equal(1, GameForm.challengeLevel_[0]);
 			Assert.Contains("公園のレベルを上げた", seen.Replace("\n", ""));
 			Assert.Equal(20, GameForm.chNeedExpRest_[0][0]);	// the next level's needs
-			Assert.Equal(-1, GameForm.nowSouhyouType_);
+			Assert.Contains("▶運動系 Lv2", seen);	// 9:00 asks for next month's kind; SELECT took the first
+			Assert.Equal(0, GameForm.nowSouhyouType_);
 			Assert.DoesNotContain("快適", GameDriver.Screen());
 		}
 
-		// After 9:00 the type is -1; it is saved as a byte and must come back as -1, or the next
-		// midnight would count for a type that has no row.
+		// Backing out of the 9:00 park-kind window leaves the type -1; it is saved as a byte and must
+		// come back as -1, or the next midnight would count for a type that has no row.
 		[Fact]
 		public void NoRatingTypeSurvivesSaveAndLoadAndMidnightStaysQuiet()
 		{
 			AppData ap = NewPark();
 			SetClock(ap, 0, 1, 41520);		// 8:53
+			RunToParkKind(ap);
+			GameDriver.Key(Def.KEY_SOFT2);
 			for (int f = 0; f < 2000 && ap.GetHour() < 10; f += 10) Play(10);
 			Assert.Equal(-1, GameForm.nowSouhyouType_);
-			GameDriver.TapArea(0x1A0004);
-			GameDriver.TapArea(0x1B0000);
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Restart();
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_DOWN);
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Frames(3);
-			ap = AppData.GetInstance();
-			Assert.Same(ap.frmGame_, FormManager.GetInstance().GetCurrentForm());
+			ap = SaveAndLoad(ap);
 			Assert.Equal(-1, GameForm.nowSouhyouType_);
 			SetClock(ap, 0, 3, 84000);		// 23:50
 			for (int f = 0; f < 3000 && ap.GetHour() != 3; f += 10) Assert.DoesNotContain("快適", Play(10) + GameDriver.Screen());
 			Assert.Equal(3, ap.GetHour());
+		}
+
+		// At 9:00, after the month's challenge windows, the player picks the kind rated from the next
+		// 0:00 (keys and taps); a saved game keeps it, midnight counts for it, 7:00 shows its result.
+		[Fact]
+		public void TheParkKindChosenAtNineIsRatedTheNextMonth()
+		{
+			AppData ap = NewPark();
+			SetClock(ap, 0, 1, 41520);		// 8:53 of the first month, a challenge month
+			RunToParkKind(ap);
+			Assert.NotNull(GameForm.nowChallenge_);
+			Assert.Contains("▶運動系 Lv1", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_DOWN);
+			Assert.Contains("▶児童系 Lv1", GameDriver.Screen());
+			GameDriver.TapArea(0x20001);
+			Assert.Equal(-1, GameForm.nowSouhyouType_);
+			GameDriver.TapArea(0x20001);
+			Assert.Equal(1, GameForm.nowSouhyouType_);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
+			ap = SaveAndLoad(ap);
+			Assert.Equal(1, GameForm.nowSouhyouType_);
+			foreach (float[][] m in new[] { GameForm.sportMap_, GameForm.natureMap_, GameForm.funMap_, GameForm.comfortMap_ }) {
+				m[3][50] = 6; m[4][50] = 6;
+			}
+			SetClock(ap, 0, 3, 84000);		// 23:50
+			for (int f = 0; f < 3000 && ap.GetHour() != 3; f += 10) Play(10);
+			Assert.Contains("自然系", GameDriver.Screen());
+			string seen = "";
+			for (int f = 0; f < 6000 && ap.GetHour() < 8; f += 10) seen += Play(10);
+			Assert.Equal(new[] { 0, 1, 0 }, GameForm.challengeLevel_);
+			Assert.Contains("公園のレベルを上げた", seen.Replace("\n", ""));
+			Assert.Equal(20, GameForm.chNeedExpRest_[1][0]);
 		}
 
 		[Fact]
