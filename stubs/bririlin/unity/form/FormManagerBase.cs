@@ -11,6 +11,7 @@ namespace bririlin.unity.form
 		private readonly List<FormBase> forms_ = new List<FormBase>();
 		private int targetFps_ = 20;
 		private bool pause_;
+		private FormBase current_;
 
 		public void SetTargetFps(int fps) { targetFps_ = fps; }
 		public int GetTargetFps() { return targetFps_; }
@@ -20,7 +21,8 @@ namespace bririlin.unity.form
 		public int GetFormsNum() { return forms_.Count; }
 		public FormBase GetForm(int index) { return forms_[index]; }
 		public FormBase GetTopForm() { return forms_.Count == 0 ? null : forms_[forms_.Count - 1]; }
-		public FormBase GetCurrentForm() { return GetTopForm(); }
+		/// <summary>The form whose Update runs now (its pushes queue above it), else the top form.</summary>
+		public FormBase GetCurrentForm() { return current_ ?? GetTopForm(); }
 
 		/// <summary>Makes form the current form: the stack is emptied first unless keepOthers.</summary>
 		public void ChangeCurrentForm(FormBase form, bool keepOthers)
@@ -89,7 +91,9 @@ namespace bririlin.unity.form
 			PreUpdate();
 			FormBase top = GetTopForm();
 			if (top != null) {
+				current_ = top;
 				top.Update();
+				current_ = null;
 			}
 			Updated();
 		}
