@@ -966,6 +966,7 @@ namespace form
 							else if (touchAnimal_ != null && !touchAnimal_.IsFish() && !touchAnimal_.IsTouchIgnore())
 							{
 								SubForm animalForm = new SubForm(65);
+								animalForm.object_ = touchAnimal_;
 								Push(animalForm);
 							}
 						}

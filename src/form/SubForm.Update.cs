@@ -118,6 +118,9 @@ namespace form
 				}
 				return true;
 			}
+			if(type_ == 45 || type_ == 65 || type_ == 46 || type_ == TYPE_JOBCHANGE_LIST) {
+				return UpdateDetail();
+			}
 			return UpdateClose();
 		}
 
@@ -224,6 +227,9 @@ namespace form
 				DrawMakeEffect(g);
 				DrawMakeExp(g);
 				DrawMakeLvupWindow(g);
+			}
+			else if(type_ == 45 || type_ == 65 || type_ == 46 || type_ == TYPE_JOBCHANGE_LIST) {
+				DrawDetail(g);
 			}
 		}
 

@@ -1,0 +1,120 @@
+using Xunit;
+using main;
+using form;
+using data;
+using game;
+using bririlin.unity.ui;
+
+namespace Game.Tests
+{
+	public class InspectTests
+	{
+		// A new park on flat ground with an area and two facilities (as ParkLifeTests), at 10:00,
+		// and one resident walked in at the gate.
+		private static Human ParkWithVisitor()
+		{
+			GameDriver.Boot();
+			GameDriver.NewGame("ひまわり公園");
+			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) for (int z = 4; z < 6; z++) {
+				Block b = new Block(1); b.SetArrayPos(x, y, z, true); GameForm.allBlock_[x][y][z] = b;
+				Block d = new Block(1); d.SetArrayPos(x, y, z, true); GameForm.defAllBlock_[x][y][z] = d;
+			}
+			GameForm.CulcDepthTopKindMap();
+			GameForm.MakeDijkstraMap();
+			GameForm.MakeVariousMapAll();
+			for (int i = 0; i < 40 && !(FormManager.GetInstance().GetTopForm() is GameForm); i++) GameDriver.Key(Def.KEY_ENTER);
+			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
+			GameForm.SetChipToMap(0, 3, 4, 50, true);
+			GameForm.SetChipToMap(1, 3, 8, 48, true);
+			AppData ap = AppData.GetInstance();
+			ap.save_.ints[1] = 0; ap.save_.ints[2] = 1; ap.save_.ints[3] = 60000;
+			for (int i = 0; i < 100 && GameForm.allHumans_.Size() == 0; i++) GameDriver.Frames(10);
+			Human h = GameForm.allHumans_.ElementAt(0);
+			TapMap(h.GetQuaX() + 12, h.GetQuaY() - 5);
+			// the window is of the visitor nearest to the tap
+			int id = ((SubForm)FormManager.GetInstance().GetTopForm()).humanProductId_;
+			for (int i = 0; i < GameForm.allHumans_.Size(); i++) if (GameForm.allHumans_.ElementAt(i).productId_ == id) h = GameForm.allHumans_.ElementAt(i);
+			return h;
+		}
+
+		// Centres the camera on a map point and taps it there (OnTouchCamera turns the screen back into map units).
+		private static void TapMap(int qx, int qy)
+		{
+			AppData.GetInstance().frmGame_.SetCameraPosition(qx - 120, qy - 100);
+			GameDriver.Tap((int)((qx - GameForm.camX_) * GameForm.scale_ / 100), (int)((qy - GameForm.camY_) * GameForm.scale_ / 100) + GameForm.VIEW_Y);
+			GameDriver.Frames(2);
+		}
+
+		// The resident's window (its job set to job 0), then 転職 (select) opens the list with each job's odds.
+		private static Human OpenJobList()
+		{
+			Human h = ParkWithVisitor();
+			h.jobId_ = h.GetThisBaseHuman().jobId_ = 0;
+			GameDriver.Key(Def.KEY_ENTER);
+			return h;
+		}
+
+		private static void Pick(int job)
+		{
+			for (int i = 0; i < job; i++) GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Frames(2);
+		}
+
+		[Fact]
+		public void TappedVisitorAnimalAndBlockShowTheirDetails()
+		{
+			Human h = ParkWithVisitor();
+			h.GetThisBaseHuman().staCharm_ = 17;
+			GameDriver.Frames(1);
+			string s = GameDriver.Screen();
+			Assert.Contains(h.GetName(), s);
+			Assert.Contains(h.GetJob().name_, s);
+			Assert.Contains("ｶﾘｽﾏ 17", s);
+			GameDriver.Key(Def.KEY_SOFT2);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+			GameForm.MakeAnimal(1, 6, 48, false, GameForm.GetAreaProductId(6, 48));
+			Animal a = GameForm.allAnimal_.LastElement();
+			GameForm.allHumans_.RemoveAllElements();
+			TapMap(a.GetQuaX() + 12, a.GetQuaY() - 5);
+			Assert.Contains(a.GetName(), GameDriver.Screen());
+			Assert.Contains("Lv " + a.GetLv(), GameDriver.Screen());
+			GameDriver.Key(Def.KEY_ENTER);
+			AppData.GetInstance().frmGame_.ShowBlockDetail(GameForm.allBlock_[5][5][5]);
+			GameDriver.Frames(2);
+			Assert.Contains(AppData.blockData_[1].name_, GameDriver.Screen());
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+		}
+
+		[Fact]
+		public void JobChangeSucceedsOrFailsByItsOdds()
+		{
+			Human h = OpenJobList();
+			Human b = h.GetThisBaseHuman();
+			Assert.Contains("仕事7 28%", GameDriver.Screen());	// stats 10 of 35 needed: 7 of 25 each
+			Pick(1);											// 5 needed: 100%
+			Assert.Contains("仕事1になりました", GameDriver.Screen());
+			Assert.Equal(1, h.jobId_);
+			Assert.Equal(1, b.jobId_);
+			GameDriver.Key(Def.KEY_ENTER);
+			b.staSport_ = b.staIQ_ = b.staSense_ = b.staCharm_ = 0;
+			GameDriver.Key(Def.KEY_ENTER);
+			Pick(7);
+			Assert.Contains("仕事7になれませんでした (確率 0%)", GameDriver.Screen());
+			Assert.False(SubForm.nowJobChangeSuccess);
+			Assert.Equal(1, b.jobId_);
+		}
+
+		[Fact]
+		public void TheResidentsOwnJobNeedsNoRoll()
+		{
+			Human h = OpenJobList();
+			Pick(0);
+			Assert.Contains("今も仕事0です", GameDriver.Screen());
+			Assert.True(SubForm.nowJobSame);
+			Assert.False(SubForm.nowJobChangeSuccess);
+			Assert.Equal(0, h.jobId_);
+		}
+	}
+}
