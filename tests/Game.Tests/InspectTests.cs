@@ -50,7 +50,8 @@ namespace Game.Tests
 		{
 			Human h = ParkWithVisitor();
 			h.jobId_ = h.GetThisBaseHuman().jobId_ = 0;
-			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.TapArea(surface.GameView.KEYID_SELECT);
+			GameDriver.Frames(1);
 			return h;
 		}
 
@@ -115,6 +116,11 @@ namespace Game.Tests
 			Assert.True(SubForm.nowJobSame);
 			Assert.False(SubForm.nowJobChangeSuccess);
 			Assert.Equal(0, h.jobId_);
+			// the window closes by itself once its visitor is gone
+			GameDriver.Key(Def.KEY_ENTER);
+			GameForm.allHumans_.RemoveAllElements();
+			GameDriver.Frames(2);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
 		}
 	}
 }
