@@ -121,6 +121,9 @@ namespace form
 				}
 				return true;
 			}
+			if(type_ == 45 || type_ == 65 || type_ == 46 || type_ == TYPE_JOBCHANGE_LIST) {
+				return UpdateDetail();
+			}
 			return UpdateClose();
 		}
 
@@ -230,6 +233,9 @@ namespace form
 				DrawMakeEffect(g);
 				DrawMakeExp(g);
 				DrawMakeLvupWindow(g);
+			}
+			else if(type_ == 45 || type_ == 65 || type_ == 46 || type_ == TYPE_JOBCHANGE_LIST) {
+				DrawDetail(g);
 			}
 		}
 
