@@ -184,6 +184,8 @@ namespace form
 		{
 			float[] tList_1 = makeUseObject_.ElementAt(orderId_1);
 			float[] tList_2 = makeUseObject_.ElementAt(orderId_2);
+			//加算
+			for (int k = 35; k < 40; k++) tList_1[k] += tList_2[k];
             int[] evos = GetEvoObject(tList_1);
             if (evos[0] != -1)
             {
@@ -1025,6 +1027,7 @@ namespace form
 					{
 						//動いてる過程で上から固定すること無いでしょ
 						MergeObject(tList2, tList, CulcGouseiMag(i, j));
+						CheckEvolve(i, j);
 						Resize(i);
 						SetEraseObject(j);
 						break;
@@ -1043,6 +1046,7 @@ namespace form
 						if (flag_dont_burst)
 						{
 							MergeObject(tList2, tList, CulcGouseiMag(i, j));
+							CheckEvolve(i, j);
 							// BurstObject reads the object's row at j, so it must run before
 							// SetEraseObject(j).
 							BurstObject(j);
@@ -1055,6 +1059,7 @@ namespace form
 						else
 						{
 							MergeObject(tList, tList2, CulcGouseiMag(j, i));
+							CheckEvolve(j, i);
 							BurstObject(i);
 							SetEraseObject(i);
 							Resize(j);
