@@ -632,7 +632,7 @@ public partial class GameForm : MyFormBase
         {
             return;
         }
-        block.buryItem_ = new data.Item(5, (double)x, (double)y, (double)z);
+        block.buryItem_ = new data.Item(kind, (double)x, (double)y, (double)z);
     }
     public static bool CheckNewBuildExist()
     {

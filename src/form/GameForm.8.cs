@@ -253,6 +253,10 @@ public partial class GameForm : MyFormBase {
             if (buildPaintMode_ == 0) {
 				switch (tabChipSelect_) {
 				case 5: // 掘ること
+					if (buryItemNow_ != null) {
+						if (!cantSelectCursor_) BuryItemNow(targetBlock_);
+						break;
+					}
 					if (GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_)) {
 
 						if (buildPaintMode_ == 0) { // PAINT_MODE_RECTでは無い

@@ -80,7 +80,7 @@ namespace form
 				if(canvas_.CheckKeyRepeat(262144) && scrollPageNow_ < scrollMax_) {
 					scrollPageNow_++;
 				}
-				return UpdateClose();
+				return UpdateHaveItem();
 			}
 			if(type_ == 20) {
 				return UpdateCompositionList();
@@ -169,6 +169,7 @@ namespace form
 			}
 			else if(type_ == TYPE_SORTITEM_2) {
 				DrawHaveItem(g);
+				DrawHaveItemSelect(g);
 			}
 			else if(type_ == 20) {
 				DrawSelectCompositionWindow(g);

@@ -57,5 +57,52 @@ namespace Game.Tests
 			Assert.Equal(1, SubForm.makeUseObject_.Size());
 			Assert.Equal(5, (int)SubForm.makeUseObject_.ElementAt(0)[1]);
 		}
+
+		// The camera is put over block (bx, by) and the screen is tapped where GetBlock finds its top (as DigTests).
+		private static void TapBlock(int bx, int by)
+		{
+			int i = GameForm.depthMap_[bx][by], ofs = (6 - i) * 5;
+			int x = 28 * (bx + by + 1) - GameForm.SAVE_DATA_EX_GAMESPEED;
+			int y = 14 * (by - bx) + 5 * i + 6 + ofs - ofs / 2;
+			GameForm.camX_ = x - 120 * 100 / GameForm.scale_;
+			GameForm.camY_ = y - (150 - GameForm.VIEW_Y) * 100 / GameForm.scale_;
+			GameDriver.Tap(120, 150);
+			GameDriver.Frames(2);
+		}
+
+		[Fact]
+		public void AnItemPickedInTheHaveItemListIsBuriedInTheTappedBlock()
+		{
+			NewPark();
+			GameDriver.FlattenOpenCorner();
+			GameForm.allBlock_[12][40][4].SetKind(5);	// サボテン: cannot be buried in
+			System.Array.Clear(GameForm.haveItemAll_);
+			GameForm.AddHaveItem(2, 1);
+			GameForm.AddHaveItem(7, 2);
+			// 情報 -> 所持ｱｲﾃﾑ, down to the second row, select
+			GameDriver.TapArea(0x1A0003);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0002);
+			GameDriver.Frames(2);
+			Assert.Contains("アイテム7", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+			Assert.Equal(7, GameForm.buryItemNow_.kind_);
+			GameDriver.Frames(5);
+			Assert.Contains("どこに埋めますか？", GameDriver.Screen());
+			// the first tap points the cursor at the cactus, the second would bury
+			TapBlock(12, 40);
+			Assert.Contains("埋められないブロックです", GameDriver.Screen());
+			TapBlock(12, 40);
+			Assert.Null(GameForm.allBlock_[12][40][4].buryItem_);
+			Assert.Equal(2, GameForm.haveItemAll_[7]);
+			Assert.NotNull(GameForm.buryItemNow_);
+			TapBlock(14, 40);
+			TapBlock(14, 40);
+			Assert.Equal(7, GameForm.allBlock_[14][40][4].buryItem_.kind_);
+			Assert.Equal(1, GameForm.haveItemAll_[7]);
+			Assert.Null(GameForm.buryItemNow_);
+		}
 	}
 }
