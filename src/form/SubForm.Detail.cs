@@ -64,6 +64,31 @@ namespace form
 			return Push(text);
 		}
 
+		// お客一覧: 上下で選び、決定で閉じてそのお客を追う (GameForm.nowPursuitHumanProductId_、画面の真ん中に映り続ける)
+		private bool UpdateCustomerList()
+		{
+			int n = GameForm.allHumans_.Size();
+			if(n == 0) {
+				return UpdateClose();
+			}
+			select_ = select_ % n;
+			if(!canvas_.CheckKeyPulse(1048576)) {
+				if(canvas_.CheckKeyRepeat(131072)) {
+					select_ = (select_ + n - 1) % n;
+				}
+				if(canvas_.CheckKeyRepeat(524288)) {
+					select_ = (select_ + 1) % n;
+				}
+				scrollValue_ = select_ < scrollValue_ ? select_ : select_ >= scrollValue_ + 7 ? select_ - 6 : scrollValue_;
+				return UpdateBack();
+			}
+			GameForm.nowPursuitHumanProductId_ = GameForm.allHumans_.ElementAt(select_).productId_;
+			while(formMan_.GetTopForm() is SubForm) {
+				formMan_.Pop();
+			}
+			return true;
+		}
+
 		private void DrawDetail(Graphics g)
 		{
 			Human h = DetailHuman();

@@ -73,6 +73,9 @@ namespace form
 			if(type_ == TYPE_HOWTOPLAY) {
 				return UpdateHowToPlay();
 			}
+			if(type_ == TYPE_CUSTOMER_DATA_2) {
+				return UpdateCustomerList();
+			}
 			if(type_ == TYPE_SORTITEM_2) {
 				if(canvas_.CheckKeyRepeat(65536) && scrollPageNow_ > 0) {
 					scrollPageNow_--;
@@ -275,7 +278,7 @@ namespace form
 				rows.AddElement("運動 " + GameForm.GetAllBlockSportSum());
 			}
 			for(int i = 0; tab == 1 && i < GameForm.allHumans_.Size(); i++) {
-				rows.AddElement(GameForm.allHumans_.ElementAt(i).GetName());
+				rows.AddElement((type_ == TYPE_CUSTOMER_DATA_2 && i == select_ ? "▶" : "") + GameForm.allHumans_.ElementAt(i).GetName());
 			}
 			for(int i = 0; tab == 2 && i < GameForm.allChips_.Size(); i++) {
 				rows.AddElement(GameForm.allChips_.ElementAt(i).GetName());

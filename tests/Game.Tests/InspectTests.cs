@@ -29,8 +29,18 @@ namespace Game.Tests
 			AppData ap = AppData.GetInstance();
 			ap.save_.ints[1] = 0; ap.save_.ints[2] = 1; ap.save_.ints[3] = 60000;
 			for (int i = 0; i < 100 && GameForm.allHumans_.Size() == 0; i++) GameDriver.Frames(10);
+			// 情報 -> お客一覧: select follows the first visitor, the camera keeps it in the middle, a tap there opens its window
+			GameDriver.TapArea(0x1A0003);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0000);
+			GameDriver.Frames(2);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Frames(1);
 			Human h = GameForm.allHumans_.ElementAt(0);
-			TapMap(h.GetQuaX() + 12, h.GetQuaY() - 5);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+			Assert.Equal(h.productId_, GameForm.nowPursuitHumanProductId_);
+			GameDriver.Tap((int)((h.GetQuaX() + 12 - GameForm.camX_) * GameForm.scale_ / 100), (int)((h.GetQuaY() - 5 - GameForm.camY_) * GameForm.scale_ / 100) + GameForm.VIEW_Y);
+			GameDriver.Frames(2);
 			// the window is of the visitor nearest to the tap
 			int id = ((SubForm)FormManager.GetInstance().GetTopForm()).humanProductId_;
 			for (int i = 0; i < GameForm.allHumans_.Size(); i++) if (GameForm.allHumans_.ElementAt(i).productId_ == id) h = GameForm.allHumans_.ElementAt(i);
