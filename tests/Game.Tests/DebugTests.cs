@@ -64,6 +64,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void NewsRowShowsTheNoticeThenTheNews()
+		{
+			try {
+				OpenDebugMenu();
+				Keys(Def.KEY_DOWN, 15);
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Frames(2);
+				// the notice, pushed first, is drawn on top of the news and closes first
+				string s = GameDriver.Screen();
+				Assert.True(s.IndexOf("回覧板が回ってきました") > s.IndexOf("公園だより"));
+				Assert.Contains("がオープンしました", s);
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Frames(2);
+				Assert.DoesNotContain("回覧板", GameDriver.Screen());
+				Assert.Contains("公園だより", GameDriver.Screen());
+			} finally {
+				Restore();
+			}
+		}
+
+		[Fact]
 		public void DebugKeyDoesNothingWithTheSettingOff()
 		{
 			GameDriver.Boot();
