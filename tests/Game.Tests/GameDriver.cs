@@ -117,6 +117,36 @@ namespace Game.Tests
 			form.GameForm.CulcDepthTopKindMap();
 		}
 
+		/// <summary>A new game leaves the map without ground: two flat layers of block 1 and their defaults stand in.</summary>
+		public static void FlatGround()
+		{
+			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) for (int z = 4; z < 6; z++) {
+				var b = new data.Block(1); b.SetArrayPos(x, y, z, true); form.GameForm.allBlock_[x][y][z] = b;
+				var d = new data.Block(1); d.SetArrayPos(x, y, z, true); form.GameForm.defAllBlock_[x][y][z] = d;
+			}
+			form.GameForm.CulcDepthTopKindMap();
+			form.GameForm.MakeDijkstraMap();
+			form.GameForm.MakeVariousMapAll();
+		}
+
+		/// <summary>Presses select until the park itself is on top again (talks and pop-ups closed).</summary>
+		public static void CloseForms()
+		{
+			for (int i = 0; i < 40 && !(form.FormManager.GetInstance().GetTopForm() is form.GameForm); i++) {
+				Key(Def.KEY_ENTER);
+			}
+		}
+
+		/// <summary>A cell of the make window's list: tapped twice it is made ready, the third tap's release drops it.</summary>
+		public static void DropIntoMakeWindow(int kind)
+		{
+			var a = Canvas.GetInstance().GetTouchAreas().Last(t => t.value == (0x140000 | kind));
+			for (int i = 0; i < 3; i++) {
+				Tap(a.x + 30, a.y + 30);
+			}
+			Frames(60);
+		}
+
 		/// <summary>The strings drawn in the last frame, one a line.</summary>
 		public static string Screen()
 		{

@@ -15,14 +15,8 @@ namespace Game.Tests
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
-			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) for (int z = 4; z < 6; z++) {
-				Block b = new Block(1); b.SetArrayPos(x, y, z, true); GameForm.allBlock_[x][y][z] = b;
-				Block d = new Block(1); d.SetArrayPos(x, y, z, true); GameForm.defAllBlock_[x][y][z] = d;
-			}
-			GameForm.CulcDepthTopKindMap();
-			GameForm.MakeDijkstraMap();
-			GameForm.MakeVariousMapAll();
-			for (int i = 0; i < 40 && !(FormManager.GetInstance().GetTopForm() is GameForm); i++) GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.FlatGround();
+			GameDriver.CloseForms();
 			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
 			GameForm.SetChipToMap(0, 3, 4, 50, true);
 			GameForm.SetChipToMap(1, 3, 8, 48, true);

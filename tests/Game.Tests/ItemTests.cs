@@ -11,19 +11,7 @@ namespace Game.Tests
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
-			for (int i = 0; i < 40 && !(FormManager.GetInstance().GetTopForm() is GameForm); i++) {
-				GameDriver.Key(Def.KEY_ENTER);
-			}
-		}
-
-		// A cell of the make window's list: tapped twice it is made ready, the third tap's release drops it.
-		private static void DropIntoMakeWindow(int kind)
-		{
-			var a = Canvas.GetInstance().GetTouchAreas().Last(t => t.value == (0x140000 | kind));
-			for (int i = 0; i < 3; i++) {
-				GameDriver.Tap(a.x + 30, a.y + 30);
-			}
-			GameDriver.Frames(60);
+			GameDriver.CloseForms();
 		}
 
 		[Fact]
@@ -47,13 +35,13 @@ namespace Game.Tests
 			sf.AddMakeUseObject(new data.Block(1));
 			GameDriver.Frames(20);
 			// item 0 (nature) falls on it: alone block 1 would reach block 11's row, with nature block 5's
-			DropIntoMakeWindow(0);
+			GameDriver.DropIntoMakeWindow(0);
 			Assert.Equal(1, SubForm.makeUseObject_.Size());
 			float[] keeper = SubForm.makeUseObject_.ElementAt(0);
 			Assert.Equal(0, (int)keeper[0]);
 			Assert.Equal(5, (int)keeper[1]);
 			// item 1 falls on the evolved block: nature and water still reach block 5, no new form
-			DropIntoMakeWindow(1);
+			GameDriver.DropIntoMakeWindow(1);
 			Assert.Equal(1, SubForm.makeUseObject_.Size());
 			Assert.Equal(5, (int)SubForm.makeUseObject_.ElementAt(0)[1]);
 		}

@@ -8,18 +8,12 @@ namespace Game.Tests
 {
 	public class ParkLifeTests
 	{
-		// A new game leaves the map without ground: two flat layers and their defaults stand in.
+		// A new park on flat ground, past its opening windows.
 		private static AppData NewPark()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
-			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) for (int z = 4; z < 6; z++) {
-				Block b = new Block(1); b.SetArrayPos(x, y, z, true); GameForm.allBlock_[x][y][z] = b;
-				Block d = new Block(1); d.SetArrayPos(x, y, z, true); GameForm.defAllBlock_[x][y][z] = d;
-			}
-			GameForm.CulcDepthTopKindMap();
-			GameForm.MakeDijkstraMap();
-			GameForm.MakeVariousMapAll();
+			GameDriver.FlatGround();
 			Play(12);
 			return AppData.GetInstance();
 		}

@@ -13,14 +13,6 @@ namespace Game.Tests
 			GameDriver.NewGame("ひまわり公園");
 		}
 
-		// Presses select until the park itself is on top again (talks and pop-ups closed).
-		private static void CloseForms()
-		{
-			for (int i = 0; i < 40 && !(FormManager.GetInstance().GetTopForm() is GameForm); i++) {
-				GameDriver.Key(Def.KEY_ENTER);
-			}
-		}
-
 		// 開発 (main button 1) then its row: 0 掲示板, 2 投資.
 		private static void OpenDevelop(int row)
 		{
@@ -67,7 +59,7 @@ namespace Game.Tests
 			NewPark();
 			var ap = main.AppData.GetInstance();
 			GameForm.SetInvestAvailable_(0);
-			CloseForms();
+			GameDriver.CloseForms();
 			OpenDevelop(2);
 			Assert.Contains("住人を呼ぶ投資", GameDriver.Screen());
 			long money = ap.secureMoney_.Get();
@@ -81,7 +73,7 @@ namespace Game.Tests
 			}
 			for (int i = 0; i < 60 && GameForm.investAvailable_[0] < 5; i++) {
 				GameDriver.Frames(100);
-				CloseForms();
+				GameDriver.CloseForms();
 			}
 			Assert.True(GameForm.investAvailable_[0] >= 5);
 		}
@@ -117,7 +109,7 @@ namespace Game.Tests
 		public void FacilityDetailShowsItsLandmarkAndClosesWithoutEndingTheGame()
 		{
 			NewPark();
-			CloseForms();
+			GameDriver.CloseForms();
 			var gf = (GameForm)FormManager.GetInstance().GetTopForm();
 			// facility 0 is the landmark 記念塔's chip (not a base chip: the MAP_DEPTH_ALL window)
 			gf.ShowChipDetail(main.AppData.GetTargetChip(0));
@@ -132,7 +124,7 @@ namespace Game.Tests
 		public void ResidentsFirstLevelPaysItsMoneyRewardOnce()
 		{
 			NewPark();
-			CloseForms();
+			GameDriver.CloseForms();
 			var h = GameForm.allHumansBaseData_.ElementAt(0);
 			int income = GameForm.GetMonthIncome();
 			h.exp_ = h.GetNeedNextLvExp();
@@ -142,7 +134,7 @@ namespace Game.Tests
 			int paid = GameForm.GetMonthIncome() - income;
 			Assert.InRange(paid, 5000, 8000);
 			Assert.Equal(0, paid % 1000);
-			CloseForms();
+			GameDriver.CloseForms();
 			// level 2 is below the next tier (7): nothing more is paid
 			h.exp_ = h.GetNeedNextLvExp();
 			h.CheckLevelUp();
@@ -155,7 +147,7 @@ namespace Game.Tests
 		public void ResidentsEventRewardOpensAMenu()
 		{
 			NewPark();
-			CloseForms();
+			GameDriver.CloseForms();
 			Assert.False(GameForm.GetMenuEnableFlag(6));
 			var h = GameForm.allHumansBaseData_.ElementAt(6);	// its first reward is event 205: the dig menu
 			h.exp_ = h.GetNeedNextLvExp();
@@ -169,7 +161,7 @@ namespace Game.Tests
 		public void ImproveRowOpensTheMakeWindowOverTheHeldFacilities()
 		{
 			NewPark();
-			CloseForms();
+			GameDriver.CloseForms();
 			GameForm.SetMenuEnableFlag(4, true);
 			System.Array.Clear(GameForm.haveChipAll_);
 			GameForm.haveChipAll_[12] = 1;
@@ -191,7 +183,7 @@ namespace Game.Tests
 			NewPark();
 			GameForm.SetResearchAvailable_(0);
 			GameForm.SetResearchAvailable_(1);
-			CloseForms();
+			GameDriver.CloseForms();
 			GameForm.wanpakuMedal_ = 4;
 			OpenDevelop(1);
 			Assert.Contains("乗り物0の研究", GameDriver.Screen());
@@ -216,27 +208,17 @@ namespace Game.Tests
 			Assert.False(GameForm.discoverVehicleList_[0]);
 			for (int i = 0; i < 60 && !GameForm.discoverVehicleList_[0]; i++) {
 				GameDriver.Frames(100);
-				CloseForms();
+				GameDriver.CloseForms();
 			}
 			Assert.True(GameForm.discoverVehicleList_[0]);
 			Assert.False(GameForm.discoverVehicleList_[1]);
-		}
-
-		// A cell of the make window's list: tapped twice it is made ready, the third tap's release drops it.
-		private static void DropIntoMakeWindow(int kind)
-		{
-			var a = Canvas.GetInstance().GetTouchAreas().Last(t => t.value == (0x140000 | kind));
-			for (int i = 0; i < 3; i++) {
-				GameDriver.Tap(a.x + 30, a.y + 30);
-			}
-			GameDriver.Frames(60);
 		}
 
 		[Fact]
 		public void FacilitiesDroppedInTheMakeWindowMergeAndRaiseTheBasesLevel()
 		{
 			NewPark();
-			CloseForms();
+			GameDriver.CloseForms();
 			GameForm.SetMenuEnableFlag(4, true);
 			System.Array.Clear(GameForm.haveChipAll_);
 			GameForm.haveChipAll_[8] = 1;
@@ -247,15 +229,15 @@ namespace Game.Tests
 			GameDriver.Frames(2);
 			GameDriver.TapArea(0x1B0002);
 			GameDriver.Frames(3);
-			DropIntoMakeWindow(8);
+			GameDriver.DropIntoMakeWindow(8);
 			Assert.Equal(1, SubForm.makeUseObject_.Size());
 			Assert.Equal(0, GameForm.haveChipAll_[8]);
 			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
 			// facility 16 is not held: nothing drops
-			DropIntoMakeWindow(16);
+			GameDriver.DropIntoMakeWindow(16);
 			Assert.Equal(1, SubForm.makeUseObject_.Size());
 			// the second facility merges into the first (the base) and gives it its experience
-			DropIntoMakeWindow(12);
+			GameDriver.DropIntoMakeWindow(12);
 			Assert.Equal(0, GameForm.haveChipAll_[12]);
 			Assert.Equal(8, (int)SubForm.makeUseObject_.ElementAt(0)[1]);
 			Assert.Equal(1, chip.GetLv());
