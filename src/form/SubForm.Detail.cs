@@ -83,10 +83,7 @@ namespace form
 				return UpdateBack();
 			}
 			GameForm.nowPursuitHumanProductId_ = GameForm.allHumans_.ElementAt(select_).productId_;
-			while(formMan_.GetTopForm() is SubForm) {
-				formMan_.Pop();
-			}
-			return true;
+			return CloseToMap();
 		}
 
 		private void DrawDetail(Graphics g)

@@ -16,10 +16,7 @@ namespace form
 			}
 			if(canvas_.CheckKeyPulse(1048576) && index < GameForm.showHaveItem_.Size()) {
 				GameForm.StartBuryItem((data.Item)GameForm.showHaveItem_.ElementAt(index));
-				while(formMan_.GetTopForm() is SubForm) {
-					formMan_.Pop();
-				}
-				return true;
+				return CloseToMap();
 			}
 			return UpdateClose();
 		}

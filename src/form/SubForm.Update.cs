@@ -1010,6 +1010,15 @@ namespace form
 		}
 
 		// 決定か戻るで閉じる (動きがコードにない種類)
+		// 地図へ戻る: 重なったサブフォームを全部閉じる
+		private bool CloseToMap()
+		{
+			while(formMan_.GetTopForm() is SubForm) {
+				formMan_.Pop();
+			}
+			return true;
+		}
+
 		private bool UpdateClose()
 		{
 			if(canvas_.CheckKeyPulse(1048576)) {
