@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 using bririlin.common.cfg;
 using bririlin.unity.form;
@@ -29,7 +28,7 @@ namespace Game.Tests
 
 		static void Restore()
 		{
-			Config.DEBUG = Environment.GetEnvironmentVariable("PARK_DEBUG") == "1";
+			Config.DEBUG = false;
 		}
 
 		[Fact]

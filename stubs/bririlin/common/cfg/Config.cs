@@ -1,10 +1,11 @@
-// Stand-in for the port framework's build settings. DEBUG is on only when the environment
-// variable PARK_DEBUG is 1, the log (PRINT) only when PARK_PRINT is 1; the others are plain defaults.
+// Stand-in for the port framework's build settings. DEBUG (the debug menu) is off, with no run-time
+// switch: a debug build sets it true here. The log (PRINT) is on only when PARK_PRINT is 1; the others
+// are plain defaults.
 namespace bririlin.common.cfg
 {
 	public static class Config
 	{
-		public static bool DEBUG = System.Environment.GetEnvironmentVariable("PARK_DEBUG") == "1";
+		public static bool DEBUG = false;
 		public static bool DEBUG_FAST = false;
 		public static bool DEBUG_SLOW = false;
 		public static bool FPS_UNLIMITED = false;
