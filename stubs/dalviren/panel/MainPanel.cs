@@ -1,3 +1,5 @@
+// Stand-in for the host's text entry (dalviren.panel.MainPanel): the panel the game shows for the
+// park's name, answered from the Player's `text` command or a test's Answer.
 using System;
 using System.Collections.Generic;
 using bririlin.unity.ui;
