@@ -33,12 +33,6 @@ namespace UnityEngine
 
 	public struct Rect
 	{
-		public float x, y, width, height;
-
-		public Rect(float x, float y, float width, float height)
-		{
-			this.x = x; this.y = y; this.width = width; this.height = height;
-		}
 	}
 
 	public class AndroidJavaObject : System.IDisposable

@@ -16,13 +16,11 @@ namespace dalviren.panel
         private static readonly Queue<string> answers_ = new Queue<string>();
         private static MainPanel waiting_ = null;
 
-        public string Title { get; private set; }
         public string DefaultText { get; private set; }
         private Action<string> callback_;
 
         public MainPanel(string title, string defaultText)
         {
-            Title = title;
             DefaultText = defaultText == null ? string.Empty : defaultText;
         }
 

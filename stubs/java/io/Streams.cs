@@ -36,8 +36,6 @@ namespace java.io
 		}
 
 		public override int Read() { return pos_ < buf_.Length ? buf_[pos_++] : -1; }
-
-		public int Available() { return buf_.Length - pos_; }
 	}
 
 	public class ByteArrayOutputStream : OutputStream
@@ -49,8 +47,6 @@ namespace java.io
 		public override void Write(byte[] b, int off, int len) { buf_.Write(b, off, len); }
 
 		public byte[] ToByteArray() { return buf_.ToArray(); }
-
-		public int Size() { return (int)buf_.Length; }
 	}
 
 	public class DataOutputStream : OutputStream
@@ -62,7 +58,5 @@ namespace java.io
 		public override void Write(int b) { out_.Write(b); }
 
 		public override void Flush() { out_.Flush(); }
-
-		public override void Close() { out_.Close(); }
 	}
 }

@@ -3,10 +3,7 @@ namespace java.lang
 {
 	public static class JMath
 	{
-		public static int Abs(int v) { return v < 0 ? -v : v; }
-		public static long Abs(long v) { return v < 0 ? -v : v; }
 		public static float Abs(float v) { return System.Math.Abs(v); }
-		public static double Abs(double v) { return System.Math.Abs(v); }
 		public static double ToDegrees(double rad) { return rad * 180.0 / System.Math.PI; }
 	}
 }

@@ -12,6 +12,5 @@ namespace java.lang
 
 		public static string ValueOf(int v) { return v.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 		public static string ValueOf(long v) { return v.ToString(System.Globalization.CultureInfo.InvariantCulture); }
-		public static string ValueOf(object o) { return o == null ? "null" : o.ToString(); }
 	}
 }

@@ -38,6 +38,5 @@ namespace java.util
 	public class Random : JRandom
 	{
 		public Random() { }
-		public Random(long seed) : base(seed) { }
 	}
 }

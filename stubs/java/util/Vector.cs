@@ -15,7 +15,6 @@ namespace java.util
 		private readonly List<object> items_ = new List<object>();
 
 		public int Size() { return Count(); }
-		public bool IsEmpty() { return Count() == 0; }
 		public object ElementAt(int index) { return Get(index); }
 		public object LastElement() { return Get(Count() - 1); }
 		public void AddElement(object o) { Put(o); }
@@ -35,14 +34,10 @@ namespace java.util
 
 		public new T ElementAt(int index) { return list_[index]; }
 		public new T LastElement() { return list_[list_.Count - 1]; }
-		public T FirstElement() { return list_[0]; }
 		public void AddElement(T o) { list_.Add(o); }
 		public void Add(T o) { list_.Add(o); }
 		public void Add(int index, T o) { list_.Insert(index, o); }
 		public void InsertElementAt(T o, int index) { list_.Insert(index, o); }
-		public void SetElementAt(T o, int index) { list_[index] = o; }
-		public bool Contains(T o) { return list_.Contains(o); }
-		public int IndexOf(T o) { return list_.IndexOf(o); }
 		public bool RemoveElement(T o) { return list_.Remove(o); }
 	}
 }

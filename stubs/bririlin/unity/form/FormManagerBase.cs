@@ -115,16 +115,6 @@ namespace bririlin.unity.form
 			}
 		}
 
-		/// <summary>A quit request (back at the root): asks DoTerminationDialog, true ends the app.</summary>
-		public bool RequestTermination()
-		{
-			if (!DoTerminationDialog()) {
-				return false;
-			}
-			IApplication.GetCurrentApp().Terminate();
-			return true;
-		}
-
 		public virtual void Resume()
 		{
 			FormBase top = GetTopForm();

@@ -12,8 +12,6 @@ namespace bririlin.unity.form
 		public SpForm() : base(FORMID_SP) { message_ = "セーブデータ送信"; }
 		public SpForm(System.Exception e) : base(FORMID_SP) { message_ = "エラー\n" + (e == null ? "" : e.Message); }
 
-		public string GetMessage() { return message_; }
-
 		public override bool Update()
 		{
 			if (Canvas.GetInstance().CheckKeyPulse(Def.KEY_ENTER)) {

@@ -1,6 +1,6 @@
 // Stand-in for the port framework's offscreen target (bririlin.unity.graphics.Offscreen): reading
 // Image renders it through the game's delegates (the static pass while still empty, then the
-// main pass) into a plain Graphics of the layout's size, and gives a blank image of that size.
+// main pass) into a plain Graphics, and gives a blank image of the layout's size.
 using bririlin.unity.ui;
 
 namespace bririlin.unity.graphics
@@ -11,14 +11,10 @@ namespace bririlin.unity.graphics
 		public delegate bool MultiRenderMethod(Graphics g, Offscreen offscreen, int id);
 		public delegate void GetLayoutMethod(out int width, out int height, out Image.Format format, out Image.Filter filter);
 
-		private static float lowDepthScaling_ = 1f;
 		private RenderMethod render_, staticRender_;
 		private GetLayoutMethod layout_;
 		private Graphics g_;
 		private Image image_;
-		private int flags_;
-		private int[] staticsTransform_ = new int[3];
-		private float[] staticsScale_ = new float[] { 1f, 1f };
 		public bool IsEmpty = true;
 
 		public static Offscreen CreateOffscreen(RenderMethod render, RenderMethod staticRender, GetLayoutMethod layout, int flags)
@@ -27,11 +23,10 @@ namespace bririlin.unity.graphics
 			o.render_ = render;
 			o.staticRender_ = staticRender;
 			o.layout_ = layout;
-			o.flags_ = flags;
 			return o;
 		}
 
-		public static void SetLowDepthScaling(float scaling) { lowDepthScaling_ = scaling; }
+		public static void SetLowDepthScaling(float scaling) { }
 
 		public Image Image
 		{
@@ -45,7 +40,7 @@ namespace bririlin.unity.graphics
 				}
 				if (image_ == null || image_.GetWidth() != w || image_.GetHeight() != h) {
 					image_ = new Image(w, h);
-					g_ = new Graphics(w, h);
+					g_ = new Graphics();
 					IsEmpty = true;
 				}
 				g_.ResetState();
@@ -60,11 +55,7 @@ namespace bririlin.unity.graphics
 			}
 		}
 
-		public void SetStaticsTransform(int dx, int dy, int dz, float sx, float sy)
-		{
-			staticsTransform_ = new int[] { dx, dy, dz };
-			staticsScale_ = new float[] { sx, sy };
-		}
+		public void SetStaticsTransform(int dx, int dy, int dz, float sx, float sy) { }
 
 		public void RenderMultiStatics(int id, MultiRenderMethod method)
 		{

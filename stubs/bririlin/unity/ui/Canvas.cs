@@ -1,7 +1,7 @@
 // Stand-in for the port framework's canvas (bririlin.unity.ui.Canvas): the screen singleton.
-// Key states come from the host (Player/tests) as one-frame presses or held masks, as pulse,
+// Key states come from the host (Player/tests) as one-frame presses, as pulse,
 // repeat and state masks (mask = 1 << key code). Touches are routed to the touch areas the forms
-// registered during the last frame's draw. Soft labels, background and the browser URL are kept.
+// registered during the last frame's draw. Soft labels and the browser URL are kept.
 using System.Collections.Generic;
 using bririlin.unity.form;
 using bririlin.unity.surface;
@@ -13,14 +13,12 @@ namespace bririlin.unity.ui
 		private const int REPEAT_DELAY = 8, REPEAT_EVERY = 2;
 		private static Canvas instance_;
 
-		private readonly Graphics graphics_ = new Graphics(240, 280);
+		private readonly Graphics graphics_ = new Graphics();
 		private int width_ = 240, height_ = 280;
-		private int background_;
-		private IApplication display_;
-		private string softL_ = "", softR_ = "", shownSoftL_ = "", shownSoftR_ = "";
+		private string softL_ = "", softR_ = "";
 
 		private int state_, pulse_, repeat_, heldFrames_;
-		private int held_, once_;
+		private int once_;
 		private readonly Queue<int[]> touches_ = new Queue<int[]>();
 		private List<TouchComponent> areas_ = new List<TouchComponent>();
 		private List<TouchComponent> lastAreas_ = new List<TouchComponent>();
@@ -35,13 +33,12 @@ namespace bririlin.unity.ui
 			return instance_;
 		}
 
-		public void SetSize(int width, int height) { width_ = width; height_ = height; graphics_.SetSize(width, height); }
+		public void SetSize(int width, int height) { width_ = width; height_ = height; }
 		public int GetWidth() { return width_; }
 		public int GetHeight() { return height_; }
 		public Graphics GetGraphics() { return graphics_; }
-		public void SetDisplayCurrent(IApplication app) { display_ = app; }
-		public void SetBackground(int color) { background_ = color; }
-		public int GetBackground() { return background_; }
+		public void SetDisplayCurrent(IApplication app) { }
+		public void SetBackground(int color) { }
 
 		public static void OpenBrowser(string url) { LastBrowserUrl = url; }
 
@@ -53,9 +50,6 @@ namespace bririlin.unity.ui
 
 		/// <summary>Injection: the keys of mask are down for the next frame only.</summary>
 		public static void PressKey(int mask) { GetInstance().once_ |= mask; }
-		/// <summary>Injection: the keys of mask stay down until ReleaseKey.</summary>
-		public static void HoldKey(int mask) { GetInstance().held_ |= mask; }
-		public static void ReleaseKey(int mask) { GetInstance().held_ &= ~mask; }
 
 		// ---- touches ----
 		/// <summary>Injection: a tap at x,y (screen coordinates), delivered at the next frame.</summary>
@@ -83,14 +77,14 @@ namespace bririlin.unity.ui
 
 		// ---- soft labels ----
 		public void SetSoftLabel(string left, string right) { softL_ = left; softR_ = right; }
-		public void UpdateSoftLabel() { shownSoftL_ = softL_; shownSoftR_ = softR_; }
+		public void UpdateSoftLabel() { }
 		public string GetSoftLabelL() { return softL_; }
 		public string GetSoftLabelR() { return softR_; }
 
 		// ---- frame step (called by IApplication.Frame) ----
 		internal void BeginFrame()
 		{
-			int now = held_ | once_;
+			int now = once_;
 			once_ = 0;
 			int prev = state_;
 			state_ = now;

@@ -5,9 +5,7 @@ namespace bririlin.unity.ui
 {
 	public static class Def
 	{
-		public const int KEY_0 = 1 << 0, KEY_1 = 1 << 1, KEY_2 = 1 << 2, KEY_3 = 1 << 3, KEY_4 = 1 << 4;
-		public const int KEY_5 = 1 << 5, KEY_6 = 1 << 6, KEY_7 = 1 << 7, KEY_8 = 1 << 8, KEY_9 = 1 << 9;
-		public const int KEY_ASTERISK = 1 << 10, KEY_POUND = 1 << 11;
+		public const int KEY_0 = 1 << 0;
 		public const int KEY_LEFT = 1 << 16, KEY_UP = 1 << 17, KEY_RIGHT = 1 << 18, KEY_DOWN = 1 << 19;
 		public const int KEY_ENTER = 1 << 20, KEY_SOFT1 = 1 << 21, KEY_SOFT2 = 1 << 22;
 		/// <summary>Key codes (bit numbers of the masks above).</summary>

@@ -29,7 +29,6 @@ namespace bririlin.unity.ui
 
 		public void SetText(string text) { text_ = text ?? ""; }
 		public void SetButtons(string[] buttons) { if (buttons != null && buttons.Length > 0) { buttons_ = buttons; } }
-		public int GetDialogType() { return type_; }
 		public string GetTitle() { return title_; }
 		public string GetText() { return text_; }
 		public string[] GetButtons() { return buttons_; }

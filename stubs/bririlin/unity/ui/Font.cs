@@ -5,10 +5,8 @@ namespace bririlin.unity.ui
 	public class Font
 	{
 		private int size_ = 12;
-		private bool pixel_;
 
-		public void SetSize(int size, bool pixel) { size_ = size; pixel_ = pixel; }
-		public int GetSize() { return size_; }
+		public void SetSize(int size, bool pixel) { size_ = size; }
 		public int GetHeight() { return size_; }
 
 		public float StringWidthF(string s)

@@ -1,5 +1,5 @@
 // Stand-in for the port framework's renderer (bririlin.unity.ui.Graphics): draws nothing, keeps
-// the state callers read back (colour, font, origin, clip, render mode, sizes), measures text by
+// the state callers read back (colour, font, origin, clip, render mode), measures text by
 // character count and records every drawn string with its screen position (Graphics.Drawn).
 using System.Collections.Generic;
 using bririlin.unity.graphics;
@@ -17,32 +17,24 @@ namespace bririlin.unity.ui
 		}
 
 		/// <summary>Anchors: horizontal 1 left, 2 centre, 4 right; vertical 16 top, 32 centre, 64 bottom.</summary>
-		public const int PAINT_LEFT = 1, PAINT_HCENTER = 2, PAINT_RIGHT = 4, PAINT_TOP = 16, PAINT_VCENTER = 32, PAINT_BOTTOM = 64;
+		public const int PAINT_HCENTER = 2, PAINT_RIGHT = 4, PAINT_VCENTER = 32, PAINT_BOTTOM = 64;
 
 		private static readonly List<DrawnString> drawn_ = new List<DrawnString>();
-		private static float imageExpand_ = 1f;
 
-		private int width_, height_;
 		private int color_;
 		private Font font_ = new Font();
 		private int originX_, originY_;
 		private float clipX_, clipY_, clipW_, clipH_;
 		private bool clipped_;
-		private int renderOp_, renderSrc_, renderDst_;
+		private int renderOp_, renderSrc_;
 		private readonly Stack<int[]> origins_ = new Stack<int[]>();
 		private readonly Stack<Font> fonts_ = new Stack<Font>();
 		private readonly Stack<float[]> clips_ = new Stack<float[]>();
 		private readonly Dictionary<int, MeshManager> meshes_ = new Dictionary<int, MeshManager>();
 		private int mesh_;
 
-		public Graphics(int width, int height) { width_ = width; height_ = height; }
-
 		public static IReadOnlyList<DrawnString> Drawn { get { return drawn_; } }
 		public static void ClearDrawn() { drawn_.Clear(); }
-
-		public void SetSize(int width, int height) { width_ = width; height_ = height; }
-		public int GetWidth() { return width_; }
-		public int GetHeight() { return height_; }
 
 		/// <summary>Back to origin 0,0, no clip, default font and render mode (before each form draw).</summary>
 		public void ResetState()
@@ -51,7 +43,7 @@ namespace bririlin.unity.ui
 			clipped_ = false;
 			origins_.Clear();
 			clips_.Clear();
-			renderOp_ = renderSrc_ = renderDst_ = 0;
+			renderOp_ = renderSrc_ = 0;
 		}
 
 		// ---- colour ----
@@ -105,9 +97,9 @@ namespace bririlin.unity.ui
 		public void ClearClip() { clipped_ = false; }
 
 		// ---- render mode / GL / meshes ----
-		public void SetRenderMode() { renderOp_ = renderSrc_ = renderDst_ = 0; }
+		public void SetRenderMode() { renderOp_ = renderSrc_ = 0; }
 		public void SetRenderMode(int op, int src) { renderOp_ = op; renderSrc_ = src; }
-		public void SetRenderMode(int op, int src, int dst) { renderOp_ = op; renderSrc_ = src; renderDst_ = dst; }
+		public void SetRenderMode(int op, int src, int dst) { renderOp_ = op; renderSrc_ = src; }
 		public int GetRenderModeOperator() { return renderOp_; }
 		public int GetRenderModeSrcRatio() { return renderSrc_; }
 		public void BeginGLRender(bool clear) { }
@@ -123,7 +115,7 @@ namespace bririlin.unity.ui
 			}
 			return m;
 		}
-		public static void SetImageExpand(float expand) { imageExpand_ = expand; }
+		public static void SetImageExpand(float expand) { }
 
 		// ---- shapes and images (nothing is drawn) ----
 		public void FillRect(float x, float y, float w, float h) { }

@@ -3,8 +3,8 @@ namespace bririlin.unity.ui
 {
 	public class Image
 	{
-		public enum Format { ARGB32, RGB24, RGBA32 }
-		public enum Filter { Point, Bilinear, Trilinear }
+		public enum Format { ARGB32 }
+		public enum Filter { Point }
 
 		private readonly int width_, height_;
 

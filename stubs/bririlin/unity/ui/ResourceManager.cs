@@ -10,8 +10,6 @@ namespace bririlin.unity.ui
 
 		public Image[] img = Blank<Image>(() => blankImage_);
 		public Seb[] seb = Blank<Seb>(() => new Seb());
-		private int recordNameBits_;
-		private bool loaded_;
 
 		public ResourceManager(object a, object b, object c, object d, object e, object f, object g) { }
 
@@ -24,12 +22,11 @@ namespace bririlin.unity.ui
 			return a;
 		}
 
-		public ResourceManager SetRecordNameBits(int bits) { recordNameBits_ = bits; return this; }
-		public void Load(byte[] data, int mode) { loaded_ = true; }
-		public void LoadStart(byte[] data, int mode) { loaded_ = true; }
-		public bool IsLoaded() { return loaded_; }
+		public ResourceManager SetRecordNameBits(int bits) { return this; }
+		public void Load(byte[] data, int mode) { }
+		public void LoadStart(byte[] data, int mode) { }
 		public void Dispose() { Dispose(false); }
-		public void Dispose(bool keep) { loaded_ = false; }
+		public void Dispose(bool keep) { }
 
 		public void DrawSeb(Graphics g, float x, float y, int index) { DrawSeb(g, x, y, index, 0); }
 		public void DrawSeb(Graphics g, float x, float y, int index, int frame) { seb[index].DrawFrame(g, (int)x, (int)y, img, frame); }

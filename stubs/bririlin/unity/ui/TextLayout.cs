@@ -8,20 +8,20 @@ namespace bririlin.unity.ui
 	public class TextLayout
 	{
 		private string text_ = string.Empty;
-		private float width_ = 240f, height_ = 200f;
-		private int lineSpace_, color_, anchor_, checkSize_ = -1, speed_ = 1000, shown1000_;
+		private float width_ = 240f;
+		private int lineSpace_, color_, anchor_, speed_ = 1000, shown1000_;
 		private readonly Font font_ = new Font();
 
 		public TextLayout() { }
 		public TextLayout(bool vertical, bool wrap) { }
 
 		public void SetText(string text) { text_ = text ?? string.Empty; shown1000_ = 0; }
-		public void SetSize(float w, float h) { width_ = w; height_ = h; }
+		public void SetSize(float w, float h) { width_ = w; }
 		public void SetLineSpace(int space) { lineSpace_ = space; }
 		public void SetSpeed(int speed) { speed_ = speed; }
 		public void SetColor(int color) { color_ = color; }
 		public void SetFontSize(int size) { font_.SetSize(size, true); }
-		public void SetTextCheckSize(int size) { checkSize_ = size; }
+		public void SetTextCheckSize(int size) { }
 		public void SetAnchor(int anchor) { anchor_ = anchor; }
 		public void Flush() { shown1000_ = text_.Length * 1000; }
 		public bool IsEnd() { return shown1000_ >= text_.Length * 1000; }

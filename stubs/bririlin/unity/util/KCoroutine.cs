@@ -1,13 +1,8 @@
-// Stand-in for the port framework's KCoroutine: a routine stepped once per call.
+// Stand-in for the port framework's KCoroutine: the game names the type (GameForm.16.cs) and
+// calls none of its members.
 namespace bririlin.unity.util
 {
 	public class KCoroutine
 	{
-		private readonly System.Collections.IEnumerator routine_;
-
-		public KCoroutine(System.Collections.IEnumerator routine) { routine_ = routine; }
-
-		// Runs the routine to its next yield; false once it has ended.
-		public bool Step() { return routine_ != null && routine_.MoveNext(); }
 	}
 }

@@ -11,7 +11,6 @@ namespace bririlin.unity.util
 		public static void Info(object o) { Out(o == null ? "null" : o.ToString()); }
 		public static void Info(string s, object o) { Out(s + (o == null ? string.Empty : " " + o)); }
 		public static void Print(object o) { Out(o == null ? "null" : o.ToString()); }
-		public static void Print() { Out(string.Empty); }
 		public static void Println(string s) { Out(s); }
 	}
 }

@@ -6,8 +6,7 @@ namespace bririlin.unity.util
 		public static int Length(string s) { return s.Length; }
 		public static char CharAt(string s, int i) { return s[i]; }
 		public static byte[] GetBytes(string s) { return System.Text.Encoding.UTF8.GetBytes(s); }
-		// Java's substring(begin) and substring(begin, end).
+		// Java's substring(begin).
 		public static string SubstringJ(string s, int begin) { return s.Substring(begin); }
-		public static string SubstringJ(string s, int begin, int end) { return s.Substring(begin, end - begin); }
 	}
 }

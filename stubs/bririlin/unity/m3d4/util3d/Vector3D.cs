@@ -9,7 +9,6 @@ namespace bririlin.unity.m3d4.util3d
 
 		public float GetX() { return x_; }
 		public float GetY() { return y_; }
-		public float GetZ() { return z_; }
 
 		// Scales to length 1; a zero vector stays zero.
 		public void Normalize()
