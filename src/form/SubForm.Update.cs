@@ -300,7 +300,7 @@ namespace form
 				top = 92;
 			}
 			g.SetColor(AppData.COLOR_TEXT_BLACK);
-			for(int i = scrollValue_; i < rows.Size() && i < scrollValue_ + (type_ == TYPE_STATUS ? 5 : 7); i++) {
+			for(int i = scrollValue_; i < rows.Size() && i < scrollValue_ + (type_ == TYPE_STATUS ? 6 : 7); i++) {
 				g.DrawString(rows.ElementAt(i), 30, top + (i - scrollValue_) * 18);
 			}
 		}
@@ -650,6 +650,13 @@ namespace form
 			}
 			if(label == MENU_STR[MENU_WORLD_INFO]) {
 				return Push(new SubForm(TYPE_STATUS));
+			}
+			// 施設一覧: 全体情報の 3 つ目のタブ (Init が selMenu_ を 0 にするので Push の後で)
+			if(label == MENU_STR[MENU_BUILD_LIST]) {
+				SubForm s = new SubForm(TYPE_STATUS);
+				Push(s);
+				s.selMenu_ = 2;
+				return true;
 			}
 			if(label == MENU_STR[MENU_SPOT]) {
 				return Push(new SubForm(TYPE_SPOT_INFO));
