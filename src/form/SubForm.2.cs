@@ -484,6 +484,10 @@ namespace form
 			// Only the high 16 bits select the touch type. For example, 0x00040003 masks to
 			// 0x00040000, which is 262144 (4 << 16).
 			type &= unchecked((int)0xFFFF0000);
+			if (IsOtherFormsTouch(type))
+			{
+				return -1;
+			}
 			switch (type)
 			{
 				case 262144:
@@ -511,9 +515,21 @@ namespace form
 					return 0;
 				case 2097152:
 					return 0;
+				// TapTap and 二维码 only act: no row of theirs is ever selected
+				case 2359296:
+				case 2228224:
+					return -1;
 				default:
 					return base.GetTouchValue(type, index);
 			}
+		}
+
+		// The main menu's ids (its rows 0x1B0000, TapTap, 二维码; the park's buttons 0x1A0000) and the menus'
+		// rows (0xD0000) act only on the form that drew them: a tap on a window above falls through to them.
+		private bool IsOtherFormsTouch(int type)
+		{
+			return type == 851968 ? menus_ == null
+				: (type == 1703936 || type == 1769472 || type == 2359296 || type == 2228224) && type_ != TYPE_MAIN_MENU;
 		}
 
 		public override void SetTouchValue(int type, int value)
@@ -521,6 +537,10 @@ namespace form
 			// The low 16 bits are dropped here too, so the case labels must match GetTouchValue
 			// and carry only the high word.
 			type &= unchecked((int)0xFFFF0000);
+			if (IsOtherFormsTouch(type))
+			{
+				return;
+			}
 			switch (type)
 			{
 				case 262144:
@@ -603,6 +623,8 @@ namespace form
 					return;
 				case 1769472:
 					showSubMenuVal_ = value;
+					// Every tap on a row acts, also on the row last chosen (UpdateMainMenu)
+					subMenuSeen_ = -1;
 					return;
 				case 1245184:
 					GameForm.digFrame_ = value;

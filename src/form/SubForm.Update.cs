@@ -11,7 +11,7 @@ namespace form
 {
 	public partial class SubForm : MyFormBase
 	{
-		// 最後に見たサブメニュー行 (タッチで変わったかを見る)
+		// 最後に見たサブメニュー行 (タッチで変わったかを見る; 行のタッチで -1 に戻す)
 		private int subMenuSeen_ = -1;
 
 		/// <summary>
