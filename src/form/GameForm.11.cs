@@ -74,6 +74,8 @@ public partial class GameForm : MyFormBase
             num4 = 104;
         }
         apdat_.resCom_.DrawSeb(g, 0f, (float)num3, num4);
+        // The bar's top edge (all that shows while it is hidden) turns it on and off (SetTouchValue 0x170000).
+        surface.GameView.AddTouch(g, 6, 0, num3, 240, 15, 0x170000);
         if (type == 0)
         {
             data.Chip chip = touchChip_;
