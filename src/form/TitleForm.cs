@@ -565,6 +565,9 @@ namespace form {
           g.SetColor(255, 255, 255);
           g.DrawString("スタート", 120, gyou + 22 + 30 + gameY, 2);
         }
+        // 去广告: the remove-ads purchase (SetTouchValue 0x210000), as in the park
+        g.DrawString("去广告", 218, 24, 2);
+        surface.GameView.AddTouch(g, 4, 196, 20, 44, 18, 0x210000, TouchOption.Create(8));
       }
       if (GameDefines.ISGONEXT > 0) {
         system.form.ConnectForm.DrawConnect(g);
@@ -843,6 +846,8 @@ namespace form {
         return selMenu_;
       case 0x20000:
         return selectSaveType_;
+      case 0x210000:
+        return -1; // 去广告 only acts
       }
       return base.GetTouchValue(type, index);
     }
