@@ -853,6 +853,8 @@ namespace form
                 menuMode_ = 0;
 				SetStateSoftLabel(1);
 			}
+			// A tap on the map left a switch to paint mode for the next drag: it ends with build mode.
+			changePaintModeRect_ = false;
 			ResetAllBlockOffScreen();
         }
 
