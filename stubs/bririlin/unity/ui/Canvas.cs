@@ -1,7 +1,8 @@
 // Stand-in for the port framework's canvas (bririlin.unity.ui.Canvas): the screen singleton.
 // Key states come from the host (Player/tests) as one-frame presses or held masks, as pulse,
-// repeat and state masks (mask = 1 << key code). Touches are routed to the touch areas the forms
-// registered during the last frame's draw. Soft labels, background and the browser URL are kept.
+// repeat and state masks (mask = 1 << key code). Touches (taps, drags, pinches) are routed to the
+// touch areas the forms registered during the last frame's draw, unless the host's QR-code view is
+// up (QRCodeView). Soft labels, background and the browser URL are kept.
 using System.Collections.Generic;
 using bririlin.unity.form;
 using bririlin.unity.surface;
@@ -92,6 +93,11 @@ namespace bririlin.unity.ui
 		{
 			int now = held_ | once_;
 			once_ = 0;
+			// The host's QR-code view, while up, takes back and the touches.
+			if ((touches_.Count > 0 || (now & Def.KEY_SOFT2) != 0) && QRCodeView.Close()) {
+				touches_.Clear();
+				now &= ~Def.KEY_SOFT2;
+			}
 			int prev = state_;
 			state_ = now;
 			ApplyKeys(prev);
