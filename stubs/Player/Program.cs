@@ -44,6 +44,9 @@ namespace Player
 				case "drag":
 					Canvas.Drag(int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3]), int.Parse(w[4]));
 					return Frames(1);
+				case "pinch":
+					Canvas.Pinch(int.Parse(w[1]), int.Parse(w[2]), int.Parse(w[3]));
+					return Frames(1);
 				case "text":
 					dalviren.panel.MainPanel.Answer(line.Length > 5 ? line.Substring(5) : "");
 					return Frames(1);

@@ -19,7 +19,7 @@ namespace bririlin.unity.surface
 
 	public class TouchEvent
 	{
-		public const int DOWN = 0, UP = 1, DRAG_END = 3, TAP = 5, DRAG = 8;
+		public const int DOWN = 0, UP = 1, DRAG_END = 3, TAP = 5, DRAG = 8, PINCH = 12;
 		public TouchComponent component;
 		public int type, x, y, pinch;
 		public float dx, dy;

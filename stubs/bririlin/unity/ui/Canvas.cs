@@ -63,6 +63,8 @@ namespace bririlin.unity.ui
 		public static void Tap(int x, int y) { GetInstance().touches_.Enqueue(new int[] { x, y }); }
 		/// <summary>Injection: a drag from x1,y1 to x2,y2, delivered at the next frame.</summary>
 		public static void Drag(int x1, int y1, int x2, int y2) { GetInstance().touches_.Enqueue(new int[] { x1, y1, x2, y2 }); }
+		/// <summary>Injection: a pinch at x,y whose fingers move amount apart (negative: together), delivered at the next frame.</summary>
+		public static void Pinch(int x, int y, int amount) { GetInstance().touches_.Enqueue(new int[] { x, y, amount }); }
 
 		/// <summary>Registers a touch area for this frame; x,y are relative to g's origin (g may be null).</summary>
 		public void AddTouchArea(Graphics g, int id, int x, int y, int w, int h, int value, TouchOption option)
@@ -105,6 +107,8 @@ namespace bririlin.unity.ui
 				int[] t = touches_.Dequeue();
 				if (t.Length == 2) {
 					DeliverTap(t[0], t[1]);
+				} else if (t.Length == 3) {
+					DeliverPinch(t[0], t[1], t[2]);
 				} else {
 					DeliverDrag(t[0], t[1], t[2], t[3]);
 				}
@@ -217,6 +221,21 @@ namespace bririlin.unity.ui
 			if (down && move && end && c.option != null && c.option.values_ != null && c.option.values_.Length >= 2) {
 				form.SetTouchValue(c.value, ScrollValue(c, x2, y2));
 			}
+		}
+
+		/// <summary>Down, one pinch (the fingers' change of distance in TouchEvent.pinch) and release at x,y, to the top form's OnTouchEvent.</summary>
+		private void DeliverPinch(int x, int y, int amount)
+		{
+			TouchComponent c = FindArea(x, y);
+			FormBase form = TopForm();
+			if (c == null || form == null) {
+				return;
+			}
+			form.OnTouchEvent(Event(c, TouchEvent.DOWN, x, y, 0, 0));
+			TouchEvent e = Event(c, TouchEvent.PINCH, x, y, 0, 0);
+			e.pinch = amount;
+			form.OnTouchEvent(e);
+			form.OnTouchEvent(Event(c, TouchEvent.UP, x, y, 0, 0));
 		}
 
 		/// <summary>Touch-area values that stand for a key: KEYID_BASE | key code.</summary>
