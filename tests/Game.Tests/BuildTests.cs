@@ -75,6 +75,23 @@ namespace Game.Tests
 			Assert.Equal(money, main.AppData.GetInstance().GetMoney());
 		}
 
+		// A tap on the map while placing an area, then back to the park: the first drag pans the camera.
+		[Fact]
+		public void FirstDragAfterLeavingBuildModePansTheCamera()
+		{
+			EnterBuildOnFlatGround();
+			Pick(6, 2);
+			GameDriver.Tap(120, 140);
+			GameDriver.Frames(3);
+			GameDriver.Key(Def.KEY_SOFT2);
+			GameDriver.Key(Def.KEY_SOFT2);
+			Assert.Equal(0, GameForm.menuMode_);
+			double x = GameForm.camX_;
+			Canvas.Drag(150, 150, 120, 130);
+			GameDriver.Frames(2);
+			Assert.True(GameForm.camX_ >= x + 30, "" + GameForm.camX_);
+		}
+
 		[Fact]
 		public void LockedFacilityOpensItsUnlockForm()
 		{

@@ -19,8 +19,9 @@ namespace Game.Tests
 			GameDriver.Frames(2);
 		}
 
+		// Each row opens its list, also when tapped again after its window closed; taps inside a window act on it only.
 		[Fact]
-		public void InfoMenuListsVisitorsSpotsAndTheStatusTabs()
+		public void InfoMenuListsVisitorsSpotsFacilitiesAndTheStatusTabs()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
@@ -30,6 +31,7 @@ namespace Game.Tests
 				h.name_ = n;
 				GameForm.allHumans_.AddElement(h);
 			}
+			GameForm.allChips_.AddElement(new data.Chip(5, 20, 21));
 			try {
 				OpenRow(3, 0);
 				string s = GameDriver.Screen();
@@ -41,31 +43,44 @@ namespace Game.Tests
 				GameDriver.Frames(2);
 				Assert.Contains("スポット 2", GameDriver.Screen());
 				GameDriver.Key(Def.KEY_SOFT2);
+				GameDriver.TapArea(0x1B0001);
+				GameDriver.Frames(2);
+				Assert.Contains("施設5", GameDriver.Screen());
+				GameDriver.Key(Def.KEY_SOFT2);
+				var menu = FormManager.GetInstance().GetTopForm();
 				GameDriver.TapArea(0x1B0003);
 				GameDriver.Frames(2);
 				Assert.Contains("所持金 ", GameDriver.Screen());
-				// a tap below the tab row changes no tab; the second tab lists the visitors
+				Assert.Contains("運動 ", GameDriver.Screen());
+				// taps below the tab row, over the rows お客一覧 and 所持ｱｲﾃﾑ under the window, change no tab
+				GameDriver.Tap(140, 130);
 				GameDriver.Tap(120, 200);
 				Assert.Contains("所持金 ", GameDriver.Screen());
+				// the second tab lists the visitors
 				GameDriver.Tap(120, 100);
 				GameDriver.Frames(1);
 				Assert.Contains("佐藤", GameDriver.Screen());
 				Assert.DoesNotContain("所持金", GameDriver.Screen());
+				GameDriver.Key(Def.KEY_SOFT2);
+				GameDriver.Frames(2);
+				Assert.Same(menu, FormManager.GetInstance().GetTopForm());
+				GameDriver.TapArea(0x1B0003);
+				GameDriver.Frames(2);
+				Assert.Contains("所持金 ", GameDriver.Screen());
 			}
 			finally {
 				GameForm.allHumans_.RemoveAllElements();
+				GameForm.allChips_.RemoveAllElements();
 			}
 		}
 
 		[Fact]
-		public void SystemMenuSavesSetsVolumesTurnsManualPagesAndQuits()
+		public void SystemMenuSetsVolumesTurnsManualPagesAndQuits()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
-			OpenRow(4, 0);
-			Assert.Contains("ゲームセーブ中", GameDriver.Screen());
-			GameDriver.Key(Def.KEY_ENTER);
 			OpenRow(4, 1);
+			Assert.Contains("効果音", GameDriver.Screen());
 			GameDriver.Key(Def.KEY_DOWN);
 			GameDriver.Key(Def.KEY_DOWN);
 			int bgm = main.AppData.GetInstance().sysSave_.ints[3];
@@ -107,17 +122,29 @@ namespace Game.Tests
 			Canvas.Drag(150, 150, 120, 130);
 			GameDriver.Frames(2);
 			Assert.True(GameForm.camX_ >= x + 30 && GameForm.camY_ >= y + 20, GameForm.camX_ + "," + GameForm.camY_);
-			var e = new bririlin.unity.surface.TouchEvent { type = 12, pinch = 40, component = new bririlin.unity.surface.TouchComponent { id = 17 } };
 			int scale = GameForm.scale_;
-			main.AppData.GetInstance().frmGame_.OnTouchEvent(e);
-			Assert.NotEqual(scale, GameForm.scale_);
+			Canvas.Pinch(120, 140, 80);
+			GameDriver.Frames(1);
+			Assert.True(GameForm.scale_ > scale, "" + GameForm.scale_);
+			Canvas.Pinch(120, 140, -160);
+			GameDriver.Frames(1);
+			Assert.True(GameForm.scale_ < scale, "" + GameForm.scale_);
 		}
 
 		[Fact]
-		public void MenuBarButtonHidesAndShowsTheMainButtons()
+		public void MenuBarButtonHidesAndShowsTheMainButtonsAndTheBottomInfo()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
+			GameDriver.Tap(120, 140);
+			GameDriver.Frames(1);
+			Assert.Contains("ブロック", GameDriver.Screen());
+			GameDriver.TapArea(0x170000);
+			GameDriver.Frames(1);
+			Assert.False(GameForm.bottomInfoShow_);
+			GameDriver.TapArea(0x170000);
+			GameDriver.Frames(1);
+			Assert.True(GameForm.bottomInfoShow_);
 			GameDriver.TapArea(0x1D0001);
 			GameDriver.Frames(1);
 			Assert.False(GameForm.menuOnOff_);

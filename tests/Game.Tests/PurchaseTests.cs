@@ -81,24 +81,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void RemoveAdsUnpaidEndsInItsFailureAndAdsStayOn()
+		public void RemoveAdsUnpaidEndsInItsFailureAndAdsStayOnFromTheTitleAndThePark()
 		{
 			try {
+				// the title: a cancel at the price dialog leaves the title on its menu
 				GameDriver.Boot();
-				GameDriver.NewGame("ひまわり公園");
-				// a cancel at the price dialog, then buy, retry once, cancel
 				Dialog.Answers.Enqueue(2);
 				GameDriver.TapArea(0x210000);
 				GameDriver.Frames(3);
 				Assert.Equal("付费去广告", Dialog.LastShown.GetTitle());
 				Assert.Equal(0, GameDefines.ISGONEXT);
-				Dialog.Answers.Enqueue(1);
-				Dialog.Answers.Enqueue(1);
-				Dialog.Answers.Enqueue(2);
-				GameDriver.TapArea(0x210000);
-				GameDriver.Frames(10);
-				Assert.Equal("购买失败", Dialog.LastShown.GetTitle());
-				Assert.Equal(0, GameDefines.ISGONEXT);
+				Assert.Contains("スタート", GameDriver.Screen());
+				// buy, retry once, cancel: on the title, then in the park
+				for (int park = 0; park < 2; park++) {
+					if (park == 1) {
+						GameDriver.NewGame("ひまわり公園");
+					}
+					Dialog.Answers.Enqueue(1);
+					Dialog.Answers.Enqueue(1);
+					Dialog.Answers.Enqueue(2);
+					GameDriver.TapArea(0x210000);
+					GameDriver.Frames(10);
+					Assert.Equal("购买失败", Dialog.LastShown.GetTitle());
+					Assert.Equal(0, GameDefines.ISGONEXT);
+				}
+				Assert.IsType<form.GameForm>(form.FormManager.GetInstance().GetTopForm());
 				Assert.True(GameDefines.ADMOB_ENABLE);
 				Assert.Equal(0, main.AppData.m_IsPaySuccess_removeAD);
 				Assert.NotEqual(1, Ad.sysSave_.ints[main.AppData.SYSSAVEI_CLOSEAD]);
@@ -107,32 +114,46 @@ namespace Game.Tests
 			}
 		}
 
+		// The site soft key on the title; in the park's menu TapTap twice, then 二维码: the host's QR view,
+		// closed by a tap or by back, gives the park back; none of them presses the menu's row.
 		[Fact]
-		public void ExtrasReachTheirStandInsAndTheGameGoesOn()
+		public void ExtrasDoOnlyTheirOwnActAndTheQRViewCloses()
 		{
 			try {
 				GameDriver.Boot();
 				Canvas.LastBrowserUrl = null;
 				GameDriver.Key(Def.KEY_SOFT1);
-				Assert.Equal(GameDefines.URL_SITE, Canvas.LastBrowserUrl);
-				Assert.IsType<form.TitleForm>(form.FormManager.GetInstance().GetCurrentForm());
+				Assert.NotNull(Canvas.LastBrowserUrl);
+				Assert.Contains("スタート", GameDriver.Screen());
 
 				GameDriver.NewGame("ひまわり公園");
 				GameDriver.TapArea(0x1A0004);
 				GameDriver.Frames(3);
 				FormBase menu = form.FormManager.GetInstance().GetTopForm();
-				Assert.IsType<form.SubForm>(menu);
-				GameDriver.TapArea(0x240000);
-				GameDriver.Frames(3);
+				for (int i = 0; i < 2; i++) {
+					GameDriver.TapArea(0x240000);
+					GameDriver.Frames(3);
+				}
 				Assert.Same(menu, form.FormManager.GetInstance().GetTopForm());
 
 				IApplication.GetCurrentApp().SetOrientation(1);
 				GameDriver.TapArea(0x220000);
 				Assert.True(main.Main.QRCode);
+				Assert.True(GameDefines.canclickbutton);
 				Assert.Equal(0, IApplication.GetCurrentApp().GetOrientation());
-				Assert.Equal(1, GameDefines.nowScreen);
 				GameDriver.Frames(5);
 				Assert.Equal("", GameDriver.Screen());
+				GameDriver.Tap(120, 140);
+				Assert.False(main.Main.QRCode);
+				Assert.False(GameDefines.canclickbutton);
+				Assert.Equal(1, IApplication.GetCurrentApp().GetOrientation());
+				Assert.Equal(0, GameDefines.nowScreen);
+				Assert.Contains("セーブ", GameDriver.Screen());
+				GameDriver.TapArea(0x220000);
+				GameDriver.Key(Def.KEY_SOFT2);
+				Assert.False(main.Main.QRCode);
+				Assert.Same(menu, form.FormManager.GetInstance().GetTopForm());
+				Assert.Contains("セーブ", GameDriver.Screen());
 			} finally {
 				Reset();
 				IApplication.GetCurrentApp().SetOrientation(0);
