@@ -1,7 +1,8 @@
 // Stand-in for the port framework's canvas (bririlin.unity.ui.Canvas): the screen singleton.
 // Key states come from the host (Player/tests) as one-frame presses, as pulse,
-// repeat and state masks (mask = 1 << key code). Touches are routed to the touch areas the forms
-// registered during the last frame's draw. Soft labels and the browser URL are kept.
+// repeat and state masks (mask = 1 << key code). Touches (taps, drags, pinches) are routed to the
+// touch areas the forms registered during the last frame's draw, unless the host's QR-code view is
+// up (QRCodeView). Soft labels and the browser URL are kept.
 using System.Collections.Generic;
 using bririlin.unity.form;
 using bririlin.unity.surface;
@@ -56,6 +57,8 @@ namespace bririlin.unity.ui
 		public static void Tap(int x, int y) { GetInstance().touches_.Enqueue(new int[] { x, y }); }
 		/// <summary>Injection: a drag from x1,y1 to x2,y2, delivered at the next frame.</summary>
 		public static void Drag(int x1, int y1, int x2, int y2) { GetInstance().touches_.Enqueue(new int[] { x1, y1, x2, y2 }); }
+		/// <summary>Injection: a pinch at x,y whose fingers move amount apart (negative: together), delivered at the next frame.</summary>
+		public static void Pinch(int x, int y, int amount) { GetInstance().touches_.Enqueue(new int[] { x, y, amount }); }
 
 		/// <summary>Registers a touch area for this frame; x,y are relative to g's origin (g may be null).</summary>
 		public void AddTouchArea(Graphics g, int id, int x, int y, int w, int h, int value, TouchOption option)
@@ -86,6 +89,11 @@ namespace bririlin.unity.ui
 		{
 			int now = once_;
 			once_ = 0;
+			// The host's QR-code view, while up, takes back and the touches.
+			if ((touches_.Count > 0 || (now & Def.KEY_SOFT2) != 0) && QRCodeView.Close()) {
+				touches_.Clear();
+				now &= ~Def.KEY_SOFT2;
+			}
 			int prev = state_;
 			state_ = now;
 			ApplyKeys(prev);
@@ -93,6 +101,8 @@ namespace bririlin.unity.ui
 				int[] t = touches_.Dequeue();
 				if (t.Length == 2) {
 					DeliverTap(t[0], t[1]);
+				} else if (t.Length == 3) {
+					DeliverPinch(t[0], t[1], t[2]);
 				} else {
 					DeliverDrag(t[0], t[1], t[2], t[3]);
 				}
@@ -205,6 +215,21 @@ namespace bririlin.unity.ui
 			if (down && move && end && c.option != null && c.option.values_ != null && c.option.values_.Length >= 2) {
 				form.SetTouchValue(c.value, ScrollValue(c, x2, y2));
 			}
+		}
+
+		/// <summary>Down, one pinch (the fingers' change of distance in TouchEvent.pinch) and release at x,y, to the top form's OnTouchEvent.</summary>
+		private void DeliverPinch(int x, int y, int amount)
+		{
+			TouchComponent c = FindArea(x, y);
+			FormBase form = TopForm();
+			if (c == null || form == null) {
+				return;
+			}
+			form.OnTouchEvent(Event(c, TouchEvent.DOWN, x, y, 0, 0));
+			TouchEvent e = Event(c, TouchEvent.PINCH, x, y, 0, 0);
+			e.pinch = amount;
+			form.OnTouchEvent(e);
+			form.OnTouchEvent(Event(c, TouchEvent.UP, x, y, 0, 0));
 		}
 
 		/// <summary>Touch-area values that stand for a key: KEYID_BASE | key code.</summary>
