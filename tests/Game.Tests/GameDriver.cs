@@ -103,6 +103,18 @@ namespace Game.Tests
 			Tap(a.x + a.w / 2, a.y + a.h / 2);
 		}
 
+		/// <summary>The camera is put over block (bx, by) and the screen is tapped where GetBlock finds its top (as DigTests).</summary>
+		public static void TapBlock(int bx, int by)
+		{
+			int i = form.GameForm.depthMap_[bx][by], ofs = (6 - i) * 5;
+			int x = 28 * (bx + by + 1) - form.GameForm.SAVE_DATA_EX_GAMESPEED;
+			int y = 14 * (by - bx) + 5 * i + 6 + ofs - ofs / 2;
+			form.GameForm.camX_ = x - 120 * 100 / form.GameForm.scale_;
+			form.GameForm.camY_ = y - (150 - form.GameForm.VIEW_Y) * 100 / form.GameForm.scale_;
+			Tap(120, 150);
+			Frames(2);
+		}
+
 		/// <summary>The open corner of the map (x 0-25, y 34-59) is made flat, two blocks high, so areas and roads fit.</summary>
 		public static void FlattenOpenCorner()
 		{

@@ -46,18 +46,6 @@ namespace Game.Tests
 			Assert.Equal(5, (int)SubForm.makeUseObject_.ElementAt(0)[1]);
 		}
 
-		// The camera is put over block (bx, by) and the screen is tapped where GetBlock finds its top (as DigTests).
-		private static void TapBlock(int bx, int by)
-		{
-			int i = GameForm.depthMap_[bx][by], ofs = (6 - i) * 5;
-			int x = 28 * (bx + by + 1) - GameForm.SAVE_DATA_EX_GAMESPEED;
-			int y = 14 * (by - bx) + 5 * i + 6 + ofs - ofs / 2;
-			GameForm.camX_ = x - 120 * 100 / GameForm.scale_;
-			GameForm.camY_ = y - (150 - GameForm.VIEW_Y) * 100 / GameForm.scale_;
-			GameDriver.Tap(120, 150);
-			GameDriver.Frames(2);
-		}
-
 		[Fact]
 		public void AnItemPickedInTheHaveItemListIsBuriedInTheTappedBlock()
 		{
@@ -80,14 +68,14 @@ namespace Game.Tests
 			GameDriver.Frames(5);
 			Assert.Contains("どこに埋めますか？", GameDriver.Screen());
 			// the first tap points the cursor at the cactus, the second would bury
-			TapBlock(12, 40);
+			GameDriver.TapBlock(12, 40);
 			Assert.Contains("埋められないブロックです", GameDriver.Screen());
-			TapBlock(12, 40);
+			GameDriver.TapBlock(12, 40);
 			Assert.Null(GameForm.allBlock_[12][40][4].buryItem_);
 			Assert.Equal(2, GameForm.haveItemAll_[7]);
 			Assert.NotNull(GameForm.buryItemNow_);
-			TapBlock(14, 40);
-			TapBlock(14, 40);
+			GameDriver.TapBlock(14, 40);
+			GameDriver.TapBlock(14, 40);
 			Assert.Equal(7, GameForm.allBlock_[14][40][4].buryItem_.kind_);
 			Assert.Equal(1, GameForm.haveItemAll_[7]);
 			Assert.Null(GameForm.buryItemNow_);

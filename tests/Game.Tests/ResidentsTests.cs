@@ -13,7 +13,7 @@ namespace Game.Tests
 			GameDriver.NewGame("ひまわり公園");
 		}
 
-		// 開発 (main button 1) then its row: 0 掲示板, 2 投資.
+		// 開発 (main button 1) then its row: 0 掲示板, 1 研究, 2 投資.
 		private static void OpenDevelop(int row)
 		{
 			GameDriver.TapArea(0x1A0001);
@@ -22,60 +22,118 @@ namespace Game.Tests
 			GameDriver.Frames(2);
 		}
 
-		[Fact]
-		public void RequestIsFinishedWithItsRewardAndLeavesTheBoard()
+		// SELECT opens the picked entry of a board, SELECT again takes it (bought, started or finished).
+		private static void TakeEntry()
 		{
-			NewPark();
-			var ap = main.AppData.GetInstance();
-			// the park's statics may hold another game's state: start from none held
-			GameForm.bbsData_.RemoveAllElements();
-			GameForm.haveItemAll_[1] = 0;
-			GameForm.haveItemAll_[2] = 0;
-			GameForm.AddNewBbsData(0, 1, true);
-			GameForm.AddNewBbsData(0, 2, true);
-			GameForm.AddHaveItem(2, 1);
-			GameDriver.Frames(3);
-			OpenDevelop(0);
-			Assert.Contains("アイテム1の依頼", GameDriver.Screen());
-			Assert.Contains("アイテム2の依頼", GameDriver.Screen());
-			long money = ap.secureMoney_.Get();
-			// item 1 is not held: the request stays and pays nothing
 			GameDriver.Key(Def.KEY_ENTER);
 			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(money, ap.secureMoney_.Get());
-			Assert.Equal(2, GameForm.bbsData_.Size());
-			GameDriver.Key(Def.KEY_DOWN);
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(money + 1000, ap.secureMoney_.Get());
-			Assert.Equal(0, GameForm.haveItemAll_[2]);
-			Assert.Equal(1, GameForm.bbsData_.Size());
-			Assert.DoesNotContain("アイテム2の依頼", GameDriver.Screen());
 		}
 
-		[Fact]
-		public void InvestmentStartsAtItsCostAndProgressesByTheHour()
+		// Back from a board to the park.
+		private static void LeaveBoard()
 		{
-			NewPark();
-			var ap = main.AppData.GetInstance();
-			GameForm.SetInvestAvailable_(0);
-			GameDriver.CloseForms();
-			OpenDevelop(2);
-			Assert.Contains("住人を呼ぶ投資", GameDriver.Screen());
-			long money = ap.secureMoney_.Get();
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(money - 10000, ap.secureMoney_.Get());
-			Assert.Equal(3, GameForm.investAvailable_[0]);
-			Assert.Contains("0%", GameDriver.Screen());
 			for (int i = 0; i < 3; i++) {
 				GameDriver.Key(Def.KEY_SOFT2);
 			}
-			for (int i = 0; i < 60 && GameForm.investAvailable_[0] < 5; i++) {
-				GameDriver.Frames(100);
+		}
+
+		// A new park with a flower bed and two facilities in its flat corner, at 10:00 of the first day.
+		private static main.AppData ParkWithFacilities()
+		{
+			NewPark();
+			GameDriver.FlattenOpenCorner();
+			GameDriver.CloseForms();
+			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
+			GameForm.SetChipToMap(0, 3, 4, 50, true);
+			GameForm.SetChipToMap(1, 3, 8, 48, true);
+			var ap = main.AppData.GetInstance();
+			ap.save_.ints[1] = 0; ap.save_.ints[2] = 1; ap.save_.ints[3] = 60000;
+			return ap;
+		}
+
+		// The park plays on (each window closed with SELECT, as the player does) until done holds.
+		private static void PlayUntil(System.Func<bool> done)
+		{
+			for (int f = 0; f < 10000 && !done(); f++) {
+				if (FormManager.GetInstance().GetCurrentForm() is GameForm) {
+					GameDriver.Frames(1);
+				} else {
+					GameDriver.Key(Def.KEY_ENTER);
+				}
+			}
+			GameDriver.CloseForms();
+		}
+
+		// Resident 9's first reward asks for アイテム0 on the 掲示板: refused while the item is not held;
+		// dug from the ground, the item finishes the request for its 1000 and the request leaves the board.
+		[Fact]
+		public void AResidentsRequestIsFinishedWithADugItemAndLeavesTheBoard()
+		{
+			var ap = ParkWithFacilities();
+			PlayUntil(() => GameForm.bbsData_.Size() == 3);
+			OpenDevelop(0);
+			Assert.Contains("アイテム0の依頼", GameDriver.Screen());
+			long money = ap.secureMoney_.Get();
+			TakeEntry();
+			Assert.Equal(money, ap.secureMoney_.Get());
+			Assert.Contains("アイテム0の依頼", GameDriver.Screen());
+			LeaveBoard();
+			for (int x = 6; x < 20 && GameForm.haveItemAll_[0] == 0; x++) {
+				GameDriver.TapBlock(x, 40);
+				GameDriver.CloseForms();
+				GameDriver.TapArea(0x130001);
+				GameDriver.Frames(3);
 				GameDriver.CloseForms();
 			}
-			Assert.True(GameForm.investAvailable_[0] >= 5);
+			int items = GameForm.haveItemAll_[0];
+			money = ap.secureMoney_.Get();
+			OpenDevelop(0);
+			TakeEntry();
+			Assert.Equal(money + 1000, ap.secureMoney_.Get());
+			Assert.Equal(items - 1, GameForm.haveItemAll_[0]);
+			Assert.DoesNotContain("アイテム0の依頼", GameDriver.Screen());
+		}
+
+		// Resident 4's first reward (event 203) puts research 0 and investment 0 on their boards. Each is
+		// refused while the medals or the money are short; at the hours that follow, the research paid in
+		// medals gives its vehicle, and the investment started for its money runs to its end and brings resident 30.
+		[Fact]
+		public void AResidentsRewardBringsResearchAndAnInvestmentThatRunToTheirEnd()
+		{
+			var ap = ParkWithFacilities();
+			PlayUntil(() => GameForm.investAvailable_[0] == 1);
+			int medals = GameForm.GetWanpakuMedal();
+			GameForm.wanpakuMedal_ = 2;
+			OpenDevelop(1);
+			Assert.Contains("乗り物0の研究", GameDriver.Screen());
+			TakeEntry();
+			Assert.Equal(1, GameForm.researchAvailable_[0]);
+			GameForm.wanpakuMedal_ = medals;
+			TakeEntry();
+			Assert.Equal(medals - 3, GameForm.GetWanpakuMedal());
+			Assert.Equal(2, GameForm.researchAvailable_[0]);
+			Assert.DoesNotContain("乗り物0の研究", GameDriver.Screen());
+			LeaveBoard();
+			OpenDevelop(2);
+			Assert.Contains("住人を呼ぶ投資", GameDriver.Screen());
+			long money = ap.secureMoney_.Get();
+			ap.SubMoney((int)money - 9999);
+			TakeEntry();
+			Assert.Equal(1, GameForm.investAvailable_[0]);
+			ap.AddMoney((int)money - 9999);
+			TakeEntry();
+			Assert.Equal(money - 10000, ap.secureMoney_.Get());
+			Assert.Equal(3, GameForm.investAvailable_[0]);
+			LeaveBoard();
+			Assert.False(GameForm.discoverVehicleList_[0]);
+			// the clock is put half a minute before 21:00, each time, until the 21:00 ticks end the investment
+			for (int i = 0; i < 60 && GameForm.investAvailable_[0] != 2; i++) {
+				ap.save_.ints[2] = 3; ap.save_.ints[3] = 43080;
+				PlayUntil(() => ap.GetHour() == 21);
+				Assert.True(GameForm.discoverVehicleList_[0]);
+			}
+			Assert.Equal(2, GameForm.investAvailable_[0]);
+			Assert.Equal(100, GameForm.charaComerFlag_[30]);
 		}
 
 		[Fact]
@@ -175,43 +233,6 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_SOFT2);
 			GameDriver.Frames(2);
 			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
-		}
-
-		[Fact]
-		public void ResearchIsPaidInMedalsAndGivesItsVehicleAtTheHour()
-		{
-			NewPark();
-			GameForm.SetResearchAvailable_(0);
-			GameForm.SetResearchAvailable_(1);
-			GameDriver.CloseForms();
-			GameForm.wanpakuMedal_ = 4;
-			OpenDevelop(1);
-			Assert.Contains("乗り物0の研究", GameDriver.Screen());
-			// research 1 needs 5 medals: 4 buy nothing
-			GameDriver.Key(Def.KEY_DOWN);
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(4, GameForm.GetWanpakuMedal());
-			Assert.Equal(1, GameForm.researchAvailable_[1]);
-			GameDriver.Key(Def.KEY_UP);
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(1, GameForm.GetWanpakuMedal());
-			Assert.Equal(2, GameForm.researchAvailable_[0]);
-			GameDriver.Frames(2);
-			Assert.DoesNotContain("乗り物0の研究", GameDriver.Screen());
-			Assert.Contains("乗り物1の研究", GameDriver.Screen());
-			for (int i = 0; i < 3; i++) {
-				GameDriver.Key(Def.KEY_SOFT2);
-			}
-			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
-			Assert.False(GameForm.discoverVehicleList_[0]);
-			for (int i = 0; i < 60 && !GameForm.discoverVehicleList_[0]; i++) {
-				GameDriver.Frames(100);
-				GameDriver.CloseForms();
-			}
-			Assert.True(GameForm.discoverVehicleList_[0]);
-			Assert.False(GameForm.discoverVehicleList_[1]);
 		}
 
 		[Fact]
