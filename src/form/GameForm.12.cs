@@ -698,9 +698,9 @@ namespace form
         }
 
         /// <summary>
-        /// Maps a tap to an entry of the two-row bottom list. Type 2 returns a chip kind, type 3 an
-        /// item kind, and type 4 either a road index plus 10000 or an area kind. Any other type
-        /// returns -1.
+        /// Maps a tap to an entry of the two-row bottom list. Type 1 returns a held block kind, type 2
+        /// a chip kind, type 3 an item kind, and type 4 either a road index plus 10000 or an area
+        /// kind. Any other type returns -1.
         /// </summary>
         public static int GetTouchListSelect(int type, int x, int y, bool nowImprove)
         {
@@ -820,6 +820,23 @@ namespace form
                                     return m;
                                 }
                             }
+                        }
+                    }
+                }
+            }
+            else
+            {
+                int cellIndex = 0;
+                for (int k = 0; k < GameForm.haveBlockAll_.Length; k++)
+                {
+                    if (GameForm.haveBlockAll_[k] > 0)
+                    {
+                        int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
+                        int cellY = mCELL_Y * (cellIndex % 2) + listTop;
+                        cellIndex++;
+                        if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT && x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
+                        {
+                            return k;
                         }
                     }
                 }

@@ -248,7 +248,7 @@ namespace form
 			voteUpEffAll_.AddElement(new float[] { x, y, kind, num, frame });
 		}
 
-		// 建築リスト: 上にタブ (0x150000|タブ、地形ブロックのタブ4は GameForm.DrawHaveBlock が持っている数を並べる)、下に 60x63 のマスを上下2段で左から (GetTouchListSelect と同じ並び、強化ウインドウ (enforce) では離した時の判定 y - typeMakeOffY_ - 48 の所、タブ6は持っているアイテム)。
+		// 建築リスト: 上にタブ (0x150000|タブ、地形ブロックのタブ4は GameForm.DrawHaveBlock が持っている数を並べる)、下に 60x63 のマスを上下2段で左から (GetTouchListSelect と同じ並び、強化ウインドウ (enforce) では離した時の判定 y - typeMakeOffY_ - 48 の所、タブ4は持っているブロック、タブ6は持っているアイテム)。
 		// 2回タップで選ぶ準備 (readyValue_) ができたマスは登録しないので、次のタップはカメラに届いて離した所で選ばれる。
 		public static void DrawMakeInfo(Graphics g, int selMenu, int select, int scrollValue, bool touchInvalidTimeEnable, bool showDig, bool enforce) {
 			if (GameForm.sortBuildListFlag_) {
@@ -264,9 +264,11 @@ namespace form
 				GameView.AddTouch(g, 11, t * 34, top - 18, 34, 18, 0x150000 | tabs[t]);
 			}
 			Vector<int> vals = new Vector<int>();
-			bool items = enforce && GameForm.tabChipSelect_ == 6;
+			bool items = enforce && GameForm.tabChipSelect_ == 6, blocks = enforce && GameForm.tabChipSelect_ == 4;
 			if (items) {
 				for (int k = 0; k < Item.ITEM_ALL; k++) if (!Item.CheckIgnoreItem(k) && GameForm.haveItemAll_[k] > 0) vals.AddElement(k);
+			} else if (blocks) {
+				for (int k = 0; k < GameForm.haveBlockAll_.Length; k++) if (GameForm.haveBlockAll_[k] > 0) vals.AddElement(k);
 			} else if (GameForm.tabChipSelect_ == 6) {
 				for (int l = 0; l < GameForm.GetAvailRoadAmount(); l++) vals.AddElement(l + 10000);
 				for (int m = 0; m < Area.AREA_ALL; m++) if (GameForm.GetDiscoverArea(m)) vals.AddElement(m);
@@ -283,7 +285,7 @@ namespace form
 				if (x < -60 || x > GameForm.ZUKAN_AMOUNT) {
 					continue;
 				}
-				string name = items ? AppData.itemData_[v].name_ : v >= 10000 ? "道" + (v - 10000) : GameForm.tabChipSelect_ == 6 ? AppData.GetTargetArea(v).name_ : AppData.chipData_[v].name_;
+				string name = items ? AppData.itemData_[v].name_ : blocks ? AppData.blockData_[v].name_ : v >= 10000 ? "道" + (v - 10000) : GameForm.tabChipSelect_ == 6 ? AppData.GetTargetArea(v).name_ : AppData.chipData_[v].name_;
 				g.SetColor(22, 22, v == select ? 255 : 22);
 				g.DrawString(name, x + 2, y + 2);
 				if (v != (enforce ? readyValue_ : GameForm.readyValue_)) {

@@ -14,36 +14,32 @@ namespace Game.Tests
 			GameDriver.CloseForms();
 		}
 
+		// 行動 -> 改良, tab 4 lists the held blocks: each dropped enters the window and is held no more.
+		// Block 0 falls on block 1 (water) and merges into it: with block 0's nature the summed elements reach block 5's row.
 		[Fact]
-		public void ABlockInTheMakeWindowAbsorbsADroppedItemAndEvolvesByTheSummedElements()
+		public void HeldBlocksDroppedInTheMakeWindowMergeAndEvolveByTheSummedElements()
 		{
 			NewPark();
 			GameForm.SetMenuEnableFlag(4, true);
-			System.Array.Clear(GameForm.haveItemAll_);
-			GameForm.AddHaveItem(0, 1);
-			GameForm.AddHaveItem(1, 1);
-			// 行動 -> 改良, tab 6 lists the held items
+			GameForm.AddHaveBlock(0, 1);
+			GameForm.AddHaveBlock(1, 1);
 			GameDriver.TapArea(0x1A0002);
 			GameDriver.Frames(2);
 			GameDriver.TapArea(0x1B0002);
 			GameDriver.Frames(3);
-			GameDriver.TapArea(0x150006);
+			GameDriver.TapArea(0x150004);
 			GameDriver.Frames(2);
-			// no list brings a block in: block 1 (water, rare 1) is put where the drops fall
-			var sf = (SubForm)FormManager.GetInstance().GetTopForm();
-			sf.SetShootX(151);
-			sf.AddMakeUseObject(new data.Block(1));
-			GameDriver.Frames(20);
-			// item 0 (nature) falls on it: alone block 1 would reach block 11's row, with nature block 5's
+			Assert.Contains(main.AppData.blockData_[0].name_, GameDriver.Screen());
+			Assert.Contains(main.AppData.blockData_[1].name_, GameDriver.Screen());
+			GameDriver.DropIntoMakeWindow(1);
+			Assert.Equal(1, SubForm.makeUseObject_.Size());
+			Assert.Equal(0, GameForm.haveBlockAll_[1]);
 			GameDriver.DropIntoMakeWindow(0);
+			Assert.Equal(0, GameForm.haveBlockAll_[0]);
 			Assert.Equal(1, SubForm.makeUseObject_.Size());
 			float[] keeper = SubForm.makeUseObject_.ElementAt(0);
 			Assert.Equal(0, (int)keeper[0]);
 			Assert.Equal(5, (int)keeper[1]);
-			// item 1 falls on the evolved block: nature and water still reach block 5, no new form
-			GameDriver.DropIntoMakeWindow(1);
-			Assert.Equal(1, SubForm.makeUseObject_.Size());
-			Assert.Equal(5, (int)SubForm.makeUseObject_.ElementAt(0)[1]);
 		}
 
 		[Fact]
