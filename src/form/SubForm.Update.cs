@@ -557,10 +557,10 @@ namespace form
 			return true;
 		}
 
-		// ロックされた行 (nowSubMenuSelectOK_ と同じ条件) は選べない
+		// DrawMenu2 で "????" になる行は選べない
 		private bool DoSubMenu(string label)
 		{
-			if((label == SUB_MENU_CONCOUR && !GameForm.GetMenuEnableFlag(1)) || (label == SUB_MENU_COMP && !GameForm.GetMenuEnableFlag(7))) {
+			if((label == SUB_MENU_CONCOUR && !GameForm.GetMenuEnableFlag(1)) || (label == SUB_MENU_IMPROVE && !GameForm.GetMenuEnableFlag(4)) || (label == SUB_MENU_COMP && !GameForm.GetMenuEnableFlag(7))) {
 				return true;
 			}
 			return DoMenu(label);

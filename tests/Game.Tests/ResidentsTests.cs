@@ -215,24 +215,28 @@ namespace Game.Tests
 			Assert.True(GameForm.GetMenuEnableFlag(6));
 		}
 
+		// 行動 -> 改良 is drawn "????" and does nothing until resident 5's first reward (event 204) unlocks it;
+		// then it opens the make (強化) window over the facilities.
 		[Fact]
-		public void ImproveRowOpensTheMakeWindowOverTheHeldFacilities()
+		public void TheLockedImproveRowOpensTheMakeWindowOnceAResidentsRewardUnlocksIt()
 		{
-			NewPark();
-			GameDriver.CloseForms();
-			GameForm.SetMenuEnableFlag(4, true);
-			System.Array.Clear(GameForm.haveChipAll_);
-			GameForm.haveChipAll_[12] = 1;
-			// 行動 -> 改良 opens the make (強化) window over the facilities held
+			ParkWithFacilities();
+			GameDriver.TapArea(0x1A0002);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0002);
+			GameDriver.Frames(3);
+			Assert.Contains("????", GameDriver.Screen());
+			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
+			for (int i = 0; i < 3 && !(FormManager.GetInstance().GetTopForm() is GameForm); i++) {
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
+			PlayUntil(() => GameForm.GetMenuEnableFlag(4));
 			GameDriver.TapArea(0x1A0002);
 			GameDriver.Frames(2);
 			GameDriver.TapArea(0x1B0002);
 			GameDriver.Frames(3);
 			Assert.Contains("強化する物を", GameDriver.Screen());
 			Assert.Contains(main.AppData.chipData_[12].name_, GameDriver.Screen());
-			GameDriver.Key(Def.KEY_SOFT2);
-			GameDriver.Frames(2);
-			Assert.DoesNotContain("強化する物を", GameDriver.Screen());
 		}
 
 		[Fact]
