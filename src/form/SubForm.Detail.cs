@@ -98,7 +98,7 @@ namespace form
 			string[] rows = new string[0];
 			if(type_ == 45 && b != null) {
 				Job job = AppData.GetTargetJob(h.jobId_);
-				rows = new string[] { job == null ? "" : job.name_, "Lv " + b.lv_, "運動 " + b.staSport_, "魅力 " + b.staIQ_, "ラブ " + b.staSense_, "ｶﾘｽﾏ " + b.staCharm_ };
+				rows = new string[] { job == null ? "" : job.name_, "Lv " + h.GetLv(), "運動 " + b.staSport_, "魅力 " + b.staIQ_, "ラブ " + b.staSense_, "ｶﾘｽﾏ " + b.staCharm_ };
 			}
 			else if(type_ == 65) {
 				rows = new string[] { "Lv " + a.GetLv() };

@@ -76,6 +76,7 @@ namespace Game.Tests
 			Assert.Contains(h.GetName(), s);
 			Assert.Contains(h.GetJob().name_, s);
 			Assert.Contains("ｶﾘｽﾏ 17", s);
+			Assert.Contains("Lv " + h.GetLv(), s);
 			GameDriver.Key(Def.KEY_SOFT2);
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
 			GameForm.MakeAnimal(1, 6, 48, false, GameForm.GetAreaProductId(6, 48));
