@@ -14,48 +14,32 @@ namespace Game.Tests
 			GameDriver.CloseForms();
 		}
 
+		// 行動 -> 改良, tab 4 lists the held blocks: each dropped enters the window and is held no more.
+		// Block 0 falls on block 1 (water) and merges into it: with block 0's nature the summed elements reach block 5's row.
 		[Fact]
-		public void ABlockInTheMakeWindowAbsorbsADroppedItemAndEvolvesByTheSummedElements()
+		public void HeldBlocksDroppedInTheMakeWindowMergeAndEvolveByTheSummedElements()
 		{
 			NewPark();
 			GameForm.SetMenuEnableFlag(4, true);
-			System.Array.Clear(GameForm.haveItemAll_);
-			GameForm.AddHaveItem(0, 1);
-			GameForm.AddHaveItem(1, 1);
-			// 行動 -> 改良, tab 6 lists the held items
+			GameForm.AddHaveBlock(0, 1);
+			GameForm.AddHaveBlock(1, 1);
 			GameDriver.TapArea(0x1A0002);
 			GameDriver.Frames(2);
 			GameDriver.TapArea(0x1B0002);
 			GameDriver.Frames(3);
-			GameDriver.TapArea(0x150006);
+			GameDriver.TapArea(0x150004);
 			GameDriver.Frames(2);
-			// no list brings a block in: block 1 (water, rare 1) is put where the drops fall
-			var sf = (SubForm)FormManager.GetInstance().GetTopForm();
-			sf.SetShootX(151);
-			sf.AddMakeUseObject(new data.Block(1));
-			GameDriver.Frames(20);
-			// item 0 (nature) falls on it: alone block 1 would reach block 11's row, with nature block 5's
+			Assert.Contains(main.AppData.blockData_[0].name_, GameDriver.Screen());
+			Assert.Contains(main.AppData.blockData_[1].name_, GameDriver.Screen());
+			GameDriver.DropIntoMakeWindow(1);
+			Assert.Equal(1, SubForm.makeUseObject_.Size());
+			Assert.Equal(0, GameForm.haveBlockAll_[1]);
 			GameDriver.DropIntoMakeWindow(0);
+			Assert.Equal(0, GameForm.haveBlockAll_[0]);
 			Assert.Equal(1, SubForm.makeUseObject_.Size());
 			float[] keeper = SubForm.makeUseObject_.ElementAt(0);
 			Assert.Equal(0, (int)keeper[0]);
 			Assert.Equal(5, (int)keeper[1]);
-			// item 1 falls on the evolved block: nature and water still reach block 5, no new form
-			GameDriver.DropIntoMakeWindow(1);
-			Assert.Equal(1, SubForm.makeUseObject_.Size());
-			Assert.Equal(5, (int)SubForm.makeUseObject_.ElementAt(0)[1]);
-		}
-
-		// The camera is put over block (bx, by) and the screen is tapped where GetBlock finds its top (as DigTests).
-		private static void TapBlock(int bx, int by)
-		{
-			int i = GameForm.depthMap_[bx][by], ofs = (6 - i) * 5;
-			int x = 28 * (bx + by + 1) - GameForm.SAVE_DATA_EX_GAMESPEED;
-			int y = 14 * (by - bx) + 5 * i + 6 + ofs - ofs / 2;
-			GameForm.camX_ = x - 120 * 100 / GameForm.scale_;
-			GameForm.camY_ = y - (150 - GameForm.VIEW_Y) * 100 / GameForm.scale_;
-			GameDriver.Tap(120, 150);
-			GameDriver.Frames(2);
 		}
 
 		[Fact]
@@ -80,14 +64,14 @@ namespace Game.Tests
 			GameDriver.Frames(5);
 			Assert.Contains("どこに埋めますか？", GameDriver.Screen());
 			// the first tap points the cursor at the cactus, the second would bury
-			TapBlock(12, 40);
+			GameDriver.TapBlock(12, 40);
 			Assert.Contains("埋められないブロックです", GameDriver.Screen());
-			TapBlock(12, 40);
+			GameDriver.TapBlock(12, 40);
 			Assert.Null(GameForm.allBlock_[12][40][4].buryItem_);
 			Assert.Equal(2, GameForm.haveItemAll_[7]);
 			Assert.NotNull(GameForm.buryItemNow_);
-			TapBlock(14, 40);
-			TapBlock(14, 40);
+			GameDriver.TapBlock(14, 40);
+			GameDriver.TapBlock(14, 40);
 			Assert.Equal(7, GameForm.allBlock_[14][40][4].buryItem_.kind_);
 			Assert.Equal(1, GameForm.haveItemAll_[7]);
 			Assert.Null(GameForm.buryItemNow_);
