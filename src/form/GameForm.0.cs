@@ -609,8 +609,21 @@ namespace form
 			g.DrawString(need.ToString(), x, y, 2);
 		}
 
-		// コンクール評価
+		// コンクール評価: 公園の区画の地面の値 (CulcAllBlockStatus) に、そこに置いた施設の値を足す
 		public static void CulcConcPointList() {
+			CulcAllBlockStatus();
+			for (int i = 0; i < RESTRICT_AREA_X; i++) {
+				for (int j = RESTRICT_AREA_Y; j < 60; j++) {
+					Chip c = SeekChipAtPos(i, j);
+					if (c == null) continue;
+					AllBlockBright_ += c.GetParamBright_();
+					AllBlockNature_ += c.GetParamNature_();
+					AllBlockClean_ += c.GetParamClean_();
+					AllBlockComfort_ += c.GetParamComfort_();
+					AllBlockFun_ += c.GetParamFun_();
+					AllBlockSport_ += c.GetParamSport_();
+				}
+			}
 		}
 
 		public static int GetConcEvaVal_SCENE() { return (int)(AllBlockBright_ + AllBlockNature_); }

@@ -1105,7 +1105,7 @@ namespace form
             {
                 endEvent_[num13] = false;
             }
-            contestNew_[0] = true;
+            SetConcourOK(0);
             select_ = -1;
         }
 

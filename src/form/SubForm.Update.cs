@@ -971,6 +971,11 @@ namespace form
 				sum_rival_2 = rival_2_com_a + rival_2_com_b + rival_2_com_c + audienceGet2_;
 				sum_my_shop = comPoint_A + comPoint_B + comPoint_C + audienceGetMy_;
 				if(frame_ > 974 && canvas_.CheckKeyPulse(1048576)) {
+					// 公園 (3) の優勝: コンクールの Lv が上がり、その賞 (GetTargetAward の優勝点) をもらう
+					if(winnerIs_ == 3) {
+						GameForm.allConcourLv_[nowEntryId]++;
+						apdat_.AddMoney((int)nowConcour_.winPoint_);
+					}
 					apdat_.save_.ints[12] = -1;
 					result_ = winnerIs_;
 					Pop();

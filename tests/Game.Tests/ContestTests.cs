@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 using bririlin.unity.ui;
 using form;
@@ -127,35 +126,80 @@ namespace Game.Tests
 			return shown;
 		}
 
-		[Fact]
-		public void ContestIsEnteredFromItsMenuAndHeldAtItsHour()
+		// 行動 (main button 2), its row 1 (公園ｺﾝｸｰﾙ): the contest list, whose first contest select
+		// enters; soft key 2 closes the menus.
+		private static string EnterContest()
+		{
+			GameDriver.TapArea(0x1A0002);
+			GameDriver.Frames(2);
+			GameDriver.TapArea(0x1B0001);
+			GameDriver.Frames(2);
+			string shown = GameDriver.Screen();
+			GameDriver.Key(Def.KEY_ENTER);
+			for (int i = 0; i < 3 && Top() != null; i++) {
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
+			return shown;
+		}
+
+		// Plays on (closing other windows with select) to the contest of the hour, runs it through
+		// and closes it; paid is the money the close gave.
+		private static string HoldContest(out long paid)
+		{
+			for (int i = 0; i < 9000 && Top()?.type_ != SubForm.TYPE_CONCOUR; i++) {
+				if (Top() != null) {
+					GameDriver.Key(Def.KEY_ENTER);
+				}
+				GameDriver.Frames(1);
+			}
+			Assert.Equal(14, AppData.GetInstance().GetHour());
+			GameDriver.Frames(1000);
+			string shown = GameDriver.Screen();
+			long money = AppData.GetInstance().secureMoney_.Get();
+			GameDriver.Key(Def.KEY_ENTER);
+			paid = AppData.GetInstance().secureMoney_.Get() - money;
+			Assert.Null(Top());
+			Assert.Equal(-1, AppData.GetInstance().save_.ints[12]);
+			return shown;
+		}
+
+		// A new park whose resident 2 reaches its first level: its reward, event 201, opens the
+		// contest row.
+		private static void NewParkWithTheContestRow()
 		{
 			NewPark();
-			GameDriver.TapArea(0x1A0002);
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_DOWN);
-			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(11, Top().type_);
-			GameForm.SetMenuEnableFlag(1, true);
-			GameForm.SetConcourOK(0);
-			GameForm.SetConcourOK(2);
-			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(63, Top().type_);
-			Assert.Contains("公園コンクール Lv1", GameDriver.Screen());
-			GameDriver.Key(Def.KEY_DOWN);
-			GameDriver.Key(Def.KEY_ENTER);
-			Assert.Equal(2, AppData.GetInstance().save_.ints[12]);
-			GameDriver.Key(Def.KEY_LEFT);
-			GameDriver.Key(Def.KEY_LEFT);
-			RunUntil(0, 14, SubForm.TYPE_CONCOUR);
-			Assert.Equal(1, GameForm.nowConcourLv_);
-			Assert.False(GameForm.dontConcour_);
-			string shown = PlayOut(1000);
-			Assert.Matches("総合\\d+点 .+です！", shown);
-			int[] sums = { SubForm.sum_rival_1, SubForm.sum_rival_2, SubForm.sum_my_shop };
-			Assert.Equal(sums.Max(), sums[SubForm.winnerIs_ - 1]);
-			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
-			Assert.Equal(-1, AppData.GetInstance().save_.ints[12]);
+			GameDriver.CloseForms();
+			var h = GameForm.allHumansBaseData_.ElementAt(2);
+			h.exp_ = h.GetNeedNextLvExp();
+			h.CheckLevelUp();
+			GameDriver.CloseForms();
+		}
+
+		[Fact]
+		public void ContestOpensByAResidentsRewardAndAWinRaisesItsLevelAndPaysItsAward()
+		{
+			NewParkWithTheContestRow();
+			string list = EnterContest();
+			Assert.Contains("▶花のコンクール Lv1", list);	// contest 0, open from the new game, alone
+			Assert.Single(list.Split('\n'), l => l.Contains("コンクール Lv"));
+			Assert.Equal(0, AppData.GetInstance().save_.ints[12]);
+			// no facility: the judges give the park nothing, its votes (4) lose; nothing is given
+			Assert.Matches("総合\\d+点 .+です！", HoldContest(out long paid));
+			Assert.Equal(4, SubForm.sum_my_shop);
+			Assert.NotEqual(3, SubForm.winnerIs_);
+			Assert.Equal(0, paid);
+			Assert.Contains("▶花のコンクール Lv1", EnterContest());
+			// a new park with ten facilities wins: Lv2, and the win point that GetTargetAward gives
+			// at Lv1 (200 times 1.05 in float, truncated)
+			NewParkWithTheContestRow();
+			for (int k = 0; k < 10; k++) {
+				GameForm.SetChipToMap(k, 3, 3 + k, 50, true);
+			}
+			EnterContest();
+			Assert.Contains("ひまわり公園です！", HoldContest(out paid));
+			Assert.Equal(3, SubForm.winnerIs_);
+			Assert.Equal(209, paid);
+			Assert.Contains("▶花のコンクール Lv2", EnterContest());
 		}
 
 		[Fact]

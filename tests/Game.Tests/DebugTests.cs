@@ -124,5 +124,27 @@ namespace Game.Tests
 				Restore();
 			}
 		}
+
+		// Row 6 opens every flag, the contests of the tables too; row 8 lists them.
+		[Fact]
+		public void AllFlagsRowOpensEveryContest()
+		{
+			try {
+				OpenDebugMenu();
+				GameDriver.TapArea(GameView.TOUCH_SELECT | 6);
+				GameDriver.Key(Def.KEY_ENTER);
+				for (int i = 0; i < 20 && !(FormManager.GetInstance().GetCurrentForm() is DebugForm); i++) {
+					GameDriver.Key(Def.KEY_ENTER);
+				}
+				GameDriver.TapArea(GameView.TOUCH_SELECT | 8);
+				GameDriver.Key(Def.KEY_ENTER);
+				string s = GameDriver.Screen();
+				Assert.Contains("花のコンクール Lv1", s);
+				Assert.Contains("生き物コンクール Lv1", s);
+				Assert.Contains("公園コンクール Lv1", s);
+			} finally {
+				Restore();
+			}
+		}
 	}
 }
