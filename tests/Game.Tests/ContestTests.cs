@@ -65,7 +65,7 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_LEFT);
 			GameDriver.Key(Def.KEY_LEFT);
 			RunChallengeToItsResult();
-			Assert.Matches("成功|失敗", GameDriver.Screen());
+			Assert.Contains("失敗", GameDriver.Screen());	// the seeded run: nothing caught, rate 0
 		}
 
 		// Places the chosen egg or seedling by tapping a spot twice, as the player does; the first
@@ -97,8 +97,8 @@ namespace Game.Tests
 			Assert.Contains("ﾁｬﾚﾝｼﾞが始まりました", GameDriver.Screen());
 			int cleared = AppData.GetInstance().GetChallengeClearCount();
 			RunChallengeToItsResult();
-			Assert.Contains(SubForm.challengeResultSuccess_ ? "成功" : "失敗", GameDriver.Screen());
-			Assert.Equal(cleared + (SubForm.challengeResultSuccess_ ? 1 : 0), AppData.GetInstance().GetChallengeClearCount());
+			Assert.Contains("失敗", GameDriver.Screen());	// the seeded run: rate 0, no clear
+			Assert.Equal(cleared, AppData.GetInstance().GetChallengeClearCount());
 		}
 
 		// Sets the clock a little before the hour h (a day is 4 quarters of 6 hours) and runs
