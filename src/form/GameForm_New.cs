@@ -618,6 +618,7 @@ namespace form {
           if (nowSetChip_.IsWood()) {
             SetWoodMap((int) nowSetChip_.x_, (int) nowSetChip_.y_, nowSetChip_.woodEffKind_, nowSetChip_.woodEffVal_);
           }
+          nowSetChip_.constFinish_ = true;
           allChips_.AddElement(nowSetChip_);
           MakeVariousMapAll();
           SetCantSetChip(nowSetChip_);
