@@ -489,6 +489,7 @@ namespace form
 
 		public void InitBackToMain() {
 			menuMode_ = 0;
+			buildSelect_ = -2;
 			select_ = -1;
 			SetSoftLabel(3, 15);
 		}
