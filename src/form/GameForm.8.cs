@@ -660,6 +660,21 @@ public partial class GameForm : MyFormBase {
 
     public static void MakeVariousMapAll() {
         ResetOffscreenId(8, 8);
+        // 各マスの値は、そのマスに積まれたブロックの値の合計
+        for (int i = 0; i < 60; i++) {
+            for (int j = 0; j < 60; j++) {
+                natureMap_[i][j] = cleanMap_[i][j] = comfortMap_[i][j] = funMap_[i][j] = sportMap_[i][j] = 0;
+                foreach (Block b in allBlock_[i][j]) {
+                    if (b != null) {
+                        natureMap_[i][j] += b.nature_;
+                        cleanMap_[i][j] += b.clean_;
+                        comfortMap_[i][j] += b.comfort_;
+                        funMap_[i][j] += b.fun_;
+                        sportMap_[i][j] += b.sport_;
+                    }
+                }
+            }
+        }
     }
 
     /// <summary>

@@ -695,6 +695,7 @@ namespace form
 					// deletion flag cleared.
 					select_ = -1;
 					changeSelect_ = -1;
+					GameForm.MakeVariousMapAll();
 					for(int i = 0; i < tempDeleteNewResearch_.Length; i++)
 					{
 						tempDeleteNewResearch_[i] = false;
