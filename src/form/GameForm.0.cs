@@ -474,9 +474,9 @@ namespace form
 			UpdateHutiMap();
 		}
 
-		// バンドの来園予約 {種類, 失敗するか}
+		// バンドの来園予約 {種類, 失敗するか, 0, 0} (セーブとロードは1件4つの int)
 		public static void MakeComeBand(int kind, bool miss) {
-			comeBandReserv_.AddElement(new int[] { kind, miss ? 1 : 0 });
+			comeBandReserv_.AddElement(new int[] { kind, miss ? 1 : 0, 0, 0 });
 		}
 
 		public void CheckComeBand() {
@@ -484,6 +484,7 @@ namespace form
 				int[] r = comeBandReserv_.ElementAt(0);
 				comeBandReserv_.RemoveElementAt(0);
 				SubForm.comeBandKind_ = r[0];
+				MakeSingleBand(apdat_.GetHour());
 			}
 		}
 
