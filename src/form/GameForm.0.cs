@@ -226,7 +226,7 @@ namespace form
 		}
 
 		public bool CheckSetEggOk(int x, int y) {
-			return GetOpenMap(x, y) && map_[y][x] != int.MaxValue;
+			return GetOpenMap(x, y) && map_[y][x] != int.MaxValue && GetPointWaterAmount(x, y) < 20 && GetPosDepth(x, y) != 5 && GetAreaKind(x, y) != 14;
 		}
 
 		public static void UpdateHutiMap() {

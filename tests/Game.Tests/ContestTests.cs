@@ -86,6 +86,18 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_LEFT);
 			System.Func<bool> placed = () => kind == 3 ? GameForm.GetChallengeEgg() != null : GameForm.GetChallengeNaegi() != null;
 			System.Func<bool> placing = () => kind == 3 ? GameForm.nowSetChallengeEgg_ : GameForm.nowSetChallengeNaegi_;
+			if (kind == 3) {	// a passable cell of bare bedrock (depth 5) in view: its prompt refuses the egg, and so does the tap
+				int cx = (int)GameForm.camX_, cy = (int)GameForm.camY_, qx = GameForm.allBlock_[8][37][5].GetQuaX() + 28, qy = GameForm.allBlock_[8][37][5].GetQuaY() + 7;
+				AppData.GetInstance().frmGame_.SetCameraPosition(qx - 120, qy - 100);
+				for (int i = 0; i < 2; i++) {
+					GameDriver.Tap(120 * GameForm.scale_ / 100, 100 * GameForm.scale_ / 100 + GameForm.VIEW_Y);
+					GameDriver.Frames(2);
+					Assert.Contains("ここに卵は置けません", GameDriver.Screen());
+				}
+				Assert.False(placed());
+				Assert.True(placing());
+				AppData.GetInstance().frmGame_.SetCameraPosition(cx, cy);
+			}
 			GameDriver.Tap(200, 60);
 			Assert.False(placed());
 			Assert.True(placing());
