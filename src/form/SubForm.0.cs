@@ -190,20 +190,39 @@ namespace form
 			}
 		}
 
-		// エリアごとの動物の合計を数え直す
+		// エリアごとの動物の合計を数え直し、そのエリアのマスと公園全体の 自然・運動・快適・娯楽 を合計する
 		public static void CulcSetAreaSum(int areaProductId) {
 			GameForm.areaAmountSum_ = 0;
 			for (int i = 0; i < GameForm.allAreaAmountList_.Length; i++) {
 				GameForm.areaAmountSum_ += GameForm.allAreaAmountList_[i];
 			}
+			GameForm.MakeVariousMapAll();
+			tSumArea_nature_ = tSumArea_sport_ = tSumArea_comfort_ = tSumArea_fun_ = 0;
+			for (int x = 0; x < 60; x++) {
+				for (int y = 0; y < 60; y++) {
+					if (GameForm.GetAreaProductId(x, y) == areaProductId) {
+						tSumArea_nature_ += (int)GameForm.natureMap_[x][y];
+						tSumArea_sport_ += (int)GameForm.sportMap_[x][y];
+						tSumArea_comfort_ += (int)GameForm.comfortMap_[x][y];
+						tSumArea_fun_ += (int)GameForm.funMap_[x][y];
+					}
+				}
+			}
+			tSumPark_nature_ = GameForm.GetAllBlockNatureSum();
+			tSumPark_sport_ = GameForm.GetAllBlockSportSum();
+			tSumPark_comfort_ = GameForm.GetAllBlockComfortSum();
+			tSumPark_fun_ = GameForm.GetAllBlockFunSum();
 		}
 
-		// エリアの種類が動物の呼び出し区分と合えば確率が上がる (百分率)
+		// 確率 (百分率) は、動物の求める 自然・運動・快適・娯楽 のうちエリアの合計が満たす割合 (求めが無ければ 100)
 		public static int GetCulcSummonAnimalProbFromArea(Animal animal, int areaKind) {
 			if (animal == null) {
 				return 0;
 			}
-			return animal.summonCategory_ == areaKind ? 100 : 50;
+			int need = animal.paramNature_ + animal.paramSport_ + animal.paramComfort_ + animal.paramFun_;
+			int met = System.Math.Min(tSumArea_nature_, animal.paramNature_) + System.Math.Min(tSumArea_sport_, animal.paramSport_)
+				+ System.Math.Min(tSumArea_comfort_, animal.paramComfort_) + System.Math.Min(tSumArea_fun_, animal.paramFun_);
+			return need <= 0 ? 100 : met * 100 / need;
 		}
 
 		// 道の種類 (10000 + 種類 で渡される)

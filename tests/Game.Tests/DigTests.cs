@@ -142,7 +142,7 @@ namespace Game.Tests
 		}
 	
 
-		// J11: the grass area's icon tapped opens the summon list; an empty category is refused; a chosen one rolls (dice seeded) and the animal comes to the area.
+		// J11: the grass area's icon tapped opens the summon list; an empty category is refused; a chosen one rolls at the odds of the area's blocks against the animal's needs (dice seeded) and the animal comes to the area.
 		[Fact]
 		public void AreaIconSummonsAnAnimalOfTheChosenCategory()
 		{
@@ -169,7 +169,8 @@ namespace Game.Tests
 			var result = Assert.IsType<SubForm>(FormManager.GetInstance().GetTopForm());
 			Assert.Equal(SubForm.TYPE_SUMMON_ANIMAL_DEF, result.type_);
 			Assert.Equal(1, SubForm.nowSummonAnimal_.summonCategory_);
-			Assert.Equal(100, SubForm.nowAnimalSummonProb_);
+			Assert.Equal(75, SubForm.nowAnimalSummonProb_);	// the area's 9 cells of two blocks: 18 of the 24 nature it needs
+			Assert.Contains(SubForm.nowSummonAnimal_.name_ + " 75%", GameDriver.Screen());
 			int before = GameForm.allAnimal_.Size();
 			GameDriver.Key(Def.KEY_ENTER);
 			Assert.Same(list, FormManager.GetInstance().GetTopForm());
