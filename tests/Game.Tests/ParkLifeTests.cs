@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 using main;
 using form;
@@ -8,11 +9,12 @@ namespace Game.Tests
 {
 	public class ParkLifeTests
 	{
-		// A new park on flat ground, past its opening windows.
+		// A new park on flat ground (its open corner levelled), past its opening windows.
 		private static AppData NewPark()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
+			GameDriver.FlattenOpenCorner();
 			GameDriver.FlatGround();
 			Play(12);
 			return AppData.GetInstance();
@@ -46,6 +48,50 @@ namespace Game.Tests
 				Play(1);
 			}
 			Assert.Fail("no park-kind window by hour " + ap.GetHour());
+		}
+
+		// Select (closing talks, bringing the build list back) until the touch area of value shows.
+		private static void SelectUntil(int value)
+		{
+			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == value); i++) {
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Frames(20);
+			}
+		}
+
+		// A list cell of build tab tab: tapped twice (armed), then once more (picked on release).
+		private static bririlin.unity.surface.TouchComponent Pick(int tab, int v)
+		{
+			SelectUntil(0x150000 | tab);
+			GameDriver.TapArea(0x150000 | tab);
+			SelectUntil(0x140000 | v);
+			var a = Canvas.GetInstance().GetTouchAreas().Last(t => t.value == (0x140000 | v));
+			for (int i = 0; i < 3; i++) GameDriver.Tap(a.x + a.w / 2, a.y + a.h / 2);
+			Play(3);
+			return a;
+		}
+
+		// In build mode (the park's first button): 花畑 is unlocked for its money (its form closed
+		// with select) and placed at the cursor, 施設0 on its inner tile and 施設3 on its corner,
+		// each by a tap and the place button; the back key then leaves the list and build mode.
+		private static void PlaceTwoFacilities()
+		{
+			GameDriver.TapArea(0x1A0000);
+			var bed = Pick(6, 3);
+			GameDriver.Tap(bed.x + bed.w / 2, bed.y + bed.h / 2);	// still armed once its form has closed
+			GameDriver.TapArea(0x1C0001);
+			int[][] at = { new[] { 0, 140 - 28 * GameForm.scale_ / 100 }, new[] { 3, 140 } };
+			foreach (int[] c in at) {
+				Pick(c[0], c[0]);
+				GameDriver.Tap(120, c[1]);
+				GameDriver.Frames(3);
+				GameDriver.TapArea(0x1C0001);
+				GameDriver.Frames(5);
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
+			GameDriver.Key(Def.KEY_SOFT2);
+			Assert.Equal(2, GameForm.allChips_.Size());
+			Assert.Equal(0, GameForm.menuMode_);
 		}
 
 		private static AppData SaveAndLoad(AppData ap)
@@ -85,71 +131,44 @@ namespace Game.Tests
 			Assert.Equal(2 * slow, ap.save_.ints[3] - s0);
 		}
 
-		// The humans keep the AppData they first met, and the fees go there: what is read here
-		// is what the game counts besides, in its own statics (visitors and income of the month).
+		// The month's visitors are the game's own count; each facility's fees are its benefit, and the money rises by both kinds of fee.
 		[Fact]
 		public void VisitorsWalkInPayAndUseFacilitiesAndGoHomeAtClosing()
 		{
 			AppData ap = NewPark();
-			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
-			GameForm.SetChipToMap(0, 3, 4, 50, true);
-			GameForm.SetChipToMap(1, 3, 8, 48, true);
+			PlaceTwoFacilities();
+			long money = ap.GetMoney();
+			int visitors = GameForm.GetMonthVisitor();
 			SetClock(ap, 0, 1, 60000);
 			Play(3000);
-			Assert.True(GameForm.GetMonthVisitor() >= 3);
-			Assert.True(GameForm.GetMonthIncome() >= 3 * GameForm.GetEntranceFee());
-			int benefit = 0;
-			for (int i = 0; i < GameForm.allChips_.Size(); i++) benefit += GameForm.allChips_.ElementAt(i).GetBenefit();
-			Assert.True(benefit > 0);
-			Assert.True(GameForm.GetMonthIncome() > GameForm.GetMonthVisitor() * GameForm.GetEntranceFee());
+			visitors = GameForm.GetMonthVisitor() - visitors;
+			Assert.True(visitors >= 3);
+			int fees = GameForm.allChips_.ElementAt(0).GetBenefit(), fees3 = GameForm.allChips_.ElementAt(1).GetBenefit();
+			Assert.True(fees > 0 && fees3 > 0);
+			Assert.True(ap.GetMoney() - money >= visitors * GameForm.GetEntranceFee() + fees + fees3);
 			SetClock(ap, 0, 3, 43200);		// 21:00, closing
 			for (int f = 0; f < 3000 && ap.GetHour() >= 21; f += 10) Play(10);
 			Assert.True(ap.GetHour() < 7, "hour " + ap.GetHour());
 			Assert.Equal(0, GameForm.allHumans_.Size());
 		}
 
+		// Build mode was left by the back key: the pop-up of 7:00 still shows.
 		[Fact]
 		public void MaintenanceIsPaidAtSevenForEachFacility()
 		{
 			AppData ap = NewPark();
-			GameForm.SetChipToMap(0, 3, 4, 50, true);
-			GameForm.SetChipToMap(1, 3, 8, 48, true);
+			PlaceTwoFacilities();
 			SetClock(ap, 1, 1, 0);			// 6:00
-			Play(1200);
-			Assert.True(ap.GetHour() >= 7);
-			int paid = 0;
-			for (int i = 0; i < GameForm.allChips_.Size(); i++) {
-				data.Chip c = GameForm.allChips_.ElementAt(i);
-				if (c.CheckEnable()) {
-					Assert.Equal(c.GetMaintCost(), c.mCostTotal_);
-					paid += c.mCostTotal_;
-				}
-			}
-			Assert.True(paid > 0);
-		}
-
-		// The rating type a new game starts with (0); at 9:00 the park-kind window asks for the next.
-		// Nothing in the game fills the point maps either: a few points are put on two cells.
-		[Fact]
-		public void TheRatingCountsTheParksPointsFromMidnightAndEndsAtNine()
-		{
-			AppData ap = NewPark();
-			GameForm.nowSouhyouType_ = 0;
-			foreach (float[][] m in new[] { GameForm.sportMap_, GameForm.natureMap_, GameForm.funMap_, GameForm.comfortMap_ }) {
-				m[3][50] = 6; m[4][50] = 6;
-			}
-			SetClock(ap, 0, 3, 84000);		// 23:50
-			for (int f = 0; f < 3000 && ap.GetHour() != 3; f += 10) Play(10);
-			Assert.Contains("快適", GameDriver.Screen());
-			Assert.True(GameForm.drawSouhyouFrame_ > 0);
 			string seen = "";
-			for (int f = 0; f < 6000 && ap.GetHour() < 10; f += 10) seen += Play(10);
-			Assert.Equal(1, GameForm.challengeLevel_[0]);
-			Assert.Contains("公園のレベルを上げた", seen.Replace("\n", ""));
-			Assert.Equal(20, GameForm.chNeedExpRest_[0][0]);	// the next level's needs
-			Assert.Contains("▶運動系 Lv2", seen);	// 9:00 asks for next month's kind; SELECT took the first
-			Assert.Equal(0, GameForm.nowSouhyouType_);
-			Assert.DoesNotContain("快適", GameDriver.Screen());
+			for (int f = 0; f < 1200 && ap.GetHour() < 8; f++) seen += Play(1) + GameDriver.Screen();
+			int paid = 0;
+			for (int i = 0; i < 2; i++) {
+				data.Chip c = GameForm.allChips_.ElementAt(i);
+				Assert.Equal(c.GetMaintCost(), c.mCostTotal_);
+				paid += c.mCostTotal_;
+			}
+			Assert.Equal(5 + 8, paid);
+			Assert.Contains("維持費 <co=FF2222>" + paid + "Ｇ</co>が引かれました", seen);
 		}
 
 		// Backing out of the 9:00 park-kind window leaves the type -1; it is saved as a byte and must
@@ -170,10 +189,24 @@ namespace Game.Tests
 			Assert.Equal(3, ap.GetHour());
 		}
 
+		// 情報 -> 全体情報: the strings of the window, then back to the park.
+		private static string Info()
+		{
+			GameDriver.TapArea(0x1A0003);
+			GameDriver.TapArea(0x1B0003);
+			GameDriver.Frames(1);
+			string shown = GameDriver.Screen();
+			for (int i = 0; i < 5 && !(FormManager.GetInstance().GetTopForm() is GameForm); i++) GameDriver.Key(Def.KEY_SOFT2);
+			return shown;
+		}
+
 		// At 9:00, after the month's challenge windows, the player picks the kind rated from the next
-		// 0:00 (keys and taps); a saved game keeps it, midnight counts for it, 7:00 shows its result.
+		// 0:00 (keys and taps); a saved game keeps it. 全体情報 shows the sums of the park's blocks (two
+		// a cell of the levelled corner), less one once a block is dug (menu flag 6, which only the
+		// debug menu sets, lets the dig button show); midnight counts them for the kind chosen, 7:00
+		// shows its result and the count is gone by 10:00.
 		[Fact]
-		public void TheParkKindChosenAtNineIsRatedTheNextMonth()
+		public void TheParkKindChosenAtNineIsRatedTheNextMonthOnTheParksBlocks()
 		{
 			AppData ap = NewPark();
 			SetClock(ap, 0, 1, 41520);		// 8:53 of the first month, a challenge month
@@ -190,17 +223,56 @@ namespace Game.Tests
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
 			ap = SaveAndLoad(ap);
 			Assert.Equal(1, GameForm.nowSouhyouType_);
-			foreach (float[][] m in new[] { GameForm.sportMap_, GameForm.natureMap_, GameForm.funMap_, GameForm.comfortMap_ }) {
-				m[3][50] = 6; m[4][50] = 6;
+			int blocks = 2 * GameForm.RESTRICT_AREA_X * (60 - GameForm.RESTRICT_AREA_Y);
+			Assert.Contains("自然 " + blocks, Info());
+			GameForm.SetMenuEnableFlag(6, true);
+			for (int i = 0; i < 2; i++) {		// the first dig only shows its talk
+				GameDriver.Tap(120, 150);
+				GameDriver.Frames(2);
+				GameDriver.TapArea(0x130001);
+				Play(30);
 			}
+			Assert.Contains("自然 " + (blocks - 1), Info());
 			SetClock(ap, 0, 3, 84000);		// 23:50
 			for (int f = 0; f < 3000 && ap.GetHour() != 3; f += 10) Play(10);
 			Assert.Contains("自然系", GameDriver.Screen());
+			Assert.Equal(blocks - 1, GameForm.natureAll);
 			string seen = "";
-			for (int f = 0; f < 6000 && ap.GetHour() < 8; f += 10) seen += Play(10);
+			for (int f = 0; f < 6000 && ap.GetHour() < 10; f += 10) seen += Play(10);
 			Assert.Equal(new[] { 0, 1, 0 }, GameForm.challengeLevel_);
 			Assert.Contains("公園のレベルを上げた", seen.Replace("\n", ""));
-			Assert.Equal(20, GameForm.chNeedExpRest_[1][0]);
+			Assert.DoesNotContain("快適", GameDriver.Screen());
+		}
+
+		// Bands come only once the debug menu's ﾌﾗｸﾞ全追加 (a build with Config.DEBUG) lets them: band 1
+		// is due at 10:00, the hour of the autosave, which writes its reservation; the park comes
+		// back from that save and the band walks in.
+		[Fact]
+		public void ABandDueAtTenIsSavedWithTheParkAndComes()
+		{
+			AppData ap = NewPark();
+			bool debug = bririlin.common.cfg.Config.DEBUG;
+			try {
+				bririlin.common.cfg.Config.DEBUG = true;
+				GameDriver.Key(Def.KEY_0);
+				for (int i = 0; i < 6; i++) GameDriver.Key(Def.KEY_DOWN);
+				GameDriver.Key(Def.KEY_ENTER);
+				for (int i = 0; i < 20 && FormManager.GetInstance().GetCurrentForm() is SubForm; i++) GameDriver.Key(Def.KEY_ENTER);	// its talks
+				GameDriver.TapArea(surface.GameView.KEYID_SOFT2);
+			} finally {
+				bririlin.common.cfg.Config.DEBUG = debug;
+			}
+			SetClock(ap, 0, 1, 4 * 14400 - 400);	// 9:58
+			for (int f = 0; f < 200 && ap.GetHour() < 10; f++) Play(1);
+			Assert.Equal(1, GameForm.comeBandReserv_.Size());
+			GameDriver.Restart();
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Frames(3);
+			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
+			Assert.Equal(0, GameForm.comeBandReserv_.Size());
+			Assert.Contains(Enumerable.Range(0, GameForm.allHumans_.Size()), i => GameForm.allHumans_.ElementAt(i).band_);
+			Assert.Equal("", AppData.GetInstance().sysSave_.strs[10]);
 		}
 
 		[Fact]
@@ -225,10 +297,11 @@ namespace Game.Tests
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
 			AppData ap = AppData.GetInstance();
+			string errors = ap.sysSave_.strs[10];	// the error log the game's catch appends to
 			SetClock(ap, 0, 0, 26400);		// 1:50
 			Play(300);
 			Assert.True(ap.GetHour() >= 2);
-			Assert.DoesNotContain("エラー", string.Join("\n", bririlin.unity.ui.Graphics.Drawn));
+			Assert.Equal(errors, ap.sysSave_.strs[10]);
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
 		}
 	}
