@@ -226,7 +226,7 @@ namespace form
 		}
 
 		public bool CheckSetEggOk(int x, int y) {
-			return GetOpenMap(x, y) && map_[y][x] != int.MaxValue;
+			return GetOpenMap(x, y) && map_[y][x] != int.MaxValue && GetPointWaterAmount(x, y) < 20 && GetPosDepth(x, y) != 5 && GetAreaKind(x, y) != 14;
 		}
 
 		public static void UpdateHutiMap() {
@@ -474,9 +474,9 @@ namespace form
 			UpdateHutiMap();
 		}
 
-		// バンドの来園予約 {種類, 失敗するか}
+		// バンドの来園予約 {種類, 失敗するか, 0, 0} (セーブとロードは1件4つの int)
 		public static void MakeComeBand(int kind, bool miss) {
-			comeBandReserv_.AddElement(new int[] { kind, miss ? 1 : 0 });
+			comeBandReserv_.AddElement(new int[] { kind, miss ? 1 : 0, 0, 0 });
 		}
 
 		public void CheckComeBand() {
@@ -484,11 +484,13 @@ namespace form
 				int[] r = comeBandReserv_.ElementAt(0);
 				comeBandReserv_.RemoveElementAt(0);
 				SubForm.comeBandKind_ = r[0];
+				MakeSingleBand(apdat_.GetHour());
 			}
 		}
 
 		public void InitBackToMain() {
 			menuMode_ = 0;
+			buildSelect_ = -2;
 			select_ = -1;
 			SetSoftLabel(3, 15);
 		}
