@@ -31,6 +31,11 @@ namespace Player
 			if (w.Length == 0 || w[0].StartsWith("#")) {
 				return true;
 			}
+			int words = w[0] == "drag" ? 5 : w[0] == "touch" ? 3 : w[0] == "frames" || w[0] == "key" || w[0] == "answer" ? 2 : 1;
+			if (w.Length < words) {
+				Console.WriteLine("? missing argument in: " + line);
+				return true;
+			}
 			try {
 				switch (w[0]) {
 				case "frames":
@@ -59,8 +64,6 @@ namespace Player
 				Console.WriteLine("? unknown command: " + w[0]);
 			} catch (FormatException) {
 				Console.WriteLine("? bad number in: " + line);
-			} catch (IndexOutOfRangeException) {
-				Console.WriteLine("? missing argument in: " + line);
 			}
 			return true;
 		}
