@@ -348,9 +348,7 @@ namespace form
 
 		public static void SetChipFirstHave() {
 			for (int i = 0; i < Chip.KIND_CHIP_ALL; i++) {
-				if (AppData.chipData_[i].rare_ == 0) {
-					haveChipAll_[i] = 1;
-				}
+				haveChipAll_[i] = AppData.chipData_[i].firstHave_;
 			}
 		}
 
