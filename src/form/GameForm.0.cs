@@ -500,10 +500,18 @@ namespace form
 			}
 		}
 
+		// 道の案で道が変わるマスの数 (TouchAction が敷く数)。掘ﾎﾟｲﾝﾄが足りなければ足りない分を負で
 		public void CulcSetRoadCost() {
-			int w = System.Math.Abs(setRoadEndX_ - setRoadStartX_) + 1;
-			int h = System.Math.Abs(setRoadEndY_ - setRoadStartY_) + 1;
-			needSetRoadDig = setRoadStartX_ < 0 || setRoadEndX_ < 0 ? 0 : w * h;
+			MakeAfterSetMap();
+			int n = 0;
+			for (int i = 0; i < 60; i++) {
+				for (int j = 0; j < 60; j++) {
+					if (afterSetMap_[i][j] != GetRoadMap(i, j)) {
+						n++;
+					}
+				}
+			}
+			needSetRoadDig = n > GetDigPower() ? GetDigPower() - n : n;
 		}
 
 		public void UpdateSetRoadRect() {
