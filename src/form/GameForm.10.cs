@@ -586,27 +586,18 @@ namespace form
 				}
 				x += size;
 			}
-			// Every column is built, the entrance rows included. Layers from 5 down to the patch height
-			// become kind 0. For example, height 3 fills layers 3, 4 and 5; the bottom layer 5 is
-			// always ground, so no column is bottomless.
-			for (int i = 0; i < 60; i++)
+			// Only columns x 5..59 and y 0..54 are rebuilt. Layers from 5 down to the patch height
+			// become kind 0. For example, height 3 fills layers 3, 4 and 5, and height 6 or more
+			// fills none.
+			for (int i = 5; i < 60; i++)
 			{
-				for (int j = 0; j < 60; j++)
+				for (int j = 0; j < 55; j++)
 				{
-					for (int z = 5; z >= System.Math.Min(tempMap[i][j], 5); z--)
+					for (int z = 5; z >= tempMap[i][j]; z--)
 					{
 						allBlock_[i][j][z] = null;
 						allBlock_[i][j][z] = new data.Block();
 						allBlock_[i][j][z].SetKind(0);
-						allBlock_[i][j][z].SetArrayPos(i, j, z, true);
-					}
-					// The start's ground is also the default that recharging and digging read
-					// back from layer 4, so every column has it there.
-					for (int z = 5; z >= System.Math.Min(tempMap[i][j], 4); z--)
-					{
-						defAllBlock_[i][j][z] = new data.Block();
-						defAllBlock_[i][j][z].SetKind(0);
-						defAllBlock_[i][j][z].SetArrayPos(i, j, z, true);
 					}
 				}
 			}

@@ -990,7 +990,35 @@ namespace form
             InitHaveRoad();
             InitGatherMap();
             InitOpenMap();
+            // A plain base under the random terrain: every column's two bottom layers of ground
+            // (kind 1 over kind 0), which is also the default that recharging and digging read.
+            for (int i = 0; i < 60; i++)
+            {
+                for (int j = 0; j < 60; j++)
+                {
+                    for (int z = 4; z < 6; z++)
+                    {
+                        allBlock_[i][j][z] = new Block(5 - z);
+                        defAllBlock_[i][j][z] = new Block(5 - z);
+                        defAllBlock_[i][j][z].SetArrayPos(i, j, z, true);
+                    }
+                }
+            }
             MakeRandMap();
+            // Every block of the start stands where it lies in the map.
+            for (int i = 0; i < 60; i++)
+            {
+                for (int j = 0; j < 60; j++)
+                {
+                    for (int z = 0; z < 6; z++)
+                    {
+                        if (allBlock_[i][j][z] != null)
+                        {
+                            allBlock_[i][j][z].SetArrayPos(i, j, z, true);
+                        }
+                    }
+                }
+            }
             InitCanSetChip();
             CulcDepthTopKindMap();
             InitArea();

@@ -198,12 +198,12 @@ namespace form
 			}
 		}
 
-		// エリアの種類が動物の呼び出し区分と合えば確率が上がる (百分率)
+		// 呼び出し区分 i はエリアの種類 i + 2 (0 と 1 は撤去と配置換え) に合えば確率が上がる (百分率)
 		public static int GetCulcSummonAnimalProbFromArea(Animal animal, int areaKind) {
 			if (animal == null) {
 				return 0;
 			}
-			return animal.summonCategory_ == areaKind ? 100 : 50;
+			return animal.summonCategory_ + 2 == areaKind ? 100 : 50;
 		}
 
 		// 道の種類 (10000 + 種類 で渡される)

@@ -352,7 +352,7 @@ namespace form
 				return;
 			}
 			for(int i = 0; i < (type_ == TYPE_SUMMON_ANIMAL_MENU ? 2 : 4); i++) {
-				string row = type_ == TYPE_SUMMON_ANIMAL_MENU ? MENU_STR[MENU_ANIMAL_SUMMON] + " " + (i + 1) : AppData.GetTargetArea(i).GetName() + " " + summonAnimalCategoryProbAll_[i];
+				string row = type_ == TYPE_SUMMON_ANIMAL_MENU ? MENU_STR[MENU_ANIMAL_SUMMON] + " " + (i + 1) : AppData.GetTargetArea(i + 2).GetName() + " " + summonAnimalCategoryProbAll_[i];
 				g.DrawString((i == select_ ? "▶" : "") + row, 120, 70 + i * 18, 2);
 				surface.GameView.AddTouch(g, 10, 40, 62 + i * 18, 160, 18, 131072 | i);
 			}

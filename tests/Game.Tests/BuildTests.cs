@@ -7,17 +7,22 @@ namespace Game.Tests
 {
 	public class BuildTests
 	{
-		private static void EnterBuildOnFlatGround()
+		// The seed is the new game's dice. Two drags pan the camera until the screen's centre is on block (2, 52), on the flat ground that the start leaves beside its random terrain (x 0-4).
+		private static void EnterBuildOnFlatGround(int seed = 1)
 		{
 			GameDriver.Boot();
+			main.AppData.random_.SetSeed(seed);
 			GameDriver.NewGame("ひまわり公園");
-			GameDriver.FlattenOpenCorner();
 			GameForm.menuMode_ = 0;
 			GameDriver.Frames(2);
 			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x1A0000); i++) {
 				GameDriver.Key(Def.KEY_ENTER);
 				GameDriver.Frames(20);
 			}
+			Canvas.Drag(100, 140, 193, 140);
+			GameDriver.Frames(10);
+			Canvas.Drag(120, 200, 120, 110);
+			GameDriver.Frames(10);
 			GameDriver.TapArea(0x1A0000);
 			GameDriver.Frames(60);
 		}
@@ -36,8 +41,8 @@ namespace Game.Tests
 			}
 		}
 
-		// Tab, then the list cell tapped twice (armed) and once more (picked on release).
-		private static void Pick(int tab, int v)
+		// Tab, then the list cell tapped twice (armed) and once more (picked on release); with unlock, a locked one's unlock form is confirmed (its money paid) and the armed cell tapped again.
+		private static void Pick(int tab, int v, bool unlock = false)
 		{
 			Close();
 			GameDriver.TapArea(0x150000 | tab);
@@ -49,6 +54,11 @@ namespace Game.Tests
 			GameDriver.Frames(1);
 			GameDriver.Tap(a.x + a.w / 2, a.y + a.h / 2);
 			GameDriver.Frames(3);
+			if (unlock && FormManager.GetInstance().GetTopForm() is SubForm) {
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Tap(a.x + a.w / 2, a.y + a.h / 2);
+				GameDriver.Frames(3);
+			}
 		}
 
 		[Fact]
@@ -57,12 +67,12 @@ namespace Game.Tests
 			EnterBuildOnFlatGround();
 			Close();
 			Assert.Contains("施設0", GameDriver.Screen());
-			Pick(6, 2);
-			Assert.Equal(2, GameForm.nowSetArea_);
+			Pick(6, 4);
+			Assert.Equal(4, GameForm.nowSetArea_);
 			int x = GameForm.placeBlock_.arrayX_, y = GameForm.placeBlock_.arrayY_;
 			GameDriver.TapArea(0x1C0001);
 			GameDriver.Frames(5);
-			Assert.Equal(2, GameForm.GetAreaKind(x, y));
+			Assert.Equal(4, GameForm.GetAreaKind(x, y));
 			Assert.Contains("生息地を置きました", GameDriver.Screen());
 			int money = main.AppData.GetInstance().GetMoney();
 			Pick(0, 0);
@@ -86,10 +96,100 @@ namespace Game.Tests
 			Assert.Equal(-1, GameForm.select_);
 			GameDriver.Frames(1);
 			Assert.Contains("お金 500", GameDriver.Screen());
-			bool met = GameForm.CheckAchieveLockChip(main.AppData.GetTargetChip(5));
 			GameDriver.Key(Def.KEY_ENTER);
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
-			Assert.Equal(!met, GameForm.GetLockChip(5));
+			Assert.False(GameForm.GetLockChip(5));
+		}
+
+		// The place button, then back to the list where the pick stays (a second placement of the same, or a tool).
+		private static void Place()
+		{
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			if (GameForm.select_ >= 0) {
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
+		}
+
+		// 施設3 and 施設15 (rare 0), 施設7 (rare 1) and 施設11 (rare 2), each unlocked in play (施設3 from the start, the others for their money): picked, its tile tapped, then the place button.
+		[Fact]
+		public void FacilitiesOfEveryRarityArePlacedOnceUnlocked()
+		{
+			EnterBuildOnFlatGround();
+			int[] kinds = { 3, 15, 7, 11 };
+			int[][] taps = { new[] { 92, 126 }, new[] { 148, 126 }, new[] { 148, 154 }, new[] { 92, 154 } };
+			for (int i = 0; i < kinds.Length; i++) {
+				Pick(3, kinds[i], true);
+				GameDriver.Tap(taps[i][0], taps[i][1]);
+				GameDriver.Frames(3);
+				Place();
+				Assert.Equal(i + 1, GameForm.allChips_.Size());
+				Assert.Equal(kinds[i], GameForm.allChips_.LastElement().kind_);
+			}
+		}
+
+		// The relocate tool (value 1) picks up 施設3 from its tile, and it is placed one tile over; then each area of the list (広場, 草むら, 池, 花畑, this one unlocked for its money) is placed at the screen centre and taken away by the remove tool (value 0).
+		[Fact]
+		public void EachAreaIsPlacedFromTheListAndTheToolsRemoveAndRelocate()
+		{
+			EnterBuildOnFlatGround();
+			Pick(3, 3);
+			GameDriver.Tap(148, 154);
+			GameDriver.Frames(3);
+			Place();
+			int pid = GameForm.allChips_.ElementAt(0).productId_;
+			Pick(6, 1);
+			Assert.Contains("配置換えする施設を選んでください。", GameDriver.Screen());
+			GameDriver.Frames(5);
+			GameDriver.Tap(148, 154);
+			GameDriver.Frames(3);
+			Assert.Equal(3, GameForm.select_);
+			Assert.Equal(pid, GameForm.replaceChipPID_);
+			GameDriver.Tap(92, 154);
+			GameDriver.Frames(3);
+			Place();
+			Assert.Equal(1, GameForm.allChips_.Size());
+			Assert.Equal(1, (int)GameForm.allChips_.ElementAt(0).x_);
+			foreach (int kind in new[] { 2, 3, 4, 5 }) {
+				Pick(6, kind, true);
+				Assert.Equal(kind, GameForm.nowSetArea_);
+				Place();
+				Assert.Equal(kind, GameForm.GetAreaKind(2, 52));
+				Pick(6, 0);
+				Assert.Contains("撤去するエリアを選んでください。エリア上の施設も撤去されます。", GameDriver.Screen());
+				Place();
+				Assert.Equal(-1, GameForm.GetAreaKind(2, 52));
+			}
+		}
+
+		// Three new games in a row, each on other dice: a road is laid from the flat ground beside the entrance eight tiles along x, over the random terrain; back in build mode, 池 and 花畑 (unlocked for its money), each moved there by a tap, are placed on the flat ground beside it.
+		[Fact]
+		public void EveryNewGameHasFlatGroundForAreasAndARoadCrossesItsTerrain()
+		{
+			foreach (int seed in new[] { 1, 2, 3 }) {
+				EnterBuildOnFlatGround(seed);
+				Pick(6, 10000);
+				Canvas.Drag(120, 140, 344, 28);
+				GameDriver.Frames(3);
+				GameDriver.Tap(176, 112);
+				GameDriver.Frames(3);
+				for (int x = 2; x <= 10; x++) {
+					Assert.Equal(0, GameForm.GetRoadMap(x, 52));
+				}
+				GameDriver.Key(Def.KEY_SOFT2);
+				GameDriver.TapArea(0x1A0000);
+				GameDriver.Frames(60);
+				Pick(6, 4);
+				GameDriver.Tap(64, 140);
+				GameDriver.Frames(3);
+				Place();
+				Pick(6, 5, true);
+				GameDriver.Tap(8, 84);
+				GameDriver.Frames(3);
+				Place();
+				Assert.Equal(4, GameForm.GetAreaKind(2, 50));
+				Assert.Equal(5, GameForm.GetAreaKind(3, 47));
+			}
 		}
 
 		// Sort by rarity from the sort menu, rotate, then a facility on the flower bed's inner tile (tapped one tile up-right of the screen centre); the same tile again is refused.
@@ -97,8 +197,8 @@ namespace Game.Tests
 		public void FacilityIsSortedRotatedAndPlacedInsideAnArea()
 		{
 			EnterBuildOnFlatGround();
-			GameForm.SetLockArea(3, false);
-			Pick(6, 3);
+			GameForm.SetLockArea(5, false);
+			Pick(6, 5);
 			GameDriver.TapArea(0x1C0001);
 			GameDriver.Frames(5);
 			Close();
@@ -131,14 +231,14 @@ namespace Game.Tests
 		{
 			EnterBuildOnFlatGround();
 			int money = main.AppData.GetInstance().GetMoney();
-			Pick(6, 3);
+			Pick(6, 5);
 			Assert.Equal(SubForm.TYPE_AREA_UNLOCK, (FormManager.GetInstance().GetTopForm() as SubForm).type_);
 			GameDriver.Key(Def.KEY_ENTER);
-			Assert.False(GameForm.GetLockArea(3));
+			Assert.False(GameForm.GetLockArea(5));
 			Assert.Equal(money - 5000, main.AppData.GetInstance().GetMoney());
 		}
 
-		// A road dragged three tiles along x from the screen centre, then confirmed by a tap: one dig point a tile.
+		// A road dragged from the screen centre two tiles along x and one along y is laid along x, three tiles, then confirmed by a tap: one dig point a tile laid. With two points left, a plan of three new tiles (from the road's start three tiles along -y) shows the shortage and a tap lays nothing.
 		[Fact]
 		public void RoadIsLaidByDragForItsDigPoints()
 		{
@@ -146,13 +246,24 @@ namespace Game.Tests
 			Pick(6, 10000);
 			Assert.Contains("ここからドラッグ", GameDriver.Screen());
 			int x = GameForm.setRoadStartX_, y = GameForm.setRoadStartY_, dig = GameForm.digPoint_;
-			Canvas.Drag(120, 140, 176, 112);
+			Canvas.Drag(120, 140, 204, 126);
 			GameDriver.Frames(3);
 			Assert.Equal(3, GameForm.needSetRoadDig);
 			GameDriver.Tap(148, 126);
 			GameDriver.Frames(3);
 			Assert.Equal(dig - 3, GameForm.digPoint_);
 			for (int i = 0; i < 3; i++) Assert.Equal(0, GameForm.GetRoadMap(x + i, y));
+			Assert.Equal(-1, GameForm.GetRoadMap(x + 2, y + 1));
+			GameForm.digPoint_ = 2;
+			GameDriver.Tap(120, 140);
+			GameDriver.Frames(3);
+			Canvas.Drag(120, 140, 36, 98);
+			GameDriver.Frames(3);
+			Assert.Contains("掘ﾎﾟｲﾝﾄが足りません", GameDriver.Screen());
+			GameDriver.Tap(64, 112);
+			GameDriver.Frames(3);
+			Assert.Equal(2, GameForm.digPoint_);
+			for (int i = 1; i < 4; i++) Assert.Equal(-1, GameForm.GetRoadMap(x, y - i));
 		}
 
 		private static int DepthSum()
@@ -189,8 +300,8 @@ namespace Game.Tests
 		public void FacilityIsDemolishedForItsDigPoints()
 		{
 			EnterBuildOnFlatGround();
-			GameForm.SetLockArea(3, false);
-			Pick(6, 3);
+			GameForm.SetLockArea(5, false);
+			Pick(6, 5);
 			GameDriver.TapArea(0x1C0001);
 			GameDriver.Frames(5);
 			Pick(0, 0);
@@ -223,7 +334,7 @@ namespace Game.Tests
 		public void RoadOverAnAreaShowsItsReasonAndIsRefused()
 		{
 			EnterBuildOnFlatGround();
-			Pick(6, 2);
+			Pick(6, 4);
 			GameDriver.TapArea(0x1C0001);
 			GameDriver.Frames(5);
 			Pick(6, 10000);

@@ -56,11 +56,10 @@ namespace Game.Tests
 			GameDriver.Frames(3);
 		}
 
-		// Nothing in play turns on menu flag 6 (only the debug menu's AllFlagOpen): it is set here.
+		// Menu flag 6 comes with a resident's reward in play: it is set here. Beside the entrance (x 0-4) the start's ground is flat, two layers high.
 		private static void EnterParkToDig()
 		{
 			EnterPark();
-			GameDriver.FlattenOpenCorner();
 			GameForm.SetMenuEnableFlag(6, true);
 		}
 
@@ -76,45 +75,68 @@ namespace Game.Tests
 			Assert.True(GameForm.GetOpenMap(25, 40));
 			Assert.False(GameForm.allBlock_[25][40][4].CheckCrash());
 			Assert.Equal(29, GameForm.digPoint_);
-			Dig(10, 40);
-			Assert.Null(GameForm.allBlock_[10][40][4]);
+			Dig(1, 40);
+			Assert.Null(GameForm.allBlock_[1][40][4]);
 			Assert.Equal(28, GameForm.digPoint_);
-			GameForm.SetChipToMap(0, 12, 50);
-			Dig(12, 50);
+			GameForm.SetChipToMap(0, 3, 50);
+			Dig(3, 50);
 			Assert.Equal(0, GameForm.allChips_.Size());
 			Assert.Equal(28 - main.AppData.chipData_[0].digCost_, GameForm.digPoint_);
 			GameForm.digPoint_ = 0;
-			Dig(11, 40);
-			Assert.NotNull(GameForm.allBlock_[11][40][4]);
+			Dig(2, 40);
+			Assert.NotNull(GameForm.allBlock_[2][40][4]);
 			Assert.Equal(0, GameForm.digPoint_);
 		}
 
+		// A block of each kind of the start's ground is dug (kind 1 of the base beside the entrance, kind 0 of the random terrain; their drop odds, 30 in 100, made sure), each drops its item; 行動 -> 合成 makes 小さな爆弾 of the two, and the bomb (tool 1) digs its 3x3 square free; with none left it digs nothing; a held 爆弾 (tool 2, of materials the ground does not hold) digs 5x5.
 		[Fact]
-		public void BombsDigTheirSquareFreeForOneItemAndNothingWithout()
+		public void BombsMadeOfDugItemsDigTheirSquareFreeAndNothingWithout()
 		{
 			EnterParkToDig();
-			for (int x = 0; x < 26; x++) for (int y = 34; y < 60; y++) GameForm.allBlock_[x][y][4].dropComp_1_ = 100;
-			GameForm.AddNewCompItem(0);
+			GameForm.SetMenuEnableFlag(7, true);
+			Assert.Equal(0, GameForm.haveItemAll_[0] + GameForm.haveItemAll_[1]);
+			GameForm.allBlock_[0][40][4].dropComp_1_ = 100;
+			GameForm.allBlock_[6][40][GameForm.depthMap_[6][40]].dropComp_1_ = 100;
+			// The first dig only talks; a visitor in the way takes a tap, and the block is tapped again.
+			for (int i = 0; i < 8 && (GameForm.haveItemAll_[0] == 0 || GameForm.haveItemAll_[1] == 0); i++) {
+				Close();
+				TapBlock(GameForm.haveItemAll_[1] == 0 ? 0 : 6, 40);
+				Close();
+				if (Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x130001)) {
+					GameDriver.TapArea(0x130001);
+					GameDriver.Frames(3);
+				}
+			}
+			Close();
+			GameDriver.ComposeFirstItem();
+			Assert.Equal(1, GameForm.haveCompItemAll_[0]);
 			GameForm.AddNewCompItem(1);
+			int dug = Dug(), dig = GameForm.digPoint_;
+			GameDriver.Frames(30);
+			Assert.Contains("新しい道具が使え", GameDriver.Screen());
+			GameDriver.Key(Def.KEY_ENTER);
+			for (int i = 0; i < 5 && !InPark(); i++) {
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
 			Close();
-			TapBlock(10, 45);
+			TapBlock(2, 45);
 			Close();
-			TapBlock(10, 45);
+			TapBlock(2, 45);
+			Close();
 			GameDriver.TapArea(0x1E0001);
 			Assert.Equal(1, GameForm.nowSelectDigTool_);
 			GameDriver.TapArea(0x130001);
 			GameDriver.Frames(3);
-			Assert.Equal(9, Dug());
-			Assert.Null(GameForm.allBlock_[11][46][4]);
+			Assert.Equal(dug + 9, Dug());
+			Assert.Null(GameForm.allBlock_[3][46][4]);
 			Assert.Equal(0, GameForm.haveCompItemAll_[0]);
-			Assert.Equal(30, GameForm.digPoint_);
-			Assert.True(GameForm.haveItemAll_[0] > 0);
-			Dig(15, 50);
-			Assert.Equal(9, Dug());
+			Assert.Equal(dig, GameForm.digPoint_);
+			Dig(2, 51);
+			Assert.Equal(dug + 9, Dug());
 			GameDriver.TapArea(0x1E0001);
 			Assert.Equal(2, GameForm.nowSelectDigTool_);
-			Dig(15, 50);
-			Assert.Equal(34, Dug());
+			Dig(2, 51);
+			Assert.Equal(dug + 34, Dug());
 			Assert.Equal(0, GameForm.haveCompItemAll_[1]);
 		}
 		// J11: a grass area (animals, max 3) and a pond (fish only) placed as the build list's place button does; each hour animals come to the grass only, up to its max.
@@ -123,14 +145,14 @@ namespace Game.Tests
 		{
 			EnterParkToDig();
 			var game = (GameForm)FormManager.GetInstance().GetTopForm();
-			foreach (int kind in new[] { 1, 2 }) {
+			foreach (int kind in new[] { 3, 4 }) {
 				GameForm.nowSetArea_ = GameForm.select_ = kind;
-				GameForm.placeBlock_ = GameForm.GetBlockPos(5 + kind * 6, 45);
+				GameForm.placeBlock_ = GameForm.GetBlockPos(1, 33 + kind * 4);
 				game.SetAreaAction();
 			}
-			Assert.Equal(1, GameForm.GetAreaKind(11, 45));
-			Assert.Equal(2, GameForm.GetAreaKind(17, 45));
-			int grass = GameForm.GetAreaProductId(11, 45), pond = GameForm.GetAreaProductId(17, 45);
+			Assert.Equal(3, GameForm.GetAreaKind(2, 44));
+			Assert.Equal(4, GameForm.GetAreaKind(2, 48));
+			int grass = GameForm.GetAreaProductId(2, 44), pond = GameForm.GetAreaProductId(2, 48);
 			System.Func<int, bool, int> count = (pid, fish) => Enumerable.Range(0, GameForm.allAnimal_.Size()).Count(i => GameForm.allAnimal_.ElementAt(i).areaProductId_ == pid && (fish || !GameForm.allAnimal_.ElementAt(i).IsFish()));
 			for (int h = 0; h < 4; h++) {
 				main.AppData.GetInstance().save_.ints[2] = 1;
@@ -148,14 +170,14 @@ namespace Game.Tests
 		{
 			EnterParkToDig();
 			var game = (GameForm)FormManager.GetInstance().GetTopForm();
-			GameForm.nowSetArea_ = GameForm.select_ = 1;
-			GameForm.placeBlock_ = GameForm.GetBlockPos(11, 45);
+			GameForm.nowSetArea_ = GameForm.select_ = 3;
+			GameForm.placeBlock_ = GameForm.GetBlockPos(1, 45);
 			game.SetAreaAction();
-			int pid = GameForm.GetAreaProductId(11, 45);
+			int pid = GameForm.GetAreaProductId(2, 44);
 			GameForm.SetSummonableAnimal(17);
 			GameForm.SetSummonableAnimal(21);
 			Close();
-			TapBlock(11, 45);
+			TapBlock(2, 44);
 			int[] lo = GameForm.areaMenuTouchList_.ElementAt(0);
 			GameDriver.Tap(lo[0] + lo[2] / 2, lo[1] - lo[3] / 2);
 			var list = Assert.IsType<SubForm>(FormManager.GetInstance().GetTopForm());

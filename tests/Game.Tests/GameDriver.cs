@@ -117,7 +117,7 @@ namespace Game.Tests
 			form.GameForm.CulcDepthTopKindMap();
 		}
 
-		/// <summary>A new game leaves the map without ground: two flat layers of block 1 and their defaults stand in.</summary>
+		/// <summary>The whole map made two flat layers of block 1, with their defaults, in place of the start's random terrain.</summary>
 		public static void FlatGround()
 		{
 			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) for (int z = 4; z < 6; z++) {
@@ -135,6 +135,17 @@ namespace Game.Tests
 			for (int i = 0; i < 40 && !(form.FormManager.GetInstance().GetTopForm() is form.GameForm); i++) {
 				Key(Def.KEY_ENTER);
 			}
+		}
+
+		/// <summary>行動 -> 合成, the first candidate (小さな爆弾) chosen and composed; its window stays open.</summary>
+		public static void ComposeFirstItem()
+		{
+			TapArea(0x1A0002);
+			Frames(2);
+			TapArea(0x1B0003);
+			Frames(2);
+			Key(Def.KEY_ENTER);
+			Key(Def.KEY_ENTER);
 		}
 
 		/// <summary>A cell of the make window's list: tapped twice it is made ready, the third tap's release drops it.</summary>

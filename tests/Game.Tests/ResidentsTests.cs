@@ -87,14 +87,7 @@ namespace Game.Tests
 			System.Array.Clear(GameForm.haveItemAll_);
 			GameForm.AddHaveItem(0, 1);
 			GameForm.AddHaveItem(1, 1);
-			// 行動 -> 合成 -> the first candidate
-			GameDriver.TapArea(0x1A0002);
-			GameDriver.Frames(2);
-			GameDriver.TapArea(0x1B0003);
-			GameDriver.Frames(2);
-			Assert.Contains("小さな爆弾", GameDriver.Screen());
-			GameDriver.Key(Def.KEY_ENTER);
-			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.ComposeFirstItem();
 			Assert.Equal(1, GameForm.haveCompItemAll_[0]);
 			Assert.Equal(0, GameForm.haveItemAll_[0] + GameForm.haveItemAll_[1]);
 			GameDriver.Frames(30);

@@ -7,7 +7,7 @@ namespace Assets.Scripts.data
 	// 生息地（エリア）のデータ
 	public class Area
 	{
-		public const int AREA_ALL = 4;	// Area.txt の行数
+		public const int AREA_ALL = 6;	// Area.txt の行数
 
 		public int tagId_;				// 識別ＩＤ
 		public string name_;			// エリア名
