@@ -617,9 +617,9 @@ namespace form
 			g.DrawString(need.ToString(), x, y, 2);
 		}
 
-		// コンクール評価: 公園の区画の地面の値 (CulcAllBlockStatus) に、そこに置いた施設の値を足す
+		// コンクール評価: 公園の区画に置いた施設の値の合計 (地面はどの公園も同じなので数えない)
 		public static void CulcConcPointList() {
-			CulcAllBlockStatus();
+			AllBlockBright_ = AllBlockNature_ = AllBlockClean_ = AllBlockComfort_ = AllBlockFun_ = AllBlockSport_ = 0f;
 			for (int i = 0; i < RESTRICT_AREA_X; i++) {
 				for (int j = RESTRICT_AREA_Y; j < 60; j++) {
 					Chip c = SeekChipAtPos(i, j);

@@ -76,7 +76,10 @@ namespace Game.Tests
 		public void EggAndSeedlingArePlacedByTapAndTheChallengeEndsWithItsResult(int kind)
 		{
 			NewPark();
+			AppData.GetInstance().frmGame_.DigTargetBlock(GameForm.allBlock_[2][50][4], true);	// the flat base beside the entrance, dug to bare bedrock
+			GameDriver.Frames(30);
 			OpenChallengeList();
+			Assert.Equal(5, GameForm.GetPosDepth(2, 50));
 			for (int i = 1; i < kind; i++) {
 				GameDriver.Key(Def.KEY_DOWN);
 			}
@@ -85,8 +88,8 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_LEFT);
 			System.Func<bool> placed = () => kind == 3 ? GameForm.GetChallengeEgg() != null : GameForm.GetChallengeNaegi() != null;
 			System.Func<bool> placing = () => kind == 3 ? GameForm.nowSetChallengeEgg_ : GameForm.nowSetChallengeNaegi_;
-			if (kind == 3) {	// a passable cell of bare bedrock (depth 5) in view: its prompt refuses the egg, and so does the tap
-				int cx = (int)GameForm.camX_, cy = (int)GameForm.camY_, qx = GameForm.allBlock_[8][37][5].GetQuaX() + 28, qy = GameForm.allBlock_[8][37][5].GetQuaY() + 7;
+			if (kind == 3) {	// the bedrock cell (depth 5): its prompt refuses the egg, and so does the tap
+				int cx = (int)GameForm.camX_, cy = (int)GameForm.camY_, qx = GameForm.allBlock_[2][50][5].GetQuaX() + 28, qy = GameForm.allBlock_[2][50][5].GetQuaY() + 7;
 				AppData.GetInstance().frmGame_.SetCameraPosition(qx - 120, qy - 100);
 				for (int i = 0; i < 2; i++) {
 					GameDriver.Tap(120 * GameForm.scale_ / 100, 100 * GameForm.scale_ / 100 + GameForm.VIEW_Y);

@@ -17,7 +17,7 @@ namespace Game.Tests
 			GameDriver.NewGame("ひまわり公園");
 			GameDriver.FlatGround();
 			GameDriver.CloseForms();
-			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
+			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 2);
 			GameForm.SetChipToMap(0, 3, 4, 50, true);
 			GameForm.SetChipToMap(1, 3, 8, 48, true);
 			AppData ap = AppData.GetInstance();

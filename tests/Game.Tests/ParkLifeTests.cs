@@ -77,7 +77,7 @@ namespace Game.Tests
 		private static void PlaceTwoFacilities()
 		{
 			GameDriver.TapArea(0x1A0000);
-			var bed = Pick(6, 3);
+			var bed = Pick(6, 5);
 			GameDriver.Tap(bed.x + bed.w / 2, bed.y + bed.h / 2);	// still armed once its form has closed
 			GameDriver.TapArea(0x1C0001);
 			int[][] at = { new[] { 0, 140 - 28 * GameForm.scale_ / 100 }, new[] { 3, 140 } };

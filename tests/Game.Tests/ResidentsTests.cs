@@ -43,7 +43,7 @@ namespace Game.Tests
 			NewPark();
 			GameDriver.FlattenOpenCorner();
 			GameDriver.CloseForms();
-			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 0);
+			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 5);
 			GameForm.SetChipToMap(0, 3, 4, 50, true);
 			GameForm.SetChipToMap(1, 3, 8, 48, true);
 			var ap = main.AppData.GetInstance();
@@ -78,6 +78,7 @@ namespace Game.Tests
 			Assert.Equal(money, ap.secureMoney_.Get());
 			Assert.Contains("アイテム0の依頼", GameDriver.Screen());
 			LeaveBoard();
+			PlayUntil(() => GameForm.GetMenuEnableFlag(6));	// resident 6's reward: the dig button
 			for (int x = 6; x < 20 && GameForm.haveItemAll_[0] == 0; x++) {
 				GameDriver.TapBlock(x, 40);
 				GameDriver.CloseForms();
