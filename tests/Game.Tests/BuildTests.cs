@@ -7,7 +7,7 @@ namespace Game.Tests
 {
 	public class BuildTests
 	{
-		// The seed is the new game's dice. Two drags pan the camera until the screen's centre is on block (2, 52), on the flat ground that the start leaves beside its random terrain (x 0-4).
+		// The seed is the new game's dice; the camera is panned to the flat ground beside the entrance.
 		private static void EnterBuildOnFlatGround(int seed = 1)
 		{
 			GameDriver.Boot();
@@ -19,10 +19,7 @@ namespace Game.Tests
 				GameDriver.Key(Def.KEY_ENTER);
 				GameDriver.Frames(20);
 			}
-			Canvas.Drag(100, 140, 193, 140);
-			GameDriver.Frames(10);
-			Canvas.Drag(120, 200, 120, 110);
-			GameDriver.Frames(10);
+			GameDriver.PanToFlatGround();
 			GameDriver.TapArea(0x1A0000);
 			GameDriver.Frames(60);
 		}

@@ -115,30 +115,13 @@ namespace Game.Tests
 			Frames(2);
 		}
 
-		/// <summary>The open corner of the map (x 0-25, y 34-59) is made flat, two blocks high, so areas and roads fit.</summary>
-		public static void FlattenOpenCorner()
+		/// <summary>Two drags pan the camera from the start until the screen's centre is on block (2, 52), on the flat ground that the start leaves beside its random terrain (x 0-4).</summary>
+		public static void PanToFlatGround()
 		{
-			for (int x = 0; x < 26; x++) for (int y = 34; y < 60; y++) for (int z = 0; z < 6; z++) {
-				form.GameForm.allBlock_[x][y][z] = null;
-				if (z < 4) continue;
-				var b = new data.Block();
-				b.SetKind(0);
-				b.SetArrayPos(x, y, z, true);
-				form.GameForm.allBlock_[x][y][z] = b;
-			}
-			form.GameForm.CulcDepthTopKindMap();
-		}
-
-		/// <summary>The whole map made two flat layers of block 1, with their defaults, in place of the start's random terrain.</summary>
-		public static void FlatGround()
-		{
-			for (int x = 0; x < 60; x++) for (int y = 0; y < 60; y++) for (int z = 4; z < 6; z++) {
-				var b = new data.Block(1); b.SetArrayPos(x, y, z, true); form.GameForm.allBlock_[x][y][z] = b;
-				var d = new data.Block(1); d.SetArrayPos(x, y, z, true); form.GameForm.defAllBlock_[x][y][z] = d;
-			}
-			form.GameForm.CulcDepthTopKindMap();
-			form.GameForm.MakeDijkstraMap();
-			form.GameForm.MakeVariousMapAll();
+			Canvas.Drag(100, 140, 193, 140);
+			Frames(10);
+			Canvas.Drag(120, 200, 120, 110);
+			Frames(10);
 		}
 
 		/// <summary>Presses select until the park itself is on top again (talks and pop-ups closed).</summary>

@@ -9,13 +9,12 @@ namespace Game.Tests
 {
 	public class InspectTests
 	{
-		// A new park on flat ground with an area and two facilities (as ParkLifeTests), at 10:00,
+		// A new park with an area and two facilities (as ParkLifeTests), at 10:00,
 		// and one resident walked in at the gate.
 		private static Human ParkWithVisitor()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
-			GameDriver.FlatGround();
 			GameDriver.CloseForms();
 			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 2);
 			GameForm.SetChipToMap(0, 3, 4, 50, true);
@@ -88,7 +87,7 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_ENTER);
 			AppData.GetInstance().frmGame_.ShowBlockDetail(GameForm.allBlock_[5][5][5]);
 			GameDriver.Frames(2);
-			Assert.Contains(AppData.blockData_[1].name_, GameDriver.Screen());
+			Assert.Contains(AppData.blockData_[0].name_, GameDriver.Screen());
 			GameDriver.Key(Def.KEY_ENTER);
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
 		}

@@ -46,8 +46,7 @@ namespace Game.Tests
 		public void AnItemPickedInTheHaveItemListIsBuriedInTheTappedBlock()
 		{
 			NewPark();
-			GameDriver.FlattenOpenCorner();
-			GameForm.allBlock_[12][40][4].SetKind(5);	// サボテン: cannot be buried in
+			GameForm.allBlock_[2][40][4].SetKind(5);	// サボテン, on the flat base beside the entrance: cannot be buried in
 			System.Array.Clear(GameForm.haveItemAll_);
 			GameForm.AddHaveItem(2, 1);
 			GameForm.AddHaveItem(7, 2);
@@ -64,15 +63,15 @@ namespace Game.Tests
 			GameDriver.Frames(5);
 			Assert.Contains("どこに埋めますか？", GameDriver.Screen());
 			// the first tap points the cursor at the cactus, the second would bury
-			GameDriver.TapBlock(12, 40);
+			GameDriver.TapBlock(2, 40);
 			Assert.Contains("埋められないブロックです", GameDriver.Screen());
-			GameDriver.TapBlock(12, 40);
-			Assert.Null(GameForm.allBlock_[12][40][4].buryItem_);
+			GameDriver.TapBlock(2, 40);
+			Assert.Null(GameForm.allBlock_[2][40][4].buryItem_);
 			Assert.Equal(2, GameForm.haveItemAll_[7]);
 			Assert.NotNull(GameForm.buryItemNow_);
-			GameDriver.TapBlock(14, 40);
-			GameDriver.TapBlock(14, 40);
-			Assert.Equal(7, GameForm.allBlock_[14][40][4].buryItem_.kind_);
+			GameDriver.TapBlock(3, 40);
+			GameDriver.TapBlock(3, 40);
+			Assert.Equal(7, GameForm.allBlock_[3][40][4].buryItem_.kind_);
 			Assert.Equal(1, GameForm.haveItemAll_[7]);
 			Assert.Null(GameForm.buryItemNow_);
 		}

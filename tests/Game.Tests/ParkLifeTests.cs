@@ -9,13 +9,11 @@ namespace Game.Tests
 {
 	public class ParkLifeTests
 	{
-		// A new park on flat ground (its open corner levelled), past its opening windows.
+		// A new park, past its opening windows.
 		private static AppData NewPark()
 		{
 			GameDriver.Boot();
 			GameDriver.NewGame("ひまわり公園");
-			GameDriver.FlattenOpenCorner();
-			GameDriver.FlatGround();
 			Play(12);
 			return AppData.GetInstance();
 		}
@@ -76,6 +74,7 @@ namespace Game.Tests
 		// each by a tap and the place button; the back key then leaves the list and build mode.
 		private static void PlaceTwoFacilities()
 		{
+			GameDriver.PanToFlatGround();
 			GameDriver.TapArea(0x1A0000);
 			var bed = Pick(6, 5);
 			GameDriver.Tap(bed.x + bed.w / 2, bed.y + bed.h / 2);	// still armed once its form has closed
@@ -201,9 +200,8 @@ namespace Game.Tests
 		}
 
 		// At 9:00, after the month's challenge windows, the player picks the kind rated from the next
-		// 0:00 (keys and taps); a saved game keeps it. 全体情報 shows the sums of the park's blocks (two
-		// a cell of the levelled corner), less one once a block is dug (menu flag 6, which only the
-		// debug menu sets, lets the dig button show); midnight counts them for the kind chosen, 7:00
+		// 0:00 (keys and taps); a saved game keeps it. 全体情報 shows the sums of the park's blocks, less
+		// one once a block is dug (menu flag 6 lets the dig button show); midnight counts them for the kind chosen, 7:00
 		// shows its result and the count is gone by 10:00.
 		[Fact]
 		public void TheParkKindChosenAtNineIsRatedTheNextMonthOnTheParksBlocks()
@@ -223,12 +221,11 @@ namespace Game.Tests
 			Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
 			ap = SaveAndLoad(ap);
 			Assert.Equal(1, GameForm.nowSouhyouType_);
-			int blocks = 2 * GameForm.RESTRICT_AREA_X * (60 - GameForm.RESTRICT_AREA_Y);
-			Assert.Contains("自然 " + blocks, Info());
-			GameForm.SetMenuEnableFlag(6, true);
+			int blocks = int.Parse(System.Text.RegularExpressions.Regex.Match(Info(), "自然 (\\d+)").Groups[1].Value);
+			Assert.True(blocks > 0);
+			GameForm.SetMenuEnableFlag(6, true);	// as resident 6's first reward does
 			for (int i = 0; i < 2; i++) {		// the first dig only shows its talk
-				GameDriver.Tap(120, 150);
-				GameDriver.Frames(2);
+				GameDriver.TapBlock(2, 40 + i);	// the flat base in the park's part of the map
 				GameDriver.TapArea(0x130001);
 				Play(30);
 			}

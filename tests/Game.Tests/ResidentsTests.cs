@@ -41,7 +41,6 @@ namespace Game.Tests
 		private static main.AppData ParkWithFacilities()
 		{
 			NewPark();
-			GameDriver.FlattenOpenCorner();
 			GameDriver.CloseForms();
 			for (int x = 3; x < 12; x++) for (int y = 45; y < 53; y++) GameForm.SetAreaKind(x, y, 5);
 			GameForm.SetChipToMap(0, 3, 4, 50, true);
