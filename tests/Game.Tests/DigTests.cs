@@ -28,17 +28,6 @@ namespace Game.Tests
 		}
 
 		// The camera is put over block (bx, by) and the screen is tapped where GetBlock finds its top.
-		private static void TapBlock(int bx, int by)
-		{
-			int i = GameForm.depthMap_[bx][by], ofs = (6 - i) * 5;
-			int x = 28 * (bx + by + 1) - GameForm.SAVE_DATA_EX_GAMESPEED;
-			int y = 14 * (by - bx) + 5 * i + 6 + ofs - ofs / 2;
-			GameForm.camX_ = x - 120 * 100 / GameForm.scale_;
-			GameForm.camY_ = y - (150 - GameForm.VIEW_Y) * 100 / GameForm.scale_;
-			GameDriver.Tap(120, 150);
-			GameDriver.Frames(2);
-		}
-
 		private static int Dug()
 		{
 			int n = 0;
@@ -50,7 +39,7 @@ namespace Game.Tests
 		private static void Dig(int bx, int by)
 		{
 			Close();
-			TapBlock(bx, by);
+			GameDriver.TapBlock(bx, by);
 			Close();
 			GameDriver.TapArea(0x130001);
 			GameDriver.Frames(3);
@@ -100,7 +89,7 @@ namespace Game.Tests
 			// The first dig only talks; a visitor in the way takes a tap, and the block is tapped again.
 			for (int i = 0; i < 8 && (GameForm.haveItemAll_[0] == 0 || GameForm.haveItemAll_[1] == 0); i++) {
 				Close();
-				TapBlock(GameForm.haveItemAll_[1] == 0 ? 0 : 6, 40);
+				GameDriver.TapBlock(GameForm.haveItemAll_[1] == 0 ? 0 : 6, 40);
 				Close();
 				if (Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x130001)) {
 					GameDriver.TapArea(0x130001);
@@ -119,9 +108,9 @@ namespace Game.Tests
 				GameDriver.Key(Def.KEY_SOFT2);
 			}
 			Close();
-			TapBlock(2, 45);
+			GameDriver.TapBlock(2, 45);
 			Close();
-			TapBlock(2, 45);
+			GameDriver.TapBlock(2, 45);
 			Close();
 			GameDriver.TapArea(0x1E0001);
 			Assert.Equal(1, GameForm.nowSelectDigTool_);
@@ -177,7 +166,7 @@ namespace Game.Tests
 			GameForm.SetSummonableAnimal(17);
 			GameForm.SetSummonableAnimal(21);
 			Close();
-			TapBlock(2, 44);
+			GameDriver.TapBlock(2, 44);
 			int[] lo = GameForm.areaMenuTouchList_.ElementAt(0);
 			GameDriver.Tap(lo[0] + lo[2] / 2, lo[1] - lo[3] / 2);
 			var list = Assert.IsType<SubForm>(FormManager.GetInstance().GetTopForm());
@@ -198,6 +187,36 @@ namespace Game.Tests
 			Assert.Same(list, FormManager.GetInstance().GetTopForm());
 			Assert.Equal(before + 1, GameForm.allAnimal_.Size());
 			Assert.Equal(pid, GameForm.allAnimal_.LastElement().areaProductId_);
+			// a block held (as a reward gives) and stacked on a cell of the area in build mode's tab 4:
+			// the same animal's odds in the area made so rise to 19 of 24; a tap on the area shows its icon
+			for (int i = 0; i < 5 && !InPark(); i++) {
+				GameDriver.Key(Def.KEY_SOFT2);
+			}
+			GameForm.AddHaveBlock(1);
+			GameDriver.TapArea(0x1A0000);
+			GameDriver.Frames(60);
+			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x150004); i++) {
+				GameDriver.Key(Def.KEY_ENTER);
+				GameDriver.Frames(20);
+			}
+			GameDriver.TapArea(0x150004);
+			GameDriver.Frames(3);
+			GameDriver.TapArea(0x20001);
+			GameDriver.TapBlock(2, 44);
+			Assert.Equal(0, GameForm.haveBlockAll_[1]);
+			GameDriver.Key(Def.KEY_SOFT2);
+			GameDriver.Key(Def.KEY_SOFT2);
+			Close();
+			GameDriver.TapBlock(3, 45);
+			lo = GameForm.areaMenuTouchList_.ElementAt(0);
+			GameDriver.Tap(lo[0] + lo[2] / 2, lo[1] - lo[3] / 2);
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(79, SubForm.nowAnimalSummonProb_);
+			Assert.Contains(SubForm.nowSummonAnimal_.name_ + " 79%", GameDriver.Screen());
+			before = GameForm.allAnimal_.Size();
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(before + 1, GameForm.allAnimal_.Size());
 		}
 	}
 }
