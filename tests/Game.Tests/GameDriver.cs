@@ -27,9 +27,12 @@ namespace Game.Tests
 			Dialog.Answers.Clear();
 			dalviren.panel.MainPanel.Clear();
 			ResetGame();
-			// The same map and visitors every run: the game's dice start from one seed.
+			// The same map and visitors every run: the game's dice start from one seed, and so do
+			// the odds (RandPer) and the park's arrivals, which roll on dice of their own.
 			main.AppData.random_.SetSeed(1);
 			IApplication.Start(new main.Main());
+			main.AppData.GetInstance().random.SetSeed(1);
+			main.AppData.GetInstance().frmGame_.random_.SetSeed(1);
 			Frames(5);
 		}
 
