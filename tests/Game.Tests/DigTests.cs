@@ -195,10 +195,7 @@ namespace Game.Tests
 			GameForm.AddHaveBlock(1);
 			GameDriver.TapArea(0x1A0000);
 			GameDriver.Frames(60);
-			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == 0x150004); i++) {
-				GameDriver.Key(Def.KEY_ENTER);
-				GameDriver.Frames(20);
-			}
+			GameDriver.SelectUntil(0x150004);
 			GameDriver.TapArea(0x150004);
 			GameDriver.Frames(3);
 			GameDriver.TapArea(0x20001);

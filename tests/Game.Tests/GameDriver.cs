@@ -127,6 +127,15 @@ namespace Game.Tests
 			Frames(10);
 		}
 
+		// Select (closing talks, bringing the build list back) until the touch area of value shows.
+		public static void SelectUntil(int value)
+		{
+			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == value); i++) {
+				Key(Def.KEY_ENTER);
+				Frames(20);
+			}
+		}
+
 		/// <summary>Presses select until the park itself is on top again (talks and pop-ups closed).</summary>
 		public static void CloseForms()
 		{

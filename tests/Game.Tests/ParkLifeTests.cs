@@ -48,21 +48,12 @@ namespace Game.Tests
 			Assert.Fail("no park-kind window by hour " + ap.GetHour());
 		}
 
-		// Select (closing talks, bringing the build list back) until the touch area of value shows.
-		private static void SelectUntil(int value)
-		{
-			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == value); i++) {
-				GameDriver.Key(Def.KEY_ENTER);
-				GameDriver.Frames(20);
-			}
-		}
-
 		// A list cell of build tab tab: tapped twice (armed), then once more (picked on release).
 		private static bririlin.unity.surface.TouchComponent Pick(int tab, int v)
 		{
-			SelectUntil(0x150000 | tab);
+			GameDriver.SelectUntil(0x150000 | tab);
 			GameDriver.TapArea(0x150000 | tab);
-			SelectUntil(0x140000 | v);
+			GameDriver.SelectUntil(0x140000 | v);
 			var a = Canvas.GetInstance().GetTouchAreas().Last(t => t.value == (0x140000 | v));
 			for (int i = 0; i < 3; i++) GameDriver.Tap(a.x + a.w / 2, a.y + a.h / 2);
 			Play(3);
