@@ -127,7 +127,7 @@ namespace Game.Tests
 			Frames(10);
 		}
 
-		// Select (closing talks, bringing the build list back) until the touch area of value shows.
+		/// <summary>Presses select (closing talks, bringing the build list back) until the touch area of value shows.</summary>
 		public static void SelectUntil(int value)
 		{
 			for (int i = 0; i < 20 && !Canvas.GetInstance().GetTouchAreas().Any(t => t.value == value); i++) {
