@@ -150,8 +150,8 @@ public partial class GameForm : MyFormBase {
 					for (int j = 0; j < 60; j++) {
 						int z = depthMap_[i][j];
 						if (targetBlockRectTemp_[i][j]) {
-							Block block = allBlock_[i][j][z];
-							// A cell with nothing left under it gets no road.
+							// A cell with nothing left under it (depth 6) gets no road.
+							Block block = z < 6 ? allBlock_[i][j][z] : null;
 							if (block == null) {
 								continue;
 							}
