@@ -351,12 +351,13 @@ namespace form
                     {
                         Vector block = (Vector)GetBlock(apdat_.save_.ints[10], apdat_.save_.ints[11]);
                         // When no block lies under the cursor, cursorBlock_ keeps its previous
-                        // value. It must therefore already be set before the first call.
+                        // value; before any block has been under it, it is null and nothing is
+                        // targeted.
                         if (block.Size() > 0)
                         {
                             cursorBlock_ = GetBlock(apdat_.save_.ints[10], apdat_.save_.ints[11]).ElementAt(0);
                         }
-                        if (CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
+                        if (cursorBlock_ != null && CheckInnerRestrictArea((int)cursorBlock_.x_, (int)cursorBlock_.y_))
                         {
                             targetBlock_ = cursorBlock_;
                             if (menuMode_ != 0)

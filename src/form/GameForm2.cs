@@ -815,7 +815,7 @@ namespace form
 										{
 											cursorBlock_ = GetBlock(apdat_.save_.ints[10], apdat_.save_.ints[11]).ElementAt(0);
 										}
-										if (CheckInnerRestrictArea((int) cursorBlock_.x_, (int) cursorBlock_.y_))
+										if (cursorBlock_ != null && CheckInnerRestrictArea((int) cursorBlock_.x_, (int) cursorBlock_.y_))
 										{
 											placeBlock_ = new Block();
 											placeBlock_.x_ = cursorBlock_.x_;
