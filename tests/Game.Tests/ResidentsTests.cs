@@ -94,6 +94,30 @@ namespace Game.Tests
 			Assert.DoesNotContain("アイテム0の依頼", GameDriver.Screen());
 		}
 
+		// Resident 0, who comes to the park, gives 花 as its first reward: its window says so, and build mode's 地形 tab lists
+		// the block; a tap stacks it on the flat ground beside the entrance.
+		[Fact]
+		public void AResidentsBlockRewardIsStackedFromTheTerrainTab()
+		{
+			ParkWithFacilities();
+			string seen = "";
+			PlayUntil(() => (seen += GameDriver.Screen()).Contains("をもらいました") && GameForm.haveBlockAll_[10] == 1);
+			Assert.Contains("<co=2222FF>花</co>", seen);
+			GameDriver.PanToFlatGround();
+			GameDriver.TapArea(0x1A0000);
+			GameDriver.Frames(60);
+			GameDriver.SelectUntil(0x150004);
+			GameDriver.TapArea(0x150004);
+			GameDriver.Frames(3);
+			GameDriver.TapArea(0x2000A);
+			GameDriver.Frames(3);
+			int depth = GameForm.depthMap_[2][52];
+			GameDriver.Tap(120, 140);
+			GameDriver.Frames(3);
+			Assert.Equal(0, GameForm.haveBlockAll_[10]);
+			Assert.Equal(depth - 1, GameForm.depthMap_[2][52]);
+		}
+
 		// Resident 4's first reward (event 203) puts research 0 and investment 0 on their boards. Each is
 		// refused while the medals or the money are short; at the hours that follow, the research paid in
 		// medals gives its vehicle, and the investment started for its money runs to its end and brings resident 30.
@@ -176,7 +200,7 @@ namespace Game.Tests
 		{
 			NewPark();
 			GameDriver.CloseForms();
-			var h = GameForm.allHumansBaseData_.ElementAt(0);
+			var h = GameForm.allHumansBaseData_.ElementAt(10);
 			int income = GameForm.GetMonthIncome();
 			h.exp_ = h.GetNeedNextLvExp();
 			h.CheckLevelUp();
