@@ -190,7 +190,7 @@ namespace form
 			}
 		}
 
-		// エリアごとの動物の合計を数え直し、そのエリアのマスと公園全体の 自然・運動・快適・娯楽 を合計する
+		// エリアごとの動物の合計を数え直し、そのエリアのマスの 自然・運動・快適・娯楽 を合計する
 		public static void CulcSetAreaSum(int areaProductId) {
 			GameForm.areaAmountSum_ = 0;
 			for (int i = 0; i < GameForm.allAreaAmountList_.Length; i++) {
@@ -208,10 +208,6 @@ namespace form
 					}
 				}
 			}
-			tSumPark_nature_ = GameForm.GetAllBlockNatureSum();
-			tSumPark_sport_ = GameForm.GetAllBlockSportSum();
-			tSumPark_comfort_ = GameForm.GetAllBlockComfortSum();
-			tSumPark_fun_ = GameForm.GetAllBlockFunSum();
 		}
 
 		// 確率 (百分率) は、動物の求める 自然・運動・快適・娯楽 のうちエリアの合計が満たす割合 (求めが無ければ 100)
