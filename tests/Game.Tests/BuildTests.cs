@@ -7,8 +7,8 @@ namespace Game.Tests
 {
 	public class BuildTests
 	{
-		// The seed is the new game's dice; the camera is panned to the flat ground beside the entrance.
-		private static void EnterBuildOnFlatGround(int seed = 1)
+		// The seed is the new game's dice; the park is shown once its opening windows are closed.
+		private static void EnterPark(int seed = 1)
 		{
 			GameDriver.Boot();
 			main.AppData.random_.SetSeed(seed);
@@ -19,9 +19,20 @@ namespace Game.Tests
 				GameDriver.Key(Def.KEY_ENTER);
 				GameDriver.Frames(20);
 			}
-			GameDriver.PanToFlatGround();
+		}
+
+		private static void EnterBuild()
+		{
 			GameDriver.TapArea(0x1A0000);
 			GameDriver.Frames(60);
+		}
+
+		// The camera is panned to the flat ground beside the entrance before build mode.
+		private static void EnterBuildOnFlatGround(int seed = 1)
+		{
+			EnterPark(seed);
+			GameDriver.PanToFlatGround();
+			EnterBuild();
 		}
 
 		private static bool ListShown()
@@ -278,6 +289,58 @@ namespace Game.Tests
 			GameDriver.Frames(3);
 			Assert.Equal(2, GameForm.digPoint_);
 			for (int i = 1; i < 4; i++) Assert.Equal(-1, GameForm.GetRoadMap(x, y - i));
+		}
+
+		// The tile at the screen's centre is dug down to its bottom block (the dig button, as menu flag 6 lets it show; its first press shows a talk); a road dragged from it two tiles along x takes that last block and is laid on the two other tiles.
+		[Fact]
+		public void RoadOverACellsLastBlockIsLaidOnTheOtherCells()
+		{
+			EnterPark();
+			GameForm.SetMenuEnableFlag(6, true);
+			GameDriver.PanToFlatGround();
+			for (int i = 0; i < 2; i++) {
+				GameDriver.Tap(120, 140);
+				GameDriver.Frames(3);
+				GameDriver.TapArea(0x130001);
+				GameDriver.Frames(5);
+				GameDriver.CloseForms();
+			}
+			Assert.Null(GameForm.allBlock_[2][52][4]);
+			EnterBuild();
+			Pick(6, 10000);
+			Canvas.Drag(120, 140, 176, 112);
+			GameDriver.Frames(3);
+			GameDriver.Tap(148, 126);
+			GameDriver.Frames(3);
+			Assert.Equal(-1, GameForm.GetRoadMap(2, 52));
+			Assert.Equal(0, GameForm.GetRoadMap(3, 52));
+			Assert.Equal(0, GameForm.GetRoadMap(4, 52));
+		}
+
+		// 草むら picked while the screen's centre is off the map (dragged away before build mode) targets nothing; the map dragged back to the flat ground, a tapped tile shows the question and the place button puts it there.
+		[Fact]
+		public void AreaPickedOffTheMapIsPlacedOnceTheMapIsDraggedBack()
+		{
+			EnterPark();
+			for (int i = 0; i < 3; i++) {
+				Canvas.Drag(200, 200, 20, 20);
+				GameDriver.Frames(10);
+			}
+			EnterBuild();
+			Pick(6, 3);
+			Assert.Equal(3, GameForm.nowSetArea_);
+			int[][] back = { new[] { 20, 20, 200, 200 }, new[] { 20, 20, 200, 200 }, new[] { 20, 20, 200, 200 }, new[] { 20, 260, 200, 20 }, new[] { 20, 250, 133, 20 } };
+			foreach (int[] d in back) {
+				Canvas.Drag(d[0], d[1], d[2], d[3]);
+				GameDriver.Frames(10);
+			}
+			GameDriver.Tap(64, 140);
+			GameDriver.Frames(3);
+			Assert.Contains("ここに設置しますか？", GameDriver.Screen());
+			int x = GameForm.placeBlock_.arrayX_, y = GameForm.placeBlock_.arrayY_;
+			GameDriver.TapArea(0x1C0001);
+			GameDriver.Frames(5);
+			Assert.Equal(3, GameForm.GetAreaKind(x, y));
 		}
 
 		private static int DepthSum()
