@@ -545,8 +545,8 @@ namespace form
 				}
 				else if(select_ == base_index++)//キャラstate
 				{
-					// The state is not bounded here; DrawHumanFishing indexes resBody_.seb with
-					// it, so it has to stay within that table.
+					// Left stops the state at 0; DrawHumanFishing indexes resBody_.seb with it, so
+					// it has to stay within that table.
 					if( canvas_.CheckKeyPulse(Def.KEY_RIGHT)  ) {
 						this.charaState ++;
 						this.tempH = new Human();
@@ -581,7 +581,7 @@ namespace form
 						this.tempH_5.direction_ = Def.DIR_DOWN;
 					}
 					if( canvas_.CheckKeyPulse(Def.KEY_LEFT)  ) {
-						this.charaState --;
+						if(this.charaState > 0) this.charaState --;
 						this.tempH = new Human();
 						this.tempH.exist_ = true;
 						Character chara = AppData.GetInstance().GetCharaData(this.charaSelect);
@@ -673,13 +673,13 @@ namespace form
 			}
 			if(apdat_.IsPushSoftLabel( AppData.SOFT_LABEL_PG_DN ))
 			{
-				// Page turns from the soft labels are not bounded; Draw maps pages 0..6 to row
+				// Page turns from the soft labels stay within 0..6, the pages Draw maps to row
 				// tables.
-				page_++;
+				if(page_ < 6) page_++;
 			}
 			if(apdat_.IsPushSoftLabel( AppData.SOFT_LABEL_PG_UP ))
 			{
-				page_--;
+				if(page_ > 0) page_--;
 			}
 			return true;
 		}

@@ -54,6 +54,12 @@ namespace Game.Tests
 				GameDriver.TapArea(GameView.TOUCH_SELECT | 6);
 				GameDriver.Key(Def.KEY_ENTER);
 				Assert.Equal(item + 1, GameForm.haveItemAll_[data.Item.ITEM_ALL - 1]);
+				// page 3's state row: left twice from 1 stops at 0, and its preview is drawn
+				GameDriver.TapArea(GameView.TOUCH_SELECT | 0);
+				GameDriver.Key(Def.KEY_RIGHT);
+				GameDriver.TapArea(GameView.TOUCH_SELECT | 2);
+				Keys(Def.KEY_LEFT, 2);
+				Assert.Equal(0, ((DebugForm)FormManager.GetInstance().GetCurrentForm()).charaState);
 				GameDriver.TapArea(GameView.KEYID_SOFT2);
 				GameDriver.Frames(1);
 				Assert.IsType<GameForm>(FormManager.GetInstance().GetCurrentForm());
