@@ -240,7 +240,7 @@ namespace form
 					else
 					{
 						int blockKind = allBlock_[x][y][depthMap_[x][y]].kind_;
-						map_[y][x] = main.AppData.blockData_[blockKind].GetMovingCost();
+						map_[y][x] = blockKind == -1 ? 100 : main.AppData.blockData_[blockKind].GetMovingCost();
 						// A cell with an area product that is not in keepOutArea_ is forced to
 						// cost 1. The -9999, water and walkability checks below can still override
 						// it.
