@@ -970,7 +970,7 @@ namespace form
 		/// </summary>
 		public static bool IsAreaPoint(data.Chip c){
 			for(int i=(int)c.x_; i<(int)c.x_+c.GetSizeW(); i++){
-				for(int j=(int)c.y_; j<(int)c.y_+c.GetSizeW(); j++){
+				for(int j=(int)c.y_; j>(int)c.y_-c.GetSizeH(); j--){
 					// この座標が、エリアとしてあり得ない時は、
 					if(GetAreaKind(i, j) == -1){
 						return false;
@@ -1666,6 +1666,11 @@ namespace form
 			}
 
 			
+			
+			// 置ける場所がない時は、最初の候補のエリア種別を使う
+			if(areaKind == -1 && productIdListIdx > 0){
+				areaKind = GetAreaKind(productIdPosList[0][0], productIdPosList[0][1]);
+			}
 			
 			// 出力数の数をみて、処理を変更
 			// 動物モデルを出力出来ない場合
