@@ -744,8 +744,8 @@ namespace form
 
         public int RoundUp(double n)
         {
-            double remainder = n - ((n / 10.0) * 10.0);
-            return (int)(n + remainder);
+            double remainder = n - (Math.Floor(n / 10.0) * 10.0);
+            return (int)((remainder > 0.0) ? ((n - remainder) + 10.0) : n);
         }
 
         public void CheckAllDToolDelete()
