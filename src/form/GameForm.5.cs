@@ -526,7 +526,8 @@ namespace form
                                 {
                                     GameForm.allAnimal_.AddElement(new Animal(kind, block.arrayX_, block.arrayY_, GameForm.depthMap_[block.arrayX_][block.arrayY_], null));
                                 }
-                                return;
+                                ix = GameForm.RESTRICT_AREA_X;
+                                break;
                             }
                         }
                     }
@@ -1167,8 +1168,8 @@ namespace form
 				{
 					updateAreaHutiFlag_ = false;
 				}
-				// This pass draws the blocks in layer 6 - id.
-				int key = 6 - id;
+				// This pass draws the blocks in layer 5 - id.
+				int key = 5 - id;
 				g.BeginGLRender(true);
 				for (int i_3 = 59; i_3 >= 0; --i_3)
 				{

@@ -497,9 +497,13 @@ namespace form
         public static void ResetStaticId(int id)
         {
             CulcDepthTopKindMap();
-            // The id is mirrored as 6 - id. For example, id 2 resets offscreen layer 4.
-            int offscreenId = 6 - id;
-            ResetOffscreenId(offscreenId, 10);
+            // The id is mirrored as 5 - id, the layer that MultiStaticRender draws for it. For
+            // example, id 2 resets offscreen layer 3. Id 6 lies below the bottom layer.
+            int offscreenId = 5 - id;
+            if (offscreenId >= 0)
+            {
+                ResetOffscreenId(offscreenId, 10);
+            }
         }
         public int AdditionalDepth(int depth)
         {
