@@ -147,7 +147,7 @@ namespace form {
         }
         /// <summary>
         /// A tile that is marked occupied is still walkable when a kind-20 chip covers it. Note
-        /// that this footprint test runs y upward (sy to sy+h-1), which is the opposite of the
+        /// that this footprint test runs y downward (sy to sy-h+1), which matches the
         /// downward footprint used elsewhere.
         /// </summary>
         public static bool GetCheckHumanWalkablePoint(int x, int y) {
@@ -159,7 +159,7 @@ namespace form {
                 int sy = (int)c.y_;
                 int w = c.GetSizeW();
                 int h = c.GetSizeH();
-                if(x >= sx && x < sx + w && y >= sy && y < sy + h) {
+                if(x >= sx && x < sx + w && y <= sy && y > sy - h) {
                     if(c.kind_ == 20) {
                         return true;
                     }
