@@ -521,7 +521,7 @@ namespace form
 									Block rectBlock = touchBlockList_.ElementAt(0);
 									targetBlockTemp_ = null;
 									targetBlock_ = rectBlock;
-									if (!CheckBlockIsInRectArea(targetBlockTemp_))
+									if (!CheckBlockIsInRectArea(rectBlock))
 									{
 										buildPaintMode_ = 0;
 									}
