@@ -86,9 +86,10 @@ namespace form
 						break;
 					}
 					
-					// Tiles off the map are skipped and do not mark the placement as failed.
+					// A tile off the map marks the placement as failed, as SetAreaAction refuses it.
 					if(i < 0 || i >= 60 || j < 0 || j >= 60)
 					{
+						setAreaNG_ = true;
 						continue;
 					}
 					

@@ -881,10 +881,12 @@ namespace form {
       }
       for (int x = bposX; x < bposX + w; x++) {
         // The footprint is marked with the same upward-from-anchor layout that SetAreaPos uses,
-        // and tiles off the map are dropped.
+        // and any tile off the map blocks placement.
         for (int y = bposY; y > bposY - h; y--) {
-          if (x < 0 || x >= 60 || y < 0 || y >= 60)
+          if (x < 0 || x >= 60 || y < 0 || y >= 60) {
+            reasonId = 3;
             continue;
+          }
           targetBlockRectTemp_[x][y] = true;
         }
       }

@@ -343,6 +343,25 @@ namespace Game.Tests
 			Assert.Equal(3, GameForm.GetAreaKind(x, y));
 		}
 
+		// The whole map let in (as ﾌﾗｸﾞ全追加 does) and opened, 草むら tapped onto the flat ground's top row would reach past the map's edge: the out-of-area reason shows in place of the place button, and a second tap puts nothing.
+		[Fact]
+		public void AreaReachingPastTheMapsEdgeIsRefused()
+		{
+			EnterPark();
+			GameForm.RESTRICT_AREA_X = 60;
+			GameForm.RESTRICT_AREA_Y = 0;
+			GameForm.FirstOpenMapSet();
+			EnterBuild();
+			Pick(6, 3);
+			GameDriver.TapBlock(0, 1);
+			GameDriver.Frames(20);
+			Assert.Contains("領域外にエリアは設定できません", GameDriver.Screen());
+			Assert.DoesNotContain(Canvas.GetInstance().GetTouchAreas(), t => t.value == 0x1C0001);
+			GameDriver.TapBlock(0, 1);
+			GameDriver.Frames(5);
+			Assert.Equal(-1, GameForm.GetAreaKind(0, 1));
+		}
+
 		private static int DepthSum()
 		{
 			int sum = 0;
