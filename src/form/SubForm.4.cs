@@ -996,6 +996,7 @@ namespace form
 						// Index 18 = 1 marks a grounded object. Merging requires both objects to
 						// be grounded.
 						tList[18] = 1;
+						tList[15] = 0;
 						//下に置いてるとこに落とすと回転しそうになるため
 						if (tList[15] == 0)
 						{
