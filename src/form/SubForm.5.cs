@@ -688,7 +688,9 @@ public void BreakAllObject(){
 			makeUseObject_.RemoveElementAt( i );
 		}
 	}
-	Resize( 0 );
+	if( makeUseObject_.Size()>0 ){
+		Resize( 0 );
+	}
 }
 //全てを収集
 public void GetAllObject(){
