@@ -814,11 +814,9 @@ public partial class SubForm : MyFormBase
 			int rareCount = 0;
 			if(lInfo.targetChip_.rareBoost_ >= 30){
 				rareCount = 3;
-			}
-			if(lInfo.targetChip_.rareBoost_ >= 20){
+			}else if(lInfo.targetChip_.rareBoost_ >= 20){
 				rareCount = 2;
-			}
-			if(lInfo.targetChip_.rareBoost_ >= 10){
+			}else if(lInfo.targetChip_.rareBoost_ >= 10){
 				rareCount = 1;
 			}
 			// The icons are 10 px apart, and the start moves 5 px left for each extra icon so the
