@@ -991,9 +991,10 @@ namespace form
 			return;
 		}
 		// 参照の問題か固定配列追加しかうまくできませんでした。
-		tempt_[0] = x;
-		tempt_[1] = y;
-		dijkstraReservMap_.AddElement (tempt_);
+		int[] pos = new int[2];
+		pos[0] = x;
+		pos[1] = y;
+		dijkstraReservMap_.AddElement (pos);
 	}
 	}
 }
