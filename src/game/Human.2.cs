@@ -524,10 +524,15 @@ namespace game
 
 		private void Insert_script(int arg0, int arg1, int arg2, int arg3, int index)
 		{
+			// When the queue is full, the command is dropped without notice.
+			if (this.scriptLength_ >= this.script_.Length)
 			{
-				// Shifting starts at row scriptLength_ and writes row scriptLength_ + 1, so
-				// script_ needs two spare rows and index must be no greater than scriptLength_.
-				for (int i = this.scriptLength_; i >= index; i--)
+				return;
+			}
+			{
+				// Shifting starts at the last used row and writes row scriptLength_, so index
+				// must be no greater than scriptLength_.
+				for (int i = this.scriptLength_ - 1; i >= index; i--)
 				{
 					this.script_[i + 1][0] = this.script_[i][0];
 					this.script_[i + 1][1] = this.script_[i][1];
@@ -549,9 +554,9 @@ namespace game
 				return;
 			}
 			{
-				// The last pass reads row scriptLength_, one past the used rows, and the vacated
-				// last row is then reset to empty.
-				for (int i = index; i < this.scriptLength_; i++)
+				// The last pass reads the last used row, and the vacated last row is then reset
+				// to empty.
+				for (int i = index; i < this.scriptLength_ - 1; i++)
 				{
 					this.script_[i][0] = this.script_[i + 1][0];
 					this.script_[i][1] = this.script_[i + 1][1];
