@@ -859,11 +859,12 @@ namespace main
 				// BBS
 				//
 				bis = new ByteArrayInputStream(GetInstance().save_.bins[8]);
+				GameForm.bbsData_.RemoveAllElements();
 				len = bririlin.unity.util.StreamUtil.ReadInt(bis);
 				for (i = 0; i < len; i++)
 				{
-					// bbsData_ is not cleared at the top of this method, so these entries are
-					// appended to whatever it already holds.
+					// bbsData_ is cleared just before this loop, so these entries are
+					// appended to an empty list in stored order.
 					GameForm.bbsData_.AddElement(new Assets.Scripts.data.BBSData());
 					GameForm.bbsData_.ElementAt(i).Deserialize(bis);
 				}
