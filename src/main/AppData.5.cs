@@ -601,6 +601,7 @@ namespace main
 							resCom_.DrawSeb(g, (float)((int)x + offsetX), (float)((int)y + offsetY), 152, frm);
 						}
 					}
+					g.SetRenderMode();
 				}
 				else if (kind == 14)
 				{
