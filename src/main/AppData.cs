@@ -59,7 +59,7 @@ namespace main {
                 }
                 Image image = imgs[sprite[1]];
                 // Sizes are scaled per mille. A 40 px sprite at w1000 = 500 is drawn 20 px wide.
-                g.DrawImage(image, (float)(x + sprite[6]), (float)(y + sprite[6]), sprite[2], sprite[3], width * w1000 / 1000, height * h1000 / 1000);
+                g.DrawImage(image, (float)(x + sprite[6]), (float)(y + sprite[7]), sprite[2], sprite[3], width * w1000 / 1000, height * h1000 / 1000);
                 // Tracks the rightmost drawn edge, which is the return value. It stays x when the
                 // frame has no sprites.
                 int right = x + sprite[6] + width * w1000 / 1000;
