@@ -206,7 +206,7 @@ namespace data
 			return AppData.itemData_[kind].sebId_;
 		}
 
-		// 21 は毎フレーム 49 に移されるので一覧に出さない（GameForm.2）
+		// 21 は毎フレーム 49 に移されるので一覧に出さない（GameForm.Init.cs）
 		public static bool CheckIgnoreItem(int kind) {
 			return kind == 21;
 		}
