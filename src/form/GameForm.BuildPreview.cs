@@ -597,8 +597,8 @@ namespace form {
                     if(setChipFrame_ == 0) {
                         if(nowSetArea_ == 1) {
                         }else {
-                            int _dexEx_ = 10;
-                            surface.GameView.AddTouch(g, 5, 95 - _dexEx_, dy - _dexEx_, 50 + _dexEx_ * 2, 30 + _dexEx_ * 2, 1835009);
+                            int touchMargin = 10;
+                            surface.GameView.AddTouch(g, 5, 95 - touchMargin, dy - touchMargin, 50 + touchMargin * 2, 30 + touchMargin * 2, 1835009);
                         }
                     }
                     if(setChipFrame_ == 1) {
@@ -844,8 +844,8 @@ namespace form {
             int depth = 0;
             int fenceCheckHeight = 2;
             if(y + 1 < 60) {
-                int _dexEx_ = depthMap_[x][y + 1];
-                tb = allBlock_[x][y + 1][_dexEx_];
+                int neighborDepth = depthMap_[x][y + 1];
+                tb = allBlock_[x][y + 1][neighborDepth];
                 if(tb != null) {
                     if(tb.arrayZ_ - b.arrayZ_ >= fenceCheckHeight) {
                         b.fence_[0] = true;
@@ -853,8 +853,8 @@ namespace form {
                 }
             }
             if(x - 1 >= 0) {
-                int _dexEx_2 = depthMap_[x - 1][y];
-                tb = allBlock_[x - 1][y][_dexEx_2];
+                int neighborDepth = depthMap_[x - 1][y];
+                tb = allBlock_[x - 1][y][neighborDepth];
                 if(tb != null) {
                     if(tb.arrayZ_ - b.arrayZ_ >= fenceCheckHeight) {
                         b.fence_[1] = true;
@@ -862,8 +862,8 @@ namespace form {
                 }
             }
             if(y - 1 >= 0) {
-                int _dexEx_3 = depthMap_[x][y - 1];
-                tb = allBlock_[x][y - 1][_dexEx_3];
+                int neighborDepth = depthMap_[x][y - 1];
+                tb = allBlock_[x][y - 1][neighborDepth];
                 if(tb != null) {
                     if(tb.arrayZ_ - b.arrayZ_ >= fenceCheckHeight) {
                         b.fence_[2] = true;
@@ -871,8 +871,8 @@ namespace form {
                 }
             }
             if(x + 1 < 60) {
-                int _dexEx_4 = depthMap_[x + 1][y];
-                tb = allBlock_[x + 1][y][_dexEx_4];
+                int neighborDepth = depthMap_[x + 1][y];
+                tb = allBlock_[x + 1][y][neighborDepth];
                 if(tb != null) {
                     if(tb.arrayZ_ - b.arrayZ_ >= fenceCheckHeight) {
                         b.fence_[3] = true;
