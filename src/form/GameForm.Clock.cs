@@ -34,17 +34,17 @@ namespace form
 			// the second pass tests it with a wider probe.
 			for (int i = 0; i < 6; i++)
 			{
-				for (int i_3 = 59; i_3 >= 0; --i_3)
+				for (int blockX = 59; blockX >= 0; --blockX)
 				{
-					for (int i_4 = 59; i_4 >= 0; --i_4)
+					for (int blockY = 59; blockY >= 0; --blockY)
 					{
-						Block block = allBlock_[i_3][i_4][i];
+						Block block = allBlock_[blockX][blockY][i];
 						if (block == null) continue;
 						if (block.crashNow_) continue;
-						int depth = depthMap_[i_3][i_4];
+						int depth = depthMap_[blockX][blockY];
 						if (i != depth) continue;
 						bool isTarget = false;
-						if (targetBlock_ != null && (int)targetBlock_.x_ == i_3 && (int)targetBlock_.y_ == i_4)
+						if (targetBlock_ != null && (int)targetBlock_.x_ == blockX && (int)targetBlock_.y_ == blockY)
 						{
 							isTarget = true;
 						}	
@@ -82,17 +82,17 @@ namespace form
 			// The second pass looks only at the target block, and only when expand is non-zero.
 			for (int i2 = 0; i2 < 6; i2++)
 			{
-				for (int i_3 = 59; i_3 >= 0; --i_3)
+				for (int blockX = 59; blockX >= 0; --blockX)
 				{
-					for (int i_4 = 59; i_4 >= 0; --i_4)
+					for (int blockY = 59; blockY >= 0; --blockY)
 					{
-						Block block2 = allBlock_[i_3][i_4][i2];
+						Block block2 = allBlock_[blockX][blockY][i2];
 						if (block2 == null) continue;
 						if (block2.crashNow_) continue;
-						int depth = depthMap_[i_3][i_4];
+						int depth = depthMap_[blockX][blockY];
 						if (i2 != depth) continue;
 						bool isTarget = false;
-						if (targetBlock_ != null && (int)targetBlock_.x_ == i_3 && (int)targetBlock_.y_ == i_4)
+						if (targetBlock_ != null && (int)targetBlock_.x_ == blockX && (int)targetBlock_.y_ == blockY)
 						{
 							isTarget = true;
 						}	
@@ -1171,21 +1171,21 @@ namespace form
 				// This pass draws the blocks in layer 5 - id.
 				int key = 5 - id;
 				g.BeginGLRender(true);
-				for (int i_3 = 59; i_3 >= 0; --i_3)
+				for (int x = 59; x >= 0; --x)
 				{
-					for (int i_4 = 59; i_4 >= 0; --i_4)
+					for (int y = 59; y >= 0; --y)
 					{
-						for (int i_5 = 5; i_5 >= 0; --i_5)
+						for (int layer = 5; layer >= 0; --layer)
 						{
-							if (i_4 < RESTRICT_AREA_Y || i_3 > RESTRICT_AREA_X)
+							if (y < RESTRICT_AREA_Y || x > RESTRICT_AREA_X)
 							{
 								continue;
 							}
-							if (i_5 != key)
+							if (layer != key)
 							{
 								continue;
 							}
-							Block block = allBlock_[i_3][i_4][i_5];
+							Block block = allBlock_[x][y][layer];
 							if (block == null)
 							{
 								continue;
@@ -1194,8 +1194,8 @@ namespace form
 							int qy = block.GetQuaY();
 							// A unique id per cell: x + y*60 + layer*3600. For example, (2, 3, 1)
 							// gives 3782.
-							int blockNo = i_3 + i_4 * 60 + 3600 * i_5;
-							int depth = block.CulcDepth() + AdditionalDepth(i_5);
+							int blockNo = x + y * 60 + 3600 * layer;
+							int depth = block.CulcDepth() + AdditionalDepth(layer);
 							depth -= 2;
 							apdat_.InsertGameObject(5, blockNo, (float)depth, 0, block.frame_, qx, qy);
 						}
@@ -1206,9 +1206,9 @@ namespace form
 			else if (id == 8)
 			{
 				g.BeginGLRender(true);
-				for (int i_1 = 0; i_1 < allChips_.Size(); i_1++)
+				for (int chipIndex = 0; chipIndex < allChips_.Size(); chipIndex++)
 				{
-					Chip chip = allChips_.ElementAt(i_1);
+					Chip chip = allChips_.ElementAt(chipIndex);
 					int depth = chip.CulcDepth();
 					depth += AdditionalDepth((int)chip.z_ - 1);
 					// Chips outside the restricted area or on unopened tiles are not drawn.
@@ -1222,12 +1222,12 @@ namespace form
 					// on with the next chip.
 					try
 					{
-						for (int i_2 = 0; i_2 < array.Length; i_2++)
+						for (int sliceIndex = 0; sliceIndex < array.Length; sliceIndex++)
 						{
 							// Each depth slice of the sprite is queued separately, with its start
 							// and length packed into one value, so parts of a chip can sort in
 							// front of or behind other objects.
-							apdat_.InsertGameObject(12, i_1, depth + array[i_2].depth, 0, chip.frame_, chip.GetQuaX(), chip.GetQuaY(), false, BitUtil.Join((short)array[i_2].start, (short)array[i_2].length));
+							apdat_.InsertGameObject(12, chipIndex, depth + array[sliceIndex].depth, 0, chip.frame_, chip.GetQuaX(), chip.GetQuaY(), false, BitUtil.Join((short)array[sliceIndex].start, (short)array[sliceIndex].length));
 						}
 					}
 					catch (Exception e)
