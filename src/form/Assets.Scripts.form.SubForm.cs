@@ -13,7 +13,6 @@ namespace form
 {
 	public partial class SubForm:MyFormBase
 	{
-		public const int JOBCHANGE_TIME_2 = 110;
 
 
 
@@ -251,7 +250,7 @@ namespace form
 					GameView.AddTouch(g, 2, 120-touchSize_x, 209 - touchSize_y/2, touchSize_x*2, touchSize_y);
 				}
 				else {
-					g.SetColor( SubForm.JOBCHANGE_TIME_2, SubForm.JOBCHANGE_TIME_2, SubForm.JOBCHANGE_TIME_2);
+					g.SetColor( 110, 110, 110);
 					g.DrawString( "合成する", 120f, 204f, 2);
 				}
 			}
@@ -440,7 +439,7 @@ namespace form
 			if( frame_ >= 120 && frame_ < 130)
 			{
 				int time5 = frame_ - 120;
-				apdat_.resEffect_.DrawSeb( g, 121f, JOBCHANGE_TIME_2 + ofsX, 3, time5/2);
+				apdat_.resEffect_.DrawSeb( g, 121f, 110 + ofsX, 3, time5/2);
 			}
 			
 			int msgY = 167;

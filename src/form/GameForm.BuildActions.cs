@@ -732,7 +732,7 @@ namespace form
                                 // so it follows the drawn order, even for cells scrolled out of
                                 // view.
                                 cellIndex++;
-                                if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
+                                if (cellX >= -60 && cellX <= 240)
                                 {
                                     // Edges are inclusive, so a tap on a shared border picks the
                                     // earlier entry.
@@ -758,7 +758,7 @@ namespace form
                                 int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                                 int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                                 cellIndex++;
-                                if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
+                                if (cellX >= -60 && cellX <= 240)
                                 {
                                     if (x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                                     {
@@ -779,7 +779,7 @@ namespace form
                             int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                             int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                             cellIndex++;
-                            if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
+                            if (cellX >= -60 && cellX <= 240)
                             {
                                 if (x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                                 {
@@ -797,7 +797,7 @@ namespace form
                         int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                         int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                         cellIndex++;
-                        if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT && x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
+                        if (cellX >= -60 && cellX <= 240 && x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                         {
                             // Road indices are offset by 10000 to keep them apart from the area
                             // kinds returned below.
@@ -813,7 +813,7 @@ namespace form
                             int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                             int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                             cellIndex++;
-                            if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT)
+                            if (cellX >= -60 && cellX <= 240)
                             {
                                 if (x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                                 {
@@ -834,7 +834,7 @@ namespace form
                         int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                         int cellY = mCELL_Y * (cellIndex % 2) + listTop;
                         cellIndex++;
-                        if (cellX >= -60 && cellX <= GameForm.ZUKAN_AMOUNT && x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
+                        if (cellX >= -60 && cellX <= 240 && x >= cellX && x <= cellX + mCELL_X && y >= cellY && y <= cellY + mCELL_Y)
                         {
                             return k;
                         }

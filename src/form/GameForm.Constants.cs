@@ -35,11 +35,8 @@ namespace form
 		public static int SAVE_DATA_EX_GAMESPEED = 13;
 		public static int SAVE_DATA_EX_SUMMON_ANIMAL_SELECT = 14;
 		public static int TOUCH_BAR_AREA = 30;
-		public static int ZUKAN_AMOUNT = 240;
-		public int ALL_CHARACTER_ALLY_AMOUNT = 97;
 		public int BOTTOM_INFO_OFF_ZURE_Y = 45;
 		public static int BUILD_BOTTOM_LIST_HEIGHT = 136;
-		public int MAP_DEPTH_WATER_END = 40;
 		public float SCROLL_CAM_PER_TIME = 4f;
 		public int SOFT_NONE = -1;
 		public string STATUS_NAME_1 = "清潔";

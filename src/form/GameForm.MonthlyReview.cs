@@ -185,10 +185,10 @@ namespace form
 		} else {
 			s4_ = 0;
 		}
-		apdat_.resGame_.DrawSeb (g, MAP_DEPTH_WATER_END + off_x * 0, drawY + 58, 54, s1_);
-		apdat_.resGame_.DrawSeb (g, MAP_DEPTH_WATER_END + off_x * 1, drawY + 58, 54, s2_);
-		apdat_.resGame_.DrawSeb (g, MAP_DEPTH_WATER_END + off_x * 2, drawY + 58, 54, s3_);
-		apdat_.resGame_.DrawSeb (g, MAP_DEPTH_WATER_END + off_x * 3, drawY + 58, 54, s4_);
+		apdat_.resGame_.DrawSeb (g, 40 + off_x * 0, drawY + 58, 54, s1_);
+		apdat_.resGame_.DrawSeb (g, 40 + off_x * 1, drawY + 58, 54, s2_);
+		apdat_.resGame_.DrawSeb (g, 40 + off_x * 2, drawY + 58, 54, s3_);
+		apdat_.resGame_.DrawSeb (g, 40 + off_x * 3, drawY + 58, 54, s4_);
 		apdat_.DrawNumImage (g, 47, s1, 67 + off_x * 0, drawY + 63, 2);
 		apdat_.DrawNumImage (g, 47, s2, 67 + off_x * 1, drawY + 63, 2);
 		apdat_.DrawNumImage (g, 47, s3, 67 + off_x * 2, drawY + 63, 2);
@@ -884,7 +884,7 @@ namespace form
 			int rare = data.Item.GetRareFromKind (k);
 			int mojix = 5;
 			for (int r = 0; r < rare; r++) {
-				apdat_.resCom_.DrawSeb (g, x + 20 + r * mojix, y + 1, ALL_CHARACTER_ALLY_AMOUNT);
+				apdat_.resCom_.DrawSeb (g, x + 20 + r * mojix, y + 1, 97);
 			}
 		}
 	}
@@ -986,8 +986,8 @@ namespace form
 
 	public static void  SetDijkstraReservMap (int x, int y)
 	{
-		// Nothing is added once the queue holds more than ZUKAN_AMOUNT entries.
-		if (dijkstraReservMap_.Size () > ZUKAN_AMOUNT) {
+		// Nothing is added once the queue holds more than 240 entries.
+		if (dijkstraReservMap_.Size () > 240) {
 			return;
 		}
 		// 参照の問題か固定配列追加しかうまくできませんでした。

@@ -297,7 +297,7 @@ namespace form
 				int v = vals.ElementAt(c);
 				int x = 60 * (c / 2) - GameForm.makeInfoScroll_;
 				int y = 63 * (c % 2) + top;
-				if (x < -60 || x > GameForm.ZUKAN_AMOUNT) {
+				if (x < -60 || x > 240) {
 					continue;
 				}
 				string name = items ? AppData.itemData_[v].name_ : blocks ? AppData.blockData_[v].name_ : v >= 10000 ? "道" + (v - 10000) : GameForm.tabChipSelect_ == 6 ? AppData.GetTargetArea(v).name_ : AppData.chipData_[v].name_;

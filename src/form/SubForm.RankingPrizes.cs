@@ -630,16 +630,16 @@ public partial class SubForm : MyFormBase
             g.SetColor(22, 22, 22);
 			if(bbsKind == 0){
 				if(bd.achieve_ == false){
-					g.SetColor(JOBCHANGE_TIME_2, JOBCHANGE_TIME_2, JOBCHANGE_TIME_2);
+					g.SetColor(110, 110, 110);
 				}
 			}else if(bbsKind == 2){
 				if(this.apdat_.secureMoney_.Get() < bd.GetNeedMoneyInvest()){
-					g.SetColor(JOBCHANGE_TIME_2, JOBCHANGE_TIME_2, JOBCHANGE_TIME_2);
+					g.SetColor(110, 110, 110);
 				}
 			}else if(bbsKind == 4){
                 if (GameForm.GetWanpakuMedal() < bd.needMoney_)
                 {
-					g.SetColor(JOBCHANGE_TIME_2, JOBCHANGE_TIME_2, JOBCHANGE_TIME_2);
+					g.SetColor(110, 110, 110);
 				}
 			}
 			g.DrawString(bd.name_, TYPE_RANKING_INVITATION + dist, 52 + interval * koma);
@@ -767,7 +767,7 @@ public partial class SubForm : MyFormBase
         g.DrawString(lInfo.GetName(), 117, 70, 2);
 
         {
-			int startX = JOBCHANGE_TIME_2;
+			int startX = 110;
 			int startY = 91;
 			g.SetColor(82,219, 226);
 			g.FillRect(startX, startY, 97, 20);
@@ -782,7 +782,7 @@ public partial class SubForm : MyFormBase
 		}
 		
 		{
-			int startX = JOBCHANGE_TIME_2;
+			int startX = 110;
 			int startY = 114;
 			g.SetColor(82,219, 226);
 			g.FillRect(startX, startY, 97, 20);
@@ -800,7 +800,7 @@ public partial class SubForm : MyFormBase
 		}
 
 		{
-			int startX = JOBCHANGE_TIME_2;
+			int startX = 110;
 			int startY = 137;
 			g.SetColor(82,219, 226);
 			g.FillRect(startX, startY, 97, 20);
