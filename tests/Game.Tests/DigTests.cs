@@ -215,5 +215,30 @@ namespace Game.Tests
 			GameDriver.Key(Def.KEY_ENTER);
 			Assert.Equal(before + 1, GameForm.allAnimal_.Size());
 		}
+
+		// J11: with a facility on every cell of the grass area, an animal summoned from its icon still comes to it.
+		[Fact]
+		public void AnimalSummonedToAnAreaFullOfFacilitiesComes()
+		{
+			EnterParkToDig();
+			var game = (GameForm)FormManager.GetInstance().GetTopForm();
+			GameForm.nowSetArea_ = GameForm.select_ = 3;
+			GameForm.placeBlock_ = GameForm.GetBlockPos(1, 45);
+			game.SetAreaAction();
+			int pid = GameForm.GetAreaProductId(2, 44);
+			GameForm.SetSummonableAnimal(17);
+			GameForm.SetSummonableAnimal(21);
+			Close();
+			GameDriver.TapBlock(2, 44);
+			int[] lo = GameForm.areaMenuTouchList_.ElementAt(0);
+			for (int x = 1; x <= 3; x++) for (int y = 43; y <= 45; y++) GameForm.SetChipToMap(0, 3, x, y, true);
+			GameDriver.Tap(lo[0] + lo[2] / 2, lo[1] - lo[3] / 2);
+			GameDriver.Key(Def.KEY_DOWN);
+			GameDriver.Key(Def.KEY_ENTER);
+			int before = GameForm.allAnimal_.Size();
+			GameDriver.Key(Def.KEY_ENTER);
+			Assert.Equal(before + 1, GameForm.allAnimal_.Size());
+			Assert.Equal(pid, GameForm.allAnimal_.LastElement().areaProductId_);
+		}
 	}
 }
