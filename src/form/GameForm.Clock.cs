@@ -257,7 +257,7 @@ namespace form
             // Among animals whose widened rect holds the point, the one whose anchor is nearest by
             // squared distance wins, and ties keep the earlier animal. Returns null when nothing
             // is hit.
-            int mostNearDis = 2147483647;
+            int mostNearDis = int.MaxValue;
             for (int i = 0; i < allAnimal_.Size(); i++)
             {
                 Animal animal = allAnimal_.ElementAt(i);
@@ -302,7 +302,7 @@ namespace form
             int touchW = SAVE_DATA_EX_16 + px + animalOnlyTouchPlus;
             int touchH = 28 + py + animalOnlyTouchPlus;
             Human touchHuman = null;
-            int mostNearDis = 2147483647;
+            int mostNearDis = int.MaxValue;
             for (int i = 0; i < allHumans_.Size(); i++)
             {
                 Human human = allHumans_.ElementAt(i);
@@ -704,7 +704,7 @@ namespace form
                     {
                         apdat_.save_.ints[1] = 0;
                         apdat_.save_.ints[0]++;
-                        if (apdat_.save_.ints[0] >= 2147483647)
+                        if (apdat_.save_.ints[0] >= int.MaxValue)
                         {
                             apdat_.save_.ints[0] = 2147483646;
                         }

@@ -832,7 +832,7 @@ namespace form
 				num5 *= 40;
 			}
 			// Wraps to 0 just before int.MaxValue, so the counter never overflows.
-			loopCounter_ = (loopCounter_ + 1) % 2147483647;
+			loopCounter_ = (loopCounter_ + 1) % int.MaxValue;
 			if (Config.DEBUG && canvas_.CheckKeyPulse(1))
 			{
 				return formMan_.Push(new DebugForm());

@@ -743,7 +743,7 @@ namespace form
 					}
 					// The slide is applied to makeInfoScroll_ once, and only when a real previous
 					// x exists; nowSlideDone_ blocks a second application.
-					if (this.oldEx != 2147483647 && !this.nowSlideDone_)
+					if (this.oldEx != int.MaxValue && !this.nowSlideDone_)
 					{
 						GameForm.makeInfoScroll_ -= (int)SubForm.nowSlide_;
 						this.nowSlideDone_ = true;

@@ -967,7 +967,7 @@ namespace form
 					}
 					continue;
 				}
-				tList[41] = (tList[41] + 1) % 2147483647;
+				tList[41] = (tList[41] + 1) % int.MaxValue;
 				// Index 20 = 1 freezes motion. Otherwise velocity is applied, then gravity adds
 				// 0.2 to vy each tick.
 				if (tList[20] != 1)
