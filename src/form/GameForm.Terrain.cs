@@ -425,38 +425,38 @@ namespace form
             {
                 // For example, with both restrict areas at 0, x runs from -100 to 1780 minus the
                 // game width, and y runs from -150 to 940 minus the game height.
-                int num = (28 * RESTRICT_AREA_Y) - 100;
-                int num2 = ((28 * (60 + RESTRICT_AREA_X)) - GetGameWidth()) + 100;
-                int num3 = RESTRICT_AREA_X;
-                int num4 = 60 - RESTRICT_AREA_Y;
-                int num5 = num3 + num4;
-                int num6 = ((-num5 * 14) + 840) - 150;
-                int num7 = (840 - GetGameHeight()) + 100;
-                int num8 = 0;
+                int minCamX = (28 * RESTRICT_AREA_Y) - 100;
+                int maxCamX = ((28 * (60 + RESTRICT_AREA_X)) - GetGameWidth()) + 100;
+                int openWidth = RESTRICT_AREA_X;
+                int openHeight = 60 - RESTRICT_AREA_Y;
+                int openDiagonal = openWidth + openHeight;
+                int minCamY = ((-openDiagonal * 14) + 840) - 150;
+                int maxCamY = (840 - GetGameHeight()) + 100;
+                int slack = 0;
                 // While timeControl_ is 1, every bound is loosened by 200 on each side.
                 if (timeControl_ == 1)
                 {
-                    num8 = 200;
+                    slack = 200;
                 }
-                int num9 = num - num8;
-                int num10 = num2 + num8;
-                int num11 = num6 - num8;
-                int num12 = num7 + num8;
-                if (camX_ < num9)
+                int looseMinX = minCamX - slack;
+                int looseMaxX = maxCamX + slack;
+                int looseMinY = minCamY - slack;
+                int looseMaxY = maxCamY + slack;
+                if (camX_ < looseMinX)
                 {
-                    camX_ = num9;
+                    camX_ = looseMinX;
                 }
-                if (camX_ > num10)
+                if (camX_ > looseMaxX)
                 {
-                    camX_ = num10;
+                    camX_ = looseMaxX;
                 }
-                if (camY_ < num11)
+                if (camY_ < looseMinY)
                 {
-                    camY_ = num11;
+                    camY_ = looseMinY;
                 }
-                if (camY_ > num12)
+                if (camY_ > looseMaxY)
                 {
-                    camY_ = num12;
+                    camY_ = looseMaxY;
                 }
             }
         }
@@ -469,7 +469,7 @@ namespace form
                 apdat_.save_.ints[11] += addy;
                 // int.MaxValue in dummyCursorX_ means no dummy cursor is set, and it is then left
                 // unmoved.
-                if (dummyCursorX_ != 0x7fffffff)
+                if (dummyCursorX_ != int.MaxValue)
                 {
                     dummyCursorX_ += addx;
                     dummyCursorY_ += addy;
@@ -648,11 +648,11 @@ namespace form
             {
                 // int.MaxValue marks off-grid positions, so callers can tell them apart from any
                 // real depth, which is 0 to 6.
-                return 0x7fffffff;
+                return int.MaxValue;
             }
             if ((y < 0) || (y >= 60))
             {
-                return 0x7fffffff;
+                return int.MaxValue;
             }
             return depthMap_[x][y];
         }
@@ -661,11 +661,11 @@ namespace form
         {
             if ((x < 0) || (x >= 60))
             {
-                return 0x7fffffff;
+                return int.MaxValue;
             }
             if ((y < 0) || (y >= 60))
             {
-                return 0x7fffffff;
+                return int.MaxValue;
             }
             for (int i = 0; i < 6; i++)
             {
