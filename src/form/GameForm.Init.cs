@@ -31,15 +31,15 @@ namespace form
 				global::data.Chip chip = allChips_.ElementAt(i);
 				if (chip.baseFlag_)
 				{
-					int num = (int)chip.x_;
-					int num2 = (int)chip.y_;
-					int num3 = num - chip.aroundEffMass_;
-					int num4 = num2 - chip.aroundEffMass_ - 1;
-					int num5 = num + chip.aroundEffMass_ + 1;
-					int num6 = num2 + chip.aroundEffMass_;
-					for (int j = num3; j < num5; j++)
+					int chipX = (int)chip.x_;
+					int chipY = (int)chip.y_;
+					int left = chipX - chip.aroundEffMass_;
+					int top = chipY - chip.aroundEffMass_ - 1;
+					int right = chipX + chip.aroundEffMass_ + 1;
+					int bottom = chipY + chip.aroundEffMass_;
+					for (int j = left; j < right; j++)
 					{
-						for (int k = num4; k < num6; k++)
+						for (int k = top; k < bottom; k++)
 						{
 							// Cells outside 0..RESTRICT_AREA_X-1 and RESTRICT_AREA_Y..59 are
 							// skipped, so chips near an edge mark only the part of their window
@@ -772,9 +772,9 @@ namespace form
 			CheckAllHumanNotGetReward();
 			// A save with -1 here is normalized to 1, so the speed check below treats it as normal
 			// speed.
-			if (saveDataEx_[13] == -1)
+			if (saveDataEx_[SAVE_DATA_EX_GAMESPEED] == -1)
 			{
-				saveDataEx_[13] = 1;
+				saveDataEx_[SAVE_DATA_EX_GAMESPEED] = 1;
 			}
 			// Area 1 is forced to discovered on every frame, whatever the save says.
 			discoverAreaList_[1] = true;
@@ -808,28 +808,28 @@ namespace form
 			}
 			base.Update();
 			SubForm.typeMakeOffY_ = 0;
-			// Steps per frame. Each later check overrides the earlier ones: 2 when saveDataEx_[13]
+			// Steps per frame. Each later check overrides the earlier ones: 2 when saveDataEx_[SAVE_DATA_EX_GAMESPEED]
 			// is 0, 4 while IsHayaokuriTime is true, and back to 1 whenever menuMode_ is 1.
-			int num5 = 1;
+			int stepsPerFrame = 1;
 			if (IsRoundPlay())
 			{
 				saveDataEx_[14] = 1;
 			}
-			if (saveDataEx_[13] == 0)
+			if (saveDataEx_[SAVE_DATA_EX_GAMESPEED] == 0)
 			{
-				num5 = 2;
+				stepsPerFrame = 2;
 			}
 			if (IsHayaokuriTime())
 			{
-				num5 = 4;
+				stepsPerFrame = 4;
 			}
 			if (menuMode_ == 1)
 			{
-				num5 = 1;
+				stepsPerFrame = 1;
 			}
 			if (Config.DEBUG_FAST && Config.DEBUG && canvas_.CheckKeyState(16))
 			{
-				num5 *= 40;
+				stepsPerFrame *= 40;
 			}
 			// Wraps to 0 just before int.MaxValue, so the counter never overflows.
 			loopCounter_ = (loopCounter_ + 1) % int.MaxValue;
@@ -839,7 +839,7 @@ namespace form
 			}
 			// The step index is passed in, so _update can tell the first step of a frame from the
 			// extra ones.
-			for (int i = 0; i < num5; i++)
+			for (int i = 0; i < stepsPerFrame; i++)
 			{
 				_update(i);
 			}

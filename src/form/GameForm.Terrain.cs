@@ -1117,7 +1117,7 @@ namespace form
             allAwardResult_[9] = 0x3e8;
             saveDataEx_[11] = 0;
             saveDataEx_[12] = 1;
-            saveDataEx_[13] = 1;
+            saveDataEx_[SAVE_DATA_EX_GAMESPEED] = 1;
             // Every chip present at this point is flagged as set at the start of the game.
             for (int num11 = 0; num11 < allChips_.Size(); num11++)
             {

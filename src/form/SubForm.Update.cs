@@ -679,7 +679,7 @@ namespace form
 
 		private int GetConfigValue(int row)
 		{
-			int v = row == CONFIG_PRIORITY ? apdat_.sysSave_.ints[17] : row == CONFIG_SPEED ? GameForm.saveDataEx_[13]
+			int v = row == CONFIG_PRIORITY ? apdat_.sysSave_.ints[17] : row == CONFIG_SPEED ? GameForm.saveDataEx_[GameForm.SAVE_DATA_EX_GAMESPEED]
 				: row == CONFIG_BGM ? apdat_.sysSave_.ints[3] : apdat_.sysSave_.ints[4];
 			return CONFIG_VALUE_REVERSE[row] ? CONFIG_VALUE_MAX[row] - 1 - v : v;
 		}
@@ -691,7 +691,7 @@ namespace form
 				apdat_.sysSave_.ints[17] = v;
 			}
 			else if(row == CONFIG_SPEED) {
-				GameForm.saveDataEx_[13] = v;
+				GameForm.saveDataEx_[GameForm.SAVE_DATA_EX_GAMESPEED] = v;
 			}
 			else {
 				int ch = row == CONFIG_BGM ? 0 : 1;
