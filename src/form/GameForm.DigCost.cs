@@ -964,37 +964,37 @@ namespace form
 			{
 				return;
 			}
-			int num = -1;
-			int num2 = -1;
-			int num3 = 0;
+			int costQuaX = -1;
+			int costQuaY = -1;
+			int digCost = 0;
 			if (targetBlock_ != null)
 			{
-				num = targetBlock_.GetQuaX();
-				num2 = targetBlock_.GetQuaY();
-				num3 = targetBlock_.digCost_;
-				num3 += targetBlock_.GetDigNeedAdjust();
-				int num4 = (int)targetBlock_.x_;
-				int num5 = (int)targetBlock_.y_;
+				costQuaX = targetBlock_.GetQuaX();
+				costQuaY = targetBlock_.GetQuaY();
+				digCost = targetBlock_.digCost_;
+				digCost += targetBlock_.GetDigNeedAdjust();
+				int cellX = (int)targetBlock_.x_;
+				int cellY = (int)targetBlock_.y_;
 				// Targets right of or above the restrict area show no cost.
-				if (num4 > RESTRICT_AREA_X || num5 < RESTRICT_AREA_Y)
+				if (cellX > RESTRICT_AREA_X || cellY < RESTRICT_AREA_Y)
 				{
 					return;
 				}
 			}
 			else if (touchChip_ != null)
 			{
-				num = touchChip_.GetQuaX();
-				num2 = touchChip_.GetQuaY();
-				num3 = touchChip_.digCost_;
+				costQuaX = touchChip_.GetQuaX();
+				costQuaY = touchChip_.GetQuaY();
+				digCost = touchChip_.digCost_;
 				if (!GetOpenMap((int)touchChip_.x_, (int)touchChip_.y_))
 				{
 					Block blockPos = GetBlockPos((int)touchChip_.x_, (int)touchChip_.y_);
-					num3 = main.AppData.blockData_[blockPos.kind_].digCost_;
-					num3 += blockPos.GetDigNeedAdjust();
+					digCost = main.AppData.blockData_[blockPos.kind_].digCost_;
+					digCost += blockPos.GetDigNeedAdjust();
 				}
-				int num6 = (int)touchChip_.x_;
-				int num7 = (int)touchChip_.y_;
-				if (num6 > RESTRICT_AREA_X || num7 < RESTRICT_AREA_Y)
+				int chipX = (int)touchChip_.x_;
+				int chipY = (int)touchChip_.y_;
+				if (chipX > RESTRICT_AREA_X || chipY < RESTRICT_AREA_Y)
 				{
 					return;
 				}
@@ -1006,50 +1006,50 @@ namespace form
 				{
 					// A negative cost suppresses the drawing below. Blocks inside an area show a
 					// message instead.
-					num3 = -9999;
+					digCost = -9999;
 					SetReformString("エリア内のブロックは壊せません", CONTEST_NEW_ALL, 0, 0);
 				}
 			}
-			int x_ = num - camX + 7 - 3;
-			int y_ = num2 - camY + 4 - DIG_DRAW_Y;
-			x_ = x_ * scale_ / 100;
-			y_ = y_ * scale_ / 100;
+			int iconX = costQuaX - camX + 7 - 3;
+			int iconY = costQuaY - camY + 4 - DIG_DRAW_Y;
+			iconX = iconX * scale_ / 100;
+			iconY = iconY * scale_ / 100;
 			float rate = scale_;
-			if (num3 < 0)
+			if (digCost < 0)
 			{
 				return;
 			}
-			apdat_.DrawSebScale(g, x_, y_, apdat_.resCom_.seb[262], 0, rate);
+			apdat_.DrawSebScale(g, iconX, iconY, apdat_.resCom_.seb[262], 0, rate);
 			// The cost is drawn as tens and units sprites: 37 puts 3 at offset +2 and 7 at +10,
 			// while a single digit sits at +6. Sprite 84 replaces 29 when GetDigPower is below the
 			// cost.
-			int num8 = num3 / 10;
-			int frame = num3 - num8 * 10;
+			int costTens = digCost / 10;
+			int costUnits = digCost - costTens * 10;
 			int sebId = 29;
-			if (GetDigPower() < num3)
+			if (GetDigPower() < digCost)
 			{
 				sebId = 84;
 			}
-			if (num8 > 0)
+			if (costTens > 0)
 			{
-				int x_2 = num - camX + 7 - 3 + 10;
-				int y_2 = num2 - camY + 4 - DIG_DRAW_Y + SAVE_DATA_EX_18 + 2;
-				x_2 = x_2 * scale_ / 100;
-				y_2 = y_2 * scale_ / 100;
-				apdat_.DrawSebScale(g, x_2, y_2, apdat_.resCom_.seb[sebId], frame, rate);
-				int x_3 = num - camX + 7 - 3 + 2;
-				int y_3 = num2 - camY + 4 - DIG_DRAW_Y + SAVE_DATA_EX_18 + 2;
-				x_3 = x_3 * scale_ / 100;
-				y_3 = y_3 * scale_ / 100;
-				apdat_.DrawSebScale(g, x_3, y_3, apdat_.resCom_.seb[sebId], num8, rate);
+				int unitsX = costQuaX - camX + 7 - 3 + 10;
+				int unitsY = costQuaY - camY + 4 - DIG_DRAW_Y + SAVE_DATA_EX_18 + 2;
+				unitsX = unitsX * scale_ / 100;
+				unitsY = unitsY * scale_ / 100;
+				apdat_.DrawSebScale(g, unitsX, unitsY, apdat_.resCom_.seb[sebId], costUnits, rate);
+				int tensX = costQuaX - camX + 7 - 3 + 2;
+				int tensY = costQuaY - camY + 4 - DIG_DRAW_Y + SAVE_DATA_EX_18 + 2;
+				tensX = tensX * scale_ / 100;
+				tensY = tensY * scale_ / 100;
+				apdat_.DrawSebScale(g, tensX, tensY, apdat_.resCom_.seb[sebId], costTens, rate);
 			}
 			else
 			{
-				int x_4 = num - camX + 7 - 3 + 6;
-				int y_4 = num2 - camY + 4 - DIG_DRAW_Y + SAVE_DATA_EX_18 + 2;
-				x_4 = x_4 * scale_ / 100;
-				y_4 = y_4 * scale_ / 100;
-				apdat_.DrawSebScale(g, x_4, y_4, apdat_.resCom_.seb[sebId], frame, rate);
+				int unitsX = costQuaX - camX + 7 - 3 + 6;
+				int unitsY = costQuaY - camY + 4 - DIG_DRAW_Y + SAVE_DATA_EX_18 + 2;
+				unitsX = unitsX * scale_ / 100;
+				unitsY = unitsY * scale_ / 100;
+				apdat_.DrawSebScale(g, unitsX, unitsY, apdat_.resCom_.seb[sebId], costUnits, rate);
 			}
 		}
 
