@@ -198,7 +198,6 @@ namespace form
 		public static int[][] infoItemList_ = JTool.MakeArray<int[][]>(new int[]{ 100, 4 });
 		public static int infoItemListSize_ = 0;
 		public static Vector<int[]> dijkstraReservMap_ = new Vector<int[]>();
-		public static int[] tempt_ = new int[2];
 		public static bool[][] reservedMap_ = JTool.MakeArray<bool[][]>(new int[]{ 60, 60 });
 		public static int[][] map_ = JTool.MakeArray<int[][]>(new int[]{ 60, 60 });
 		public static int[][] crashReservList_ = JTool.MakeArray<int[][]>(new int[]{ 60, 60 });
