@@ -990,7 +990,7 @@ namespace form
 		if (dijkstraReservMap_.Size () > 240) {
 			return;
 		}
-		// 参照の問題か固定配列追加しかうまくできませんでした。
+		// A new array per entry, so queued positions never share storage.
 		int[] pos = new int[2];
 		pos[0] = x;
 		pos[1] = y;
