@@ -122,60 +122,49 @@ namespace game {
                 num2 += 7;
             }
             if (this.NowUseChip()) {
-                bool flag = this.targetChip_ != null;
-                if (flag) {
-                    bool flag2 = this.targetChip_.kind_ == 34 || this.targetChip_.kind_ == 74;
-                    if (flag2) {
+                if (this.targetChip_ != null) {
+                    if (this.targetChip_.kind_ == 34 || this.targetChip_.kind_ == 74) {
                         num2 += STATE_RAZIKON;
                         num2 -= 3;
                     }
                     else {
-                        bool flag3 = this.targetChip_.kind_ == 75 || this.targetChip_.kind_ == 110 ||
-                                     this.targetChip_.kind_ == 111 || this.targetChip_.kind_ == 112 ||
-                                     this.targetChip_.kind_ == 113 || this.targetChip_.kind_ == 114 ||
-                                     this.targetChip_.kind_ == 115;
-                        if (flag3) {
+                        if (this.targetChip_.kind_ == 75 || this.targetChip_.kind_ == 110 ||
+                            this.targetChip_.kind_ == 111 || this.targetChip_.kind_ == 112 ||
+                            this.targetChip_.kind_ == 113 || this.targetChip_.kind_ == 114 ||
+                            this.targetChip_.kind_ == 115) {
                             num2 += 7;
                         }
                         else {
-                            bool flag4 = this.targetChip_.kind_ == 30;
-                            if (flag4) {
+                            if (this.targetChip_.kind_ == 30) {
                                 num2 += 7;
                             }
                             else {
-                                bool flag5 = this.targetChip_.kind_ == 99;
-                                if (flag5) {
+                                if (this.targetChip_.kind_ == 99) {
                                     num2 += 35;
                                 }
                                 else {
-                                    bool flag6 = this.targetChip_.kind_ == 0 || this.targetChip_.kind_ == 120 ||
-                                                 this.targetChip_.kind_ == 121 || this.targetChip_.kind_ == 122;
-                                    if (flag6) {
+                                    if (this.targetChip_.kind_ == 0 || this.targetChip_.kind_ == 120 ||
+                                        this.targetChip_.kind_ == 121 || this.targetChip_.kind_ == 122) {
                                         num2 += 7;
                                     }
                                     else {
-                                        bool flag7 = this.targetChip_.kind_ == 39;
-                                        if (flag7) {
+                                        if (this.targetChip_.kind_ == 39) {
                                             num2 += 35;
                                         }
                                         else {
-                                            bool flag8 = this.targetChip_.kind_ == 95;
-                                            if (flag8) {
+                                            if (this.targetChip_.kind_ == 95) {
                                                 num2 += 14;
                                             }
                                             else {
-                                                bool flag9 = this.targetChip_.kind_ == 40;
-                                                if (flag9) {
+                                                if (this.targetChip_.kind_ == 40) {
                                                     num2 += 21;
                                                 }
                                                 else {
-                                                    bool flag10 = this.targetChip_.kind_ == 41;
-                                                    if (flag10) {
+                                                    if (this.targetChip_.kind_ == 41) {
                                                         num2 += 21;
                                                     }
                                                     else {
-                                                        bool flag11 = this.targetChip_.kind_ == 36;
-                                                        if (flag11) {
+                                                        if (this.targetChip_.kind_ == 36) {
                                                             num2 -= 5;
                                                         }
                                                     }
@@ -240,37 +229,30 @@ namespace game {
             this.x_ += this.vx_;
             this.y_ += this.vy_;
             this.z_ += this.vz_;
-            bool flag = this.x_ < 0f;
-            if (flag) {
+            if (this.x_ < 0f) {
                 this.x_ = 0f;
             }
-            bool flag2 = this.y_ < 0f;
-            if (flag2) {
+            if (this.y_ < 0f) {
                 this.y_ = 0f;
             }
-            bool flag3 = this.x_ >= 59f;
-            if (flag3) {
+            if (this.x_ >= 59f) {
                 this.x_ = 59f;
             }
-            bool flag4 = this.y_ >= 59f;
-            if (flag4) {
+            if (this.y_ >= 59f) {
                 this.y_ = 59f;
             }
             this.vx_ *= 0.96f;
             this.vy_ *= 0.96f;
-            bool flag5 = (double) Human.apdat_.Abs((double) this.vx_) <= 0.001;
-            if (flag5) {
+            if ((double) Human.apdat_.Abs((double) this.vx_) <= 0.001) {
                 this.vx_ = 0f;
             }
-            bool flag6 = (double) Human.apdat_.Abs((double) this.vy_) <= 0.001;
-            if (flag6) {
+            if ((double) Human.apdat_.Abs((double) this.vy_) <= 0.001) {
                 this.vy_ = 0f;
             }
             this.vz_ += 0.045f;
             // The human only lands while falling (vz_ > 0), which pins z to limitDepth_. A jump
             // that starts below the limit is not snapped back upward.
-            bool flag7 = this.z_ > (float) this.limitDepth_ && this.vz_ > 0f;
-            if (flag7) {
+            if (this.z_ > (float) this.limitDepth_ && this.vz_ > 0f) {
                 this.z_ = (float) this.limitDepth_;
                 this.vz_ = 0f;
             }
@@ -300,16 +282,14 @@ namespace game {
         public void UpdateDijkstra(int fromXi, int fromYi) {
             int num = form.GameForm.map_[0].Length;
             int num2 = form.GameForm.map_.Length;
-            bool flag = fromXi < 0 || fromXi >= 60 || fromYi < 0 || fromYi >= 60;
-            if (!flag) {
+            if (!(fromXi < 0 || fromXi >= 60 || fromYi < 0 || fromYi >= 60)) {
                 this.MakePermitMap();
                 // routeMap_ is reallocated on every call, so costs from an earlier search never
                 // leak into this one.
                 Human.routeMap_ = JTool.MakeArray<Node[][]>(new int[] {60, 60});
                 for (int i = 0; i < 60; i++) {
                     for (int j = 0; j < 60; j++) {
-                        bool flag2 = Human.routeMap_[i][j] != null;
-                        if (flag2) {
+                        if (Human.routeMap_[i][j] != null) {
                             Human.routeMap_[i][j].Init();
                         }
                         else {
@@ -323,65 +303,56 @@ namespace game {
                 // The 10000-pop cap bounds the work per call, which is well above the 3600 cells.
                 while (Enumerable.Count<Node>(this.queue) > 0) {
                     num3++;
-                    bool flag4 = num3 > 10000;
-                    if (flag4) {
+                    if (num3 > 10000) {
                         break;
                     }
                     Node node = this.PriorityQueuePop(this.queue);
                     node.done_ = true;
                     // The queue is ordered by cost, so once an unreached node comes out, nothing
                     // reachable is left.
-                    bool flag5 = (int) node.cost_ == 2147483647;
-                    if (flag5) {
+                    if ((int) node.cost_ == 2147483647) {
                         break;
                     }
                     for (int k = 0; k < Human.DIRECT.Length; k++) {
                         int num4 = (int) node.x_ + Human.DIRECT[k][0];
                         int num5 = (int) node.y_ + Human.DIRECT[k][1];
-                        bool flag6 = num4 < 0 || num <= num4 || num5 < 0 || num2 <= num5;
-                        if (flag6) {
+                        if (num4 < 0 || num <= num4 || num5 < 0 || num2 <= num5) {
                             continue;
                         }
                         // Blocked cells (int.MaxValue in map_) can still be entered when the
                         // permit map allows it for this human.
-                        bool flag7 = form.GameForm.map_[num5][num4] == 2147483647 &&
-                                     !form.GameForm.CheckPermitMap(num4, num5, this);
-                        if (flag7) {
+                        if (form.GameForm.map_[num5][num4] == 2147483647 &&
+                            !form.GameForm.CheckPermitMap(num4, num5, this)) {
                             continue;
                         }
-                        bool flag8 = node.from_ != null;
-                        if (flag8) {
+                        if (node.from_ != null) {
                             // hutiMap_ is indexed [x][y], while map_ is indexed [y][x]. Swapping
                             // these reads the wrong cell.
-                            int num6 = (int) form.GameForm.hutiMapZSortKind_[(int) node.x_][(int) node.y_];
-                            int num7 = (int) form.GameForm.hutiMap_[(int) node.x_][(int) node.y_];
-                            int num8 = (int) form.GameForm.hutiMap_[(int) node.from_.GetX()][
-                                (int) node.from_.GetY()];
-                            int num9 = (int) node.from_.GetX();
-                            int num10 = (int) node.from_.GetY();
+                            int num6 = form.GameForm.hutiMapZSortKind_[(int) node.x_][(int) node.y_];
+                            int num7 = form.GameForm.hutiMap_[(int) node.x_][(int) node.y_];
+                            int num8 = form.GameForm.hutiMap_[node.from_.GetX()][
+                                node.from_.GetY()];
+                            int num9 = node.from_.GetX();
+                            int num10 = node.from_.GetY();
                             int num11 = (int) node.x_;
                             int num12 = (int) node.y_;
                             // Step direction from the predecessor into this node: 0 means y
                             // decreasing, 1 means x increasing, 2 means y increasing, 3 means x
                             // decreasing. This matches the direction_ codes in Jump.
                             int num13 = -1;
-                            bool flag9 = num9 == num11 && num10 < num12;
-                            if (flag9) {
+                            if (num9 == num11 && num10 < num12) {
                                 num13 = 2;
                             }
 
-                            bool flag10 = num9 == num11 && num10 > num12;
-                            if (flag10) {
+                            if (num9 == num11 && num10 > num12) {
                                 num13 = 0;
                             }
 
-                            bool flag11 = num10 == num12 && num9 < num11;
-                            if (flag11) {
+                            if (num10 == num12 && num9 < num11) {
                                 num13 = 1;
                             }
 
-                            bool flag12 = num10 == num12 && num9 > num11;
-                            if (flag12) {
+                            if (num10 == num12 && num9 > num11) {
                                 num13 = 3;
                             }
 
@@ -389,72 +360,59 @@ namespace game {
                             // direction 2, bit 4 blocks direction 3, bit 2 blocks direction 0, and
                             // bit 1 blocks direction 1. The subtraction order must stay
                             // highest-first for the >= tests to decode each bit.
-                            bool flag13 = num7 >= 8;
-                            if (flag13) {
+                            if (num7 >= 8) {
                                 num7 -= 8;
-                                bool flag14 = num13 == 2;
-                                if (flag14) {
+                                if (num13 == 2) {
                                     continue;
                                 }
                             }
 
-                            bool flag15 = num7 >= 4;
-                            if (flag15) {
+                            if (num7 >= 4) {
                                 num7 -= 4;
-                                bool flag16 = num13 == 3;
-                                if (flag16) {
+                                if (num13 == 3) {
                                     continue;
                                 }
                             }
 
-                            bool flag17 = num7 >= 2;
-                            if (flag17) {
+                            if (num7 >= 2) {
                                 num7 -= 2;
-                                bool flag18 = num13 == 0;
-                                if (flag18) {
+                                if (num13 == 0) {
                                     continue;
                                 }
                             }
 
-                            bool flag19 = num7 >= 1;
-                            if (flag19) {
+                            if (num7 >= 1) {
                                 num7--;
-                                bool flag20 = num13 == 1;
-                                if (flag20) {
+                                if (num13 == 1) {
                                     continue;
                                 }
                             }
                         }
 
-                        bool flag21 = form.GameForm.IsKeepOut(num4, num5);
-                        if (flag21) {
+                        if (form.GameForm.IsKeepOut(num4, num5)) {
                             continue;
                         }
                         int num14 = node.cost_;
-                        bool flag22 = num14 < 2147483647;
-                        if (!flag22) {
+                        if (!(num14 < 2147483647)) {
                             continue;
                         }
                         // Step cost is 1 plus the map cost of the cell being left. From the start
                         // cell that is the start's own cost. Otherwise it is the predecessor's
                         // cost, replaced by 10000 when the predecessor is a permit-map cell, so
                         // paths avoid passing through those.
-                        bool flag23 = node.from_ == null;
-                        if (flag23) {
+                        if (node.from_ == null) {
                             num14++;
                             num14 += form.GameForm.map_[(int) node.y_][(int) node.x_];
                         }
                         else {
                             // Stepping straight back into the predecessor is skipped.
-                            bool flag24 = node.from_.x_ == num4 && node.from_.y_ == num5;
-                            if (flag24) {
+                            if (node.from_.x_ == num4 && node.from_.y_ == num5) {
                                 continue;
                             }
                             num14++;
                             int num15 = form.GameForm.map_[(int) node.from_.y_][(int) node.from_.x_];
-                            bool flag25 = form.GameForm.CheckPermitMap((int) node.from_.x_,
-                                (int) node.from_.y_, this);
-                            if (flag25) {
+                            if (form.GameForm.CheckPermitMap((int) node.from_.x_,
+                                (int) node.from_.y_, this)) {
                                 num15 = 10000;
                             }
 
@@ -463,12 +421,10 @@ namespace game {
 
                         // The test is <= rather than <, so an equal-cost route found later
                         // replaces the recorded from_.
-                        bool flag26 = num14 <= Human.routeMap_[num5][num4].cost_;
-                        if (flag26) {
+                        if (num14 <= Human.routeMap_[num5][num4].cost_) {
                             Human.routeMap_[num5][num4].from_ = node;
                             Human.routeMap_[num5][num4].cost_ = num14;
-                            bool flag27 = !this.queue.Contains(Human.routeMap_[num5][num4]);
-                            if (flag27) {
+                            if (!this.queue.Contains(Human.routeMap_[num5][num4])) {
                                 this.PriorityQueuePush(this.queue, Human.routeMap_[num5][num4]);
                             }
                         }
@@ -483,18 +439,14 @@ namespace game {
         /// queued, at slots 0..3, or is appended when the queue is empty.
         /// </summary>
         public void ThinkNextAction() {
-            bool flag = this.reservGoHome_ >= 1;
-            if (!flag) {
-                bool flag2 = this.live_;
-                if (flag2) {
+            if (!(this.reservGoHome_ >= 1)) {
+                if (this.live_) {
                     this.ThinkNextAction_Live();
                 }
                 else {
                     this.ThinkNextAction_NotLive();
-                    bool flag3 = !this.entered_ && !this.band_;
-                    if (flag3) {
-                        bool flag4 = this.scriptLength_ > 0;
-                        if (flag4) {
+                    if (!this.entered_ && !this.band_) {
+                        if (this.scriptLength_ > 0) {
                             this.InsertScript(3, Human.entrance_x, Human.entrance_y, (int) this.speed_, 0);
                             this.InsertScript(1, Human.entrance_x, Human.entrance_y - 1, (int) this.speed_, 1);
                             this.InsertScript(20, 2);
@@ -511,11 +463,9 @@ namespace game {
         }
 
         public void ThinkNextActionDebugUseChip() {
-            bool flag = this.reservGoHome_ >= 1;
-            if (!flag) {
+            if (!(this.reservGoHome_ >= 1)) {
                 this.SeekTargetChipDebugUse(form.GameForm.allChips_);
-                bool flag2 = this.targetChip_ != null;
-                if (flag2) {
+                if (this.targetChip_ != null) {
                     this.AddScript(3, this.targetChip_.GetStartX(), this.targetChip_.GetStartY(), (int) this.speed_);
                     this.AddScript(5);
                 }
@@ -527,8 +477,7 @@ namespace game {
         /// with no interest left head home. Everyone else picks an activity.
         /// </summary>
         public void ThinkNextAction_NotLive() {
-            bool flag = this.band_ && !this.entered_;
-            if (flag) {
+            if (this.band_ && !this.entered_) {
                 this.ClearScript();
                 this.AddScript(3, Human.entrance_x, Human.entrance_y, 8);
                 this.AddScript(1, Human.entrance_x, Human.entrance_y - 1, 8);
@@ -536,8 +485,7 @@ namespace game {
                 this.AddScript(1, Human.entrance_x, Human.entrance_y - 2, 8);
             }
             else {
-                bool flag2 = this.interest_ <= 0;
-                if (flag2) {
+                if (this.interest_ <= 0) {
                     this.GoToHome();
                 }
                 else {
@@ -545,32 +493,27 @@ namespace game {
                     bool flag3 = false;
                     // About one think in five tries to join or create an event. If the resulting
                     // script holds a kind-9 step, the random activities below are skipped.
-                    bool flag4 = main.AppData.Random(5) == 1;
-                    if (flag4) {
+                    if (main.AppData.Random(5) == 1) {
                         this.SeekEnableEventArea();
-                        bool flag5 = this.nowEvent_ == null;
-                        if (flag5) {
+                        if (this.nowEvent_ == null) {
                             this.MakeEventArea();
                         }
 
-                        bool flag6 = this.nowEvent_ != null && this.nowEventAttendId_ != -1;
-                        if (flag6) {
+                        if (this.nowEvent_ != null && this.nowEventAttendId_ != -1) {
                             int[] humanArrivePos = this.nowEvent_.GetHumanArrivePos(this.nowEventAttendId_);
                             this.AddScript(3, humanArrivePos[0], humanArrivePos[1], (int) this.speed_);
                             this.AddScript(9);
                         }
 
                         for (int i = 0; i < this.scriptLength_; i++) {
-                            bool flag7 = this.script_[i][0] == 9;
-                            if (flag7) {
+                            if (this.script_[i][0] == 9) {
                                 flag3 = true;
                                 break;
                             }
                         }
                     }
 
-                    bool flag8 = !flag3;
-                    if (flag8) {
+                    if (!flag3) {
                         // thinkOrder_ is a random permutation of 0..6 and is tried in that order.
                         // The first activity that succeeds returns, and the order has no case for
                         // 5. The random walk below only runs if nothing queued a script.
@@ -579,16 +522,14 @@ namespace game {
                             switch (this.thinkOrder_[j]) {
                                 case 0: {
                                     this.likeAnimal_ = this.SeekLikeAnimal();
-                                    bool flag9 = this.likeAnimal_ != null;
-                                    if (flag9) {
+                                    if (this.likeAnimal_ != null) {
                                         return;
                                     }
                                     break;
                                 }
                                 case 1: {
                                     this.SeekTargetChip(form.GameForm.allChips_);
-                                    bool flag10 = this.targetChip_ != null;
-                                    if (flag10) {
+                                    if (this.targetChip_ != null) {
                                         this.AddScript(3, this.targetChip_.GetStartX(), this.targetChip_.GetStartY(),
                                             (int) this.speed_);
                                         this.AddScript(5);
@@ -599,17 +540,14 @@ namespace game {
                                 }
                                 case 2: {
                                     int enableRodId = form.GameForm.GetEnableRodId();
-                                    bool flag11 = enableRodId == -1;
-                                    if (!flag11) {
+                                    if (!(enableRodId == -1)) {
                                         this.likeAnimal_ = this.SeekFish();
                                         int num = 8;
                                         // In challenge kind 1, fishing is retried up to 8 more
                                         // times, so finding a fish becomes far more likely.
-                                        bool flag12 = form.GameForm.nowChallenge_.GetKind() == 1;
-                                        if (flag12) {
+                                        if (form.GameForm.nowChallenge_.GetKind() == 1) {
                                             for (int k = 0; k < num; k++) {
-                                                bool flag13 = this.likeAnimal_ != null;
-                                                if (flag13) {
+                                                if (this.likeAnimal_ != null) {
                                                     break;
                                                 }
 
@@ -617,8 +555,7 @@ namespace game {
                                             }
                                         }
 
-                                        bool flag14 = this.likeAnimal_ != null;
-                                        if (flag14) {
+                                        if (this.likeAnimal_ != null) {
                                             return;
                                         }
                                     }
@@ -628,10 +565,8 @@ namespace game {
                                 case 3: {
                                     // Digging is only attempted on about a quarter of the chances
                                     // here, while residents try it every time.
-                                    bool flag15 = main.AppData.Random(4) == 1;
-                                    if (flag15) {
-                                        bool flag16 = this.SeekDigBlock();
-                                        if (flag16) {
+                                    if (main.AppData.Random(4) == 1) {
+                                        if (this.SeekDigBlock()) {
                                             return;
                                         }
                                     }
@@ -639,10 +574,8 @@ namespace game {
                                     break;
                                 }
                                 case 4: {
-                                    bool flag17 = this.challengeActioned_;
-                                    if (!flag17) {
-                                        bool flag18 = this.SeekJouroBlock();
-                                        if (flag18) {
+                                    if (!this.challengeActioned_) {
+                                        if (this.SeekJouroBlock()) {
                                             return;
                                         }
                                     }
@@ -650,10 +583,8 @@ namespace game {
                                     break;
                                 }
                                 case 6: {
-                                    bool flag19 = !this.challengeActioned_;
-                                    if (flag19) {
-                                        bool flag20 = this.SeekEggBlock();
-                                        if (flag20) {
+                                    if (!this.challengeActioned_) {
+                                        if (this.SeekEggBlock()) {
                                             return;
                                         }
                                     }
@@ -663,8 +594,7 @@ namespace game {
                             }
                         }
 
-                        bool flag21 = this.scriptLength_ == 0;
-                        if (flag21) {
+                        if (this.scriptLength_ == 0) {
                             this.GoToRandomPlace();
                         }
                     }
@@ -677,30 +607,25 @@ namespace game {
         /// After that, the same activity order applies without events or eggs.
         /// </summary>
         public void ThinkNextAction_Live() {
-            bool flag = this.getItemKind_ != -1;
-            if (flag) {
-                bool flag2 = !this.GoToCash();
-                if (flag2) {
+            if (this.getItemKind_ != -1) {
+                if (!this.GoToCash()) {
                     this.GoToHome();
                 }
             }
             else {
                 this.nowNearArea_ = this.GetNearArea(true);
-                bool flag3 = this.interest_ <= 0;
-                if (flag3) {
+                if (this.interest_ <= 0) {
                     this.GoToHome();
                 }
                 else {
                     bool flag4 = false;
-                    bool flag5 = !flag4;
-                    if (flag5) {
+                    if (!flag4) {
                         this.MakeThinkOrder();
                         for (int i = 0; i < 7; i++) {
                             switch (this.thinkOrder_[i]) {
                                 case 0: {
                                     this.likeAnimal_ = this.SeekLikeAnimal();
-                                    bool flag6 = this.likeAnimal_ != null;
-                                    if (flag6) {
+                                    if (this.likeAnimal_ != null) {
                                         return;
                                     }
 
@@ -708,8 +633,7 @@ namespace game {
                                 }
                                 case 1: {
                                     this.SeekTargetChip(form.GameForm.allChips_);
-                                    bool flag7 = this.targetChip_ != null;
-                                    if (flag7) {
+                                    if (this.targetChip_ != null) {
                                         this.AddScript(3, this.targetChip_.GetStartX(), this.targetChip_.GetStartY(),
                                             (int) this.speed_);
                                         this.AddScript(5);
@@ -720,11 +644,9 @@ namespace game {
                                 }
                                 case 2: {
                                     int enableRodId = form.GameForm.GetEnableRodId();
-                                    bool flag8 = enableRodId == -1;
-                                    if (!flag8) {
+                                    if (!(enableRodId == -1)) {
                                         this.likeAnimal_ = this.SeekFish();
-                                        bool flag9 = this.likeAnimal_ != null;
-                                        if (flag9) {
+                                        if (this.likeAnimal_ != null) {
                                             return;
                                         }
                                     }
@@ -732,16 +654,14 @@ namespace game {
                                     break;
                                 }
                                 case 3: {
-                                    bool flag10 = this.SeekDigBlock();
-                                    if (flag10) {
+                                    if (this.SeekDigBlock()) {
                                         return;
                                     }
 
                                     break;
                                 }
                                 case 4: {
-                                    bool flag11 = this.SeekJouroBlock();
-                                    if (flag11) {
+                                    if (this.SeekJouroBlock()) {
                                         return;
                                     }
 
@@ -753,18 +673,15 @@ namespace game {
                         // GoToRandomPlace may queue nothing, either because the random point is
                         // rejected or because invalidAct_ is still counting down. Each retry only
                         // runs while the script is still empty, so there are up to three attempts.
-                        bool flag12 = this.scriptLength_ == 0;
-                        if (flag12) {
+                        if (this.scriptLength_ == 0) {
                             this.GoToRandomPlace();
                         }
 
-                        bool flag13 = this.scriptLength_ == 0;
-                        if (flag13) {
+                        if (this.scriptLength_ == 0) {
                             this.GoToRandomPlace();
                         }
 
-                        bool flag14 = this.scriptLength_ == 0;
-                        if (flag14) {
+                        if (this.scriptLength_ == 0) {
                             this.GoToRandomPlace();
                         }
                     }
@@ -787,8 +704,7 @@ namespace game {
                 // In challenge kind 1, most slots start from 1, so the next free value after 1
                 // tends to come early. Chip use, at 1, then lands near the front only when 1
                 // itself is still free on a later pass; it does not force 1 first.
-                bool flag = form.GameForm.nowChallenge_.GetKind() == 1 && main.AppData.Random(5) <= 3;
-                if (flag) {
+                if (form.GameForm.nowChallenge_.GetKind() == 1 && main.AppData.Random(5) <= 3) {
                     num = 1;
                 }
 
@@ -797,8 +713,7 @@ namespace game {
                     num = (num + 1) % 7;
                     int num2 = 0;
                     for (int k = 0; k < 7; k++) {
-                        bool flag3 = this.thinkOrder_[k] == num;
-                        if (flag3) {
+                        if (this.thinkOrder_[k] == num) {
                             flag2 = false;
                         }
                         else {
@@ -806,8 +721,7 @@ namespace game {
                         }
                     }
 
-                    bool flag4 = flag2 || num2 == 7;
-                    if (flag4) {
+                    if (flag2 || num2 == 7) {
                         this.thinkOrder_[j] = num;
                         flag2 = true;
                     }
@@ -819,8 +733,7 @@ namespace game {
         /// While invalidAct_ is positive, each call only counts it down and queues nothing.
         /// </summary>
         public void GoToRandomPlace() {
-            bool flag = this.invalidAct_ > 0;
-            if (flag) {
+            if (this.invalidAct_ > 0) {
                 this.invalidAct_--;
             }
             else {
@@ -829,8 +742,7 @@ namespace game {
                 int num = main.AppData.Random(form.GameForm.RESTRICT_AREA_X - 6) + 6;
                 int num2 = main.AppData.Random(60 - form.GameForm.RESTRICT_AREA_Y - 6) +
                            form.GameForm.RESTRICT_AREA_Y;
-                bool flag2 = num2 < 0;
-                if (flag2) {
+                if (num2 < 0) {
                     num2 = 0;
                 }
 
@@ -849,20 +761,16 @@ namespace game {
             for (int i = num3; i < num3 + form.GameForm.allChips_.Size(); i++) {
                 int num4 = i % form.GameForm.allChips_.Size();
                 data.Chip chip = form.GameForm.allChips_.ElementAt(num4);
-                bool flag2 = chip.kind_ == 3 && chip.useOk_;
-                if (flag2) {
+                if (chip.kind_ == 3 && chip.useOk_) {
                     num = (int) chip.x_;
                     num2 = (int) chip.y_;
-                    bool flag3 = !this.GetTargetPointInArea(num, num2);
-                    if (flag3) {
+                    if (!this.GetTargetPointInArea(num, num2)) {
                         continue;
                     }
-                    bool flag4 = !form.GameForm.GetOpenMap(num, num2);
-                    if (flag4) {
+                    if (!form.GameForm.GetOpenMap(num, num2)) {
                         continue;
                     }
-                    bool flag5 = form.GameForm.GetAreaProductId(num, num2) == -1;
-                    if (flag5) {
+                    if (form.GameForm.GetAreaProductId(num, num2) == -1) {
                         continue;
                     }
                     // Claiming the chip clears useOk_ so other humans skip it. GoToHome_* sets it
@@ -873,8 +781,7 @@ namespace game {
                 }
             }
 
-            bool flag7 = num == -1 || num2 == -1;
-            if (flag7) {
+            if (num == -1 || num2 == -1) {
                 return false;
             }
 
@@ -892,19 +799,16 @@ namespace game {
             int num2 = -1;
             for (int i = 0; i < form.GameForm.dangeonTools_.Size(); i++) {
                 data.DangeonTool dangeonTool = form.GameForm.dangeonTools_.ElementAt(i);
-                bool flag2 = dangeonTool.kind_ == 0;
-                if (flag2) {
+                if (dangeonTool.kind_ == 0) {
                     num = (int) dangeonTool.x_;
                     num2 = (int) dangeonTool.y_;
-                    bool flag3 = form.GameForm.map_[num2][num] != 2147483647;
-                    if (flag3) {
+                    if (form.GameForm.map_[num2][num] != 2147483647) {
                         break;
                     }
                 }
             }
 
-            bool flag4 = num == -1 || num2 == -1;
-            if (flag4) {
+            if (num == -1 || num2 == -1) {
                 return false;
             }
 
@@ -924,8 +828,7 @@ namespace game {
             int num3 = main.AppData.Random(form.GameForm.RESTRICT_AREA_X);
             int num4 = main.AppData.Random(60 - form.GameForm.RESTRICT_AREA_Y);
             for (int i = num3; i < form.GameForm.RESTRICT_AREA_X + num3; i++) {
-                bool flag2 = flag;
-                if (flag2) {
+                if (flag) {
                     break;
                 }
 
@@ -934,33 +837,27 @@ namespace game {
                 // and then 20..24.
                 for (int j = form.GameForm.RESTRICT_AREA_Y + num4; j < 60 + num4; j++) {
                     int num5 = i;
-                    bool flag3 = num5 >= form.GameForm.RESTRICT_AREA_X;
-                    if (flag3) {
+                    if (num5 >= form.GameForm.RESTRICT_AREA_X) {
                         num5 = i - form.GameForm.RESTRICT_AREA_X;
                     }
 
                     int num6 = j;
-                    bool flag4 = num6 >= 60;
-                    if (flag4) {
+                    if (num6 >= 60) {
                         num6 = j - 60 + form.GameForm.RESTRICT_AREA_Y;
                     }
 
-                    bool flag5 = form.GameForm.map_[num6][num5] == 2147483647;
-                    if (flag5) {
+                    if (form.GameForm.map_[num6][num5] == 2147483647) {
                         continue;
                     }
                     data.Block blockPos = form.GameForm.GetBlockPos2(num5, num6);
                     int areaProductId = form.GameForm.GetAreaProductId(num5, num6);
-                    bool flag6 = blockPos != null && areaProductId != -1 && blockPos.buryItem_ != null;
-                    if (flag6) {
+                    if (blockPos != null && areaProductId != -1 && blockPos.buryItem_ != null) {
                         num = (int) blockPos.x_;
                         num2 = (int) blockPos.y_;
-                        bool flag7 = !this.GetTargetPointInArea(num, num2);
-                        if (flag7) {
+                        if (!this.GetTargetPointInArea(num, num2)) {
                             continue;
                         }
-                        bool flag8 = !form.GameForm.GetOpenMap(num, num2);
-                        if (flag8) {
+                        if (!form.GameForm.GetOpenMap(num, num2)) {
                             continue;
                         }
                         flag = true;
@@ -969,8 +866,7 @@ namespace game {
                 }
             }
 
-            bool flag9 = num == -1 || num2 == -1;
-            if (flag9) {
+            if (num == -1 || num2 == -1) {
                 return false;
             }
 
@@ -984,36 +880,29 @@ namespace game {
         /// when the script is empty, and the permit map is rebuilt right after it.
         /// </summary>
         public void Update() {
-            bool flag = !this.exist_;
-            if (!flag) {
-                bool flag2 = this.live_;
-                if (flag2) {
+            if (this.exist_) {
+                if (this.live_) {
                     this.SeekAndSetMyHome();
                 }
 
-                bool flag3 = this.healEffectFrame_ > 0;
-                if (flag3) {
+                if (this.healEffectFrame_ > 0) {
                     // The heal effect runs for frames 1..20 and then resets to 0, which lets
                     // SubInterest trigger it again.
                     this.healEffectFrame_++;
-                    bool flag4 = this.healEffectFrame_ >= 21;
-                    if (flag4) {
+                    if (this.healEffectFrame_ >= 21) {
                         this.healEffectFrame_ = 0;
                     }
                 }
 
-                bool flag5 = this.scriptLength_ == 0;
-                if (flag5) {
+                if (this.scriptLength_ == 0) {
                     this.ThinkNextAction();
                     this.MakePermitMap();
                 }
 
                 this.CheckForceGoHome();
-                bool flag6 = this.resetPermitMapCount_ > 0;
-                if (flag6) {
+                if (this.resetPermitMapCount_ > 0) {
                     this.resetPermitMapCount_--;
-                    bool flag7 = this.resetPermitMapCount_ == 0;
-                    if (flag7) {
+                    if (this.resetPermitMapCount_ == 0) {
                         this.InitPermitMap();
                     }
                 }
@@ -1023,15 +912,13 @@ namespace game {
                 this.UpdateInterest();
                 this.UpdateNoAct();
                 this.UpdateTimeLagAddExp();
-                bool flag8 = this.state_ == 0 && this.dirChangeRest_ >= 0;
-                if (flag8) {
+                if (this.state_ == 0 && this.dirChangeRest_ >= 0) {
                     this.dirChangeRest_--;
                 }
 
                 // In DEBUG, script errors propagate. Otherwise they are logged and the frame
                 // continues, so one bad script step does not stop the game loop.
-                bool dEBUG = Config.DEBUG;
-                if (dEBUG) {
+                if (Config.DEBUG) {
                     this.Script();
                 }
                 else {
@@ -1049,12 +936,10 @@ namespace game {
                 // frame. Depth is adjusted after the position changes.
                 this.Move2();
                 this.AdjustUseChipDepth();
-                bool flag9 = this.rideVehicle_ != null && this.scriptLength_ > 0;
-                if (flag9) {
+                if (this.rideVehicle_ != null && this.scriptLength_ > 0) {
                     // The vehicle only advances while the current step is kind 1. Any other step
                     // zeroes its speed.
-                    bool flag10 = this.script_[0][0] == 1;
-                    if (flag10) {
+                    if (this.script_[0][0] == 1) {
                         this.rideVehicle_.UpDate();
                     }
                     else {
@@ -1072,8 +957,7 @@ namespace game {
             int num = 0;
             for (; num < Enumerable.Count<Node>(queue); num++) {
                 Node node2 = queue[num];
-                bool flag2 = node.cost_ < node2.cost_;
-                if (flag2) {
+                if (node.cost_ < node2.cost_) {
                     break;
                 }
             }
@@ -1115,8 +999,7 @@ namespace game {
         /// </summary>
         public bool ExistGoal() {
             bool result = false;
-            bool flag = this.goalX_ != 2147483647 && this.goalY_ != 2147483647;
-            if (flag) {
+            if (this.goalX_ != 2147483647 && this.goalY_ != 2147483647) {
                 result = true;
             }
 
@@ -1153,8 +1036,7 @@ namespace game {
         }
 
         public void DrawHealEffect(Graphics g, int x, int y) {
-            bool flag = this.healEffectFrame_ == 0;
-            if (!flag) {
+            if (!(this.healEffectFrame_ == 0)) {
                 // Frames 1..20 map to sprite cells 0..3, changing every 5 frames.
                 Human.apdat_.resEffect_.DrawSeb(g, (float) (x + 15), (float) (y + 7), 17, this.healEffectFrame_ / 5 % 4);
             }
@@ -1170,12 +1052,10 @@ namespace game {
         /// 8, 9, 10 or 11.
         /// </summary>
         public void SubInterest(int sub, bool force) {
-            bool flag = !force && sub > 0;
-            if (flag) {
-                bool flag2 = this.worker_ || this.NowUseChip() || this.script_[0][0] == 10 ||
-                             this.script_[0][0] == 9 || this.script_[0][0] == 7 || this.getItemKind_ >= 0 ||
-                             this.script_[0][0] == 8 || this.script_[0][0] == 11;
-                if (flag2) {
+            if (!force && sub > 0) {
+                if (this.worker_ || this.NowUseChip() || this.script_[0][0] == 10 ||
+                    this.script_[0][0] == 9 || this.script_[0][0] == 7 || this.getItemKind_ >= 0 ||
+                    this.script_[0][0] == 8 || this.script_[0][0] == 11) {
                     return;
                 }
             }
@@ -1184,20 +1064,16 @@ namespace game {
             // truncate in order. Example: -10 with yellow gives -12, adding red gives -18, and
             // adding rainbow gives -36. The aura is then consumed and the heal is added to the
             // month total.
-            bool flag3 = sub < 0 && this.healEffectFrame_ == 0;
-            if (flag3) {
-                bool flag4 = this.fireNowYellow_;
-                if (flag4) {
+            if (sub < 0 && this.healEffectFrame_ == 0) {
+                if (this.fireNowYellow_) {
                     sub = (int) ((double) sub * 1.2);
                 }
 
-                bool flag5 = this.fireNowRed_;
-                if (flag5) {
+                if (this.fireNowRed_) {
                     sub = (int) ((double) sub * 1.5);
                 }
 
-                bool flag6 = this.fireNowRainbow_;
-                if (flag6) {
+                if (this.fireNowRainbow_) {
                     sub = (int) ((double) sub * 2.0);
                 }
 
@@ -1208,27 +1084,22 @@ namespace game {
 
             // Interest never goes below 0.
             this.interest_ -= sub;
-            bool flag7 = this.interest_ <= 0;
-            if (flag7) {
+            if (this.interest_ <= 0) {
                 this.interest_ = 0;
             }
         }
 
         public void UpdateInterest() {
-            bool flag = this.worker_;
-            if (!flag) {
-                bool flag2 = this.returnHome_;
-                if (!flag2) {
+            if (!this.worker_) {
+                if (!this.returnHome_) {
                     // Non-workers who are not already going home lose 1 interest on some frames,
                     // chosen by a random roll of 1 in Random(10). At 0 they drop what they were
                     // doing and leave, sometimes with a parting bubble.
-                    bool flag3 = main.AppData.Random(10) == 1;
-                    if (flag3) {
+                    if (main.AppData.Random(10) == 1) {
                         this.SubInterest(1);
                     }
 
-                    bool flag4 = this.interest_ <= 0 && !this.returnHome_;
-                    if (flag4) {
+                    if (this.interest_ <= 0 && !this.returnHome_) {
                         // Clearing the script can throw, depending on its state. The exception is
                         // swallowed so GoToHome still runs.
                         try {
@@ -1238,8 +1109,7 @@ namespace game {
                         catch (Exception) { }
 
                         this.GoToHome();
-                        bool flag5 = main.AppData.Random(30) == 1;
-                        if (flag5) {
+                        if (main.AppData.Random(30) == 1) {
                             string s = string.Empty;
                             int num = main.AppData.Random(5);
                             if (num == 0) {
@@ -1292,14 +1162,12 @@ namespace game {
             Vector<data.Chip> vector = new Vector<data.Chip>();
             for (int i = num; i < num + form.GameForm.allChips_.Size(); i++) {
                 data.Chip chip = form.GameForm.allChips_.ElementAt(i % form.GameForm.allChips_.Size());
-                bool baseFlag_ = chip.baseFlag_;
-                if (baseFlag_) {
+                if (chip.baseFlag_) {
                     int aroundEffMass_ = chip.aroundEffMass_;
-                    bool flag = (double) ((int) this.x_) <= (double) chip.x_ + (double) chip.GetSizeW() +
-                                   (double) aroundEffMass_ - 1.0 && (int) this.x_ >= chip.x_ - aroundEffMass_ &&
-                                (int) this.y_ >= (double) chip.y_ - (double) chip.GetSizeH() -
-                                (double) aroundEffMass_ + 1.0 && (int) this.y_ <= chip.y_ + aroundEffMass_;
-                    if (flag) {
+                    if ((double) ((int) this.x_) <= (double) chip.x_ + (double) chip.GetSizeW() +
+                           (double) aroundEffMass_ - 1.0 && (int) this.x_ >= chip.x_ - aroundEffMass_ &&
+                        (int) this.y_ >= (double) chip.y_ - (double) chip.GetSizeH() -
+                        (double) aroundEffMass_ + 1.0 && (int) this.y_ <= chip.y_ + aroundEffMass_) {
                         vector.Add(chip);
                     }
                 }
@@ -1325,8 +1193,7 @@ namespace game {
             Vector<data.Chip> vector = new Vector<data.Chip>();
             for (int i = 0; i < form.GameForm.allChips_.Size(); i++) {
                 data.Chip chip = form.GameForm.allChips_.ElementAt(i % form.GameForm.allChips_.Size());
-                bool flag = chip.productId_ == this.GetMyHomeProductId();
-                if (flag) {
+                if (chip.productId_ == this.GetMyHomeProductId()) {
                     vector.Add(chip);
                 }
             }
@@ -1352,38 +1219,31 @@ namespace game {
         /// Unless forced, humans who have not entered do not get a return script.
         /// </summary>
         public void GoToHome(bool force) {
-            bool flag = !form.GameForm.ExEventFlag_[STATE_CAMERA];
-            if (flag) {
+            if (!form.GameForm.ExEventFlag_[STATE_CAMERA]) {
                 Assets.Scripts.data.Talk targetTalk = main.AppData.GetTargetTalk(47);
                 Human.apdat_.Push(form.SubForm.MakeTalkForm(this.id_, targetTalk.text_));
                 form.GameForm.MakeTalkForm2(48);
                 form.GameForm.SetExEventFlagTrue(10026);
             }
 
-            bool flag2 = !force;
-            if (flag2) {
-                bool flag3 = !this.entered_;
-                if (!flag3) {
-                    bool flag4 = this.live_;
-                    if (flag4) {
+            if (!force) {
+                if (this.entered_) {
+                    if (this.live_) {
                         this.GoToHome_Live();
                     }
                     else {
-                        bool flag5 = !this.live_;
-                        if (flag5) {
+                        if (!this.live_) {
                             this.GoToHome_NotLive();
                         }
                     }
                 }
             }
             else {
-                bool flag6 = this.live_;
-                if (flag6) {
+                if (this.live_) {
                     this.GoToHome_Live();
                 }
                 else {
-                    bool flag7 = !this.live_;
-                    if (flag7) {
+                    if (!this.live_) {
                         this.GoToHome_NotLive();
                     }
                 }
@@ -1395,13 +1255,11 @@ namespace game {
         /// down to row 59, and step 4 follows.
         /// </summary>
         public void GoToHome_NotLive() {
-            bool flag = this.targetChip_ != null;
-            if (flag) {
+            if (this.targetChip_ != null) {
                 this.targetChip_.useOk_ = true;
             }
 
-            bool flag2 = this.entered_;
-            if (flag2) {
+            if (this.entered_) {
                 this.AddScript(3, Human.exit_x, Human.exit_y, (int) this.speed_);
                 this.AddScript(1, Human.exit_x, Human.exit_y + 2, (int) this.speed_);
             }
@@ -1416,15 +1274,13 @@ namespace game {
         /// but returnHome_ is still set.
         /// </summary>
         public void GoToHome_Live() {
-            bool flag = this.targetChip_ != null;
-            if (flag) {
+            if (this.targetChip_ != null) {
                 this.targetChip_.useOk_ = true;
             }
 
             this.targetChip_ = null;
             this.targetChip_ = this.SeekTargetChipHome();
-            bool flag2 = this.targetChip_ != null;
-            if (flag2) {
+            if (this.targetChip_ != null) {
                 this.AddScript(3, this.targetChip_.GetStartX(), this.targetChip_.GetStartY(), (int) this.speed_);
                 this.AddScript(18);
             }
@@ -1448,14 +1304,12 @@ namespace game {
         /// </summary>
         public void SeekTargetChip(Vector<data.Chip> chipAll) {
             int num = chipAll.Size();
-            bool flag = this.targetChip_ != null;
-            if (flag) {
+            if (this.targetChip_ != null) {
                 this.targetChip_.usingNow_ = false;
             }
 
             this.targetChip_ = null;
-            bool flag2 = num == 0;
-            if (flag2) {
+            if (num == 0) {
                 this.targetChip_ = null;
             }
             else {
@@ -1469,31 +1323,22 @@ namespace game {
                 for (int i = num3; i < num3 + form.GameForm.allChips_.Size(); i++) {
                     int num4 = i % form.GameForm.allChips_.Size();
                     data.Chip chip = form.GameForm.allChips_.ElementAt(num4);
-                    bool flag3 = !this.GetTargetPointInArea((int) chip.x_, (int) chip.y_);
-                    if (!flag3) {
-                        bool flag4 = chip.x_ >= form.GameForm.RESTRICT_AREA_X ||
-                                     chip.y_ < form.GameForm.RESTRICT_AREA_Y;
-                        if (!flag4) {
-                            bool flag5 = !form.GameForm.GetOpenMap((int) chip.x_, (int) chip.y_);
-                            if (!flag5) {
-                                bool flag6 = form.GameForm.GetAreaKind((int) chip.x_, (int) chip.y_) == -1;
-                                if (!flag6) {
+                    if (this.GetTargetPointInArea((int) chip.x_, (int) chip.y_)) {
+                        if (!(chip.x_ >= form.GameForm.RESTRICT_AREA_X ||
+                              chip.y_ < form.GameForm.RESTRICT_AREA_Y)) {
+                            if (form.GameForm.GetOpenMap((int) chip.x_, (int) chip.y_)) {
+                                if (!(form.GameForm.GetAreaKind((int) chip.x_, (int) chip.y_) == -1)) {
                                     int num5 = main.AppData.Random(100);
                                     // The age check passes with a probability tied to the chip's
                                     // target-age percent for this human. The offset of 12 makes
                                     // borderline ages pass more often.
-                                    bool flag7 = (double) chip.GetTargetAgePercent(this.age_) <= (double) (num5 - 12);
-                                    if (!flag7) {
-                                        bool flag8 = chip.IsOnlyObject();
-                                        if (!flag8) {
-                                            bool flag9 = chip.maxUseAmount_ <= chip.GetUseHumanAmount();
-                                            if (!flag9) {
+                                    if (!((double) chip.GetTargetAgePercent(this.age_) <= (double) (num5 - 12))) {
+                                        if (!chip.IsOnlyObject()) {
+                                            if (!(chip.maxUseAmount_ <= chip.GetUseHumanAmount())) {
                                                 // useChip_ is indexed by chip kind, so a kind this
                                                 // human has flagged is never picked again.
-                                                bool flag10 = this.useChip_[chip.kind_];
-                                                if (!flag10) {
-                                                    bool flag11 = chip.constFinish_ && chip.CheckSeekUseOk();
-                                                    if (flag11) {
+                                                if (!this.useChip_[chip.kind_]) {
+                                                    if (chip.constFinish_ && chip.CheckSeekUseOk()) {
                                                         array[num2] = num4;
                                                         array2[num2] = chip.GetPop();
                                                         int num6 = main.AppData.Random(300);
@@ -1517,15 +1362,12 @@ namespace game {
                 }
 
                 for (int k = 0; k < num2; k++) {
-                    bool flag12 = main.AppData.Random(3) == 1;
-                    if (flag12) {
+                    if (main.AppData.Random(3) == 1) {
                         data.Chip chip2 = form.GameForm.allChips_.ElementAt(array[k]);
                         // A wood chip is only eligible when the gather map allows it. Other chips
                         // skip this check.
-                        bool flag13 = !form.GameForm.CheckGatherMap(chip2) && chip2.IsWood();
-                        if (!flag13) {
-                            bool flag14 = chip2.constFinish_ && chip2.CheckSeekUseOk();
-                            if (flag14) {
+                        if (!(!form.GameForm.CheckGatherMap(chip2) && chip2.IsWood())) {
+                            if (chip2.constFinish_ && chip2.CheckSeekUseOk()) {
                                 // The seek count is raised at claim time, so other humans seeking
                                 // in the same frame see the load.
                                 chip2.AddSeekHumanAmount(1);
