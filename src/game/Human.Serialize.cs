@@ -420,7 +420,7 @@ bririlin.unity.util.StreamUtil.WriteByte(os, (byte)pos[1]);
 bririlin.unity.util.StreamUtil.WriteShort(os, (short)scriptLength_);
 for (int i = 0; i < scriptLength_; i++)
 {
-int[] line = (int[])script_[i];
+int[] line = script_[i];
 bririlin.unity.util.StreamUtil.WriteShort(os, (short)line.Length);
 for (int j = 0; j < line.Length; j++)
 {

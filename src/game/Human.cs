@@ -1016,7 +1016,7 @@ namespace game
 				return;
 			}
 
-			int seb_body = (int)0;
+			int seb_body = 0;
 
 			int useChip_ = 0;
 			
@@ -1149,7 +1149,7 @@ namespace game
 			// cycle.
 			int add_b = ((int)frame / timing )% 2;
 		
-			apdat_.DrawSeb( g, x, y, apdat_.resBody_.seb[ seb_body ], apdat_.resBody_.img[ img_body ], ( int )add_b );
+			apdat_.DrawSeb( g, x, y, apdat_.resBody_.seb[ seb_body ], apdat_.resBody_.img[ img_body ], add_b );
 
 			int add_seb_head = 0;
 			int add_seb_head_y = -9;

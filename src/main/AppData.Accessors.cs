@@ -261,7 +261,7 @@ namespace main
         {
             for (int i = 0; i < popupBuffer_.Size(); i++)
             {
-                Popup p = (Popup)popupBuffer_.ElementAt(i);
+                Popup p = popupBuffer_.ElementAt(i);
                 if (p == popup)
                 {
                     return true;
@@ -274,7 +274,7 @@ namespace main
         {
             for (int i = 0; i < popupBuffer_.Size(); i++)
             {
-                Popup p = (Popup)popupBuffer_.ElementAt(i);
+                Popup p = popupBuffer_.ElementAt(i);
                 // Compares by text, so every buffered popup must have a non-null text_. The other
                 // overload compares references.
                 if (p.text_.Equals(text))
@@ -464,7 +464,7 @@ namespace main
         {
             for (int i = 0; i < talkData_.Size(); i++)
             {
-                Talk t = (Talk)talkData_.ElementAt(i);
+                Talk t = talkData_.ElementAt(i);
                 if (t.talkTag_ == tagId)
                 {
                     return t;
@@ -502,7 +502,7 @@ namespace main
             }
             for (int i = 0; i < GameForm.eventData_.Size(); i++)
             {
-                FixEvent e = (FixEvent)GameForm.eventData_.ElementAt(i);
+                FixEvent e = GameForm.eventData_.ElementAt(i);
                 if (e.id_ == id)
                 {
                     return e;
@@ -563,7 +563,7 @@ namespace main
         {
             for (int i = 0; i < baseMainSkillData_.Length; i++)
             {
-                BaseMainSkill bms = (BaseMainSkill)baseMainSkillData_.ElementAt(i);
+                BaseMainSkill bms = baseMainSkillData_.ElementAt(i);
                 if (bms.id_ == tagId)
                 {
                     return bms;
@@ -576,7 +576,7 @@ namespace main
         {
             for (int i = 0; i < baseSubSkillData_.Length; i++)
             {
-                BaseSubSkill bss = (BaseSubSkill)baseSubSkillData_.ElementAt(i);
+                BaseSubSkill bss = baseSubSkillData_.ElementAt(i);
                 if (bss.id_ == tagId)
                 {
                     return bss;
@@ -591,7 +591,7 @@ namespace main
         {
             for (int i = 0; i < vehicleData_.Length; i++)
             {
-                Vehicle v = (Vehicle)vehicleData_.ElementAt(i);
+                Vehicle v = vehicleData_.ElementAt(i);
                 if (v.id_ == tagId)
                 {
                     return v;
@@ -604,7 +604,7 @@ namespace main
         {
             for (int i = 0; i < AppData.landmarkData_.Length; i++)
             {
-                LandMark l = (LandMark)landmarkData_.ElementAt(i);
+                LandMark l = landmarkData_.ElementAt(i);
                 if (l.id_ == tagId)
                 {
                     return l;
@@ -617,7 +617,7 @@ namespace main
         {
             for (int i = 0; i < AppData.landmarkData_.Length; i++)
             {
-                LandMark l = (LandMark)landmarkData_.ElementAt(i);
+                LandMark l = landmarkData_.ElementAt(i);
                 if (l.chipTagId_ == c.id_)
                 {
                     return l;
@@ -630,7 +630,7 @@ namespace main
         {
             for (int i = 0; i < chipData_.Length; i++)
             {
-                Chip c = (Chip)chipData_[i];
+                Chip c = chipData_[i];
                 if (c.id_ == tagId)
                 {
                     return c;
@@ -643,7 +643,7 @@ namespace main
         {
             for (int i = 0; i < itemData_.Length; i++)
             {
-                Item it = (Item)itemData_[i];
+                Item it = itemData_[i];
                 if (it.id_ == tagId)
                 {
                     return it;
@@ -655,7 +655,7 @@ namespace main
         {
             for (int i = 0; i < compItemData_.Length; i++)
             {
-                CompItem it = (CompItem)compItemData_[i];
+                CompItem it = compItemData_[i];
                 if (it.id_ == tagId)
                 {
                     return it;
@@ -668,7 +668,7 @@ namespace main
         {
             for (int i = 0; i < animalData_.Length; i++)
             {
-                Animal a = (Animal)animalData_[i];
+                Animal a = animalData_[i];
                 if (a.id_ == tagId)
                 {
                     return a;
@@ -681,7 +681,7 @@ namespace main
         {
             for (int i = 0; i < animalData_.Length; i++)
             {
-                Animal a = (Animal)animalData_[i];
+                Animal a = animalData_[i];
                 if (a.kind_ == kind)
                 {
                     return a.id_;
@@ -762,7 +762,7 @@ namespace main
         {
             for (int i = 0; i < blockData_.Length; i++)
             {
-                Block b = (Block)blockData_[i];
+                Block b = blockData_[i];
                 if (b.id_ == tagId)
                 {
                     return b;
@@ -775,7 +775,7 @@ namespace main
         {
             for (int i = 0; i < GameForm.allHumansBaseData_.Size(); i++)
             {
-                Human h = (Human)GameForm.allHumansBaseData_.ElementAt(i);
+                Human h = GameForm.allHumansBaseData_.ElementAt(i);
                 if (h.id_ == tagId)
                 {
                     return h;
@@ -1067,7 +1067,7 @@ namespace main
             //ｷｬﾗLV
             baos = new ByteArrayOutputStream();
             size = GameForm.allHumansBaseData_.Size();
-            StreamUtil.WriteInt(baos, (int)size);
+            StreamUtil.WriteInt(baos, size);
             for (int i = 0; i < size; i++)
             {
                 StreamUtil.WriteShort(baos, (short)GameForm.allHumansBaseData_.ElementAt(i).lv_);
@@ -1082,7 +1082,7 @@ namespace main
             //True_Chip_LV
             baos = new ByteArrayOutputStream();
             size = chipData_.Length;
-            StreamUtil.WriteInt(baos, (int)size);
+            StreamUtil.WriteInt(baos, size);
             for (int i = 0; i < size; i++)
             {
                 StreamUtil.WriteShort(baos, (short)chipData_.ElementAt(i).lv_);
@@ -1105,7 +1105,7 @@ namespace main
             //地区ｽﾎﾟｯﾄ図鑑
             baos = new ByteArrayOutputStream();
             size = GameForm.spotZukan_.Length;
-            StreamUtil.WriteInt(baos, (int)size);
+            StreamUtil.WriteInt(baos, size);
             for (int i = 0; i < size; i++)
             {
                 StreamUtil.WriteBoolean(baos, GameForm.spotZukan_[i]);
@@ -1117,7 +1117,7 @@ namespace main
             //装飾品までのｱｲﾃﾑの情報
             baos = new ByteArrayOutputStream();
             size = GameForm.haveCompItemAll_.Length;
-            StreamUtil.WriteInt(baos, (int)size);
+            StreamUtil.WriteInt(baos, size);
             for (int i = 0; i < size; i++)
             {
                 StreamUtil.WriteShort(baos, (short)GameForm.haveCompItemAll_[i]);
@@ -1129,7 +1129,7 @@ namespace main
             //情報ｱｲﾃﾑまでのｱｲﾃﾑの情報
             baos = new ByteArrayOutputStream();
             size = GameForm.haveItemAll_.Length;
-            StreamUtil.WriteInt(baos, (int)size);
+            StreamUtil.WriteInt(baos, size);
             for (int i = 0; i < size; i++)
             {
                 StreamUtil.WriteShort(baos, (short)GameForm.haveItemAll_[i]);

@@ -719,7 +719,7 @@ namespace main
 			for (int i = 0; i < effect_.Size(); i++) {
 				// Experience effects (type 24) keep productId in slot 6, as AddEffectExpUp lays it
 				// out.
-				float[] item = (float[])effect_.ElementAt (i);
+				float[] item = effect_.ElementAt (i);
 				if (item [0] == 24) {
 					int pid = (int)item [6];
 					if (pid == productId) {
@@ -1012,7 +1012,7 @@ namespace main
 			// loops apply the same filter: type 29 with kind 0 (animal) or 1 (from wood).
 			int cnt = 0;
 			for (int i = 0; i < effect_.Size(); i++) {
-				float[] item = (float[])effect_.ElementAt (i);
+				float[] item = effect_.ElementAt (i);
 				if (item [0] == 29) {
 					if (item [10] == 0 || item [10] == 1) {
 						cnt++;
@@ -1021,7 +1021,7 @@ namespace main
 			}
 			StreamUtil.WriteInt (stream, cnt);
 			for (int i = 0; i < effect_.Size(); i++) {
-				float[] item = (float[])effect_.ElementAt (i);
+				float[] item = effect_.ElementAt (i);
 				if (item [0] == 29) {
 					if (item [10] == 0 || item [10] == 1) {
 						// Only slots 0 to 10 are written, so any slot past 10 (the thrower human

@@ -20,7 +20,7 @@ namespace main
 		{
 			for (int i = 0; i < effect_.Size(); i++)
 			{
-				float[] eff = (float[])effect_.ElementAt(i);
+				float[] eff = effect_.ElementAt(i);
 				int kind = (int)eff[0];
 				// An effect with eff[0] of 23 picks its sprite set by sign. Zero and negative
 				// values both use the second set.
@@ -352,7 +352,7 @@ namespace main
 						// scaledFrame_ is indexed by the tick, so it needs an entry for every tick
 						// this effect lives. A scaled overlay is drawn first, then the item at
 						// full size on top.
-						DrawScaledTransItemImage(g, (int)x, (int)y, (float)this.scaledFrame_[frame], frame * 6 + 60, Item.GetSebFromKind((int)eff[4]));
+						DrawScaledTransItemImage(g, (int)x, (int)y, this.scaledFrame_[frame], frame * 6 + 60, Item.GetSebFromKind((int)eff[4]));
 						DrawScaledTransItemImage(g, (int)x, (int)y, 1f, 0, Item.GetSebFromKind((int)eff[4]));
 					}
 					catch (Exception)
@@ -523,11 +523,11 @@ namespace main
 							// holds the offset at index 10.
 							if (elapsed < 10)
 							{
-								y -= (float)AppData.LVUP_MOVE[elapsed];
+								y -= AppData.LVUP_MOVE[elapsed];
 							}
 							else
 							{
-								y -= (float)AppData.LVUP_MOVE[10];
+								y -= AppData.LVUP_MOVE[10];
 							}
 							int sebFrame = 6;
 							// Alternates between frames 6 and 7 every 4 ticks.

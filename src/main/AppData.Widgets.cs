@@ -24,7 +24,7 @@ namespace main
             i = effect_.Size() - 1;
             while (i >= 0)
             {
-                float[] e = (float[])effect_.ElementAt(i);
+                float[] e = effect_.ElementAt(i);
                 int id = (int)e[0];
 
                 if (id == 0)
@@ -416,7 +416,7 @@ namespace main
                                 //あっているかのチェック
                                 for (int j = 0; j < form.GameForm.allHumans_.Size(); j++)
                                 {
-                                    var h = (game.Human)form.GameForm.allHumans_.ElementAt(j);
+                                    var h = form.GameForm.allHumans_.ElementAt(j);
                                     if (h.id_ == targetId)
                                     {
                                         if (animal.kind_ == h.likeAnimalKind_)
@@ -445,7 +445,7 @@ namespace main
                             var targetId = (int)e[9];
                             for (int j = 0; j < form.GameForm.allHumans_.Size(); j++)
                             {
-                                var h = (game.Human) form.GameForm.allHumans_.ElementAt(j);
+                                var h = form.GameForm.allHumans_.ElementAt(j);
                                 if (h.id_ == targetId)
                                 {
                                     // A negative amount is passed, so SubInterest presumably
@@ -1168,7 +1168,7 @@ namespace main
             // backwards so the removals do not skip entries, before the new one is queued.
             for(int i = popupBuffer_.Size() - 1; i >= 0; i--)
             {
-                var item = (AppData.Popup)popupBuffer_.ElementAt(i);
+                var item = popupBuffer_.ElementAt(i);
                 if(item.type_ == 12)
                 {
                     popupBuffer_.RemoveElementAt(i);
@@ -1229,7 +1229,7 @@ namespace main
             int max = (popupBuffer_.Size() >= 2) ? (2) : popupBuffer_.Size();
             for (int i = 0; i < max; ++i)
             {
-                AppData.Popup item = (AppData.Popup)popupBuffer_.ElementAt(i);
+                AppData.Popup item = popupBuffer_.ElementAt(i);
                 DrawPopup(g, x, y + item.y_, item);
             }
         }
@@ -1248,7 +1248,7 @@ namespace main
             {
                 if (index >= popupBuffer_.Size()) break;
 
-                AppData.Popup popup = (AppData.Popup)popupBuffer_.ElementAt(index);
+                AppData.Popup popup = popupBuffer_.ElementAt(index);
                 if (popup.frame_ != int.MaxValue)
                 {
                     if(popup.frame_ == 0)
