@@ -578,22 +578,22 @@ namespace form
 			}
 			else if( percentage >= 75 )
 			{
-				temp = (int)(percentage - 75);
+				temp = percentage - 75;
 				ret		 = 50 - temp*2;
 			}
 			else if( percentage >= 50 )
 			{
-				temp = (int)(percentage - 50);
+				temp = percentage - 50;
 				ret      = 250 - temp*8;
 			}
 			else if( percentage >= 25 )
 			{
-				temp = (int)(percentage - 25);
+				temp = percentage - 25;
 				ret      = 500 - temp*10;
 			}
 			else
 			{
-				temp = (int)(percentage);
+				temp = percentage;
 				ret      = 1000 - temp*20;
 			}
 			

@@ -1393,7 +1393,7 @@ namespace form
 		{
 			// Only the touch kind bits are compared; the row index carried in the low bits is
 			// removed first.
-			type = (int)(type&GameView.TOUCH_MASK);
+			type = type&GameView.TOUCH_MASK;
 			switch(type)
 			{
 			case GameView.TOUCH_SELECT:
@@ -1403,7 +1403,7 @@ namespace form
 		}
 		public override void SetTouchValue(int type, int value)
 		{
-			type = (int)(type&GameView.TOUCH_MASK);
+			type = type&GameView.TOUCH_MASK;
 			switch(type)
 			{
 			case GameView.TOUCH_SELECT:

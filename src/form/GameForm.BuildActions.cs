@@ -807,8 +807,7 @@ namespace form
                     // Areas continue the same index after the roads.
                     for (int m = 0; m < Assets.Scripts.data.Area.AREA_ALL; m++)
                     {
-                        bool open = GameForm.GetDiscoverArea(m);
-                        if (open)
+                        if (GameForm.GetDiscoverArea(m))
                         {
                             int cellX = mCELL_X * (cellIndex / 2) - GameForm.makeInfoScroll_;
                             int cellY = mCELL_Y * (cellIndex % 2) + listTop;

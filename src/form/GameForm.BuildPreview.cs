@@ -154,7 +154,7 @@ namespace form {
             bool ret = false;
             ret = GetCheckChipSetablePoint(x, y);
             for(int i = 0;i < allChips_.Size();i ++) {
-                data.Chip c = (data.Chip)allChips_.ElementAt(i);
+                data.Chip c = allChips_.ElementAt(i);
                 int sx = (int)c.x_;
                 int sy = (int)c.y_;
                 int w = c.GetSizeW();

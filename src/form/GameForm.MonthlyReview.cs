@@ -473,7 +473,7 @@ namespace form
 		data.Block bl = null;
 		// Returns the first non-null block from layer 0 to 5, or null if the column is empty.
 		for (int i = 0; i < 6; i++) {
-			bl = (data.Block)allBlock_[x][y][i];
+			bl = allBlock_[x][y][i];
 			if (bl != null) {
 				break;
 			}
@@ -488,7 +488,7 @@ namespace form
 		}
 		// The depth must be a valid layer index for allBlock_; only x and y are range-checked.
 		int z = depth;
-		data.Block bl = (data.Block)allBlock_[x][y][z];
+		data.Block bl = allBlock_[x][y][z];
 		return bl;
 	}
 
@@ -527,7 +527,7 @@ namespace form
 	{
 		// Returns the first tool with kind_ 0, or null when there is none.
 		for (int i = 0; i < dangeonTools_.Size (); i++) {
-			data.DangeonTool dt = (data.DangeonTool)dangeonTools_.ElementAt (i);
+			data.DangeonTool dt = dangeonTools_.ElementAt (i);
 			if (dt.kind_ == 0) {
 				return dt;
 			}
@@ -623,14 +623,14 @@ namespace form
 					InitWoodMap ((int)c.x_, (int)c.y_);
 					// その箇所にあるチップを配列から消す
 					for (int j = 0; j < allChips_.Size(); j++) {
-						if ((int)((data.Chip)allChips_.ElementAt (j)).x_ == (int)c.x_ && (int)((data.Chip)allChips_.ElementAt (j)).y_ == (int)c.y_) {
+						if ((int)allChips_.ElementAt (j).x_ == (int)c.x_ && (int)allChips_.ElementAt (j).y_ == (int)c.y_) {
 							// While replacing, the chip neither bursts its items nor returns to
 							// stock.
 							if (!IsReplaceNow ()) {
-								((data.Chip)allChips_.ElementAt (j)).BurstItem ();
+								allChips_.ElementAt (j).BurstItem ();
 							}
-							int      kd = ((data.Chip)allChips_.ElementAt (j)).kind_;
-							data.Chip chip = (data.Chip)allChips_.ElementAt (j);
+							int      kd = allChips_.ElementAt (j).kind_;
+							data.Chip chip = allChips_.ElementAt (j);
 							if (!IsReplaceNow ()) {
 								AddHaveChip2 (kd);
 							}
@@ -942,7 +942,7 @@ namespace form
 		bool rtn = false;
 		for (int i = 0; i < allChips_.Size(); i++) {
 			// True as soon as any chip has not finished construction.
-			if (!((data.Chip)allChips_.ElementAt (i)).constFinish_) {
+			if (!allChips_.ElementAt (i).constFinish_) {
 				rtn = true;
 				break;
 			}

@@ -293,8 +293,7 @@ namespace form
                         // Messages and the cost label are shown only where a chip can be set. On
                         // points where it cannot, cantSelectCursor_ keeps its value from earlier
                         // code.
-                        bool setable = GameForm.GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_);
-                        if (setable)
+                        if (GameForm.GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_))
                         {
                             if (needPoint < 0)
                             {

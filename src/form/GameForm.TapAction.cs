@@ -260,9 +260,8 @@ public partial class GameForm : MyFormBase {
 					if (GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_)) {
 
 						if (buildPaintMode_ == 0) { // PAINT_MODE_RECTでは無い
-							bool chipSetOK = GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_);
 
-							if (chipSetOK) {
+							if (GetCheckChipSetablePoint((int)targetBlock_.x_, (int)targetBlock_.y_)) {
 								int dig = 0;
 								// Dig cost is the base cost for the block kind plus the block's
 								// own adjustment. For example, base 20 and adjustment 5 charge 25.
@@ -880,7 +879,7 @@ public partial class GameForm : MyFormBase {
 
     public static void CheckAllHumanGoToHome(int hour) {
         for (int i = 0; i < allHumans_.Size(); i++) {
-            Human human = (Human)allHumans_.ElementAt(i);
+            Human human = allHumans_.ElementAt(i);
             // Only residents in a reset-OK state whose back time has been reached are sent home.
             // Their target and script are cleared before they leave.
             if (human.IsResetOKState() && hour >= (human.GetBackTime())) {
@@ -899,7 +898,7 @@ public partial class GameForm : MyFormBase {
     }
 
     public static void HumanGoToHome(int humanElementAt) {
-        Human human = (Human)allHumans_.ElementAt(humanElementAt);
+        Human human = allHumans_.ElementAt(humanElementAt);
         // A null entry is skipped.
         if (human == null) {
             return;
@@ -915,13 +914,13 @@ public partial class GameForm : MyFormBase {
     /// </summary>
     public static void AllHumanGoHomeCheck2() {
         for (int i = 0; i < allHumans_.Size(); i++) {
-            if (((Human)allHumans_.ElementAt(i)).reservGoHome_ == 0) {
-                ((Human)allHumans_.ElementAt(i)).reservGoHome_ = 1;
+            if (allHumans_.ElementAt(i).reservGoHome_ == 0) {
+                allHumans_.ElementAt(i).reservGoHome_ = 1;
                 break;
             }
         }
         for (int i = 0; i < allHumans_.Size(); i++) {
-            Human human = (Human)allHumans_.ElementAt(i);
+            Human human = allHumans_.ElementAt(i);
             if (human.reservGoHome_ == 1 && !human.returnHome_) {
                 human.GoToHome(false);
                 human.reservGoHome_ = 2;
@@ -936,14 +935,14 @@ public partial class GameForm : MyFormBase {
 
     public static void AllHumanGoToHomeForce() {
         for (int i = 0; i < allHumans_.Size(); i++) {
-            Human human = (Human)allHumans_.ElementAt(i);
+            Human human = allHumans_.ElementAt(i);
             human.CheckForceGoHome();
         }
     }
 
     public static void AllHumanClearScript() {
         for (int i = 0; i < allHumans_.Size(); i++) {
-            Human human = (Human)allHumans_.ElementAt(i);
+            Human human = allHumans_.ElementAt(i);
             human.ClearScript();
         }
     }
@@ -952,7 +951,7 @@ public partial class GameForm : MyFormBase {
         bool ret = true;
         int liveAmount = 0;
         for (int i = 0; i < allHumans_.Size(); i++) {
-            Human human = (Human)allHumans_.ElementAt(i);
+            Human human = allHumans_.ElementAt(i);
             if (!human.live_) {
                 return true;
             }
@@ -1046,7 +1045,7 @@ public partial class GameForm : MyFormBase {
     public static Chip GetPosChip(int x, int y) {
         Chip retChip = null;
         for (int i = 0; i < allChips_.Size(); i++) {
-            Chip chip = (Chip)allChips_.ElementAt(i);
+            Chip chip = allChips_.ElementAt(i);
             int chipX = (int)chip.x_;
             if (x < chipX) { //■←■のようなブロック構造をしている場合、右は見ない
                 continue;
@@ -1071,7 +1070,7 @@ public partial class GameForm : MyFormBase {
     public static Chip GetPosChip2(int x, int y) {
         Chip retChip = null;
         for (int i = 0; i < allChips_.Size(); i++) {
-            Chip chip = (Chip)allChips_.ElementAt(i);
+            Chip chip = allChips_.ElementAt(i);
             int chipX = (int)chip.x_;
             int chipY = (int)chip.y_;
             int chipW = 1;

@@ -686,7 +686,7 @@ namespace form
         {
             for (int i = 0; i < dangeonTools_.Size(); i++)
             {
-                DangeonTool tool = (DangeonTool)dangeonTools_.ElementAt(i);
+                DangeonTool tool = dangeonTools_.ElementAt(i);
                 tool.SetLimitDepth(GetPosDepth((int)tool.x_, (int)tool.y_), -1);
             }
         }
@@ -695,7 +695,7 @@ namespace form
         {
             for (int i = 0; i < dangeonItems_.Size(); i++)
             {
-                Item item = (Item)dangeonItems_.ElementAt(i);
+                Item item = dangeonItems_.ElementAt(i);
                 item.SetLimitDepth(GetPosDepth((int)item.x_, (int)item.y_));
             }
         }
@@ -704,7 +704,7 @@ namespace form
         {
             for (int i = 0; i < allChips_.Size(); i++)
             {
-                Chip chip = (Chip)allChips_.ElementAt(i);
+                Chip chip = allChips_.ElementAt(i);
                 chip.SetLimitDepth(GetPosDepth((int)chip.x_, (int)chip.y_));
             }
         }
@@ -713,7 +713,7 @@ namespace form
         {
             for (int i = 0; i < allHumans_.Size(); i++)
             {
-                Human human = (Human)allHumans_.ElementAt(i);
+                Human human = allHumans_.ElementAt(i);
                 int x = (int)human.x_;
                 int y = (int)human.y_;
                 // While a human is using a chip, the depth is taken where the use ends, not where
@@ -732,7 +732,7 @@ namespace form
         {
             for (int i = 0; i < allAnimal_.Size(); i++)
             {
-                Animal animal = (Animal)allAnimal_.ElementAt(i);
+                Animal animal = allAnimal_.ElementAt(i);
                 int depth = GetPosDepth((int)animal.x_, (int)animal.y_);
                 if (animal.IsFish())
                 {
@@ -754,13 +754,13 @@ namespace form
             // not been checked yet. The same holds for the other delete loops.
             for (int i = dangeonTools_.Size() - 1; i >= 0; i--)
             {
-                if (((DangeonTool)dangeonTools_.ElementAt(i)).DeleteFlag())
+                if (dangeonTools_.ElementAt(i).DeleteFlag())
                 {
-                    if (((DangeonTool)dangeonTools_.ElementAt(i)).IsCloud())
+                    if (dangeonTools_.ElementAt(i).IsCloud())
                     {
                         allCloud_--;
                     }
-                    if (((DangeonTool)dangeonTools_.ElementAt(i)).IsEgg())
+                    if (dangeonTools_.ElementAt(i).IsEgg())
                     {
                         allEgg_--;
                     }
@@ -773,20 +773,20 @@ namespace form
         {
             for (int i = allAnimal_.Size() - 1; i >= 0; i--)
             {
-                if (((Animal)allAnimal_.ElementAt(i)).DeleteFlag())
+                if (allAnimal_.ElementAt(i).DeleteFlag())
                 {
-                    int kind_ = ((Animal)allAnimal_.ElementAt(i)).kind_;
+                    int kind_ = allAnimal_.ElementAt(i).kind_;
                     if (kind_ == 7)
                     {
                         karugamoParentAmount_--;
                     }
-                    int areaProductId = ((Animal)allAnimal_.ElementAt(i)).GetAreaProductId();
+                    int areaProductId = allAnimal_.ElementAt(i).GetAreaProductId();
                     // The area counters and the per-kind count are only decremented when an area
                     // entry matches the animal's product id. An animal with no matching area is
                     // still removed from the list.
                     for (int j = 0; j < areaAnimalAmount_.Size(); j++)
                     {
-                        int[] numArray = (int[])areaAnimalAmount_.ElementAt(j);
+                        int[] numArray = areaAnimalAmount_.ElementAt(j);
                         if (areaProductId == numArray[0])
                         {
                             numArray[1]--;
@@ -804,7 +804,7 @@ namespace form
         {
             for (int i = dangeonItems_.Size() - 1; i >= 0; i--)
             {
-                if (((Item)dangeonItems_.ElementAt(i)).DeleteFlag())
+                if (dangeonItems_.ElementAt(i).DeleteFlag())
                 {
                     dangeonItems_.RemoveElementAt(i);
                 }
@@ -819,7 +819,7 @@ namespace form
         {
             for (int i = allHumans_.Size() - 1; i >= 0; i--)
             {
-                Human human = (Human)allHumans_.ElementAt(i);
+                Human human = allHumans_.ElementAt(i);
                 if (human.deleteFlag_)
                 {
                     allHumans_.RemoveElementAt(i);
@@ -1042,7 +1042,7 @@ namespace form
             FirstInitAllChallenge();
             for (int k = 0; k < allHumansBaseData_.Size(); k++)
             {
-                Human human = (Human)allHumansBaseData_.ElementAt(k);
+                Human human = allHumansBaseData_.ElementAt(k);
                 if (human.firstFlag_)
                 {
                     SetNewComerFlag(human.id_);
@@ -1121,7 +1121,7 @@ namespace form
             // Every chip present at this point is flagged as set at the start of the game.
             for (int num11 = 0; num11 < allChips_.Size(); num11++)
             {
-                Chip chip = (Chip)allChips_.ElementAt(num11);
+                Chip chip = allChips_.ElementAt(num11);
                 chip.setFirst_ = true;
             }
             for (int num12 = 0; num12 < enableDigTool_.Length; num12++)

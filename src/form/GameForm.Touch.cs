@@ -686,7 +686,7 @@ namespace form
 					// pinch. For example, raw 130 gives 100, raw 190 gives 130, and raw 260 gives
 					// 200.
 					pinchScaleValue_ = main.AppData.Clamp(pinchScaleValue_ + e.pinch, GetScaleMin(), GetScaleMax() + 60);
-					int scale = (int) pinchScaleValue_;
+					int scale = pinchScaleValue_;
 					if (scale > 100)
 					{
 						scale = main.AppData.ClampMin(scale - 60, 100);

@@ -213,7 +213,7 @@ namespace form {
 			string eventCharaName = sp[0];
 			int eventCharaIndex = 0;
 			for (int i = 0; i < AppData.characters_.Length; i++) {
-				Character chara = (Character)AppData.characters_.ElementAt(i);
+				Character chara = AppData.characters_.ElementAt(i);
 				if(chara.name_ == eventCharaName) {
 					eventCharaIndex = chara.id_;
 					break;

@@ -382,10 +382,10 @@ namespace form
 			{
 				int id = (int)tList[1];
 				data.Block block = System.Linq.Enumerable.ElementAt(main.AppData.blockData_, id);
-				sport = (int)block.GetParamSport_();
-				fun = (int)block.GetParamFun_();
-				nature = (int)block.GetParamNature_();
-				comfort = (int)block.GetParamComfort_();
+				sport = block.GetParamSport_();
+				fun = block.GetParamFun_();
+				nature = block.GetParamNature_();
+				comfort = block.GetParamComfort_();
 				lv = block.GetLv();
 				g.SetColor(22, 22, 22);
 				g.DrawString(block.GetName(), offX + 4, offY + 2);
@@ -690,13 +690,13 @@ namespace form
 
 		public void AddMakeUseObject(data.Item obj, int breakable, int x, int y, float vx, float vy)
 		{
-			AddMakeUseObject(1, (int)obj.kind_, obj.par_scene_, obj.par_charm_, obj.par_atmos_, obj.bright_, obj.nature_, obj.clean_, obj.comfort_, obj.fun_, obj.sport_, 100, breakable, x, y, vx, vy, obj.image_w * (int)2, obj.image_h * (int)2, obj.GetP_nature_(), obj.GetP_water_(), obj.GetP_stone_(), obj.GetP_metal_(), obj.GetP_fire_(), obj.rare_, obj.haveExp_);
+			AddMakeUseObject(1, obj.kind_, obj.par_scene_, obj.par_charm_, obj.par_atmos_, obj.bright_, obj.nature_, obj.clean_, obj.comfort_, obj.fun_, obj.sport_, 100, breakable, x, y, vx, vy, obj.image_w * (int)2, obj.image_h * (int)2, obj.GetP_nature_(), obj.GetP_water_(), obj.GetP_stone_(), obj.GetP_metal_(), obj.GetP_fire_(), obj.rare_, obj.haveExp_);
 			return;
 		}
 
 		public void AddMakeUseObject(data.Chip obj, int breakable, int x, int y, float vx, float vy)
 		{
-			AddMakeUseObject(2, (int)obj.kind_, obj.GetParamScene(), obj.GetParamCharm(), obj.GetParamAtmos(), obj.GetParamBright_(), obj.GetParamNature_(), obj.GetParamClean_(), obj.GetParamComfort_(), obj.GetParamFun_(), obj.GetParamSport_(), 100, breakable, x, y, vx, vy, obj.image_w, obj.image_h, obj.GetP_nature_(), obj.GetP_water_(), obj.GetP_stone_(), obj.GetP_metal_(), obj.GetP_fire_(), obj.rare_, obj.haveExp_);
+			AddMakeUseObject(2, obj.kind_, obj.GetParamScene(), obj.GetParamCharm(), obj.GetParamAtmos(), obj.GetParamBright_(), obj.GetParamNature_(), obj.GetParamClean_(), obj.GetParamComfort_(), obj.GetParamFun_(), obj.GetParamSport_(), 100, breakable, x, y, vx, vy, obj.image_w, obj.image_h, obj.GetP_nature_(), obj.GetP_water_(), obj.GetP_stone_(), obj.GetP_metal_(), obj.GetP_fire_(), obj.rare_, obj.haveExp_);
 			return;
 		}
 
@@ -841,8 +841,7 @@ namespace form
 						}
 						if (ExistTouchObject())
 						{
-							bool tFlag = PreCheckEvolve(i, tList[12], tList[13]);
-							if (tFlag)
+							if (PreCheckEvolve(i, tList[12], tList[13]))
 							{
 								int moveY = (int)tList[41] / 15 % 2;
 								int offX = -4;
@@ -1043,8 +1042,7 @@ namespace form
 						// The first object ever added (index 52 = 1) is the base. Whichever of the
 						// pair is kept absorbs the other, which bursts and is erased; the keeper
 						// gets a small upward hop of -0.5.
-						bool flag_dont_burst = CheckFormerPriority(tList, tList2);
-						if (flag_dont_burst)
+						if (CheckFormerPriority(tList, tList2))
 						{
 							MergeObject(tList2, tList, CulcGouseiMag(i, j));
 							CheckEvolve(i, j);

@@ -85,10 +85,10 @@ public void MergeObject(float[] obj,float[] dst,float mag)
 		int blockNeedExp = GameForm.GetNeedBlockExp( GameForm.blockLvAll_[ (int)dst[ L.OFS_ID ] ],(int)dst[ L.OFS_SUBID ] );
 
 		Block srcBlock = main.AppData.blockData_.ElementAt( (int)dst[ L.OFS_ID ] );
-		int blockSport = (int)srcBlock.GetParamSport_();
-		int blockNature = (int)srcBlock.GetParamNature_();
-		int blockFun = (int)srcBlock.GetParamFun_();
-		int blockComfort = (int)srcBlock.GetParamComfort_();
+		int blockSport = srcBlock.GetParamSport_();
+		int blockNature = srcBlock.GetParamNature_();
+		int blockFun = srcBlock.GetParamFun_();
+		int blockComfort = srcBlock.GetParamComfort_();
 
 		// Each pass spends one level's worth of exp and raises the level, so a large gain can
 		// climb several levels at once. Only the first threshold comes from GetNeedBlockExp with

@@ -88,7 +88,7 @@ namespace form
                 int[] org_chip = apdat_.resCom_.seb[53].GetSprite(frameid, 0);
 
                 int chipoffY = offY + 24 * i + chipoffX + 2;
-                apdat_.resCom_.DrawSeb((Graphics)g, (float)(offX + 1), (float)chipoffY, 53, frameid);
+                apdat_.resCom_.DrawSeb(g, (float)(offX + 1), (float)chipoffY, 53, frameid);
 
 
                 int rx = offX + 10;
@@ -100,7 +100,7 @@ namespace form
                 int y = offY + 5 + 24 * i;
                 int org_y = offY1 + 5 + 24 * i;
 
-                int re_rx = (int)(rx);
+                int re_rx = rx;
                 int re_y = (int)y + 1;
 
 
@@ -207,13 +207,13 @@ namespace form
                     }
                     if (offX < 120)
                     {
-                        apdat_.resCom_.seb[7].Draw((Graphics)g, (float)(offX + 1 + width + 1 + add_x), (float)((offY + 5 + 24 * i + 8)
+                        apdat_.resCom_.seb[7].Draw(g, (float)(offX + 1 + width + 1 + add_x), (float)((offY + 5 + 24 * i + 8)
                             
                             ), apdat_.resCom_.img, -1);
                     }
                     else
                     {
-                        apdat_.resCom_.seb[8].Draw((Graphics)g, (float)(offX - 2), (float)((offY + 5 + 24 * i + 8)
+                        apdat_.resCom_.seb[8].Draw(g, (float)(offX - 2), (float)((offY + 5 + 24 * i + 8)
                             ), apdat_.resCom_.img, -1);
                     }
                 }
@@ -222,7 +222,7 @@ namespace form
                 {
                     if (GameForm.CheckNewQuestExist() || GameForm.CheckNewResearchExist() || GameForm.CheckNewInvestExist())
                     {
-                        main.AppData.GetInstance().resCom_.DrawSeb((Graphics)g, (float)(re_rx + nameWidth + -14 - 3 -2), (float)(re_y + -3 + 1 -2),
+                        main.AppData.GetInstance().resCom_.DrawSeb(g, (float)(re_rx + nameWidth + -14 - 3 -2), (float)(re_y + -3 + 1 -2),
                             167, (loop_ / 8 % 2));
                     }
                 }
@@ -270,7 +270,7 @@ namespace form
                     int y = offY + 5 + 24 * i;
                     int org_y = offY1 + 5 + 24 * i;
 
-                    int re_rx = (int)(rx);
+                    int re_rx = rx;
                     int re_y = (int)y + 1;
 
 

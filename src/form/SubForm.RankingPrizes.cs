@@ -279,7 +279,7 @@ public partial class SubForm : MyFormBase
 	public void AcquirePrizeToList(int rank){
 		int contestId = 0;
 		// Each call appends one entry, so the awarded list can hold repeated values.
-		nowGetContestPrize_.AddElement((int)(contestId));//受賞済みリストに加算
+		nowGetContestPrize_.AddElement(contestId);//受賞済みリストに加算
 	}
 
     /// <summary>
