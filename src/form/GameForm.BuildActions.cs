@@ -167,7 +167,7 @@ namespace form
                 int productId = GameForm.nowExistAreaProductId_.ElementAt(i);
                 if (productId == areaProductId)
                 {
-                    GameForm.nowExistAreaProductId_.RemoveElement(i);
+                    GameForm.nowExistAreaProductId_.RemoveElementAt(i);
                     break;
                 }
             }

@@ -153,7 +153,7 @@ namespace Game.Tests
 			}
 		}
 
-		// The relocate tool (value 1) picks up 施設3 from its tile, and it is placed one tile over; then each area of the list (広場, 草むら, 池, 花畑, this one unlocked for its money) is placed at the screen centre and taken away by the remove tool (value 0).
+		// The relocate tool (value 1) picks up 施設3 from its tile, and it is placed one tile over; then each area of the list (広場, 草むら, 池, 花畑, this one unlocked for its money) is placed at the screen centre and taken away by the remove tool (value 0), its id leaving the list of areas.
 		[Fact]
 		public void EachAreaIsPlacedFromTheListAndTheToolsRemoveAndRelocate()
 		{
@@ -184,6 +184,7 @@ namespace Game.Tests
 				Assert.Contains("撤去するエリアを選んでください。エリア上の施設も撤去されます。", GameDriver.Screen());
 				Place();
 				Assert.Equal(-1, GameForm.GetAreaKind(2, 52));
+				Assert.Equal(0, GameForm.nowExistAreaProductId_.Size());
 			}
 		}
 
