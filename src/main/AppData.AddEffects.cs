@@ -1040,10 +1040,9 @@ namespace main
 		{
 			int size = StreamUtil.ReadInt (stream);
 			for (int i = 0; i < size; i++) {
-				// Each saved record is read back as exactly 11 floats, matching what
-				// SerializeEffectAnimal writes; a wood-thrown record therefore comes back without
-				// slot 11, and an animal record loses its thrower id.
-				float[] data = new float[11];
+				// Each saved record is read back as the 11 floats that SerializeEffectAnimal
+				// writes; slot 11 is left 0, so an animal record loses its thrower id.
+				float[] data = new float[12];
 				for (int c = 0; c < 11; c++) {
 					data [c] = StreamUtil.ReadFloat (stream);
 				}

@@ -403,9 +403,8 @@ namespace main
                             var animal = form.GameForm.GetAnimalFromProductId(humanId);
                             if(animal != null)
                             {
-                                // In work type 0, e[10] is also read as the human id here. Since
-                                // workType must be 0 to reach this point, the id used is always 0.
-                                var targetId = (int)e[10];
+                                // e[11] is the id of the human who threw it.
+                                var targetId = (int)e[11];
                                 var humanData = form.GameForm.GetHumanBaseData(targetId);
                                 int love = 1;
                                 // The love amount shrinks as the animal levels up. For example,

@@ -216,6 +216,42 @@ namespace Game.Tests
 			Assert.Equal(before + 1, GameForm.allAnimal_.Size());
 		}
 
+		// J11: a visitor's throw at an animal adds love by that visitor's own sense, doubled when it likes the animal's kind; one saved in flight lands after the load.
+		[Fact]
+		public void AVisitorsThrowAddsLoveByThatVisitorsSense()
+		{
+			EnterParkToDig();
+			var game = (GameForm)FormManager.GetInstance().GetTopForm();
+			GameForm.nowSetArea_ = GameForm.select_ = 3;
+			GameForm.placeBlock_ = GameForm.GetBlockPos(1, 45);
+			game.SetAreaAction();
+			main.AppData.GetInstance().save_.ints[2] = 1;
+			main.AppData.GetInstance().save_.ints[3] = 14400 - 100;
+			GameDriver.Frames(40);
+			data.Animal animal = GameForm.allAnimal_.LastElement();
+			int kind = main.AppData.characters_.First(c => c.id_ > 0 && c.likeAnimalKind_ == animal.kind_).id_;
+			// a summon is called off when the visitor finds nothing to do: it is tried again
+			for (int i = 0; i < 20 && !GameForm.nowHumanExist_[kind]; i++) game.SummonChara(kind, true);
+			game.Human visitor = GameForm.allHumans_.LastElement();
+			Assert.Equal(kind, visitor.id_);
+			int love = animal.love_;
+			int expected = (1 + (int)System.Math.Sqrt(GameForm.GetHumanBaseData(kind).staSense_) / (animal.GetLv() / 3 + 1)) * 2 * 2;
+			visitor.MakeLikeToAnimal(animal.productId_);
+			GameDriver.Frames(32);
+			Assert.Equal(expected, animal.love_ - love);
+			// a throw saved in flight (its thrower's id is not saved) lands after the load
+			visitor.MakeLikeToAnimal(animal.productId_);
+			GameDriver.Frames(3);
+			GameDriver.TapArea(0x1A0004);
+			GameDriver.TapArea(0x1B0000);
+			GameDriver.Key(Def.KEY_ENTER);
+			GameDriver.Restart();
+			foreach (int key in new[] { Def.KEY_ENTER, Def.KEY_DOWN, Def.KEY_ENTER, Def.KEY_ENTER }) GameDriver.Key(key);
+			love = GameForm.GetAnimalFromProductId(animal.productId_).love_;
+			GameDriver.Frames(32);
+			Assert.True(GameForm.GetAnimalFromProductId(animal.productId_).love_ > love);
+		}
+
 		// J11: with a facility on every cell of the grass area, an animal summoned from its icon still comes to it.
 		[Fact]
 		public void AnimalSummonedToAnAreaFullOfFacilitiesComes()
