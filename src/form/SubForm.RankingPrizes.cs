@@ -174,7 +174,7 @@ public partial class SubForm : MyFormBase
             g.SetFont(GameForm.font10px_);
             g.DrawString(AppData.YEN_STR_LAN, mval + 20, my_4, 2);
             g.SetFont(GameForm.font12px_);
-            this.apdat_.DrawNumImage(g, TYPE_SUMMON_ANIMAL_DEF_SELECT, SubForm.cont_value_1, mval + 14, my_4, Graphics.PAINT_RIGHT);
+            this.apdat_.DrawNumImage(g, TYPE_SUMMON_ANIMAL_DEF_SELECT, SubForm.cont_value_8, mval + 14, my_4, Graphics.PAINT_RIGHT);
             if(this.frame_ >= showFrame_4){
                 g.SetColor(AppData.COLOR_BLUE);
                 this.apdat_.DrawNumImage(g, TYPE_CONCOUR, SubForm.cont_point_8, mPointx, my_4, Graphics.PAINT_RIGHT);
