@@ -977,7 +977,7 @@ namespace game {
 
         public void InitRouteMap() {
             for (int i = 0; i < Human.routeMap_.Length; i++) {
-                Human.routeMap_[i] = this.tempInitNode_;
+                Human.routeMap_[i] = new Node[60];
                 for (int j = 0; j < Human.routeMap_[i].Length; j++) {
                     Human.routeMap_[i][j] = new Node((sbyte) j, (sbyte) i);
                 }

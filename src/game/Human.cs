@@ -395,7 +395,6 @@ namespace game
 		internal List<Node> queue = new List<Node>();
 		private Node[] toNodes = new Node[DIRECT.Length];
 		public int[] thinkOrder_ = new int[7];
-		private Node[] tempInitNode_ = new Node[60];
 		public int[] digAnimFrame_ = new int[]{ 3, 3, 3, 3, 2, 2, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
 		public int[] digAnimHeadOffX_ = new int[]{ 0, -1, 2, 2 };
 		public int[] tUpStaList_ = new int[4];
